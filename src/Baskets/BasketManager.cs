@@ -1,0 +1,417 @@
+using System.Collections.Generic;
+using LanroTra.Systems.Input;
+using UnityEngine;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Level.Events;
+using LanroTra.Level.UI.Grid;
+using LanroTra.Systems.Levels;
+using LanroTra.ObjectToFill.Place;
+using LanroTra.Systems.GameStates;
+using LanroTra.InputControl.Events;
+using LanroTra.UI.UIGrid.Events;
+using Code.Scripts.Fridge.Events;
+using LanroTra.Fridge.Events;
+using LanroTra.Systems.GameStates.Events;
+using LanroTra.UI.Events;
+using LanroTra.UI.Tutorial;
+using DG.Tweening;
+using LanroTra.Common;
+using LanroTra.Systems;
+using LanroTra.UI.Scrollview;
+using LanroTra.Systems.GameStates.States.OngoingGameState.SubStates;
+using RoundObjectActions.BonusLevel;
+
+namespace LanroTra.Baskets
+{
+    /// <summary>
+    /// Picks the basket nearest the finger during a drag, lifts it, and on release plays the held
+    /// object of that basket through the current level's ObjectLevelData.
+    /// </summary>
+    public class BasketManager : MonoBehaviour
+    {
+        public List<BasketController> BasketControllers;
+
+        private InputSystem inputSystem;
+
+        private Vector3 pivotPoint;
+        private Vector3 currentPoint;
+        private bool touch;
+        private bool isGameEnded = false, isTutorial = false, isTutorialSecond = false, despawnToggle = false;
+        private GameStateSystem gameStateSystem;
+        private LevelSystem levelSystem;
+        private ObjectGridDataContainer objectGridDataContainer;
+
+        private BasketController downBasket, upBasket, selectedBasket;
+        private Vector3 basePosition;
+        private Vector3 baseScale;
+
+        private bool isBoxInTransition, isBasketInputLocked;
+        [SerializeField] private Collider boxCollider;
+
+        private void Awake()
+        {
+            EventSystem.TryGetSystem(out inputSystem);
+            EventSystem.TryGetSystem(out gameStateSystem);
+            EventSystem.TryGetSystem(out levelSystem);
+        }
+        
+        private void OnEnable()
+        {        
+            EventSystem.AddListener<LevelLoadUIGridEvent>(OnLevelLoad);
+            EventSystem.AddListener<LevelUnloadUIGridEvent>(OnLevelUnload);
+            EventSystem.AddListener<ToggleSpawnEvent>(OnToggleSpawn);
+            EventSystem.AddListener<BoxControlInputEvent>(OnBoxInput);
+            EventSystem.AddListener<BoxControlResetEvent>(OnBoxReset);
+            EventSystem.AddListener<BoxReadyEvent>(OnBoxReady);
+            EventSystem.AddListener<BoxUnreadyEvent>(OnBoxUnready);
+            EventSystem.AddListener<GameWonEvent>(OnGameWon);
+            EventSystem.AddListener<GameFailedEvent>(OnGameFail);
+            EventSystem.AddListener<TutorialEvent>(OnTutorial);
+            EventSystem.AddListener<TutorialStateEnded>(OnTutorialStateEnded);
+            SetPosition();
+        }
+
+        private void OnDisable()
+        {
+            EventSystem.RemoveListener<LevelLoadUIGridEvent>(OnLevelLoad);
+            EventSystem.RemoveListener<LevelUnloadUIGridEvent>(OnLevelUnload);
+            EventSystem.RemoveListener<ToggleSpawnEvent>(OnToggleSpawn);
+            inputSystem.RemoveDragCallback(OnDrag);
+            inputSystem.RemoveDragEndCallback(OnDragEnd);
+            inputSystem.RemoveInputDownCallback(OnDown);
+            inputSystem.RemoveInputUpCallback(OnUp);
+            EventSystem.RemoveListener<BoxControlInputEvent>(OnBoxInput);
+            EventSystem.RemoveListener<BoxControlResetEvent>(OnBoxReset);
+            EventSystem.RemoveListener<BoxReadyEvent>(OnBoxReady);
+            EventSystem.RemoveListener<BoxUnreadyEvent>(OnBoxUnready);
+            EventSystem.RemoveListener<GameWonEvent>(OnGameWon);
+            EventSystem.RemoveListener<GameFailedEvent>(OnGameFail);
+            EventSystem.RemoveListener<TutorialEvent>(OnTutorial);
+            EventSystem.RemoveListener<TutorialStateEnded>(OnTutorialStateEnded);
+        }
+        
+        private void OnLevelLoad(LevelLoadUIGridEvent levelLoadUIGridEvent)
+        {
+            if (levelSystem.TryGetUIGridById(levelLoadUIGridEvent.GridID, out UIGrid uiGrid))
+            {
+                objectGridDataContainer = uiGrid.ObjectDataContainer;
+                // Input callbacks are attached only after a matching grid loads, and detached on
+                // unload and again in OnDisable.
+                inputSystem.AddDragCallback(OnDrag);
+                inputSystem.AddDragEndCallback(OnDragEnd);
+                inputSystem.AddInputDownCallback(OnDown);
+                inputSystem.AddInputUpCallback(OnUp);
+            }
+        }
+
+        private void OnLevelUnload(LevelUnloadUIGridEvent levelUnloadUIGridEvent)
+        {
+            if(levelSystem.TryGetUIGridById(levelUnloadUIGridEvent.GridID, out UIGrid uiGrid))
+            {
+                objectGridDataContainer = null;
+                inputSystem.RemoveDragCallback(OnDrag);
+                inputSystem.RemoveDragEndCallback(OnDragEnd);
+                inputSystem.RemoveInputDownCallback(OnDown);
+                inputSystem.RemoveInputUpCallback(OnUp);
+            }
+        }
+
+        private void OnDrag(Vector2 delta)
+        {
+            // Drags are ignored while the box is moving or tweening, and for 0.45 s after each
+            // release.
+            if (isBasketInputLocked || isBoxInTransition) return;
+            boxCollider.enabled = true;
+            currentPoint = delta;
+
+            // Recovers the lifted basket if upBasket was cleared, so the comparison below keeps
+            // working on later drag frames.
+            if(upBasket == null) FindOnBasket();
+
+            if (isGameEnded || inputSystem.fingerOut)
+            {
+                BasketPick(null);
+                BasketUnpick(null);
+                return;
+            }
+
+            // Vector3 is a struct, so this check always passes.
+            if(currentPoint != null)
+                if(BasketControllers.Count > 0)
+                {
+                    if (selectedBasket == null)
+                    {
+                        selectedBasket = ClosestBasketController(currentPoint);
+                        BasketPick(selectedBasket);
+                    }
+                    else
+                    {
+                        // When the finger moves to a different basket, the old one is dropped and
+                        // selectedBasket is cleared, so the next drag frame selects the new
+                        // basket.
+                        upBasket = ClosestBasketController(currentPoint);
+                        if (selectedBasket != null)
+                        {
+                            if (upBasket != selectedBasket)
+                            {
+                                BasketUnpick(selectedBasket);
+                                selectedBasket = null;
+                            }
+                            else
+                            {
+                                BasketPick(selectedBasket);
+                            }
+                        }
+                        else
+                        {
+                            BasketUnpick(null);
+                        }
+                    }
+                }
+        }
+
+        private void OnToggleSpawn(ToggleSpawnEvent toggleSpawnEvent)
+        {
+            despawnToggle = toggleSpawnEvent.isActive;
+        }
+
+        private void OnDragEnd(Vector2 pos)
+        {
+            OnUp(pos);
+        }
+
+        private void OnUp(Vector2 delta)
+        {
+            boxCollider.enabled = false;
+
+            if (currentPoint != null)
+                if(BasketControllers.Count > 0)
+                {
+                    if (isGameEnded)
+                    {
+                        BasketPick(null);
+                        BasketUnpick(null);
+                    }
+                    else
+                    {
+                        // Sets a 0.45 s lock before acting, so a second release inside that window
+                        // does nothing.
+                        if (isBasketInputLocked || isBoxInTransition) return;
+                        isBasketInputLocked = true;
+                        DOTween.Sequence().AppendInterval(.45f).OnComplete(() =>
+                        {
+                            isBasketInputLocked = false;
+                        });
+                        BasketUnpick(null);
+                        if (selectedBasket != null && upBasket != null)
+                        {
+                            // The contents play only when the basket under the finger at release
+                            // is the same one that was picked.
+                            if (selectedBasket == upBasket)
+                            {
+                                selectedBasket.transform.DOScale(Vector3.one * 1.75f, .2f).SetLoops(2, LoopType.Yoyo).SetEase(Ease.InQuart);
+                                StartCoroutine(levelSystem.CurrentLevel.GetData<ObjectLevelData>(levelSystem.CurrentLevelID).GetBasketObject(upBasket.GetObjectID()).GetBasketObject(upBasket));
+                            }
+                        }
+
+                        // Releasing away from every basket pulses all baskets along X and Z.
+                        if(upBasket == null)
+                        {
+                            for (int i = 0; i < BasketControllers.Count; i++)
+                            {
+                                BasketControllers[i].transform.DOScaleX(1.5f, .2f).SetLoops(2, LoopType.Yoyo).SetEase(Ease.InSine);
+                                BasketControllers[i].transform.DOScaleZ(1.5f, .2f).SetLoops(2, LoopType.Yoyo).SetEase(Ease.InSine);
+                            }
+                        }
+                                
+                        selectedBasket = null;
+                    }
+                }
+        }
+
+        private void OnDown(Vector2 pso)
+        {
+            
+        }
+
+        private void OnBoxInput(BoxControlInputEvent boxControlInputEvent)
+        {
+            transform.position = boxControlInputEvent.newLocation;
+            isBoxInTransition = true;
+        }
+
+        private void OnBoxReset(BoxControlResetEvent boxControlResetEvent)
+        {
+            transform.position = basePosition;
+            isBoxInTransition = false;
+        }
+        /// <summary>
+        /// Tweens back to basePosition and reopens input at once, without waiting for the 0.2 s
+        /// move to finish.
+        /// </summary>
+        private void OnBoxReady(BoxReadyEvent boxReadyEvent)
+        {
+            transform.DOMove(basePosition, .2f).SetEase(Ease.OutQuart);
+            isBoxInTransition = false;
+        }
+
+        private void OnBoxUnready(BoxUnreadyEvent boxUnreadyEvent)
+        {
+            // Drops the row 15 units below basePosition and blocks basket input until BoxReady or
+            // BoxReset.
+            transform.DOMove(basePosition + new Vector3(0f, -15f, 0f), .2f).SetEase(Ease.OutQuart);
+            isBoxInTransition = true;
+        }
+
+        private void SetPosition()
+        {
+        }
+
+        private void BasketPick(BasketController basketController)
+        {
+            // Once the game has ended, picking and unpicking are skipped unless the second
+            // tutorial stage is active.
+            if (isGameEnded && !isTutorialSecond) return;
+            // Null means drop every basket that is lifted.
+            if (basketController == null)
+            {
+                for(int i = 0; i< BasketControllers.Count; i++)
+                {
+                    if (BasketControllers[i].isOn)
+                    {
+                        BasketControllers[i].isOn = false;
+                        BasketScaleDown(BasketControllers[i]);
+                    }
+                }
+            }
+            else
+            {
+                // isOn keeps the scale-up tween from being restarted on every drag frame for the
+                // same basket.
+                if (!basketController.isOn)
+                {
+                    basketController.isOn = true;
+                    BasketScaleUp(basketController);
+                }
+                else
+                {
+                    return;
+                }
+            }
+        }
+        private void BasketUnpick(BasketController basketController)
+        {
+            if (isGameEnded && !isTutorialSecond) return;
+            if (basketController == null)
+            {
+                for (int i = 0; i < BasketControllers.Count; i++)
+                {
+                    if (BasketControllers[i].isOn)
+                    {
+                        BasketControllers[i].isOn = false;
+                        BasketScaleDown(BasketControllers[i]);
+                    }
+                }
+            }
+            else
+            {
+                if (basketController.isOn)
+                {
+                    basketController.isOn = false;
+                    BasketScaleDown(basketController);
+                }
+                else
+                {
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Lifts and enlarges the basket over 0.2 s; BasketScaleDown reverses this to scale 1 and
+        /// local y 0.
+        /// </summary>
+        private void BasketScaleUp(BasketController basketController)
+        {
+            basketController.transform.DOScale(Vector3.one * 1.5f, .2f).SetEase(Ease.OutSine);
+            basketController.transform.DOLocalMoveY(.75f, .2f).SetEase(Ease.OutSine);
+        }
+
+        private void BasketScaleDown(BasketController basketController)
+        {
+            basketController.transform.DOScale(Vector3.one, .2f).SetEase(Ease.InOutSine);
+            basketController.transform.DOLocalMoveY(0, .2f).SetEase(Ease.InOutSine);
+        }
+
+        private void OnGameWon(GameWonEvent gameWonEvent)
+        {
+            isGameEnded = true;
+
+            for (int i = 0; i < BasketControllers.Count; i++)
+            {
+                // Clears the key flag on every basket once the game is won.
+                BasketControllers[i].SetKeyBasket(false);
+            }
+        }
+
+        private void OnGameFail(GameFailedEvent gameFailedEvent)
+        {
+        }
+
+        private void OnTutorial(TutorialEvent tutorialEvent)
+        {
+            isTutorial = tutorialEvent.isActive;
+            // While a tutorial is active, basket input stays blocked through the same flag used
+            // for box transitions.
+            isBoxInTransition = isTutorial;
+            if (tutorialEvent.isActive == false)
+                isTutorialSecond = false;
+        }
+        
+        private void OnTutorialStateEnded(TutorialStateEnded tutorialStateEnded)
+        {
+            isTutorialSecond = true;
+        }
+
+        /// <summary>
+        /// Projects the screen point onto the z = 0 plane and returns the nearest basket by world
+        /// distance. It returns null when the list is empty; on a tie the first basket wins.
+        /// </summary>
+        private BasketController ClosestBasketController(Vector3 point)
+        {
+            float closestDistance = float.MaxValue;
+            BasketController finalConveyor = null;
+
+            Plane plane = new Plane(Vector3.forward, 0);
+            for (int i = 0; i < BasketControllers.Count; i++)
+            {
+                // The same ray is rebuilt for every basket; its hit point on the plane does not
+                // change inside the loop.
+                Ray ray = Camera.main.ScreenPointToRay(point);
+                plane.Raycast(ray, out float distance);
+                float basketDistance = Vector3.Distance(ray.GetPoint(distance), BasketControllers[i].transform.position);
+                if (basketDistance < closestDistance)
+                {
+                    closestDistance = basketDistance;
+                    finalConveyor = BasketControllers[i];
+                }
+            }
+
+            return finalConveyor;
+        }
+
+        private BasketController FindOnBasket()
+        {
+            for (int i = 0; i < BasketControllers.Count; i++)
+            {
+                if (BasketControllers[i].isOn)
+                {
+                    upBasket = BasketControllers[i];
+                    return upBasket;
+                }
+            }
+            upBasket = null;
+            return upBasket;
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using System.Collections.Generic;
+using LanroTra.Systems.BasketManager;
+using LanroTra.Systems.Input;
+using LanroTra.Systems.Input.Events;
+using LanroTra.Systems.Levels;
+using LanroTra.Systems.Levels.Events;
+using LanroTra.Systems.Publishing.RemoteConfig;
+using UnityEngine;
+
+namespace LanroTra.Baskets.UIBasket
+{
+    /// <summary>
+    /// Sets up the basket tile strip and sends a tap on the middle tile when a swipe down ends the
+    /// tutorial hint.
+    /// </summary>
+    public class UIBasketController : MonoBehaviour
+    {
+        [SerializeField] private UIBasketGridController gridController;
+
+        private CanvasGroup canvasGroup;
+
+        private BasketManager _basketManager;
+
+        /// <summary>
+        /// Each system is fetched from SystemHub on first use and then cached.
+        /// </summary>
+        private BasketManager basketManager => _basketManager ??= SystemHub.Get<BasketManager>();
+        
+        private RemoteConfigurationSystem _remoteConfigurationSystem;
+
+        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= SystemHub.Get<RemoteConfigurationSystem>();
+
+        private LevelSystem _levelSystem;
+
+        private LevelSystem levelSystem => _levelSystem ??= SystemHub.Get<LevelSystem>();
+
+        private InputSystem _inputSystem;
+        
+        private InputSystem inputSystem => _inputSystem ??= SystemHub.Get<InputSystem>();
+        
+        private bool useUIBaskets => remoteConfigurationSystem.IsFeatureEnable(FeatureKeys.USE_UI_BASKET);
+
+        private void Awake()
+        {
+        }
+
+        /// <summary>
+        /// Builds the tiles first, then logs whether the USE_UI_BASKET feature is on and applies
+        /// the basket type.
+        /// </summary>
+        public void Initialize(List<Level.BasketData> basketDatas, Dictionary<Level.BasketData,int> idDict)
+        {
+            gridController.Initialize(basketDatas,idDict);
+            
+            if (remoteConfigurationSystem.IsFeatureEnable(FeatureKeys.USE_UI_BASKET))
+            {
+                Debug.Log("UI Baskets is active");
+            }
+            else
+            {
+                Debug.Log("UI Baskets is NOT active");
+            }
+
+            SetActiveBasketType();
+        }
+
+        public void DeInitialize()
+        {
+            gridController.DeInitialize();
+        }
+
+        /// <summary>
+        /// Adding on enable and removing on disable keeps the swipe handler from firing twice or
+        /// after teardown.
+        /// </summary>
+        private void OnEnable()
+        {
+            inputSystem.OnSwipeDown += StopTutorial;
+            EventSystem.Instance.AddListener<LevelLoadedEvent>(OnLevelLoad);
+            EventSystem.Instance.AddListener<BasketsReadyEvent>(OnBasketsReady);
+        }
+
+        private void OnDisable()
+        {
+            inputSystem.OnSwipeDown -= StopTutorial;
+            EventSystem.Instance.RemoveListener<LevelLoadedEvent>(OnLevelLoad);
+            EventSystem.Instance.RemoveListener<BasketsReadyEvent>(OnBasketsReady);
+        }
+
+        /// <summary>
+        /// Runs only below the level set by the LEVEL_HAND remote value. For example, with a value
+        /// of 3 it acts on levels 0 to 2 and does nothing from level 3 on.
+        /// </summary>
+        private void StopTutorial(Vector2 arg0)
+        {
+            if (levelSystem.LevelIndex >= remoteConfigurationSystem.GetValue<int>(RemoteData.LEVEL_HAND))
+            {
+                return;
+            }
+            else
+            {
+                // Expects Initialize to have run, since middleTile is set there. The click is sent
+                // to the last selected button, found through the middle tile.
+                gridController.middleTile.GetComponent<TileButtonController>().LastSelectedTileButtonController.SendHandler(
+                             TileButtonController.TileButtonEvents.Clicked);
+            }
+            
+        }
+
+        private void OnLevelLoad(LevelLoadedEvent obj)
+        {
+            SetActiveBasketType();
+        }
+
+        private void OnBasketsReady(BasketsReadyEvent obj)
+        {
+        }
+
+        private void SetActiveBasketType()
+        {
+        }
+
+        /// <summary>
+        /// Alpha, interactable and blocksRaycasts change together, so a hidden group also stops
+        /// taking input.
+        /// </summary>
+        private void SetCanvasGroupActive(bool isActive)
+        {
+            canvasGroup.alpha = isActive ? 1 : 0;
+            canvasGroup.interactable = isActive;
+            canvasGroup.blocksRaycasts = isActive;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using LanroTra.Systems.CoreSDK;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.Scripting;
+using Encryption = LanroTra.Systems.CoreSDK.Encryption;
+
+namespace ElephantSDK
+{
+    /// <summary>
+    /// Unity serialization has no dictionary support, so a key and value set must be held as
+    /// separate lists like these.
+    /// </summary>
+    [System.Serializable]
+    internal class RemoteParameters
+    { 
+        public List<string> keys;
+        public List<string> values;
+    }
+}

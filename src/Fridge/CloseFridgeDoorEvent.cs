@@ -1,0 +1,21 @@
+using LanroTra.Systems.EventSystem;
+
+namespace LanroTra.Fridge
+{
+    public class CloseFridgeDoorEvent : CustomEvent
+    {
+        #region Static Methods
+
+        /// <summary>
+        /// Carries no data; InGameSoundManager plays the fridge door close sound on it.
+        /// </summary>
+        public static CloseFridgeDoorEvent Create()
+        {
+            var closeFridgeDoorEvent = CreateEvent<CloseFridgeDoorEvent>();
+
+            return closeFridgeDoorEvent;
+        }
+
+        #endregion
+    }
+}

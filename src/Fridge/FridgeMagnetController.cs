@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using LanroTra.Fridge.Magnet;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Inventory;
+using LanroTra.Systems.Levels.Events;
+using LanroTra.Systems.Mediation;
+using LanroTra.Systems.Publishing.RemoteConfig;
+using LanroTra.UI.Shop.Events;
+using UnityEngine;
+
+namespace LanroTra.Fridge
+{
+	/// <summary>
+	/// Shows the fridge magnets. When the skin shop is off in remote config it shows the default
+	/// set, otherwise the magnets the inventory owns.
+	/// </summary>
+	public class FridgeMagnetController : MonoBehaviour
+	{
+		[SerializeField] private List<MagnetDataContainer> allMagnets;
+		[SerializeField] private List<MagnetDataContainer> defaultMagnets;
+
+		private InventorySystem _inventorySystem;
+		private InventorySystem inventorySystem => _inventorySystem ??= Systems.Mediation.Systems.Get<InventorySystem>();
+		private RemoteConfigurationSystem _remoteConfigurationSystem;
+		private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= Systems.Mediation.Systems.Get<RemoteConfigurationSystem>();
+		private bool IsSkinShopActive => remoteConfigurationSystem.GetBooleanValueOrDefault(RemoteConfigKeys.IsSkinShopActive);
+
+		private void OnEnable()
+		{
+			EventSystem.Subscribe<LevelLoadedEvent>(OnLevelLoaded);
+			EventSystem.Subscribe<MagnetChangeEvent>(OnMagnetChange);
+		}
+
+		private void OnDisable()
+		{
+			EventSystem.Unsubscribe<LevelLoadedEvent>(OnLevelLoaded);
+			EventSystem.Unsubscribe<MagnetChangeEvent>(OnMagnetChange);
+		}
+
+		private void OnLevelLoaded(LevelLoadedEvent obj)
+		{
+			SetMagnets();
+		}
+
+		private void OnMagnetChange(MagnetChangeEvent obj)
+		{
+			SetMagnets();
+		}
+
+		public void SetMagnets()
+		{
+			// With the shop off, all magnets are hidden before the defaults are shown. A default
+			// that is also listed in allMagnets therefore ends up visible.
+			if (IsSkinShopActive == false)
+			{
+				for (int i = 0; i < allMagnets.Count; i++)
+				{
+					allMagnets[i].gameObject.SetActive(false);
+				}
+
+				for (int i = 0; i < defaultMagnets.Count; i++)
+				{
+					defaultMagnets[i].gameObject.SetActive(true);
+				}
+				return;
+			}
+			// Each magnet's visibility follows ownership of its id. defaultMagnets are left as
+			// they are on this path.
+			for (int i = 0; i < allMagnets.Count; i++)
+			{
+				if (inventorySystem.HasMagnet(allMagnets[i].MagnetData.Id))
+				{
+					allMagnets[i].gameObject.SetActive(true);
+					continue;
+				}
+				allMagnets[i].gameObject.SetActive(false);
+			}
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using LanroTra.Systems.EventSystem;
+
+namespace LanroTra.Grid.Events
+{
+    public class LevelIsNotWinnableEvent : CustomEvent
+    {
+        #region Static Methods
+
+        /// <summary>
+        /// Carries no data; LevelGridManager publishes it with a plain constructor instead of
+        /// Create.
+        /// </summary>
+        public static LevelIsNotWinnableEvent Create()
+        {
+            var initEvent = CreateEvent<LevelIsNotWinnableEvent>();
+
+            return initEvent;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,21 @@
+using LanroTra.Systems.EventSystem;
+
+namespace LanroTra.InputControl.Events
+{
+    public class ResetGridEvent : CustomEvent
+    {
+        #region Static Methods
+
+        /// <summary>
+        /// Carries no data; the event type alone is the signal to subscribers.
+        /// </summary>
+        public static ResetGridEvent Create()
+        {
+            var resetGridEvent = CreateEvent<ResetGridEvent>();
+
+            return resetGridEvent;
+        }
+
+        #endregion
+    }
+}

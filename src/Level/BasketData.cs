@@ -1,0 +1,31 @@
+using LanroTra.Baskets.Pool;
+using UnityEngine;
+
+namespace LanroTra.Level
+{
+    [System.Serializable]
+    public struct BasketData
+    {
+        public GameObject BasketPrefab;
+        public BasketObject BasketObject;
+        public int CorrespondingObjectLevelCount;
+        public Vector3Int GridSize;
+        public bool IsRewarded;
+
+        /// <summary>
+        /// Parameter order differs from field order: grid size comes before the level count.
+        /// </summary>
+        public BasketData(GameObject basketPrefab,
+                          BasketObject basketObject,
+                          Vector3Int gridSize,
+                          int correspondingObjectLevelCount,
+                          bool isRewarded)
+        {
+            BasketPrefab = basketPrefab;
+            BasketObject = basketObject;
+            GridSize = gridSize;
+            CorrespondingObjectLevelCount = correspondingObjectLevelCount;
+            IsRewarded = isRewarded;
+        }
+    }
+}

@@ -1,0 +1,475 @@
+using DG.Tweening;
+using LanroTra.Baskets;
+using LanroTra.Baskets.Animation;
+using LanroTra.Baskets.Pool;
+using LanroTra.Baskets.UIBasket;
+using LanroTra.Level.Events;
+using LanroTra.Systems;
+using LanroTra.Systems.ChestSystem;
+using LanroTra.Systems.GameStates;
+using LanroTra.Systems.GameStates.Events;
+using LanroTra.Systems.Levels;
+using LanroTra.Systems.Levels.Data;
+using LanroTra.Systems.Levels.Events;
+using LanroTra.Systems.Levels.Managers;
+using LanroTra.Systems.ObjectPool.DataStructure;
+using LanroTra.Systems.Publishing.RemoteConfig;
+using LanroTra.UI.ChestRoom.Events;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using LeanPool = Lean.Pool.LeanPool;
+using IEnumerator = System.Collections.IEnumerator;
+using Random = UnityEngine.Random;
+
+namespace LanroTra.Level
+{
+    [Serializable]
+    public struct ObjectGridData
+    {
+        public Vector3 GridSize;
+
+        public ObjectGridData(Vector3 gridSize)
+        {
+            GridSize = gridSize;
+        }
+    }
+
+    /// <summary>
+    /// Builds a level's baskets and boxes from LevelData, tears them down on unload, and routes a
+    /// win through the chest room before LevelWinEvent goes out.
+    /// </summary>
+    public class LevelManager : LevelDataSpawnController
+    {
+        [SerializeField] private BasketManager basketManager;
+        [SerializeField] private Vector3 cameraPos;
+        
+        [SerializeField] private ObjectDatas objectDatas;
+        [SerializeField] private ObjectDatas bonusObjectDatas;
+        
+        private GameObject levelPrefab;
+        
+        
+        private List<GameObject> baseBoxGrids;
+        private List<BasketController> basketControllers;
+        private List<BasketController> forcedBaskets;
+        private List<BasketObject> basketObjects;
+        private List<ObjectType> spawnedTypes;
+        private List<int> ids;
+
+        private Dictionary<BasketData, int> InLevelIDs;
+
+        private BasketController basketController;
+        private int loopCount;
+
+        private LevelData currentLevelData;
+        
+        private LevelSystem _levelSystem;
+        private GroceryShopSystem _groceryShopSystem;
+        private RemoteConfigurationSystem _remoteConfigurationSystem;
+        private ChestRoomSystem _chestRoomSystem;
+        private UIBasketGridController _uIBasketGridController;
+        
+        /// <summary>
+        /// These getters look each system up once and cache it; Unity's bool conversion also
+        /// repeats the lookup if the cached object has been destroyed.
+        /// </summary>
+        private LevelSystem levelSystem => _levelSystem ? _levelSystem : _levelSystem = Systems.Systems.GetInstance<LevelSystem>();
+        private GroceryShopSystem groceryShopSystem => _groceryShopSystem ? _groceryShopSystem : _groceryShopSystem = Systems.Systems.GetInstance<GroceryShopSystem>();
+        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ? _remoteConfigurationSystem : _remoteConfigurationSystem = Systems.Systems.GetInstance<RemoteConfigurationSystem>();
+        private ChestRoomSystem chestRoomSystem => _chestRoomSystem ? _chestRoomSystem : _chestRoomSystem = Systems.Systems.GetInstance<ChestRoomSystem>();
+        private UIBasketGridController uIBasketGridController => _uIBasketGridController ? _uIBasketGridController : _uIBasketGridController = Systems.Systems.GetInstance<Systems.Systems.InGameInstaller>().GetUIBasketGridController;
+        
+        private bool isUIBasketActive => Systems.Systems.GetDataSystemToData<UIBasketGridDataSystem>().HasShown;
+        
+        private bool isBonusLevelActivr => Systems.Systems.GetDataSystemToData<BonusLevelDataSystem>().BonusLevelActivated;
+
+        private void OnEnable()
+        {
+            // Entry 0 gets a cache of its own before the loop, which covers it again, so this list
+            // must hold at least one entry.
+            LeanPool.CreateCache<GameObject>(objectDatas.BasketObjects[0].VisualObj.gameObject);
+            for (int i = 0; i < objectDatas.BasketObjects.Count; i++)
+            {
+                LeanPool.CreateCache<GameObject>(objectDatas.BasketObjects[i].VisualObj.gameObject);
+            }
+            for (int i = 0; i < bonusObjectDatas.BasketObjects.Count; i++)
+            {
+                LeanPool.CreateCache<GameObject>(bonusObjectDatas.BasketObjects[i].VisualObj.gameObject);
+            }
+
+
+            // This overwrites any BasketManager set in the Inspector, and the camera position read
+            // next becomes the reset point used by SetToMiddle.
+            basketManager = FindObjectOfType<BasketManager>();
+            cameraPos = Camera.main.transform.position;
+
+            basketControllers = new List<BasketController>();
+            forcedBaskets = new List<BasketController>();
+            spawnedTypes = new List<ObjectType>();
+            ids = new List<int>();
+
+            basketObjects = new List<BasketObject>();
+            baseBoxGrids = new List<GameObject>();
+
+            InLevelIDs = new Dictionary<BasketData, int>();
+            
+            // The subscriptions here are paired with the unsubscriptions in OnDisable, so each
+            // enable/disable cycle keeps exactly one handler per event.
+            EventSystem.Subscribe<GameWonEvent>(OnGameWon);
+            EventSystem.Subscribe<LevelUnloadedEvent>(OnLevelUnloaded);
+            EventSystem.Subscribe<ChestRoomClosedEvent>(OnChestRoomClosed);
+            
+        }
+
+        private void OnDisable()
+        {
+            // This returns every LeanPool clone to its pool, including objects that other
+            // components spawned.
+            LeanPool.DespawnAll();
+            
+            EventSystem.Unsubscribe<GameWonEvent>(OnGameWon);
+            EventSystem.Unsubscribe<LevelUnloadedEvent>(OnLevelUnloaded);
+            EventSystem.Unsubscribe<ChestRoomClosedEvent>(OnChestRoomClosed);
+        }
+
+        public override void Spawn(LevelData data)
+        {
+            
+            // The controller list is cleared first, and LevelLoadUIGridEvent is published last, so
+            // the UI grid receives the complete list for this level only.
+            basketControllers.Clear();
+            
+            basketObjects = BasketObjectGenerator.GenerateObjects(data, bonusObjectDatas, objectDatas);
+            currentLevelData = data;
+            
+            SpawnBaskets(data);
+
+            if (data.LevelType == LevelType.StandartLevel)
+            {
+                SpawnBoxes(data.CoopSystemData.BoxDatas);
+            }
+            
+            SetToMiddle();
+
+            // The score trigger value is 0 when the player has bonus baskets and 1 otherwise.
+            ScoreController.instance.Trigger(ScoreTrigger.LevelWin, Player.instance.bonusBasketCount > 0 ? 0 : 1);
+            
+            EventSystem.Publish(LevelLoadUIGridEvent.Create(basketControllers));         
+        }
+        
+        public override void Desapwn()
+        {
+
+            DespawnBaskets();
+            
+            // Boxes are hidden only on standard levels, which mirrors Spawn; the check reads
+            // currentLevelData, so Spawn must have run first.
+            if (currentLevelData.LevelType == LevelType.StandartLevel)
+            {
+                DepspawnBoxes();
+            }
+        }
+  
+        private void SpawnBoxes(List<BoxData> boxDatas)
+        {
+            baseBoxGrids = BoxGenerator.GenerateLevelBox(boxDatas, transform);
+        }
+
+        private void DepspawnBoxes()
+        {
+            baseBoxGrids.ForEach(item =>
+            {
+                item.GetComponent<Box.Box>().HideBox();
+            });
+        }
+        
+        /// <summary>
+        /// Forced baskets of the first identifier with forceCount &gt; 0 are built first and kept
+        /// out of basketControllers; every other BasketData gets a forced or randomly picked object
+        /// that fits its SpawnLimit.
+        /// </summary>
+        private void SpawnBaskets(LevelData data)
+        {
+            // Only the first identifier with a positive forceCount counts; if none exists, forceId
+            // is null and no basket gets skipped.
+            string forceId = data.CoopSystemData.ForcedBasketIdentifiers.Find(id => id.forceCount > 0)
+                ?.identifier.name;
+
+            if (!string.IsNullOrEmpty(forceId))
+            {
+                // FindBasketObject records ids and InLevelIDs as a side effect, so this must run
+                // before the loop that reads them through TryGetForcedBasket.
+                forcedBaskets = data.CoopSystemData.BasketDatas
+                    .Where(basketData => basketData.IdentifierData.IdentifierData.IdentifierName == forceId)
+                    .Select(basketData => FindBasketObject(data, basketData))
+                    .Where(basketObject => basketObject != null)
+                    .Select(basketObject => BasketController.Create(basketObject))
+                    .ToList();
+            }
+
+            for (int i = 0; i < data.CoopSystemData.BasketDatas.Count; i++)
+            {
+                BasketData basketData = data.CoopSystemData.BasketDatas[i];
+
+                if (string.IsNullOrEmpty(forceId) || basketData.IdentifierData.IdentifierData.IdentifierName != forceId)
+                {
+                    BasketObject generatedBasketObject = TryGetForcedBasket(basketData, basketObjects, out BasketObject forcedObject) ? forcedObject :
+                        basketObjects.Where(item => IsInSameSize(item, basketData.SpawnLimit) && item.BasketObjectType == basketData.BasketObjectType && basketData.ForcedObjectType != item.ObjectType && basketData.IdentifierData.Identifier != item.Identifier).Select(item => item).ToList().RandomPick();
+
+                    // If no candidate fits, this is only logged; BasketController.Create still
+                    // receives null.
+                    if (generatedBasketObject == null)
+                        Debug.Log(basketData.ToString());
+
+                    basketController = BasketController.Create(generatedBasketObject);
+
+                    basketControllers.Add(basketController);
+                }
+            }
+            
+            // The two keys are kept distinct; ids also feeds TryGetForcedBasket and
+            // RandomNonRewardedBasket.
+            ids.Clear();
+            
+            int key1 = RandomKeyGenerator();
+            ids.Add(key1);
+            
+            int key2 = RandomKeyGenerator();
+            while ((ids.Contains(key2)))
+            {
+                key2 = RandomKeyGenerator();
+            }
+            
+            ids.Add(key2);
+
+            if (data.LevelType == LevelType.StandartLevel)
+            {
+                // There are two row/column bonus baskets, each placed on a random object no larger
+                // than 5x2 or 2x5 with the grid's height.
+                basketController = BasketController.Create(bonusObjectDatas.BasketObjects.Find(item =>
+                    item.BasketObjectType == EBasketObjectType.OneRowColumn && item.ObjectType != ObjectType.Viewer).Init(key1), basketObjects
+                    .Where(item => IsInSameSize(item, new Vector3Int(5, 2, data.CoopSystemData.GridData.GridSize.y))).ToList().RandomPick());
+                basketControllers.Add(basketController);
+            
+                basketController = BasketController.Create(bonusObjectDatas.BasketObjects.Find(item =>
+                    item.BasketObjectType == EBasketObjectType.OneRowColumn && item.ObjectType != ObjectType.Viewer).Init(key2), basketObjects
+                    .Where(item => IsInSameSize(item, new Vector3Int(2, 5, data.CoopSystemData.GridData.GridSize.y))).ToList().RandomPick());
+                basketControllers.Add(basketController);
+            
+                // A resource basket is added only for resource types whose stock is at least the
+                // upgrade cost. These keys are not checked for duplicates, unlike key2.
+                foreach (ResourceType resourcesType in Enum.GetValues(typeof(ResourceType)))
+                {
+                    if(resourcesType == ResourceType.None || groceryShopSystem.GetResourceCount(resourcesType).Amount < groceryShopSystem.GetUpgradeRequiredCoin())
+                        continue;
+                
+                    key1 = RandomKeyGenerator();
+                    ids.Add(key1);
+                    
+                    basketController = BasketController.Create(
+                        bonusObjectDatas.BasketObjects.Find(item =>
+                            item.BasketObjectType == EBasketObjectType.Resource && item.ResourceType == resourcesType).Init(key1),
+                        basketObjects.Where(item => IsInSameSize(item, new Vector3Int(2, 2, data.CoopSystemData.GridData.GridSize.y))).ToList()
+                            .RandomPick());
+                
+                    basketControllers.Add(basketController);
+                }
+
+                // A random non-rewarded basket swaps places in the list with an ingredient basket,
+                // picked randomly from a distance-sorted list, and is then replaced by a Viewer
+                // basket on the same object.
+                if (IsRewardedBasketExist(data))
+                {
+                    BasketController nonRewardedBasket = RandomNonRewardedBasket();
+                    // When there is no non-rewarded basket, a random 2x2 ingredient object hosts
+                    // the viewer; the distance ordering below depends on that object being found.
+                    BasketObject nonRewardedBasketObject = nonRewardedBasket ? nonRewardedBasket.BasketObject : basketObjects
+                        .Where(item => IsInSameSize(item,new Vector3Int(2, 2, data.CoopSystemData.GridData.GridSize.y)) && item.BasketObjectType == EBasketObjectType.Ingredient).Select(item => item)
+                        .ToList().RandomPick();
+                    
+                    key2 = RandomKeyGenerator();
+                    while ((ids.Contains(key2)))
+                    {
+                        key2 = RandomKeyGenerator();
+                    }
+
+                    ids.Add(key2);
+                    BasketController viewerBasket = basketControllers.Where(item => item.BasketData.BasketObjectType == EBasketObjectType.Ingredient && item != nonRewardedBasket).OrderBy(item => Vector3.Distance(nonRewardedBasketObject.transform.position, item.BasketObjectTransform.position)).ToList()
+                        .RandomPick();
+
+                    if (viewerBasket != null && nonRewardedBasket != null)
+                    {
+                        int index1 = basketControllers.IndexOf(viewerBasket);
+                        int index2 = basketControllers.IndexOf(nonRewardedBasket);
+
+                        // Both baskets must be present for the swap, since IndexOf returns -1 for
+                        // a missing item.
+                        Swap(basketControllers, index1, index2);
+                    }
+                    
+                    if(nonRewardedBasket)
+                        nonRewardedBasket.Destroy();
+                    
+                    basketController = BasketController.Create(bonusObjectDatas.BasketObjects.Find(item => item.BasketObjectType == EBasketObjectType.Viewer).Init(key2), nonRewardedBasketObject);
+                    basketControllers.Add(basketController);
+                }
+            }
+        }
+        
+        private void DespawnBaskets()
+        {
+            // The movement sequence is cleared before any baskets are destroyed.
+            MovementAnimateSequence.Clear();
+            basketControllers.ForEach(item => item.Destroy());
+            basketObjects.ForEach(item => item.Destroy());
+            forcedBaskets.ForEach(item => item.Destroy());
+            baseBoxGrids.ForEach(item => item.Destroy());
+        }
+
+        /// <summary>
+        /// This resets the speed to 10 and, outside bonus levels, resets the camera; it then
+        /// chooses the queue index from the viewer's identifier on a Box6 bonus level, or otherwise
+        /// from the middle identifier.
+        /// </summary>
+        private void SetToMiddle()
+        {
+            basketManager.speed = 10f;
+            if(!isBonusLevelActivr) Camera.main.transform.position = cameraPos;
+
+            int middleKey = -1;
+
+            if (!currentLevelData.CoopSystemData.middleIdentifier.IsEmpty())
+            {
+                if (FindObjectOfType<Systems.Levels.Level>())
+                {
+                    // Only the first Level found is used.
+                    var data = FindObjectsOfType<Systems.Levels.Level>()[0].LevelData;
+                    middleKey = data.CoopSystemData.BasketDatas
+                        .Find(x => x.IdentifierData == currentLevelData.CoopSystemData.middleIdentifier).QueueKey;
+                    // Camera size and speed change only when the size actually differs and the
+                    // level is not a bonus level, so speed stays at 10 when the size already
+                    // matches.
+                    if (Camera.main.orthographicSize != data.CoopSystemData.middleCameraSize && !isBonusLevelActivr)
+                    {
+                        Camera.main.orthographicSize = data.CoopSystemData.middleCameraSize;
+                        basketManager.speed = data.CoopSystemData.basketSpeed;
+                    }
+                }
+            }
+
+            // The bonus branch expects a Viewer basket in basketControllers; Find returns null if
+            // there isn't one.
+            if(isBonusLevelActivr && basketControllers.Find(x => x.BasketData.BasketObjectType == EBasketObjectType.Viewer).BasketObject.ObjectType == ObjectType.Box6)
+                basketManager.QueueIndex = basketControllers.Find(x => x.BasketData.BasketObjectType == EBasketObjectType.Viewer).BasketObject.Identifier;
+            else if (middleKey != -1)
+                basketManager.QueueIndex = middleKey;
+        }
+        
+        /// <summary>
+        /// A mapping already recorded in InLevelIDs takes priority; after that, a forced type whose
+        /// identifier is in ids. Either branch returns true even when Find yields null.
+        /// </summary>
+        private bool TryGetForcedBasket(BasketData basketData, List<BasketObject> allObjects, out BasketObject forcedObject)
+        {
+            if (InLevelIDs.TryGetValue(basketData, out int value))
+            {
+                forcedObject = allObjects.Find(x => x.Identifier == value);
+                return true;
+            }
+
+            if (basketData.ForcedObjectType != ObjectType.None && ids.Contains(basketData.ForcedBasketIdentifier.identifier.identifier))
+            {
+                forcedObject = allObjects.Find(x => x.ObjectType == basketData.ForcedObjectType && x.Identifier == basketData.ForcedBasketIdentifier.identifier.identifier);
+                return true;
+            }
+
+            forcedObject = default;
+            return false;
+        }
+        
+        private BasketObject FindBasketObject(LevelData data, BasketData basketData)
+        {
+            // A pooled clone of the first prefab matching the forced type is reset and then
+            // initialised from basketData.
+            BasketObject obj = LeanPool.Spawn(objectDatas.BasketObjects.Find(x => x.ObjectType == basketData.ForcedObjectType));
+            obj.Refresh();
+            obj.Init(basketData);
+            
+            ids.Add(basketData.ForcedBasketIdentifier.identifier.identifier);
+            // Dictionary.Add throws if this BasketData has already been recorded.
+            InLevelIDs.Add(basketData, basketData.ForcedBasketIdentifier.identifier.identifier);
+            return obj;
+        }
+        
+        /// <summary>
+        /// Despite the name, this is a fits-within check on all three axes: 2x2x3 fits 5x2x3, but
+        /// 2x5x3 does not.
+        /// </summary>
+        private bool IsInSameSize(BasketObject basketObject, Vector3Int size)
+        {
+            return (basketObject.GridData.GridSize.x <= size.x && basketObject.GridData.GridSize.y <= size.y &&
+                    basketObject.GridData.GridSize.z <= size.z);
+        }
+
+        private void OnGameWon(GameWonEvent obj)
+        {
+            StartCoroutine(GameWonSquence());
+        }
+
+        private void OnLevelUnloaded(LevelUnloadedEvent obj)
+        {
+            Systems.Systems.GetDataSystemToData<UITimerDataSystem>().ResetTimer();
+            
+            forcedBaskets.Clear();
+            Desapwn();
+        }
+
+        private IEnumerator GameWonSquence()
+        {
+            // The two waits add up to 1.75 s before the chest room check.
+            yield return new WaitForSeconds(1f);
+
+            yield return new WaitForSeconds(0.75f);
+            
+            chestRoomSystem.CheckIsCanAndProceedToChestRoom(currentLevelData.CoopSystemData.LevelID);
+        }
+        
+        private void OnChestRoomClosed(ChestRoomClosedEvent obj)
+        {
+            EventSystem.Publish(LevelWinEvent.Create());
+        }
+
+        public void Swap(List<BasketController> basketList, int indexA, int indexB)
+        {
+            (basketList[indexA], basketList[indexB]) = (basketList[indexB], basketList[indexA]);
+        }
+
+        /// <summary>
+        /// Keys fall in 1..665, since the upper bound is exclusive for ints.
+        /// </summary>
+        private int RandomKeyGenerator()
+        {
+            return Random.Range(1, 666);
+        }
+        
+        /// <summary>
+        /// This is true only when a rewarded identifier is set (&gt; 0) and it matches the first
+        /// ingredient basket in the UI grid data.
+        /// </summary>
+        private bool IsRewardedBasketExist(LevelData data) =>
+            data.CoopSystemData.RewardedBasketIdentifier.identifier.identifier > 0 &&
+            Systems.Systems.GetDataSystemToData<UIBasketGridDataSystem>().BasketData.Find(x => x.BasketData.BasketObjectType == EBasketObjectType.Ingredient).BasketObject.Identifier ==
+            data.CoopSystemData.RewardedBasketIdentifier.identifier.identifier;
+
+        /// <summary>
+        /// This returns the first UI-grid ingredient basket whose identifier is in ids, or null if
+        /// none is.
+        /// </summary>
+        private BasketController RandomNonRewardedBasket() =>
+            Systems.Systems.GetDataSystemToData<UIBasketGridDataSystem>().BasketData.FindAll(x => x.BasketData.BasketObjectType == EBasketObjectType.Ingredient)
+                .Find(x => ids.Contains(x.BasketObject.Identifier));
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace LanroTra.Settings
+{
+	public class SettingsPanel : MonoBehaviour
+	{
+		/// <summary>
+		/// The leading underscore marks a handler meant for a UI event binding.
+		/// </summary>
+		public void _OpenSettingsPopUp()
+		{
+			
+		}
+	}
+}

@@ -1,0 +1,108 @@
+using UnityEngine;
+using UnityEngine.Audio;
+
+namespace LanroTra.Systems.AudioSystems
+{
+    /// <summary>
+    /// Wraps a single AudioSource that is reused for each play, with settings re-applied on every
+    /// call.
+    /// </summary>
+    public class StaticAudioSource<TListenableData> where TListenableData : IListenableData
+    {
+        private AudioSource audioSource;
+        private AudioMixerGroup audioMixerGroup;
+
+        public AudioSource AudioSource => audioSource;
+
+        public void CreateSource()
+        {
+            // The object is created without a parent, so it lives in the active scene.
+            var gameObject = CreateAudioSourceGameObject();
+            SetAudioSource(gameObject);
+        }
+
+        public void Play(IListenableData listenableData, bool playOneShot = true)
+        {
+            // Plays are silently dropped until CreateSource has run or while the source is
+            // disabled.
+            if (!audioSource || !audioSource.enabled)
+            {
+                return;
+            }
+
+            SetSourceToListenableData(listenableData);
+
+            if (playOneShot)
+            {
+                // PlayOneShot lets overlapping plays stack and ignores loop; Play restarts the
+                // clip and honours loop.
+                audioSource.PlayOneShot(audioSource.clip);
+            }
+            else
+            {
+                audioSource.Play();
+            }
+        }
+
+        private void SetSourceToListenableData(IListenableData listenableData)
+        {
+            if (audioSource == null || !audioSource.enabled)
+            {
+                return;
+            }
+
+            audioSource.clip = listenableData.AudioClip;
+
+            audioSource.priority = listenableData.AudioableData.Priority;
+            audioSource.loop = listenableData.IsLoop;
+            // A fixed volume overrides the asset volume when IsFixedVolume is set.
+            audioSource.volume = listenableData.IsFixedVolume
+                ? listenableData.FixedVolume
+                : listenableData.AudioableData.Volume;
+
+            audioSource.pitch = listenableData.AudioableData.Pitch;
+            audioSource.panStereo = listenableData.AudioableData.StereoPan;
+            audioSource.spatialBlend = listenableData.AudioableData.SpatialBlend;
+            audioSource.reverbZoneMix = listenableData.AudioableData.ReverbZoneMix;
+            audioSource.mute = listenableData.IsDisabled;
+            audioSource.dopplerLevel = listenableData.AudioableData.ThreeDSoundSettings.DopplerLevel;
+            audioSource.spread = listenableData.AudioableData.ThreeDSoundSettings.Spread;
+            audioSource.rolloffMode = listenableData.AudioableData.ThreeDSoundSettings.VolumeRolloff;
+            audioSource.minDistance = listenableData.AudioableData.ThreeDSoundSettings.DistanceMin;
+            audioSource.maxDistance = listenableData.AudioableData.ThreeDSoundSettings.DistanceMax;
+
+            // The custom rolloff curve is applied only when the source does not ignore listener
+            // volume and the rolloff mode is Custom.
+            if (!audioSource.ignoreListenerVolume)
+            {
+                if (audioSource.rolloffMode == AudioRolloffMode.Custom)
+                {
+                    audioSource.SetCustomCurve(AudioSourceCurveType.CustomRolloff,
+                        listenableData.AudioableData.ThreeDSoundSettings.DistanceCurve);
+                }
+            }
+        }
+
+        private GameObject CreateAudioSourceGameObject()
+        {
+            var gameObject = new GameObject("AudioSource");
+            var audioSource = gameObject.AddComponent<AudioSource>();
+
+            audioSource.loop = false;
+            // All effect, listener-effect and reverb-zone processing is bypassed, so reverbZoneMix
+            // has no audible effect on this source.
+            audioSource.bypassEffects = true;
+            audioSource.bypassListenerEffects = true;
+            audioSource.bypassReverbZones = true;
+            audioSource.playOnAwake = false;
+
+
+            return gameObject;
+        }
+
+        private void SetAudioSource(GameObject gameObject)
+        {
+            audioSource = gameObject.GetComponent<AudioSource>();
+        }
+    }
+}

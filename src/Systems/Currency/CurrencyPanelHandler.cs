@@ -1,0 +1,224 @@
+using LanroTra.Patterns;
+using TMPro;
+using LanroTra.Systems.Taptic;
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+using LanroTra.Systems.Levels.Events;
+using System;
+using LanroTra.Systems.AudioSystems.SoundSystem.Events;
+using LanroTra.Systems.AudioSystems.SoundSystem;
+using LanroTra.Systems.GameStates.Events;
+using LanroTra.UI.Shop.Events;
+using LanroTra.UI.Events;
+using LanroTra.Systems.Currency.Events;
+
+namespace LanroTra.Systems.Currency
+{
+	/// <summary>
+	/// Shows one currency's balance with a counting animation, answers affordability checks and
+	/// applies spends for that currency only.
+	/// </summary>
+	public class CurrencyPanelHandler : MonoBehaviour
+	{
+		[SerializeField]
+		private CurrencyData currencyData;
+
+		[SerializeField]
+		private TextMeshProUGUI currencyText;
+
+		[SerializeField]
+		private Image currencyImage;
+
+		[SerializeField]
+		private Image barfillImage;
+
+		private Sound sound;
+		private Coroutine currentRoutine;
+		private double shownCurrency;
+		private double animatingCurrency;
+
+		private bool isInitialized;
+
+		private CanvasGroup _canvasGroup;
+		private CanvasGroup canvasGroup => _canvasGroup ??= GetComponent<CanvasGroup>();
+
+		private void OnEnable()
+		{
+			// The first enable snaps the text to the saved balance; later enables keep the last
+			// shown value and only re-subscribe.
+			if (!isInitialized)
+			{
+				OnVisibleCurrencyUpdate(currencyData.Currency, true);
+				isInitialized = true;
+			}
+			ListenEvents();
+		}
+
+		private void OnDisable()
+		{
+			RemoveEventListeners();
+		}
+
+		#region INITIALIZE
+		private void ListenEvents()
+        {
+			// Flow listeners are attached only for tracked currencies, so untracked flow updates
+			// never reach onComplete and never change the balance.
+			if (currencyData.WillTrackFlow)
+			{
+				currencyData.OnCurrencyUpdateFlow += OnCurrencyUpdateFlow;
+				currencyData.OnCurrencyUpdateFlowRect += OnCurrencyUpdateFlow;
+			}
+			currencyData.OnVisibleCurrencyUpdate += OnVisibleCurrencyUpdate;
+
+			LevelUnloadSignal.AddListener(OnLevelUnloaded);
+			ShopWindowOpenedSignal.AddListener(OnshopWindowsOpened);
+			ShopWindowClosedSignal.AddListener(OnShopClosed);
+			GamePlayingSignal.AddListener(OnGamePlayingEvent);
+			GamePlayingEndSignal.AddListener(OnGamePlayingEndEvent);
+			IsCurrencyEnoughSignal.AddListener(OnIsCurrencyEnoughEvent);
+			CurrencySpentSignal.AddListener(OnCurrencySpent);
+		}
+
+        private void RemoveEventListeners()
+        {
+			// Must match the subscribe condition; changing WillTrackFlow while enabled leaves a
+			// handler attached.
+			if (currencyData.WillTrackFlow)
+			{
+				currencyData.OnCurrencyUpdateFlow -= OnCurrencyUpdateFlow;
+				currencyData.OnCurrencyUpdateFlowRect -= OnCurrencyUpdateFlow;
+			}
+			currencyData.OnVisibleCurrencyUpdate -= OnVisibleCurrencyUpdate;
+
+			LevelUnloadSignal.RemoveListener(OnLevelUnloaded);
+			ShopWindowOpenedSignal.RemoveListener(OnshopWindowsOpened);
+			ShopWindowClosedSignal.RemoveListener(OnShopClosed);
+			GamePlayingSignal.RemoveListener(OnGamePlayingEvent);
+			GamePlayingEndSignal.RemoveListener(OnGamePlayingEndEvent);
+			IsCurrencyEnoughSignal.RemoveListener(OnIsCurrencyEnoughEvent);
+			CurrencySpentSignal.RemoveListener(OnCurrencySpent);
+		}
+
+		private void OnLevelUnloaded(LevelUnloadedEvent obj) => this.EnsureHide();
+
+		#endregion
+
+		#region EVENTS
+
+		private void OnshopWindowsOpened(ShopWindowOpenedEvent obj) => this.EnsureHide();
+
+		private void OnShopClosed(ShopWindowClosedEvent obj) => this.EnsureShow();
+
+		private void OnGamePlayingEvent(GamePlayingEvent gamePlaying) => this.EnsureHide();
+
+		private void OnGamePlayingEndEvent(GamePlayingEndEvent gamePlayingEndEvent) => this.EnsureShow();
+
+		private void OnIsCurrencyEnoughEvent(IsCurrencyEnoughEvent isCurrencyEnoughEvent)
+		{
+			if (isCurrencyEnoughEvent.SoftCurrencyData != currencyData) 
+				return;
+
+			// Counts the in-flight animation delta, so a check during the count-up sees the target
+			// balance. Example: shown 40, animating 60, target 100 gives true.
+			if (animatingCurrency + shownCurrency < isCurrencyEnoughEvent.TargetAmount)
+				isCurrencyEnoughEvent.Callback(false);
+			else
+				isCurrencyEnoughEvent.Callback(true);
+		}
+
+		private void OnCurrencySpent(CurrencySpentEvent currencySpentEvent)
+        {
+			if (currencySpentEvent.SoftCurrencyData != currencyData)
+				return;
+
+			// A negative amount is only logged; it still goes through and raises the balance.
+			if (currencySpentEvent.currencyAmount < 0)
+				Debug.LogError("Amount must be positive.");
+
+			currencyData.AddCurrency(-currencySpentEvent.currencyAmount);
+		}
+
+		private void OnCurrencyUpdateFlow(double currency, Vector2 from, Action onComplete)
+		{
+			// MUST call onComplete.
+			onComplete?.Invoke();
+		}
+
+		private void OnCurrencyUpdateFlow(double currency, RectTransform rectTransform, Action onComplete)
+		{
+			// MUST call onComplete.
+			onComplete?.Invoke();
+		}
+		private void OnReach(double? amount)
+		{
+			if (amount.HasValue)
+			{
+				currencyData.AddCurrency(amount.Value);
+			}
+		}
+
+		private void OnCurrencyUpdate(double currency)
+		{
+			currencyData.SetCurrency(currency);
+		}
+
+		// Animate but does not change currency 
+		private void OnVisibleCurrencyUpdate(double currency, bool isInstant)
+		{
+			// Restarting from the current shownCurrency keeps the count continuous when updates
+			// overlap.
+			if (currentRoutine != null)
+				StopCoroutine(currentRoutine);
+			if (isInstant)
+			{
+				currencyText.text = currency.ToString();
+				shownCurrency = currency;
+				animatingCurrency = 0;
+			}
+			else
+			{
+				currentRoutine = StartCoroutine(CurrencyUpdateRoutine(currency));
+			}
+		}
+
+		private IEnumerator CurrencyUpdateRoutine(double targetCurrency)
+		{
+			// Example: from 40 to 100, halfway (0.25 s) shows 70 with 30 left animating.
+			double startCurrency = shownCurrency;
+			double difference = targetCurrency - startCurrency;
+			float elapsed = 0f;
+			float duration = 0.5f;
+
+			animatingCurrency = difference;
+
+			while (elapsed < duration)
+			{
+				elapsed += Time.deltaTime;
+				// Clamp01 stops overshoot when the last frame's deltaTime passes the duration.
+				shownCurrency = startCurrency + difference * Mathf.Clamp01(elapsed / duration);
+				animatingCurrency = targetCurrency - shownCurrency;
+				currencyText.text = Math.Round(shownCurrency).ToString();
+				yield return null;
+			}
+
+			shownCurrency = targetCurrency;
+			animatingCurrency = 0;
+			currencyText.text = targetCurrency.ToString();
+			currentRoutine = null;
+		}
+		#endregion
+
+		public RectTransform GetTextTransform() => currencyText.rectTransform;
+
+		public void SetCanvasGroup(int alpha)
+		{
+			// Only 2 makes the panel visible; any other value hides it.
+			if (alpha == 2)
+				canvasGroup.alpha = 1f;
+			else
+				canvasGroup.alpha = 0f;
+		}
+	}
+}

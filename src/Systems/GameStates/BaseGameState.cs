@@ -1,0 +1,38 @@
+using System;
+using UnityEngine;
+
+namespace LanroTra.Systems.GameStates
+{
+    public abstract class BaseGameState : ScriptableObject
+    {
+        public float DelayForNextState => delayForNextState;
+        public bool IsStateActive => isStateActive;
+
+        [SerializeField] protected float delayForNextState;
+
+        [NonSerialized] protected bool isStateActive;
+
+        public void StartState()
+        {
+            isStateActive = true;
+            OnStateStart();
+            InvokeStateStartEvent();
+        }
+
+        public void StopState()
+        {
+            isStateActive = false;
+            OnStateStop();
+        }
+
+        protected abstract void InvokeStateStartEvent();
+
+        protected virtual void OnStateStart()
+        {
+        }
+
+        protected virtual void OnStateStop()
+        {
+        }
+    }
+}

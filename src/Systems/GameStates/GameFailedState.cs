@@ -1,0 +1,27 @@
+using LanroTra.Core;
+using LanroTra.Systems.Levels.Events;
+using UnityEngine;
+
+namespace LanroTra.Systems.GameStates
+{
+    /// <summary>
+    /// Raises GameFailedEvent when the state starts; FailGame raises its own GameFailedEvent too,
+    /// so a listener may receive two.
+    /// </summary>
+    [CreateAssetMenu(fileName = "Game Failed State", menuName = "Systems/Game States/Game Failed State")]
+    public class GameFailedState : BaseGameState
+    {
+        protected override void InvokeStateStartEvent()
+        {
+            this.RaiseEvent(new GameFailedEvent());
+        }
+
+        protected override void OnStateStart()
+        {
+        }
+
+        protected override void OnStateStop()
+        {
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using LanroTra.Core;
+using LanroTra.Systems.Levels.Events;
+using UnityEngine;
+
+namespace LanroTra.Systems.GameStates
+{
+    /// <summary>
+    /// Entry stage; the system enters it instantly at Initialize and again one second after every
+    /// win or loss.
+    /// </summary>
+    [CreateAssetMenu(fileName = "Game Initial State", menuName = "Systems/Game States/Game Initial State")]
+    public class GameInitialState : BaseGameState
+    {
+        protected override void InvokeStateStartEvent()
+        {
+            this.RaiseEvent(new GameInitialStateEvent());
+        }
+
+        protected override void OnStateStart()
+        {
+        }
+
+        protected override void OnStateStop()
+        {
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using LanroTra.Core;
+using LanroTra.Systems.Levels.Events;
+using UnityEngine;
+
+namespace LanroTra.Systems.GameStates
+{
+    /// <summary>
+    /// Playing stage, entered by StartGame and ResumeGame; both go through MoveToState, so entry
+    /// happens a frame later.
+    /// </summary>
+    [CreateAssetMenu(fileName = "Game Playing State", menuName = "Systems/Game States/Game Playing State")]
+    public class GamePlayingState : BaseGameState
+    {
+        protected override void InvokeStateStartEvent()
+        {
+            this.RaiseEvent(new GamePlayingEvent());
+        }
+
+        protected override void OnStateStart()
+        {
+        }
+
+        protected override void OnStateStop()
+        {
+        }
+    }
+}

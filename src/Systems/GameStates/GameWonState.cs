@@ -1,0 +1,27 @@
+using LanroTra.Core;
+using LanroTra.Systems.Levels.Events;
+using UnityEngine;
+
+namespace LanroTra.Systems.GameStates
+{
+    /// <summary>
+    /// Raises GameWonEvent on start; WinGame raises the same event directly, so listeners may see
+    /// it twice.
+    /// </summary>
+    [CreateAssetMenu(fileName = "Game Won State", menuName = "Systems/Game States/Game Won State")]
+    public class GameWonState : BaseGameState
+    {
+        protected override void InvokeStateStartEvent()
+        {
+            this.RaiseEvent(new GameWonEvent());
+        }
+
+        protected override void OnStateStart()
+        {
+        }
+
+        protected override void OnStateStop()
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+
+
+namespace LanroTra.Systems.Levels
+{
+    public interface ILevel
+    {
+        #region Properties
+
+        /// <summary>
+        /// Gives a System.Type rather than an instance of the controller.
+        /// </summary>
+        public Type LevelControllerType { get; }
+        public string ID { get; set; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,25 @@
+using System.Collections;
+
+namespace LanroTra.Systems.Levels
+{
+    public interface ILevelController
+    {
+        #region Functions
+
+        #region Public Functions
+        public void LoadLevel(ILevel iLevel, ILevelController iPreviousLevelController);
+        /// <summary>
+        /// These are iterator methods, so nothing runs until enumerated, e.g. through
+        /// StartCoroutine.
+        /// </summary>
+        public IEnumerator LoadLevelAssetsAndConfiguration();
+        public IEnumerator UnLoadLevelAssetsAndConfiguration();
+        #endregion
+
+        #region Subclass Functions
+
+        #endregion
+
+        #endregion
+    }
+}

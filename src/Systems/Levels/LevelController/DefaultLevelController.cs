@@ -1,0 +1,47 @@
+using System.Collections;
+using System.Collections.Generic;
+using LanroTra.Systems.Levels.Data;
+using LanroTra.Systems.Levels.Managers;
+using UnityEngine;
+
+namespace LanroTra.Systems.Levels.LevelController
+{
+    public partial class DefaultLevelController : BaseLevelController<LevelData> 
+    {
+        private ISpawnManager<LevelData>[] _spawnControllers;
+
+        /// <summary>
+        /// Built on first access and cached, so later reads reuse the same array.
+        /// </summary>
+        private ISpawnManager<LevelData>[] spawnControllers =>
+            _spawnControllers ?? ( _spawnControllers = GetSpawnControllers() );
+
+        protected override void Initialize ( )
+        {
+            GetSpawnControllers ( );
+
+            var initTask = LoadLevelAssetsAndConfiguration ( );
+
+            while ( !initTask.MoveNext ( ) )
+            {
+                print ( "Iterating..." );
+            }
+        }
+
+        public override IEnumerator LoadLevelAssetsAndConfiguration ( )
+        {
+            // The array is indexed by the SpawnType value, so its order must match that enum.
+            // Under a coroutine runner, yielding the nested enumerator waits until the load
+            // finishes.
+            yield return spawnControllers[ ( int ) SpawnType.Level ].LoadKeyedAssets ( );
+        }
+
+        public override IEnumerator UnLoadLevelAssetsAndConfiguration ( )
+        {
+            // The log below runs only after the unload enumerator has completed.
+            yield return spawnControllers[ ( int ) SpawnType.Level ].UnLoadGameObject ( );
+
+            Debug.Log ( "Level has been unloaded" );
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Tweens;
+using UnityEngine.SceneManagement;
+
+namespace LanroTra.Systems.Scenes.Events
+{
+    public class GameSceneLoadedEvent : CustomEvent
+    {
+        public Scene Scene { get; private set; }
+
+        /// <summary>
+        /// Takes the instance from EventSystemPool instead of constructing it, then sets the scene
+        /// on it.
+        /// </summary>
+        public static GameSceneLoadedEvent Create(Scene scene)
+        {
+            GameSceneLoadedEvent loadedEvent = EventSystemPool.Instance.Create<GameSceneLoadedEvent>();
+            loadedEvent.Scene = scene;
+            return loadedEvent;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Tweens;
+using UnityEngine.SceneManagement;
+
+namespace LanroTra.Systems.Scenes.Events
+{
+    public class SceneLoadedEvent : CustomEvent
+    {
+        public Scene Scene { get; private set; }
+
+        /// <summary>
+        /// Takes the instance from EventSystemPool instead of constructing it, then sets the scene
+        /// on it.
+        /// </summary>
+        public static SceneLoadedEvent Create(Scene scene)
+        {
+            SceneLoadedEvent loadedEvent = EventSystemPool.Instance.Create<SceneLoadedEvent>();
+            loadedEvent.Scene = scene;
+            return loadedEvent;
+        }
+    }
+}

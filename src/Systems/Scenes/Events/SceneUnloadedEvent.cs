@@ -1,0 +1,22 @@
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Tweens;
+using UnityEngine.SceneManagement;
+
+namespace LanroTra.Systems.Scenes.Events
+{
+    public class SceneUnloadedEvent : CustomEvent
+    {
+        public Scene Scene { get; private set; }
+
+        /// <summary>
+        /// Takes the instance from EventSystemPool instead of constructing it, then sets the scene
+        /// on it.
+        /// </summary>
+        public static SceneUnloadedEvent Create(Scene scene)
+        {
+            SceneUnloadedEvent loadedEvent = EventSystemPool.Instance.Create<SceneUnloadedEvent>();
+            loadedEvent.Scene = scene;
+            return loadedEvent;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using DG.Tweening;
+using LanroTra.Geolocation;
+using LanroTra.Managers;
+using System.Collections;
+using UnityEngine;
+
+namespace LanroTra.Systems.Windows.MainUIWindows
+{
+    /// <summary>
+    /// In-game screen; the appear and disappear steps each wait a single frame.
+    /// </summary>
+    public class GamePlayWindow : BaseWindow
+    {
+        protected override IEnumerator AppearProgress()
+        {
+            yield return null;
+        }
+        protected override IEnumerator DisappearProgress()
+        {
+            yield return null;
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using LanroTra.Systems.Events;
+using LanroTra.Systems.Stars;
+using LanroTra.Systems.Stars.Events;
+using LanroTra.Systems.Windows.Events;
+using LanroTra.UI;
+using LanroTra.UI.Events;
+using UnityEngine;
+
+namespace LanroTra.Systems.Windows.MainUIWindows
+{
+    /// <summary>
+    /// Main canvas that hides its panels while the shop is open and exposes the safe-area rect.
+    /// </summary>
+    public class StaticMainCanvas : BaseWindow
+    {
+        [SerializeField]
+        private RectTransform settingsPanel;
+        [SerializeField]
+        private RectTransform levelPanel;
+        [SerializeField]
+        private RectTransform zoningPanel;
+        [SerializeField]
+        private RectTransform noAdsButton;
+
+        [SerializeField]
+        private RectTransform shopButtonParent;
+
+        [SerializeField]
+        private RectTransform bannerBackground;
+
+        private RectTransform safeAreaTransform;
+        
+        public RectTransform SafeAreaRectTransform => safeAreaTransform;
+
+        protected override void Initialize()
+        {
+            // Requires a direct child named "Safe Area" with a RectTransform, otherwise
+            // initialization throws.
+            safeAreaTransform = transform.Find("Safe Area").GetComponent<RectTransform>();
+        }
+
+        private void OnEnable()
+        {
+            // Subscribed in OnEnable and removed in OnDisable so re-enabling never stacks
+            // duplicate handlers.
+            shopWindowOpenedEventChannel.Event += OnShopWindowOpened;
+            shopWindowClosedEventChannel.Event += OnShopWindowClosed;
+        }
+
+        private void OnDisable()
+        {
+            shopWindowOpenedEventChannel.Event -= OnShopWindowOpened;
+            shopWindowClosedEventChannel.Event -= OnShopWindowClosed;
+        }
+
+        private void OnShopWindowOpened(ShopWindowOpenedEvent obj)
+        {
+            // Every object hidden here must be shown again on close, so keep both lists in step.
+            settingsPanel.gameObject.SetActive(false);
+            bannerBackground.gameObject.SetActive(false);
+            zoningPanel.gameObject.SetActive(false);
+            levelPanel.gameObject.SetActive(false);
+
+            noAdsButton.gameObject.SetActive(false);
+        }
+
+        private void OnShopWindowClosed(ShopWindowClosedEvent obj)
+        {
+            settingsPanel.gameObject.SetActive(true);
+            bannerBackground.gameObject.SetActive(true);
+            zoningPanel.gameObject.SetActive(true);
+            levelPanel.gameObject.SetActive(true);
+            noAdsButton.gameObject.SetActive(true);
+        }
+    }
+}

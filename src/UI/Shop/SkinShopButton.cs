@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace LanroTra.UI.Shop;
+
+/// <summary>
+/// Opens the shop through the SkinShopWindow singleton, so that instance must exist.
+/// </summary>
+public class SkinShopButton : MonoBehaviour
+{
+    public void Open()
+    {
+        SkinShopWindow.Instance.OpenWindow();
+    }
+}

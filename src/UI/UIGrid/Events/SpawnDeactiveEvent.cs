@@ -1,0 +1,12 @@
+using LanroTra.Systems.EventSystem;
+
+namespace LanroTra.UI.UIGrid.Events
+{
+    /// <summary>
+    /// A signal with no payload, dispatched as soon as it is created.
+    /// </summary>
+    public class SpawnDeactiveEvent : CustomEvent
+    {
+        public static SpawnDeactiveEvent Create() => new SpawnDeactiveEvent().Dispatch();
+    }
+}

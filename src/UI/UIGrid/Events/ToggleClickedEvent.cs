@@ -1,0 +1,18 @@
+using LanroTra.Systems.EventSystem;
+using LanroTra.UI.UIGrid.TouchInput;
+
+namespace LanroTra.UI.UIGrid.Events
+{
+    /// <summary>
+    /// Raised for a toggled icon. UIGridManager decrements that icon's count in response.
+    /// </summary>
+    public class ToggleClickedEvent : CustomEvent
+    {
+        public UIGridObject UIGridObject { get; private set; }
+
+        public static ToggleClickedEvent Create(UIGridObject uiGridObject) => new ToggleClickedEvent()
+        {
+            UIGridObject = uiGridObject
+        }.Dispatch();
+    }
+}

@@ -1,0 +1,19 @@
+using LanroTra.Systems.EventSystem;
+using LanroTra.UI.UIGrid.TouchInput;
+
+namespace LanroTra.UI.UIGrid.Events
+{
+    /// <summary>
+    /// Asks the panel to drop an icon from its list and destroy its GameObject, without relaying
+    /// out the grid.
+    /// </summary>
+    public class UIGridRemovelEvent : CustomEvent
+    {
+        public UIGridObject UIGridObject;
+
+        public static UIGridRemovelEvent Create(UIGridObject uiGridObject) => new UIGridRemovelEvent()
+        {
+            UIGridObject = uiGridObject
+        }.Dispatch();
+    }
+}

@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using LanroTra.Systems.GameStates.Events;
+using LanroTra.Systems.Levels;
+using LanroTra.Systems.Levels.Events;
+using LanroTra.Systems.Publishing.RemoteConfig;
+using UnityEngine;
+using UnityEngine.UI;
+using Systems;
+
+namespace LanroTra.Zoning
+{
+    public class ZoningPanel : MonoBehaviour
+    {
+        CanvasGroup _canvasGroup;
+
+        /// <summary>
+        /// Requires a CanvasGroup on the same GameObject; fetched on first access and cached.
+        /// </summary>
+        private CanvasGroup canvasGroup => _canvasGroup ??= GetComponent<CanvasGroup>();
+
+        [SerializeField] Image currentZoneImage, nextZoneImage;
+
+        [SerializeField] List<ZoningLevel> zoningLevels;
+
+        [SerializeField, Space]
+        ZoningDataList zoningDataList;
+
+        LevelSystem _levelSystem;
+
+        LevelSystem levelSystem => _levelSystem ?? Systems.Systems.GetSystem<LevelSystem>();
+
+        private void OnEnable()
+        {
+        }
+
+        private void OnDisable()
+        {
+        }
+
+        private void OnGamePlayingEvent(GamePlayingEvent obj)
+        {
+        }
+
+        private void OnLevelLoadedEvent(LevelLoadedEvent obj)
+        {
+        }
+
+        private void SetValues()
+        {
+        }
+
+        /// <summary>
+        /// Visibility changes through alpha only. The GameObject stays active, so OnEnable and
+        /// OnDisable do not run on Show or Hide.
+        /// </summary>
+        public void Show()
+        {
+            canvasGroup.alpha = 1;
+            // Values are refreshed on every Show, so the panel reflects the current level when it
+            // appears.
+            SetValues();
+        }
+
+        public void Hide()
+        {
+            canvasGroup.alpha = 0;
+        }
+
+        public void SetZoning()
+        {
+        }
+    }
+}
