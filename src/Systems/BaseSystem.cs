@@ -11,8 +11,11 @@ namespace LanroTra.Systems
     {
         private bool isInitialized;
 
+        public static T Instance => Gybe.GetSystem<T>();
+
         protected void Awake()
         {
+            Init();
         }
 
         protected virtual void Start()
@@ -21,17 +24,15 @@ namespace LanroTra.Systems
 
         public void Init()
         {
-            SaveManager.OnPreSave += PreSave;
-            SaveManager.Instance.Save += Save;
-            SaveManager.Instance.PostLoad += PostLoad;
-            SaveManager.Instance.Load += Load;
+            Gybe.AddSystem<T>(this);
+            SaveSystem.Add(this);
 
-            SaveManager.Instance.Add(this);
-
-            // Initialize runs only while isInitialized is false; the save hooks above are added on
-            // every Init call.
+            // Initialize runs only while isInitialized is false.
             if (!isInitialized)
+            {
+                isInitialized = true;
                 Initialize();
+            }
         }
 
         public virtual void Initialize()
@@ -45,12 +46,9 @@ namespace LanroTra.Systems
 
         public virtual void DeInitialize()
         {
-            // Removes the same four handlers Init added, so a destroyed system gets no further
-            // save or load calls.
-            SaveManager.OnPreSave -= PreSave;
-            SaveManager.Instance.Save -= Save;
-            SaveManager.Instance.PostLoad -= PostLoad;
-            SaveManager.Instance.Load -= Load;
+            // Removes what Init added, so a destroyed system gets no further save or load calls.
+            SaveSystem.Remove(this);
+            Gybe.RemoveService<T>(this);
         }
 
         public void Load()

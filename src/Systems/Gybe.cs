@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LanroTra.Helpers.Extensions;
 using LanroTra.Utilities;
 using UnityEngine;
 
@@ -18,15 +17,18 @@ namespace LanroTra.Systems
 
         public static void AddSystem<T>(object service)
         {
+            systems[typeof(T)] = service;
         }
 
         public static T GetSystem<T>() where T : BaseSystem<T>
         {
-            return null;
+            return systems.TryGetValue(typeof(T), out object system) ? (T)system : null;
         }
 
         public static void RemoveService<T>(object service)
         {
+            if (systems.TryGetValue(typeof(T), out object system) && system == service)
+                systems.Remove(typeof(T));
         }
     }
 }

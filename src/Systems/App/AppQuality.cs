@@ -3,11 +3,12 @@ namespace LanroTra.Systems.App
     public enum AppQuality
     {
         /// <summary>
-        /// Low is 0 and the default. Members rise in declaration order, so comparisons like &gt;=
-        /// Medium follow that order.
+        /// LOW is 0 and the default. Members rise in declaration order, so comparisons like &gt;=
+        /// MEDIUM follow that order.
         /// </summary>
-        Low,
-        Medium,
-        High
+        VERYLOW = -1,
+        LOW,
+        MEDIUM,
+        HIGH
     }
 }

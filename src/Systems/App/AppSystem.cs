@@ -132,10 +132,9 @@ namespace LanroTra.Systems.App
 
         public void UnloadUnusedAssets()
         {
-            DevLog.Log(new LogIt.LogData(gameObject, Color.green)
-                .Message("GC cleanup might reduced for better performance. But there are no asset usage")
-                .Other("There are asset first loaded property inside different managers." +
-                       "Garbage adresses cleans but don't free up memory :("));
+            Debug.Log("GC cleanup might reduced for better performance. But there are no asset usage. " +
+                      "There are asset first loaded property inside different managers." +
+                      "Garbage adresses cleans but don't free up memory :(");
         }
     }
 }

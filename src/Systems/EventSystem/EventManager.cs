@@ -41,8 +41,8 @@ namespace LanroTra.Systems.EventSystem
             public static void Handle(EventType eventData)
             {
                 // Handlers run synchronously in registration order; with none registered, Send
-                // does nothing.
-                foreach (Action<EventType> handler in instance.handlers)
+                // does nothing. A copy is walked, so a handler may unregister during the send.
+                foreach (Action<EventType> handler in instance.handlers.ToArray())
                     handler(eventData);
             }
         }

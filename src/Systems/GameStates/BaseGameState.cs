@@ -7,8 +7,10 @@ namespace LanroTra.Systems.GameStates
     {
         public float DelayForNextState => delayForNextState;
         public bool IsStateActive => isStateActive;
+        public bool IsAddingToHistory => isAddingToHistory;
 
         [SerializeField] protected float delayForNextState;
+        [SerializeField] protected bool isAddingToHistory;
 
         [NonSerialized] protected bool isStateActive;
 

@@ -1,5 +1,5 @@
-using LanroTra.Core;
-using LanroTra.Systems.Levels.Events;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates.Events;
 using UnityEngine;
 
 namespace LanroTra.Systems.GameStates
@@ -13,7 +13,7 @@ namespace LanroTra.Systems.GameStates
     {
         protected override void InvokeStateStartEvent()
         {
-            this.RaiseEvent(new GameFailedEvent());
+            EventManager.Send(new GameFailedEvent());
         }
 
         protected override void OnStateStart()

@@ -1,5 +1,5 @@
-using LanroTra.Core;
-using LanroTra.Systems.Levels.Events;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates.Events;
 using MEC;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,7 +11,7 @@ namespace LanroTra.Systems.GameStates
     {
         protected override void InvokeStateStartEvent()
         {
-            this.RaiseEvent(new GameReadyEvent());
+            EventManager.Send(new GameReadyEvent());
         }
 
         protected override void OnStateStart()

@@ -1,9 +1,10 @@
-using LanroTra.Core;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.Levels.Events;
+using LanroTra.Systems.Save;
 using MEC;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 namespace LanroTra.Systems.GameStates
@@ -179,12 +180,12 @@ namespace LanroTra.Systems.GameStates
 
         private void RegisterToEvents()
         {
-            this.RegisterEvent<LevelLoadedEvent>(this.OnLevelLoaded);
+            EventManager.RegisterHandler<LevelLoadedEvent>(this.OnLevelLoaded);
         }
 
         private void UnregisterFromEvents()
         {
-            this.UnregisterEvent<LevelLoadedEvent>(this.OnLevelLoaded);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(this.OnLevelLoaded);
         }
 
         private void InitializeState()
@@ -235,23 +236,23 @@ namespace LanroTra.Systems.GameStates
             this.GamesStarted++;
 
             this.MoveToState(typeof(GamePlayingState));
-            this.RaiseEvent(new GameStartEvent());
+            EventManager.Send(new GameStartEvent());
 
-            this.SaveSystem.UpdateSaveFile();
+            SaveSystem.Instance.SaveAll();
         }
 
         public void PauseGame()
         {
             this.MoveToState(typeof(GamePausedState));
 
-            this.SaveSystem.UpdateSaveFile();
+            SaveSystem.Instance.SaveAll();
         }
 
         public void ResumeGame()
         {
             this.MoveToState(typeof(GamePlayingState));
 
-            this.SaveSystem.UpdateSaveFile();
+            SaveSystem.Instance.SaveAll();
         }
 
         public void WinGame()
@@ -259,17 +260,15 @@ namespace LanroTra.Systems.GameStates
             this.GamesWon++;
 
             float delayInSeconds = 1f;
-            // The delayed return below shares the gameObject tag with MoveToState and uses Abort,
-            // so it is dropped if the won move has not run yet.
             this.MoveToState(typeof(GameWonState));
-            // Intended to return to the initial state one second after the won state, unless
-            // another move is already pending.
-            Timing.RunCoroutineSingleton(this.MoveToStateCoroutine(delayInSeconds, typeof(GameInitialState), false), this.gameObject, SingletonBehavior.Abort);
+            // Returns to the initial state one second after the won state; it runs beside the
+            // pending move above, which a shared singleton tag would make it abort.
+            Timing.RunCoroutine(this.MoveToStateCoroutine(delayInSeconds, typeof(GameInitialState), false), this.gameObject);
 
-            this.RaiseEvent(new GameWonEvent());
-            this.RaiseEvent(new LevelSuccessEvent());
+            EventManager.Send(new GameWonEvent());
+            EventManager.Send(new LevelSuccessEvent());
 
-            this.SaveSystem.UpdateSaveFile();
+            SaveSystem.Instance.SaveAll();
         }
 
         public void FailGame()
@@ -277,15 +276,14 @@ namespace LanroTra.Systems.GameStates
             this.GamesFailed++;
 
             float delayInSeconds = 1f;
-            // Same one-second return as WinGame, with the same dropping rule for the shared
-            // coroutine tag.
+            // Same one-second return as WinGame.
             this.MoveToState(typeof(GameFailedState));
-            Timing.RunCoroutineSingleton(this.MoveToStateCoroutine(delayInSeconds, typeof(GameInitialState), false), this.gameObject, SingletonBehavior.Abort);
+            Timing.RunCoroutine(this.MoveToStateCoroutine(delayInSeconds, typeof(GameInitialState), false), this.gameObject);
 
-            this.RaiseEvent(new GameFailedEvent());
-            this.RaiseEvent(new LevelFailedEvent());
+            EventManager.Send(new GameFailedEvent());
+            EventManager.Send(new LevelFailedEvent());
 
-            this.SaveSystem.UpdateSaveFile();
+            SaveSystem.Instance.SaveAll();
         }
 
         /// <summary>
@@ -324,11 +322,13 @@ namespace LanroTra.Systems.GameStates
                     if (this.currentGameState != newGameState)
                     {
                         this.currentGameState = newGameState;
+                        newGameState.StartState();
                     }
                 }
                 else
                 {
                     this.currentGameState = newGameState;
+                    newGameState.StartState();
                 }
             }
         }
@@ -339,9 +339,7 @@ namespace LanroTra.Systems.GameStates
 
             if (gameState != null)
             {
-                // Treats the asset as GameState to read IsAddingToHistory; this throws if the
-                // asset is not that type.
-                GameState stateScriptableObject = gameState as GameState;
+                BaseGameState stateScriptableObject = gameState;
                 int indexOfState = this.GetGameStateIDX(gameStateType);
 
                 if (indexOfState >= 0)
@@ -364,7 +362,7 @@ namespace LanroTra.Systems.GameStates
                 {
                     // The state was found, yet an error is still raised when its index lookup
                     // fails.
-                    this.majorErrorHandler.RaiseError("GameStateType not found! Type: " + gameStateType.ToString(), true);
+                    Debug.LogError("GameStateType not found! Type: " + gameStateType.ToString());
                 }
 
                 return gameState;
@@ -372,7 +370,7 @@ namespace LanroTra.Systems.GameStates
             else
             {
                 // Returns null so MoveToStateInstantly keeps the current state.
-                this.majorErrorHandler.RaiseError("GameState not found! Type: " + gameStateType.ToString(), true);
+                Debug.LogError("GameState not found! Type: " + gameStateType.ToString());
                 return null;
             }
         }

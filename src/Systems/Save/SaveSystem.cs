@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using UnityEngine.Serialization;
 using System.Linq;
 using System.Reflection;
-using LanroTra.Systems.Debug;
 using Sirenix.Serialization;
 
 namespace LanroTra.Systems.Save
@@ -53,6 +51,8 @@ namespace LanroTra.Systems.Save
         public override void Initialize()
         {
             DontDestroyOnLoad(gameObject);
+            Read();
+            LoadAll();
             Debug.Log("SaveSystem Initialized");
             StartHibritSaveCoroutine();
         }
@@ -154,15 +154,15 @@ namespace LanroTra.Systems.Save
         /// </summary>
         public void Load<T>(T target) where T : ISavable
         {
-            // GetFields with no flags returns public instance fields only, so properties and
-            // private fields are never loaded.
+            // Fields marked [SavedAs], public or not, are loaded; properties are not.
             foreach (FieldInfo field in target.GetType()
-                         .GetFields()
-                         .Where(fieldInfo => fieldInfo.GetCustomAttribute<NonSavedAttribute>() == null))
+                         .GetFields(SavedFieldFlags)
+                         .Where(fieldInfo => fieldInfo.GetCustomAttribute<SavedAsAttribute>() != null &&
+                                             fieldInfo.GetCustomAttribute<NonSavedAttribute>() == null))
             {
                 // Passes the field's current value as the fallback, so a missing key leaves the
                 // field unchanged.
-                object loadedValue = Get(field.Name, field.GetValue(target));
+                object loadedValue = Get(SaveKey(field), field.GetValue(target));
                 field.SetValue(target, loadedValue);
             }
         }
@@ -173,11 +173,12 @@ namespace LanroTra.Systems.Save
         public void Save<T>(T source) where T : ISavable
         {
             foreach (FieldInfo field in source.GetType()
-                         .GetFields()
-                         .Where(fieldInfo => fieldInfo.GetCustomAttribute<NonSavedAttribute>() == null))
+                         .GetFields(SavedFieldFlags)
+                         .Where(fieldInfo => fieldInfo.GetCustomAttribute<SavedAsAttribute>() != null &&
+                                             fieldInfo.GetCustomAttribute<NonSavedAttribute>() == null))
             {
                 if (!isFirstRun &&
-                    saveData.GetValue(field.Name)?.Equals(SerializationUtility.SerializeValue(field.GetValue(source),
+                    saveData.GetValue(SaveKey(field))?.Equals(SerializationUtility.SerializeValue(field.GetValue(source),
                         DataFormat)) == true)
                 {
                     continue;
@@ -185,8 +186,8 @@ namespace LanroTra.Systems.Save
 
                 // Keys are field names, so renaming a field leaves its earlier saved value under
                 // the old name.
-                saveData.SetValue(field.Name, field.GetValue(source));
-                Debug.Log(field.Name + " Save!", debugColor: Color.yellow);
+                saveData.SetValue(SaveKey(field), field.GetValue(source));
+                Debug.Log(field.Name + " Save!");
             }
 
             // Writes the file once per object, after all of its fields are set.
@@ -196,13 +197,14 @@ namespace LanroTra.Systems.Save
         public void SaveDefaults<T>(T source) where T : ISavable
         {
             foreach (FieldInfo field in source.GetType()
-                         .GetFields()
-                         .Where(fieldInfo => fieldInfo.GetCustomAttribute<NonSavedAttribute>() == null))
+                         .GetFields(SavedFieldFlags)
+                         .Where(fieldInfo => fieldInfo.GetCustomAttribute<SavedAsAttribute>() != null &&
+                                             fieldInfo.GetCustomAttribute<NonSavedAttribute>() == null))
             {
-                object value = saveData.GetValue(field.Name);
+                object value = saveData.GetValue(SaveKey(field));
                 if (value == null || value.Equals(default))
                 {
-                    saveData.SetValue(field.Name, field.GetValue(source));
+                    saveData.SetValue(SaveKey(field), field.GetValue(source));
                 }
             }
 
@@ -249,9 +251,10 @@ namespace LanroTra.Systems.Save
             if (savables == null)
                 savables = new List<ISavable>();
 
-            foreach (ISavable savable in savables)
+            foreach (ISavable savable in savables.ToList())
             {
                 Load(savable);
+                savable.PostLoad();
             }
         }
 
@@ -260,8 +263,9 @@ namespace LanroTra.Systems.Save
         /// </summary>
         public void SaveAll()
         {
-            foreach (ISavable savable in savables)
+            foreach (ISavable savable in savables.ToList())
             {
+                savable.PreSave();
                 Save(savable);
             }
         }

@@ -9,5 +9,14 @@ namespace LanroTra.Systems.Save
     public class SavedAsAttribute : Attribute
     {
         public string Key { get; private set; }
+
+        public SavedAsAttribute()
+        {
+        }
+
+        public SavedAsAttribute(string key)
+        {
+            Key = key;
+        }
     }
 }

@@ -27,6 +27,23 @@ namespace LanroTra.Systems.Scenes
 			return sceneReference != null ? sceneReference.ScenePath : null;
 		}
 
+		/// <summary>
+		/// True when a scene is assigned.
+		/// </summary>
+		public static implicit operator bool(SceneReference sceneReference)
+		{
+			return sceneReference != null && !string.IsNullOrEmpty(sceneReference.ScenePath);
+		}
+
+		/// <summary>
+		/// The scene's name: its file name without the extension.
+		/// </summary>
+		public string SceneName => System.IO.Path.GetFileNameWithoutExtension(ScenePath);
+
+		public object RuntimeKey => string.IsNullOrEmpty(ScenePath) ? null : ScenePath;
+
+		public UnityEngine.SceneManagement.Scene LoadedScene => UnityEngine.SceneManagement.SceneManager.GetSceneByPath(ScenePath);
+
 		public void OnBeforeSerialize()
 		{
 		}

@@ -119,7 +119,7 @@ namespace LanroTra.Systems.Scenes
             LoadingType loadingType,
             Action OnSceneLoaded = null)
         {
-            var loadingWindow = (LoadingWindow)UIManager.Instance.OpenNewWindow(WindowName.Loading);
+            var loadingWindow = WindowSystem.Instance.ForceGet<LoadingWindow>();
             yield return AppearLoadingWindow(loadingWindow, loadingType);
             AsyncOperation loadingOperation = SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
 
@@ -131,7 +131,7 @@ namespace LanroTra.Systems.Scenes
             // The window is faded out before it is closed, and both happen only after the new
             // scene has finished loading.
             yield return DisappearLoadingWindow(loadingWindow, loadingType);
-            UIManager.Instance.CloseWindowByName(WindowName.Loading);
+            loadingWindow.SetActive(false);
 
             loadingOperations.Remove(loadingOperation);
 
@@ -162,7 +162,7 @@ namespace LanroTra.Systems.Scenes
             // records becomes the active scene. It is then cleared, so it applies to that one load
             // only.
             makeLastAdditiveSceneActive = true;
-            LoadScene(targetScene.SceneName, loadingType: LoadingType.PressLoadingCircle);
+            LoadScene(targetScene.SceneName, loadingType: LoadingType.InAndOut);
         }
 
         private void LoadPermanentScenes()

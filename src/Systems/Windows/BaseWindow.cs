@@ -65,6 +65,10 @@ namespace LanroTra.Systems.Windows
 
         private void InternalInitialize()
         {
+            // Registers with the window system, which finds windows by type.
+            WindowSystem.Instance?.Add(this);
+            Initialize();
+            IsInitialized = true;
         }
 
         protected virtual void Initialize()
@@ -73,6 +77,7 @@ namespace LanroTra.Systems.Windows
 
         protected virtual void Awake()
         {
+            InternalInitialize();
         }
 
         protected virtual void Start()
@@ -81,6 +86,7 @@ namespace LanroTra.Systems.Windows
 
         protected virtual void OnDestroy()
         {
+            WindowSystem.Instance?.Remove(this);
         }
     
         public void SetActive(bool isActive = true)
@@ -112,7 +118,7 @@ namespace LanroTra.Systems.Windows
             StartCoroutine(AppearCoroutine(delay, duration));
         }
 
-        private IEnumerator AppearCoroutine(float? delay, float? duration)
+        protected IEnumerator AppearCoroutine(float? delay, float? duration)
         {
             // Both flags are set together so a later Disappear call clears the appearing state;
             // neither flag is cleared when the animation ends.
@@ -125,6 +131,7 @@ namespace LanroTra.Systems.Windows
             // inactive object would not advance and the animation would not show.
             SetActive(true);
             SetBlocksRaycasts(true);
+            IsVisible = true;
 
             // Subclasses supply the animation here; the base version ends at once, so the
             // completion hook then runs in the same frame.
@@ -150,7 +157,7 @@ namespace LanroTra.Systems.Windows
             StartCoroutine(DisAppearCoroutine(delay, duration, disActivate));
         }
 
-        private IEnumerator DisAppearCoroutine(float? delay, float? duration, bool disactivate)
+        protected IEnumerator DisAppearCoroutine(float? delay, float? duration, bool disactivate)
         {
             IsAppearing = false;
             IsDisappearing = true;
@@ -160,6 +167,7 @@ namespace LanroTra.Systems.Windows
             // Raycast blocking is turned off before the hide animation, so clicks pass through the
             // panel while it is fading out.
             SetBlocksRaycasts(false);
+            IsVisible = false;
 
             yield return DisappearProgress();
             OnDisappearingComplete();

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -91,22 +90,24 @@ namespace LanroTra.Systems.Windows
         /// </summary>
         public void Show<T>(float? delay = null, float? duration = null) where T : IWindow
         {
-            Get<T>()?.Show(delay, duration);
+            Get<T>()?.Appear(delay, duration);
         }
 
         public void Hide<T>(float? delay = null, float? duration = null) where T : IWindow
         {
-            Get<T>()?.Hide(delay, duration);
+            Get<T>()?.Disappear(delay, duration);
         }
 
         public bool IsVisible<T>() where T : IWindow
         {
-            return Get<T>()?.isVisible ?? false;
+            return Get<T>()?.IsVisible ?? false;
         }
 
         private void GetShop()
         {
+#if GROCERY_SHOP_JOINED // Until the grocery shop part is built (see Game.csproj), GroceryShopWindow is left out.
             Get<GroceryShopWindow>();
+#endif
         }
         #endregion
     }

@@ -1,5 +1,4 @@
 using LanroTra.Systems.EventSystem;
-using LanroTra.Systems.Tweens;
 using UnityEngine.SceneManagement;
 
 namespace LanroTra.Systems.Scenes.Events
@@ -14,7 +13,7 @@ namespace LanroTra.Systems.Scenes.Events
         /// </summary>
         public static GameSceneLoadedEvent Create(Scene scene)
         {
-            GameSceneLoadedEvent loadedEvent = EventSystemPool.Instance.Create<GameSceneLoadedEvent>();
+            GameSceneLoadedEvent loadedEvent = Create<GameSceneLoadedEvent>();
             loadedEvent.Scene = scene;
             return loadedEvent;
         }

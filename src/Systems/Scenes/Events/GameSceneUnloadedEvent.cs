@@ -1,5 +1,4 @@
 using LanroTra.Systems.EventSystem;
-using LanroTra.Systems.Tweens;
 using UnityEngine.SceneManagement;
 
 namespace LanroTra.Systems.Scenes.Events
@@ -14,7 +13,7 @@ namespace LanroTra.Systems.Scenes.Events
         /// </summary>
         public static GameSceneUnloadedEvent Create(Scene scene)
         {
-            GameSceneUnloadedEvent loadedEvent = EventSystemPool.Instance.Create<GameSceneUnloadedEvent>();
+            GameSceneUnloadedEvent loadedEvent = Create<GameSceneUnloadedEvent>();
             loadedEvent.Scene = scene;
             return loadedEvent;
         }

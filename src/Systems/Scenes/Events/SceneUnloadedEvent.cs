@@ -1,5 +1,4 @@
 using LanroTra.Systems.EventSystem;
-using LanroTra.Systems.Tweens;
 using UnityEngine.SceneManagement;
 
 namespace LanroTra.Systems.Scenes.Events
@@ -14,7 +13,7 @@ namespace LanroTra.Systems.Scenes.Events
         /// </summary>
         public static SceneUnloadedEvent Create(Scene scene)
         {
-            SceneUnloadedEvent loadedEvent = EventSystemPool.Instance.Create<SceneUnloadedEvent>();
+            SceneUnloadedEvent loadedEvent = Create<SceneUnloadedEvent>();
             loadedEvent.Scene = scene;
             return loadedEvent;
         }

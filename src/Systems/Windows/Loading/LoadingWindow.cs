@@ -1,8 +1,6 @@
 using System.Collections;
-using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using LanroTra.Systems.Windows;
 
 namespace LanroTra.Systems.Windows.Loading
 {
@@ -12,6 +10,29 @@ namespace LanroTra.Systems.Windows.Loading
     /// </summary>
     public class LoadingWindow : BaseWindow
     {
+        public LoadingType CurrentLoadingType { get; set; }
+        public LoadingType LastShowingLoadingType { get; private set; }
+
+        public void SetActiveLoadingView(LoadingType loadingType)
+        {
+            SetActive(loadingType != LoadingType.None);
+        }
+
+        public void OnChangeLastShowingLoadingType(LoadingType loadingType)
+        {
+            LastShowingLoadingType = loadingType;
+        }
+
+        public IEnumerator AppearLoading()
+        {
+            return AppearCoroutine(null, null);
+        }
+
+        public IEnumerator DisappearLoading()
+        {
+            return DisAppearCoroutine(null, null, false);
+        }
+
         protected override void Initialize()
         {
             base.Initialize();
@@ -64,7 +85,7 @@ namespace LanroTra.Systems.Windows.Loading
 
         private void SetCanvasGroupAlpha(float alpha)
         {
-           
+            CanvasGroup.alpha = alpha;
         }
     }
 }

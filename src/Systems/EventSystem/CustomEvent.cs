@@ -1,0 +1,30 @@
+using System.Diagnostics;
+
+namespace LanroTra.Systems.EventSystem
+{
+    /// <summary>
+    /// Base of every event sent through EventManager. Named events carry the name that analytics
+    /// reports them under.
+    /// </summary>
+    public abstract class CustomEvent
+    {
+        public string EventName { get; private set; }
+        public long TimeStamp { get; set; }
+
+        protected CustomEvent()
+        {
+        }
+
+        protected CustomEvent(string eventName)
+        {
+            EventName = eventName;
+        }
+
+        public static T Create<T>() where T : CustomEvent, new()
+        {
+            T customEvent = new T();
+            customEvent.TimeStamp = Stopwatch.GetTimestamp();
+            return customEvent;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace LanroTra.Systems
+{
+    /// <summary>
+    /// Script execution orders of the systems that must initialize before the others (SaveSystem
+    /// runs first at -9999, SceneSystem at -100).
+    /// </summary>
+    public static class ExecutionOrders
+    {
+        public const int APP_SYSTEM = -5000;
+        public const int SYSTEM_GAME_STATE = -1000;
+    }
+}

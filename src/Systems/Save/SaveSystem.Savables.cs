@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using Sirenix.Serialization;
+using System.Reflection;
+using UnityEngine;
+
+namespace LanroTra.Systems.Save
+{
+    public partial class SaveSystem
+    {
+        private const System.Reflection.BindingFlags SavedFieldFlags =
+            System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+
+        private bool isRead;
+
+        /// <summary>
+        /// Registers a savable; once the save file is read, its saved fields are loaded at once.
+        /// </summary>
+        public static void Add(ISavable savable)
+        {
+            if (savables.Contains(savable))
+                return;
+            savables.Add(savable);
+
+            SaveSystem saveSystem = Gybe.GetSystem<SaveSystem>();
+            if (saveSystem != null && saveSystem.isRead)
+            {
+                saveSystem.Load(savable);
+                savable.PostLoad();
+            }
+        }
+
+        public static void Remove(ISavable savable)
+        {
+            savables.Remove(savable);
+        }
+
+        private static string SaveKey(System.Reflection.FieldInfo field)
+        {
+            return field.GetCustomAttribute<SavedAsAttribute>()?.Key ?? field.Name;
+        }
+
+        /// <summary>
+        /// The save file decoded, or empty data when there is none or it cannot be read.
+        /// </summary>
+        private SaveData CheckData()
+        {
+            isRead = true;
+            if (!HasSave())
+            {
+                isFirstRun = true;
+                return new SaveData();
+            }
+
+            try
+            {
+                byte[] bytes = Convert.FromBase64String(File.ReadAllText(SaveFullPath));
+                return SerializationUtility.DeserializeValue<SaveData>(bytes, DataFormat) ?? new SaveData();
+            }
+            catch (Exception exception)
+            {
+                Debug.LogError("Save file could not be read: " + exception.Message);
+                isFirstRun = true;
+                return new SaveData();
+            }
+        }
+    }
+}
