@@ -318,6 +318,7 @@ namespace UnityEngine
         private static void Step(Coroutine c, bool endOfFrame)
         {
             if (c.done) return;
+            if (endOfFrame && !(c.wait is WaitForEndOfFrame)) return;
             if (Waiting(c, endOfFrame)) return;
             c.wait = null;
             while (!c.done)
@@ -356,7 +357,8 @@ namespace UnityEngine
                         if (endOfFrame) c.wait = NextFrame;
                         return;
                     case CustomYieldInstruction y:
-                        if (!y.keepWaiting) continue;
+                        // Checked from the next frame on, so a loop over an already-true wait
+                        // cannot spin within one frame.
                         c.wait = y;
                         return;
                     case Coroutine other:

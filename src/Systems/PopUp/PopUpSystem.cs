@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using DG.Tweening;
-using LanroTra.Systems.InGameActions;
+using LanroTra.Systems.Windows;
+using LanroTra.Systems.Windows.MainUIWindows;
 using UnityEngine.Serialization;
 
 #if UNITY_EDITOR
@@ -20,7 +21,7 @@ namespace LanroTra.Systems.PopUp
     {
         [SerializeField] private List<BasePopUp> popupPrefabs;
 
-        private RectTransform safeAreaRectTransform => SafeArea.Instance.RectTransform;
+        private RectTransform safeAreaRectTransform => WindowSystem.Instance.Get<StaticMainCanvas>().SafeAreaRectTransform;
         private List<IPopUp> popUps => safeAreaRectTransform.GetComponentsInChildren<IPopUp>().ToList();
 
         //-----------------------------------
@@ -72,7 +73,7 @@ namespace LanroTra.Systems.PopUp
                 IPopUp popup = popUps[i];
                 if (popup is T)
                 {
-                    popup.Show(delay, duration);
+                    popup.Appear(delay, duration);
                     break;
                 }
             }
@@ -89,7 +90,7 @@ namespace LanroTra.Systems.PopUp
                 IPopUp popup = popUps[i];
                 if (popup is T)
                 {
-                    popup.Hide(delay, duration);
+                    popup.Disappear(delay, duration);
                     break;
                 }
             }
@@ -108,7 +109,7 @@ namespace LanroTra.Systems.PopUp
         /// </summary>
         public void HideAll(float? delay = null, float? duration = null)
         {
-            popUps.ForEach(popup =>popup.Hide(delay, duration));
+            popUps.ForEach(popup =>popup.Disappear(delay, duration));
         }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Scenes.Events;
 using LanroTra.Systems.Windows;
 using LanroTra.Systems.Windows.Loading;
 using UnityEngine;
@@ -186,6 +188,7 @@ namespace LanroTra.Systems.Scenes
                 {
                     SceneManager.SetActiveScene(scene);
                     makeLastAdditiveSceneActive = false;
+                    EventManager.Send(GameSceneLoadedEvent.Create(scene));
                 }
 
             }

@@ -1,6 +1,6 @@
 using System.Collections;
 using DG.Tweening;
-using LanroTra.Systems.Events;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Scenes.Events;
 using LanroTra.UI.Events;
 using TMPro;
@@ -27,20 +27,22 @@ namespace LanroTra.UI.GameOpenLoadings
             percentageText.text = slider.value.ToString() + "%";
             currentPercentageLimit = 0;
             currentPercentage = 0;
-            EventObserver.Instance.BindObserver<GameSceneLoadedEvent>(OnGameSceneLoadedEvent);
-            EventObserver.Instance.BindObserver<SetGameOpenLoadingPercentageEvent>(OnPercentageSet);
+            EventManager.RegisterHandler<GameSceneLoadedEvent>(OnGameSceneLoadedEvent);
+            EventManager.RegisterHandler<SetGameOpenLoadingPercentageEvent>(OnPercentageSet);
         }
 
         private void OnDisable()
         {
-            EventObserver.Instance.RemoveObserver<GameSceneLoadedEvent>(OnGameSceneLoadedEvent);
-            EventObserver.Instance.RemoveObserver<SetGameOpenLoadingPercentageEvent>(OnPercentageSet);
+            EventManager.UnregisterHandler<GameSceneLoadedEvent>(OnGameSceneLoadedEvent);
+            EventManager.UnregisterHandler<SetGameOpenLoadingPercentageEvent>(OnPercentageSet);
         }
 
         private void OnGameSceneLoadedEvent(GameSceneLoadedEvent gameSceneLoadedEvent)
         {
             // Restarts the sequence if the scene-loaded event arrives more than once.
             StopAllCoroutines();
+            // The game scene is the last loading step, so the bar may now count up to 100.
+            currentPercentageLimit = 100;
             StartCoroutine(EventLoading());
         }
 
@@ -59,10 +61,10 @@ namespace LanroTra.UI.GameOpenLoadings
                 StartCoroutine(FakeLoading());
                 yield return new WaitUntil(() => currentPercentage >= currentPercentageLimit);
             }
-            // One more step runs after the limit hits 100, and the fade starts only after the
-            // counter itself shows 100.
-            StartCoroutine(FakeLoading());
-            yield return new WaitUntil(() => currentPercentage >= 100);
+            // Once the limit is 100 the counter is stepped up to 100 one percent at a time, and the
+            // fade starts only after the counter itself shows 100.
+            while (currentPercentage < 100)
+                yield return StartCoroutine(FakeLoading());
             StartCoroutine(DisactivateCoroutine());
         }
 

@@ -2,7 +2,6 @@ using System.Collections;
 using LanroTra.Systems.Menus;
 using LanroTra.Systems.Scenes;
 using LanroTra.Systems.Scenes.Events;
-using LanroTra.Systems.Tweens;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -22,10 +21,10 @@ namespace LanroTra.Systems.Scenes.Example
             IMenu menu = MenuSystem.Instance.Create("Scene Test Example");
             menu.OpenRoot();
 
-            // Loads this same scene again, added to the open ones through LoadSceneWithAddCall.
+            // Loads this same scene again, added to the open ones through LoadScene.
             IButton menuButton1 = menu.CreateButton("Load Next (0 sec)", _ =>
             {
-                SceneSystem.Instance.LoadSceneWithAddCall("Assets/Test/Scenes/Example/GameSceneTest.unity");
+                SceneSystem.Instance.LoadScene("Assets/Test/Scenes/Example/GameSceneTest.unity");
             });
             // Loads this same scene through LoadScene, which the button labels as replacing.
             IButton menuButton2 = menu.CreateButton("Replace (0 sec)", _ =>

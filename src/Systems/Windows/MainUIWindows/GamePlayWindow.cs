@@ -1,6 +1,4 @@
 using DG.Tweening;
-using LanroTra.Geolocation;
-using LanroTra.Managers;
 using System.Collections;
 using UnityEngine;
 

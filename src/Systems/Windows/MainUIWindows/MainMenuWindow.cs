@@ -1,17 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
-using LanroTra.Systems.AudioManagement;
-using LanroTra.Systems.Events;
+using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Levels;
-using LanroTra.Systems.Levels.SaveSystem;
-using LanroTra.Systems.Popups;
 using LanroTra.Systems.Rewarded.DailySpin;
-using LanroTra.Systems.Stars.Events;
-using LanroTra.Systems.Windows.Events;
 using LanroTra.UI;
 using LanroTra.UI.Events;
 using LanroTra.UI.Panel.Reward;
-using LanroTra.UI.Panel.Settings;
 using Lean.Pool;
 using TMPro;
 using UnityEngine;
@@ -22,25 +16,28 @@ namespace LanroTra.Systems.Windows.MainUIWindows
 {
     public class MainMenuWindow : BaseWindow
     {
+        [SerializeField] private DailySpinIconState dailySpinIconState;
+
         protected override IEnumerator AppearProgress()
         {
             yield return StartCoroutine(base.AppearProgress());
             
-            FindObjectOfType<CloseAdButton>().gameObject.SetActive(true);
+            WindowSystem.Instance.Get<StaticMainCanvas>().NoAdsButton.gameObject.SetActive(true);
 
             // Waits one frame before the tag lookup below.
             yield return null;
             
             GameObject instance = GameObject.FindWithTag("SpinButtonEventHolder");
 
-            // The first-play flag is stored as text, so it is compared with the literal "True".
-            if (SaveSystemManager.Get().IsFirstGamePlay == "True")
+            // Only a new user is welcomed.
+            if (GameStateSystem.Instance.IsNewUser)
             {
                 string username = PlayerPrefs.GetString("Username");
-                // The popup is anchored to the object tagged SpinButtonEventHolder, so that tag
-                // must exist in the scene.
-                PopupManager.AcceptReward(instance.transform, Resources.Load<Sprite>("Sprite/AcceptReward/PlayerAvatar"), username + " (you)", "Welcome to Galaxy Path!");
-                AudioManager.Instance.PlaySfx("SFX_Success");
+                // The welcome is shown as a toast message, when the scene has a toast window.
+                WindowSystem.Instance.Get<ToastMessageWindow>()?.ShowPanel(username + " (you)\nWelcome to " + Application.productName + "!");
+#if AUDIO_SYSTEMS_JOINED // Until the audio part is built (see Game.csproj), SoundSystem is left out.
+                AudioSystems.SoundSystem.SoundSystem.Instance.PlayUI(name: "SFX_Success");
+#endif
 
                 // Gives the welcome popup time before the spin state is shown.
                 yield return new WaitForSeconds(1.5f);
@@ -60,7 +57,11 @@ namespace LanroTra.Systems.Windows.MainUIWindows
                 yield return new WaitForSeconds(0.6f);
 
                 // Only level-1 players get the pointing hand and the flashing spin button.
-                if (SaveSystemManager.Get().GetPlayerLevel() == 1)
+#if LEVEL_SYSTEM_JOINED // Until the level part is built (see Game.csproj), level 1 is read as no game won yet.
+                if (LevelSystem.Instance.CurrentLevelNumber == 1)
+#else
+                if (GameStateSystem.Instance.GamesWon == 0)
+#endif
                 {
                     GameObject spinEventHolder = GameObject.FindGameObjectWithTag("SpinButtonEventHolder");
 
@@ -81,11 +82,9 @@ namespace LanroTra.Systems.Windows.MainUIWindows
         
         protected override IEnumerator DisappearProgress()
         {
-            // Leaving the menu always switches to SingleEmoji mode, and the base disappear is not
+            // Leaving the menu always starts the game, and the base disappear is not
             // run.
-            var nextState = GamePlayMode.SingleEmoji;
-            var nextGameMode = new GamePlayModeEvent(nextState);
-            stateEventChannel.Raise(nextGameMode);
+            GameStateSystem.Instance.StartGame();
             yield return null;
         }
     }

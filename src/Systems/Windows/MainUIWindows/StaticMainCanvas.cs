@@ -1,7 +1,4 @@
-using LanroTra.Systems.Events;
-using LanroTra.Systems.Stars;
-using LanroTra.Systems.Stars.Events;
-using LanroTra.Systems.Windows.Events;
+using LanroTra.Systems.EventSystem;
 using LanroTra.UI;
 using LanroTra.UI.Events;
 using UnityEngine;
@@ -31,6 +28,7 @@ namespace LanroTra.Systems.Windows.MainUIWindows
         private RectTransform safeAreaTransform;
         
         public RectTransform SafeAreaRectTransform => safeAreaTransform;
+        public RectTransform NoAdsButton => noAdsButton;
 
         protected override void Initialize()
         {
@@ -43,14 +41,14 @@ namespace LanroTra.Systems.Windows.MainUIWindows
         {
             // Subscribed in OnEnable and removed in OnDisable so re-enabling never stacks
             // duplicate handlers.
-            shopWindowOpenedEventChannel.Event += OnShopWindowOpened;
-            shopWindowClosedEventChannel.Event += OnShopWindowClosed;
+            EventManager.RegisterHandler<ShopWindowOpenedEvent>(OnShopWindowOpened);
+            EventManager.RegisterHandler<ShopWindowClosedEvent>(OnShopWindowClosed);
         }
 
         private void OnDisable()
         {
-            shopWindowOpenedEventChannel.Event -= OnShopWindowOpened;
-            shopWindowClosedEventChannel.Event -= OnShopWindowClosed;
+            EventManager.UnregisterHandler<ShopWindowOpenedEvent>(OnShopWindowOpened);
+            EventManager.UnregisterHandler<ShopWindowClosedEvent>(OnShopWindowClosed);
         }
 
         private void OnShopWindowOpened(ShopWindowOpenedEvent obj)

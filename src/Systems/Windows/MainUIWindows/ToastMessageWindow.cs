@@ -1,5 +1,4 @@
 using System.Collections;
-using LanroTra.Systems.Windows.Events;
 using LanroTra.UI;
 using PixelsoftGames.Extensions.UnityObject;
 using TMPro;
@@ -54,7 +53,7 @@ namespace LanroTra.Systems.Windows.MainUIWindows
         {
             // Text is set before Appear so the panel never shows the previous message.
             toastText.text = message;
-            GetComponent<IAppearable>().Appear();
+            Appear();
         }
     }
 }

@@ -1,0 +1,143 @@
+// Unity's part at run time: the frame loop, taps and drags delivered to the object under the finger, and the
+// screen printed as text.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using LanroTra.Systems.GameStates;
+using LanroTra.Systems.Windows;
+using TMPro;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Player
+    {
+        /// <summary>Runs one typed line; returns false on quit.</summary>
+        public static bool Command(string line, Action<string> print)
+        {
+            string[] parts = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0 || parts[0].StartsWith("#")) return true;
+            switch (parts[0])
+            {
+                case "wait":
+                    Engine.Run(float.Parse(parts.ElementAtOrDefault(1) ?? "1", CultureInfo.InvariantCulture));
+                    return true;
+                case "tap":
+                    print(Tap(string.Join(" ", parts.Skip(1))));
+                    return true;
+                case "drag" when parts.Length >= 3:
+                    print(Drag(parts[1], parts[2]));
+                    return true;
+                case "show":
+                    print(Show());
+                    return true;
+                case "quit":
+                    Quit();
+                    return false;
+                default:
+                    print("commands: tap NAME | drag NAME NAME | wait SECONDS | show | quit");
+                    return true;
+            }
+        }
+
+        /// <summary>The app goes to the background and closes, as when the player leaves it.</summary>
+        public static void Quit()
+        {
+            Engine.Broadcast("OnApplicationPause", true);
+            Engine.Broadcast("OnApplicationQuit", null);
+        }
+
+        private static GameObject Find(string name) =>
+            Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).LastOrDefault(g => g.name == name);
+
+        private static bool Blocked(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                CanvasGroup g = t.GetComponent<CanvasGroup>();
+                if (g != null && !g.blocksRaycasts) return true;
+            }
+            return false;
+        }
+
+        private static PointerEventData Pointer(GameObject go)
+        {
+            Camera camera = Camera.main;
+            Vector2 position = camera != null && !(go.transform is RectTransform) ? (Vector2)camera.WorldToScreenPoint(go.transform.position) : (Vector2)go.transform.position;
+            var data = new PointerEventData(EventSystem.current) { position = position, pressPosition = position, pointerId = 0 };
+            data.pointerCurrentRaycast = new RaycastResult { gameObject = go, worldPosition = go.transform.position, screenPosition = position };
+            data.pointerPressRaycast = data.pointerCurrentRaycast;
+            return data;
+        }
+
+        /// <summary>A finger down and up on the named object: down, up and click go to the first handler above it.</summary>
+        public static string Tap(string name)
+        {
+            GameObject go = Find(name);
+            if (go == null) return "tap: no active object named " + name;
+            if (Blocked(go)) return "tap: " + name + " does not take touches now";
+            PointerEventData data = Pointer(go);
+            EventSystem.PointerOverUI = go.transform is RectTransform;
+            GameObject down = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
+            data.pointerPress = down ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
+            Engine.Frame();
+            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
+            EventSystem.PointerOverUI = false;
+            Engine.Frame();
+            return "tapped " + name;
+        }
+
+        /// <summary>A finger pressed on one object, moved across to another and lifted there.</summary>
+        public static string Drag(string from, string to)
+        {
+            GameObject a = Find(from), b = Find(to);
+            if (a == null || b == null) return "drag: no active object named " + (a == null ? from : to);
+            PointerEventData data = Pointer(a);
+            ExecuteEvents.ExecuteHierarchy(a, data, ExecuteEvents.pointerDownHandler);
+            GameObject dragged = ExecuteEvents.ExecuteHierarchy(a, data, ExecuteEvents.beginDragHandler);
+            Engine.Frame();
+            Vector2 end = Pointer(b).position;
+            const int steps = 5;
+            for (int i = 1; i <= steps; i++)
+            {
+                Vector2 next = Vector2.Lerp(data.pressPosition, end, (float)i / steps);
+                data.delta = next - data.position;
+                data.position = next;
+                data.dragging = true;
+                data.pointerCurrentRaycast = Pointer(i == steps ? b : a).pointerCurrentRaycast;
+                if (dragged != null) ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);
+                Engine.Frame();
+            }
+            ExecuteEvents.ExecuteHierarchy(b, data, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.ExecuteHierarchy(b, data, ExecuteEvents.dropHandler);
+            if (dragged != null) ExecuteEvents.Execute(dragged, data, ExecuteEvents.endDragHandler);
+            Engine.Frame();
+            return "dragged " + from + " to " + to;
+        }
+
+        /// <summary>The stand-in's screen: visible windows, texts and bars, and the game state.</summary>
+        public static string Show()
+        {
+            var sb = new StringBuilder();
+            sb.AppendLine($"time {Time.time:F2}s");
+            GameStateSystem states = GameStateSystem.Instance;
+            if (states != null && states.CurrentGameState != null)
+                sb.AppendLine("state " + states.CurrentGameState.GetType().Name);
+            foreach (BaseWindow w in Object.FindObjectsOfType<BaseWindow>())
+                if (w.CanvasGroup == null || w.CanvasGroup.alpha > 0)
+                    sb.AppendLine("window " + w.name);
+            foreach (TMP_Text t in Object.FindObjectsOfType<TMP_Text>())
+                sb.AppendLine($"text {t.name}: {t.text}");
+            foreach (Slider s in Object.FindObjectsOfType<Slider>())
+                sb.AppendLine($"bar {s.name}: {s.value:0.##}");
+            foreach (Button b in Object.FindObjectsOfType<Button>())
+                sb.AppendLine("button " + b.name + (b.IsInteractable() ? "" : " (disabled)"));
+            return sb.ToString().TrimEnd();
+        }
+    }
+}

@@ -1,0 +1,92 @@
+using System.Linq;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.EventSystem.Example;
+using LanroTra.Systems.GameStates;
+using LanroTra.Systems.Windows;
+using LanroTra.Systems.Windows.Loading;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class CoreTests
+    {
+        [Fact]
+        public void Start_InitializesSystemsInOrder_ClosesLoading_ShowsMainMenu()
+        {
+            using var run = new GameRun();
+            run.Wait(120);
+
+            int save = run.Log.IndexOf("SaveSystem Initialized"), app = run.Log.IndexOf("[GG] AppSystem Initialized.");
+            Assert.True(save >= 0 && app > save, string.Join("\n", run.Log));
+            Assert.DoesNotContain(run.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
+            string screen = run.Show();
+            Assert.Contains("window MainMenuWindow", screen);
+            Assert.DoesNotContain("window LoadingWindow", screen);
+            Assert.Contains("state GameInitialState", screen);
+            // The open-loading overlay counted to 100% and closed.
+            var bar = Object.FindObjectsOfType<UnityEngine.UI.Slider>(true).Single(s => s.name == "LoadingBar");
+            Assert.Equal(1f, bar.value, 2);
+            Assert.False(bar.gameObject.activeInHierarchy);
+        }
+
+        [Fact]
+        public void SavedCounter_IsReadBackInTheNextRun_AndAnEmptyFolderStartsFromDefaults()
+        {
+            string dir;
+            using (var first = new GameRun())
+            {
+                dir = first.DataDir;
+                first.Wait(2);
+                Assert.Equal(0, GameStateSystem.Instance.GamesStarted);
+                GameStateSystem.Instance.StartGame();
+                first.Wait(1);
+                Host.Player.Quit();
+            }
+            using (var second = new GameRun(dir))
+            {
+                second.Wait(1);
+                Assert.Equal(1, GameStateSystem.Instance.GamesStarted);
+            }
+        }
+
+        [Fact]
+        public void EventExample_ListenerLogsTheInvokersMessage()
+        {
+            using var run = new GameRun();
+            new GameObject("Listener", typeof(EventTestListener));
+            new GameObject("Invoker", typeof(EventTestInvoker));
+            run.Wait(0.1f);
+            Assert.Contains("Message : This message was sent instantly!", run.Log);
+        }
+
+        private class PingEvent : CustomEvent { }
+
+        [Fact]
+        public void EventManager_HandlerMayUnregisterItselfDuringTheSend()
+        {
+            int first = 0, second = 0;
+            void Once(PingEvent e) { first++; EventManager.UnregisterHandler<PingEvent>(Once); }
+            void Always(PingEvent e) => second++;
+            EventManager.RegisterHandler<PingEvent>(Once);
+            EventManager.RegisterHandler<PingEvent>(Always);
+            EventManager.Send(new PingEvent());
+            EventManager.Send(new PingEvent());
+            EventManager.UnregisterHandler<PingEvent>(Always);
+            Assert.Equal((1, 2), (first, second));
+        }
+
+        [Fact]
+        public void WinGame_ReturnsToTheInitialStateAfterOneSecond()
+        {
+            using var run = new GameRun();
+            run.Wait(2);
+            GameStateSystem.Instance.WinGame();
+            run.Wait(0.1f);
+            Assert.True(GameStateSystem.Instance.IsGameWon);
+            run.Wait(1.2f);
+            Assert.True(GameStateSystem.Instance.IsGameInitialState);
+            Assert.Equal(1, GameStateSystem.Instance.GamesWon);
+        }
+    }
+}
