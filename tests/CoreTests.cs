@@ -47,6 +47,8 @@ namespace Game.Tests
             {
                 second.Wait(1);
                 Assert.Equal(1, GameStateSystem.Instance.GamesStarted);
+                Host.Player.Quit();
+                Assert.DoesNotContain(second.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
             }
         }
 

@@ -22,7 +22,14 @@ namespace Sirenix.Serialization
 
     public static class SerializationUtility
     {
-        private static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
+        private static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true, Converters = { new TypeConverter() } };
+
+        /// <summary>Types are written by their assembly-qualified name.</summary>
+        private class TypeConverter : System.Text.Json.Serialization.JsonConverter<Type>
+        {
+            public override Type Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options) => Type.GetType(reader.GetString());
+            public override void Write(Utf8JsonWriter writer, Type value, JsonSerializerOptions options) => writer.WriteStringValue(value.AssemblyQualifiedName);
+        }
 
         public static byte[] SerializeValue<T>(T value, DataFormat format) =>
             Encoding.UTF8.GetBytes(JsonSerializer.Serialize(value, value?.GetType() ?? typeof(T), Options));
