@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Sirenix.Serialization;
 using System.Reflection;
 using UnityEngine;
@@ -8,8 +10,7 @@ namespace LanroTra.Systems.Save
 {
     public partial class SaveSystem
     {
-        private const System.Reflection.BindingFlags SavedFieldFlags =
-            System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+        private const BindingFlags SavedFieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         private bool isRead;
 
@@ -35,7 +36,18 @@ namespace LanroTra.Systems.Save
             savables.Remove(savable);
         }
 
-        private static string SaveKey(System.Reflection.FieldInfo field)
+        /// <summary>
+        /// The fields marked [SavedAs], public or not, that are not marked [NonSaved].
+        /// </summary>
+        private static IEnumerable<FieldInfo> SavedFields(ISavable savable)
+        {
+            return savable.GetType()
+                .GetFields(SavedFieldFlags)
+                .Where(fieldInfo => fieldInfo.GetCustomAttribute<SavedAsAttribute>() != null &&
+                                    fieldInfo.GetCustomAttribute<NonSavedAttribute>() == null);
+        }
+
+        private static string SaveKey(FieldInfo field)
         {
             return field.GetCustomAttribute<SavedAsAttribute>()?.Key ?? field.Name;
         }

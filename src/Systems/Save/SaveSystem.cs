@@ -155,10 +155,7 @@ namespace LanroTra.Systems.Save
         public void Load<T>(T target) where T : ISavable
         {
             // Fields marked [SavedAs], public or not, are loaded; properties are not.
-            foreach (FieldInfo field in target.GetType()
-                         .GetFields(SavedFieldFlags)
-                         .Where(fieldInfo => fieldInfo.GetCustomAttribute<SavedAsAttribute>() != null &&
-                                             fieldInfo.GetCustomAttribute<NonSavedAttribute>() == null))
+            foreach (FieldInfo field in SavedFields(target))
             {
                 // Passes the field's current value as the fallback, so a missing key leaves the
                 // field unchanged.
@@ -172,10 +169,7 @@ namespace LanroTra.Systems.Save
         /// </summary>
         public void Save<T>(T source) where T : ISavable
         {
-            foreach (FieldInfo field in source.GetType()
-                         .GetFields(SavedFieldFlags)
-                         .Where(fieldInfo => fieldInfo.GetCustomAttribute<SavedAsAttribute>() != null &&
-                                             fieldInfo.GetCustomAttribute<NonSavedAttribute>() == null))
+            foreach (FieldInfo field in SavedFields(source))
             {
                 if (!isFirstRun &&
                     saveData.GetValue(SaveKey(field))?.Equals(SerializationUtility.SerializeValue(field.GetValue(source),
@@ -184,8 +178,8 @@ namespace LanroTra.Systems.Save
                     continue;
                 }
 
-                // Keys are field names, so renaming a field leaves its earlier saved value under
-                // the old name.
+                // Keys are the [SavedAs] key, else the field name, so renaming an unkeyed field
+                // leaves its earlier saved value under the old name.
                 saveData.SetValue(SaveKey(field), field.GetValue(source));
                 Debug.Log(field.Name + " Save!");
             }
@@ -196,10 +190,7 @@ namespace LanroTra.Systems.Save
 
         public void SaveDefaults<T>(T source) where T : ISavable
         {
-            foreach (FieldInfo field in source.GetType()
-                         .GetFields(SavedFieldFlags)
-                         .Where(fieldInfo => fieldInfo.GetCustomAttribute<SavedAsAttribute>() != null &&
-                                             fieldInfo.GetCustomAttribute<NonSavedAttribute>() == null))
+            foreach (FieldInfo field in SavedFields(source))
             {
                 object value = saveData.GetValue(SaveKey(field));
                 if (value == null || value.Equals(default))
