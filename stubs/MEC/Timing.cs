@@ -1,19 +1,16 @@
 // Stand-in for More Effective Coroutines (MEC): IEnumerator<float> coroutines whose yielded value is the time to
-// resume at, run each frame on the engine's virtual clock; tags allow singleton runs and kills.
+// resume at, run each frame on the engine's virtual clock; a tag allows singleton runs.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
 namespace MEC
 {
-    public enum SingletonBehavior { Abort, Overwrite, Wait, AbortAndUnpause }
-    public enum Segment { Update, LateUpdate, FixedUpdate }
+    public enum SingletonBehavior { Abort }
 
     public struct CoroutineHandle
     {
         internal int id;
-        public bool IsValid => id != 0;
-        public bool IsRunning => Timing.Running(this);
     }
 
     public static class Timing
@@ -33,29 +30,20 @@ namespace MEC
         private static bool hooked;
 
         public const float WaitForOneFrame = float.NegativeInfinity;
-        public static float LocalTime => Time.time;
-        public static float DeltaTime => Time.deltaTime;
 
         public static float WaitForSeconds(float seconds) => Time.time + seconds;
 
         public static CoroutineHandle RunCoroutine(IEnumerator<float> coroutine) => Run(coroutine, null);
-        public static CoroutineHandle RunCoroutine(IEnumerator<float> coroutine, string tag) => Run(coroutine, tag);
         public static CoroutineHandle RunCoroutine(IEnumerator<float> coroutine, GameObject gameObj) => Run(coroutine, gameObj);
 
-        public static CoroutineHandle RunCoroutineSingleton(IEnumerator<float> coroutine, GameObject gameObj, SingletonBehavior behaviour) => Singleton(coroutine, gameObj, behaviour);
-        public static CoroutineHandle RunCoroutineSingleton(IEnumerator<float> coroutine, string tag, SingletonBehavior behaviour) => Singleton(coroutine, tag, behaviour);
-        public static CoroutineHandle RunCoroutineSingleton(IEnumerator<float> coroutine, int layer, SingletonBehavior behaviour) => Singleton(coroutine, layer, behaviour);
+        public static CoroutineHandle RunCoroutineSingleton(IEnumerator<float> coroutine, GameObject gameObj, SingletonBehavior behaviour) => Singleton(coroutine, gameObj);
+        public static CoroutineHandle RunCoroutineSingleton(IEnumerator<float> coroutine, int layer, SingletonBehavior behaviour) => Singleton(coroutine, layer);
 
-        /// <summary>Abort: a routine already running under the tag wins and the new one is dropped; Overwrite: the old one is killed.</summary>
-        private static CoroutineHandle Singleton(IEnumerator<float> coroutine, object tag, SingletonBehavior behaviour)
+        /// <summary>Abort: a routine already running under the tag wins and the new one is dropped.</summary>
+        private static CoroutineHandle Singleton(IEnumerator<float> coroutine, object tag)
         {
             Routine running = routines.FirstOrDefault(r => !r.done && Equals(r.tag, tag));
-            if (running != null)
-            {
-                if (behaviour == SingletonBehavior.Abort) return new CoroutineHandle { id = running.id };
-                if (behaviour == SingletonBehavior.Overwrite) KillCoroutines(tag);
-            }
-            return Run(coroutine, tag);
+            return running != null ? new CoroutineHandle { id = running.id } : Run(coroutine, tag);
         }
 
         private static CoroutineHandle Run(IEnumerator<float> body, object tag)
@@ -82,21 +70,6 @@ namespace MEC
         {
             foreach (Routine r in routines.ToList()) Step(r);
             routines.RemoveAll(r => r.done);
-        }
-
-        internal static bool Running(CoroutineHandle h) => routines.Any(r => r.id == h.id && !r.done);
-
-        public static int KillCoroutines(CoroutineHandle handle) => Kill(r => r.id == handle.id);
-        public static int KillCoroutines(string tag) => Kill(r => Equals(r.tag, tag));
-        public static int KillCoroutines(GameObject gameObj) => Kill(r => Equals(r.tag, gameObj));
-        public static int KillCoroutines(object tag) => Kill(r => Equals(r.tag, tag));
-        public static int KillCoroutines() => Kill(r => true);
-
-        private static int Kill(System.Func<Routine, bool> match)
-        {
-            int n = 0;
-            foreach (Routine r in routines.Where(r => !r.done && match(r))) { r.done = true; n++; }
-            return n;
         }
     }
 }

@@ -87,9 +87,7 @@ namespace UnityEngine
                 {
                     if (f.IsInitOnly && !f.IsPublic && t.Assembly != typeof(Cloner).Assembly) continue;
                     if (f.IsNotSerialized || f.IsLiteral) continue;
-                    bool stub = t.Assembly == typeof(Cloner).Assembly;
-                    if (stub || f.IsPublic || f.IsDefined(typeof(SerializeField)) || f.IsDefined(typeof(SerializeReference))
-                        || f.GetCustomAttributes().Any(a => a.GetType().Name == "OdinSerializeAttribute"))
+                    if (t.Assembly == typeof(Cloner).Assembly || JsonUtility.IsMarkedSerialized(f))
                         yield return f;
                 }
         }

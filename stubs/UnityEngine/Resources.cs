@@ -129,11 +129,15 @@ namespace UnityEngine
             var list = new List<FieldInfo>();
             for (Type t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(ScriptableObject) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Engine.AnyInstance | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && !f.IsLiteral && (f.IsPublic || f.IsDefined(typeof(SerializeField)) || f.IsDefined(typeof(SerializeReference))
-                        || f.GetCustomAttributes().Any(a => a.GetType().Name == "OdinSerializeAttribute")))
+                    if (!f.IsNotSerialized && !f.IsLiteral && IsMarkedSerialized(f))
                         list.Add(f);
             return list;
         }
+
+        /// <summary>Public, [SerializeField], [SerializeReference] or Odin's [OdinSerialize].</summary>
+        internal static bool IsMarkedSerialized(FieldInfo f) =>
+            f.IsPublic || f.IsDefined(typeof(SerializeField)) || f.IsDefined(typeof(SerializeReference))
+            || f.GetCustomAttributes().Any(a => a.GetType().Name == "OdinSerializeAttribute");
 
         internal static void Populate(JsonElement e, object target)
         {
