@@ -4,7 +4,11 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using LanroTra.Baskets;
+using LanroTra.Baskets.Pool;
+using LanroTra.Level;
 using LanroTra.Systems.GameStates;
+using LanroTra.Systems.Levels;
 using LanroTra.Systems.Windows;
 using TMPro;
 using UnityEngine;
@@ -128,6 +132,18 @@ namespace Host
             GameStateSystem states = GameStateSystem.Instance;
             if (states != null && states.CurrentGameState != null)
                 sb.AppendLine("state " + states.CurrentGameState.GetType().Name);
+            LevelSystem levels = LevelSystem.Instance;
+            if (levels != null && levels.CurrentLevel != null)
+                sb.AppendLine($"level {levels.CurrentLevelNumber} {levels.CurrentLevel.ID}" + (levels.IsLevelReady ? " ready" : " not ready"));
+            foreach (BasketController basket in Object.FindObjectsOfType<BasketController>())
+            {
+                BasketObject item = basket.GetComponentInChildren<BasketObject>();
+                sb.AppendLine("basket " + (item == null ? "empty" : $"{item.BasketObjectType} {item.ObjectType}"));
+            }
+            LevelManager builder = Object.FindObjectOfType<LevelManager>();
+            if (builder != null)
+                foreach (Transform box in builder.transform)
+                    sb.AppendLine($"box {box.name} at {box.position}");
             foreach (BaseWindow w in Object.FindObjectsOfType<BaseWindow>())
                 if (w.CanvasGroup == null || w.CanvasGroup.alpha > 0)
                     sb.AppendLine("window " + w.name);

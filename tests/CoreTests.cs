@@ -23,7 +23,7 @@ namespace Game.Tests
             string screen = run.Show();
             Assert.Contains("window MainMenuWindow", screen);
             Assert.DoesNotContain("window LoadingWindow", screen);
-            Assert.Contains("state GameInitialState", screen);
+            Assert.Contains("state GamePlayingState", screen);
             // The open-loading overlay counted to 100% and closed.
             var bar = Object.FindObjectsOfType<UnityEngine.UI.Slider>(true).Single(s => s.name == "LoadingBar");
             Assert.Equal(1f, bar.value, 2);
@@ -37,15 +37,14 @@ namespace Game.Tests
             using (var first = new GameRun())
             {
                 dir = first.DataDir;
-                first.Wait(2);
-                Assert.Equal(0, GameStateSystem.Instance.GamesStarted);
-                GameStateSystem.Instance.StartGame();
-                first.Wait(1);
+                first.Wait(5);
+                // The first level's play started by itself.
+                Assert.Equal(1, GameStateSystem.Instance.GamesStarted);
                 Host.Player.Quit();
             }
             using (var second = new GameRun(dir))
             {
-                second.Wait(1);
+                second.Wait(0.1f);
                 Assert.Equal(1, GameStateSystem.Instance.GamesStarted);
                 Host.Player.Quit();
                 Assert.DoesNotContain(second.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));

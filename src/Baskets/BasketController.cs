@@ -1,14 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using LanroTra.BonusLevel;
-using LanroTra.Common;
 using LanroTra.ObjectToFill.Events;
-using LanroTra.ObjectToFill.Pool;
 using LanroTra.ObjectToFill.Place;
-using LanroTra.RoundObjectPool;
 using LanroTra.Baskets.Pool;
 using LanroTra.Systems.EventSystem;
+using Lean.Pool;
 using UnityEngine;
 
 namespace LanroTra.Baskets
@@ -19,6 +16,12 @@ namespace LanroTra.Baskets
     /// </summary>
     public class BasketController : MonoBehaviour
     {
+        /// <summary>
+        /// The basket prefab, loaded from Resources.
+        /// </summary>
+        private const string PREFAB_PATH = "Baskets/Basket";
+        private const float BASKET_SPACING = 2.5f;
+
         public BasketObjectData BasketObjectData;
         public bool isOn = false;
         public bool isRewardedVideoBasket {get; private set;}
@@ -45,7 +48,7 @@ namespace LanroTra.Baskets
         {
             get
             {
-                return basketObject.GetObjectID();
+                return basketObject.ObjectGridDataContainer.ObjectID;
             }
         }
 
@@ -72,16 +75,37 @@ namespace LanroTra.Baskets
         
         private void OnEnable()
         {
-            EventSystem.AddListener<SpawnObjectPoolableEvent>(OnSpawn);
-            EventSystem.AddListener<DespawnObjectPoolableEvent>(OnDespawn);
-            EventSystem.AddListener<ObjectNotExistEvent>(OnObjectNotExist);
+            EventManager.RegisterHandler<SpawnObjectPoolableEvent>(OnSpawn);
+            EventManager.RegisterHandler<DespawnObjectPoolableEvent>(OnDespawn);
+            EventManager.RegisterHandler<ObjectNotExistEvent>(OnObjectNotExist);
         }
 
         private void OnDisable()
         {
-            EventSystem.RemoveListener<SpawnObjectPoolableEvent>(OnSpawn);
-            EventSystem.RemoveListener<DespawnObjectPoolableEvent>(OnDespawn);
-            EventSystem.RemoveListener<ObjectNotExistEvent>(OnObjectNotExist);
+            EventManager.UnregisterHandler<SpawnObjectPoolableEvent>(OnSpawn);
+            EventManager.UnregisterHandler<DespawnObjectPoolableEvent>(OnDespawn);
+            EventManager.UnregisterHandler<ObjectNotExistEvent>(OnObjectNotExist);
+        }
+
+        /// <summary>
+        /// Makes a basket at the end of the basket row, holding a copy of the object. The host is the
+        /// object a bonus basket acts on.
+        /// </summary>
+        public static BasketController Create(BasketObject basketObject, BasketObject host = null)
+        {
+            Transform row = FindObjectOfType<BasketManager>().transform;
+            BasketController basket = Instantiate(Resources.Load<BasketController>(PREFAB_PATH), row);
+            basket.transform.localPosition = Vector3.right * BASKET_SPACING * (row.childCount - 1);
+            basket.BasketObjectData = new BasketObjectData { BasketObject = host };
+
+            if (basketObject != null)
+            {
+                BasketObject heldObject = LeanPool.Spawn(basketObject, basket.transform);
+                heldObject.gameObject.SetActive(true);
+                basket.AddToBasketObejctList(heldObject);
+            }
+
+            return basket;
         }
 
         /// <summary>
@@ -100,12 +124,12 @@ namespace LanroTra.Baskets
             SpawnOn();
             // Subscribed here rather than in OnEnable, so only initialized baskets react, and the
             // handler removes itself before destroying the object.
-            EventSystem.AddListener<BasketDespawnEvent>(OnBasketDespawn);
+            EventManager.RegisterHandler<BasketDespawnEvent>(OnBasketDespawn);
         }
 
         private void OnBasketDespawn(BasketDespawnEvent obj)
         {
-            EventSystem.RemoveListener<BasketDespawnEvent>(OnBasketDespawn);
+            EventManager.UnregisterHandler<BasketDespawnEvent>(OnBasketDespawn);
             Destroy(gameObject);
         }
 
@@ -142,7 +166,7 @@ namespace LanroTra.Baskets
         {
             // Every basket listens to the same spawn event, so each basket that receives it
             // reparents the object to itself.
-            if (spawnObjectPoolableEvent.Pair.Value.TryCast(out BasketObject basketObject))
+            if (spawnObjectPoolableEvent.ObjectGridDataContainer.TryGetComponent(out BasketObject basketObject))
             {
                 basketObject.transform.position = transform.position;
                 basketObject.transform.SetParent(transform);
@@ -160,7 +184,7 @@ namespace LanroTra.Baskets
 
         private void OnDespawn(DespawnObjectPoolableEvent despawnObjectPoolableEvent)
         {
-            if (despawnObjectPoolableEvent.Pair.Value.TryCast(out BasketObject basketObject))
+            if (despawnObjectPoolableEvent.ObjectGridDataContainer.TryGetComponent(out BasketObject basketObject))
             {
                 BasketObjects.Remove(basketObject);
             }
@@ -197,7 +221,7 @@ namespace LanroTra.Baskets
 
         public ObjectGridDataContainer GetObjectData()
         {
-            return basketObject.ObjectDataContainer;
+            return basketObject.ObjectGridDataContainer;
         }
 
         public BasketObject GetBasketObject()

@@ -3,7 +3,6 @@ using LanroTra.Systems.Input;
 using UnityEngine;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Level.Events;
-using LanroTra.Level.UI.Grid;
 using LanroTra.Systems.Levels;
 using LanroTra.ObjectToFill.Place;
 using LanroTra.Systems.GameStates;
@@ -15,11 +14,6 @@ using LanroTra.Systems.GameStates.Events;
 using LanroTra.UI.Events;
 using LanroTra.UI.Tutorial;
 using DG.Tweening;
-using LanroTra.Common;
-using LanroTra.Systems;
-using LanroTra.UI.Scrollview;
-using LanroTra.Systems.GameStates.States.OngoingGameState.SubStates;
-using RoundObjectActions.BonusLevel;
 
 namespace LanroTra.Baskets
 {
@@ -30,6 +24,8 @@ namespace LanroTra.Baskets
     public class BasketManager : MonoBehaviour
     {
         public List<BasketController> BasketControllers;
+        public float speed;
+        public int QueueIndex;
 
         private InputSystem inputSystem;
 
@@ -50,70 +46,75 @@ namespace LanroTra.Baskets
 
         private void Awake()
         {
-            EventSystem.TryGetSystem(out inputSystem);
-            EventSystem.TryGetSystem(out gameStateSystem);
-            EventSystem.TryGetSystem(out levelSystem);
+            inputSystem = InputSystem.Instance;
+            gameStateSystem = GameStateSystem.Instance;
+            levelSystem = LevelSystem.Instance;
         }
         
         private void OnEnable()
         {        
-            EventSystem.AddListener<LevelLoadUIGridEvent>(OnLevelLoad);
-            EventSystem.AddListener<LevelUnloadUIGridEvent>(OnLevelUnload);
-            EventSystem.AddListener<ToggleSpawnEvent>(OnToggleSpawn);
-            EventSystem.AddListener<BoxControlInputEvent>(OnBoxInput);
-            EventSystem.AddListener<BoxControlResetEvent>(OnBoxReset);
-            EventSystem.AddListener<BoxReadyEvent>(OnBoxReady);
-            EventSystem.AddListener<BoxUnreadyEvent>(OnBoxUnready);
-            EventSystem.AddListener<GameWonEvent>(OnGameWon);
-            EventSystem.AddListener<GameFailedEvent>(OnGameFail);
-            EventSystem.AddListener<TutorialEvent>(OnTutorial);
-            EventSystem.AddListener<TutorialStateEnded>(OnTutorialStateEnded);
+            EventManager.RegisterHandler<LevelLoadUIGridEvent>(OnLevelLoad);
+            EventManager.RegisterHandler<LevelUnloadUIGridEvent>(OnLevelUnload);
+            EventManager.RegisterHandler<ToggleSpawnEvent>(OnToggleSpawn);
+            EventManager.RegisterHandler<BoxControlInputEvent>(OnBoxInput);
+            EventManager.RegisterHandler<BoxControlResetEvent>(OnBoxReset);
+            EventManager.RegisterHandler<BoxReadyEvent>(OnBoxReady);
+            EventManager.RegisterHandler<BoxUnreadyEvent>(OnBoxUnready);
+            EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<GameFailedEvent>(OnGameFail);
+            EventManager.RegisterHandler<TutorialEvent>(OnTutorial);
+            EventManager.RegisterHandler<TutorialStateEnded>(OnTutorialStateEnded);
             SetPosition();
         }
 
         private void OnDisable()
         {
-            EventSystem.RemoveListener<LevelLoadUIGridEvent>(OnLevelLoad);
-            EventSystem.RemoveListener<LevelUnloadUIGridEvent>(OnLevelUnload);
-            EventSystem.RemoveListener<ToggleSpawnEvent>(OnToggleSpawn);
-            inputSystem.RemoveDragCallback(OnDrag);
-            inputSystem.RemoveDragEndCallback(OnDragEnd);
-            inputSystem.RemoveInputDownCallback(OnDown);
-            inputSystem.RemoveInputUpCallback(OnUp);
-            EventSystem.RemoveListener<BoxControlInputEvent>(OnBoxInput);
-            EventSystem.RemoveListener<BoxControlResetEvent>(OnBoxReset);
-            EventSystem.RemoveListener<BoxReadyEvent>(OnBoxReady);
-            EventSystem.RemoveListener<BoxUnreadyEvent>(OnBoxUnready);
-            EventSystem.RemoveListener<GameWonEvent>(OnGameWon);
-            EventSystem.RemoveListener<GameFailedEvent>(OnGameFail);
-            EventSystem.RemoveListener<TutorialEvent>(OnTutorial);
-            EventSystem.RemoveListener<TutorialStateEnded>(OnTutorialStateEnded);
+            EventManager.UnregisterHandler<LevelLoadUIGridEvent>(OnLevelLoad);
+            EventManager.UnregisterHandler<LevelUnloadUIGridEvent>(OnLevelUnload);
+            EventManager.UnregisterHandler<ToggleSpawnEvent>(OnToggleSpawn);
+            inputSystem.OnPanExecuting -= OnDrag;
+            inputSystem.OnPanEnded -= OnDragEnd;
+            inputSystem.OnDown -= OnDown;
+            inputSystem.OnUp -= OnUp;
+            EventManager.UnregisterHandler<BoxControlInputEvent>(OnBoxInput);
+            EventManager.UnregisterHandler<BoxControlResetEvent>(OnBoxReset);
+            EventManager.UnregisterHandler<BoxReadyEvent>(OnBoxReady);
+            EventManager.UnregisterHandler<BoxUnreadyEvent>(OnBoxUnready);
+            EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<GameFailedEvent>(OnGameFail);
+            EventManager.UnregisterHandler<TutorialEvent>(OnTutorial);
+            EventManager.UnregisterHandler<TutorialStateEnded>(OnTutorialStateEnded);
         }
         
         private void OnLevelLoad(LevelLoadUIGridEvent levelLoadUIGridEvent)
         {
+            BasketControllers = levelLoadUIGridEvent.BasketData;
+#if BASKET_PLAY_JOINED // Until the baskets-and-items part is built (see Game.csproj), no basket is played.
             if (levelSystem.TryGetUIGridById(levelLoadUIGridEvent.GridID, out UIGrid uiGrid))
             {
                 objectGridDataContainer = uiGrid.ObjectDataContainer;
                 // Input callbacks are attached only after a matching grid loads, and detached on
                 // unload and again in OnDisable.
-                inputSystem.AddDragCallback(OnDrag);
-                inputSystem.AddDragEndCallback(OnDragEnd);
-                inputSystem.AddInputDownCallback(OnDown);
-                inputSystem.AddInputUpCallback(OnUp);
+                inputSystem.OnPanExecuting += OnDrag;
+                inputSystem.OnPanEnded += OnDragEnd;
+                inputSystem.OnDown += OnDown;
+                inputSystem.OnUp += OnUp;
             }
+#endif
         }
 
         private void OnLevelUnload(LevelUnloadUIGridEvent levelUnloadUIGridEvent)
         {
+#if BASKET_PLAY_JOINED // Until the baskets-and-items part is built (see Game.csproj), no basket is played.
             if(levelSystem.TryGetUIGridById(levelUnloadUIGridEvent.GridID, out UIGrid uiGrid))
             {
                 objectGridDataContainer = null;
-                inputSystem.RemoveDragCallback(OnDrag);
-                inputSystem.RemoveDragEndCallback(OnDragEnd);
-                inputSystem.RemoveInputDownCallback(OnDown);
-                inputSystem.RemoveInputUpCallback(OnUp);
+                inputSystem.OnPanExecuting -= OnDrag;
+                inputSystem.OnPanEnded -= OnDragEnd;
+                inputSystem.OnDown -= OnDown;
+                inputSystem.OnUp -= OnUp;
             }
+#endif
         }
 
         private void OnDrag(Vector2 delta)
@@ -172,7 +173,7 @@ namespace LanroTra.Baskets
 
         private void OnToggleSpawn(ToggleSpawnEvent toggleSpawnEvent)
         {
-            despawnToggle = toggleSpawnEvent.isActive;
+            despawnToggle = toggleSpawnEvent.IsDespawnAvalible;
         }
 
         private void OnDragEnd(Vector2 pos)
@@ -210,7 +211,9 @@ namespace LanroTra.Baskets
                             if (selectedBasket == upBasket)
                             {
                                 selectedBasket.transform.DOScale(Vector3.one * 1.75f, .2f).SetLoops(2, LoopType.Yoyo).SetEase(Ease.InQuart);
+#if BASKET_PLAY_JOINED // Until the baskets-and-items part is built (see Game.csproj), no basket is played.
                                 StartCoroutine(levelSystem.CurrentLevel.GetData<ObjectLevelData>(levelSystem.CurrentLevelID).GetBasketObject(upBasket.GetObjectID()).GetBasketObject(upBasket));
+#endif
                             }
                         }
 

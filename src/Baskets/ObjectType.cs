@@ -69,5 +69,7 @@ namespace LanroTra.Baskets
         Gold,
         MoneyRoll,
         MoneyStack,
+        Viewer,
+        Box6,
     }
 }

@@ -1,3 +1,4 @@
+using LanroTra.Baskets;
 using LanroTra.Baskets.Pool;
 using UnityEngine;
 
@@ -11,6 +12,11 @@ namespace LanroTra.Level
         public int CorrespondingObjectLevelCount;
         public Vector3Int GridSize;
         public bool IsRewarded;
+        public BasketIdentifier IdentifierData;
+        public EBasketObjectType BasketObjectType;
+        public ObjectType ForcedObjectType;
+        public ForcedBasketIdentifier ForcedBasketIdentifier;
+        public int QueueKey;
 
         /// <summary>
         /// Parameter order differs from field order: grid size comes before the level count.
@@ -19,7 +25,7 @@ namespace LanroTra.Level
                           BasketObject basketObject,
                           Vector3Int gridSize,
                           int correspondingObjectLevelCount,
-                          bool isRewarded)
+                          bool isRewarded) : this()
         {
             BasketPrefab = basketPrefab;
             BasketObject = basketObject;

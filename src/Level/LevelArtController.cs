@@ -1,5 +1,3 @@
-using LanroTra.Systems.ArtSystem.Gradient;
-using LanroTra.Systems.LevelSystem;
 using UnityEngine;
 
 namespace LanroTra.Level

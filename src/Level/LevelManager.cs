@@ -1,19 +1,23 @@
-using DG.Tweening;
 using LanroTra.Baskets;
 using LanroTra.Baskets.Animation;
 using LanroTra.Baskets.Pool;
+#if UI_BASKET_JOINED // Until the basket strip is built (see Game.csproj), UIBasketGridController is left out.
 using LanroTra.Baskets.UIBasket;
+#endif
 using LanroTra.Level.Events;
 using LanroTra.Systems;
+#if CHEST_ROOM_JOINED // Until the chest room part is built (see Game.csproj), ChestRoomSystem is left out.
 using LanroTra.Systems.ChestSystem;
-using LanroTra.Systems.GameStates;
+#endif
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
+using LanroTra.Systems.Helpers.Extentions;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Data;
 using LanroTra.Systems.Levels.Events;
 using LanroTra.Systems.Levels.Managers;
-using LanroTra.Systems.ObjectPool.DataStructure;
 using LanroTra.Systems.Publishing.RemoteConfig;
+using LanroTra.Systems.Scores;
 using LanroTra.UI.ChestRoom.Events;
 using System;
 using System.Collections;
@@ -67,24 +71,36 @@ namespace LanroTra.Level
         private LevelData currentLevelData;
         
         private LevelSystem _levelSystem;
+#if GROCERY_SHOP_JOINED // Until the grocery shop part is built (see Game.csproj), GroceryShopSystem is left out.
         private GroceryShopSystem _groceryShopSystem;
+#endif
         private RemoteConfigurationSystem _remoteConfigurationSystem;
+#if CHEST_ROOM_JOINED // Until the chest room part is built (see Game.csproj), ChestRoomSystem is left out.
         private ChestRoomSystem _chestRoomSystem;
+#endif
+#if UI_BASKET_JOINED // Until the basket strip is built (see Game.csproj), UIBasketGridController is left out.
         private UIBasketGridController _uIBasketGridController;
+#endif
         
         /// <summary>
         /// These getters look each system up once and cache it; Unity's bool conversion also
         /// repeats the lookup if the cached object has been destroyed.
         /// </summary>
-        private LevelSystem levelSystem => _levelSystem ? _levelSystem : _levelSystem = Systems.Systems.GetInstance<LevelSystem>();
-        private GroceryShopSystem groceryShopSystem => _groceryShopSystem ? _groceryShopSystem : _groceryShopSystem = Systems.Systems.GetInstance<GroceryShopSystem>();
-        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ? _remoteConfigurationSystem : _remoteConfigurationSystem = Systems.Systems.GetInstance<RemoteConfigurationSystem>();
-        private ChestRoomSystem chestRoomSystem => _chestRoomSystem ? _chestRoomSystem : _chestRoomSystem = Systems.Systems.GetInstance<ChestRoomSystem>();
-        private UIBasketGridController uIBasketGridController => _uIBasketGridController ? _uIBasketGridController : _uIBasketGridController = Systems.Systems.GetInstance<Systems.Systems.InGameInstaller>().GetUIBasketGridController;
+        private LevelSystem levelSystem => _levelSystem ? _levelSystem : _levelSystem = Gybe.GetSystem<LevelSystem>();
+#if GROCERY_SHOP_JOINED // Until the grocery shop part is built (see Game.csproj), GroceryShopSystem is left out.
+        private GroceryShopSystem groceryShopSystem => _groceryShopSystem ? _groceryShopSystem : _groceryShopSystem = Gybe.GetSystem<GroceryShopSystem>();
+#endif
+        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ? _remoteConfigurationSystem : _remoteConfigurationSystem = Gybe.GetSystem<RemoteConfigurationSystem>();
+#if CHEST_ROOM_JOINED // Until the chest room part is built (see Game.csproj), ChestRoomSystem is left out.
+        private ChestRoomSystem chestRoomSystem => _chestRoomSystem ? _chestRoomSystem : _chestRoomSystem = Gybe.GetSystem<ChestRoomSystem>();
+#endif
+#if UI_BASKET_JOINED // Until the basket strip is built (see Game.csproj), UIBasketGridController is left out.
+        private UIBasketGridController uIBasketGridController => _uIBasketGridController ? _uIBasketGridController : _uIBasketGridController = FindObjectOfType<UIBasketGridController>();
         
         private bool isUIBasketActive => Systems.Systems.GetDataSystemToData<UIBasketGridDataSystem>().HasShown;
+#endif
         
-        private bool isBonusLevelActivr => Systems.Systems.GetDataSystemToData<BonusLevelDataSystem>().BonusLevelActivated;
+        private bool isBonusLevelActivr => levelSystem.BonusLevelActivated;
 
         private void OnEnable()
         {
@@ -118,9 +134,9 @@ namespace LanroTra.Level
             
             // The subscriptions here are paired with the unsubscriptions in OnDisable, so each
             // enable/disable cycle keeps exactly one handler per event.
-            EventSystem.Subscribe<GameWonEvent>(OnGameWon);
-            EventSystem.Subscribe<LevelUnloadedEvent>(OnLevelUnloaded);
-            EventSystem.Subscribe<ChestRoomClosedEvent>(OnChestRoomClosed);
+            EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<LevelUnloadedEvent>(OnLevelUnloaded);
+            EventManager.RegisterHandler<ChestRoomClosedEvent>(OnChestRoomClosed);
             
         }
 
@@ -130,9 +146,9 @@ namespace LanroTra.Level
             // components spawned.
             LeanPool.DespawnAll();
             
-            EventSystem.Unsubscribe<GameWonEvent>(OnGameWon);
-            EventSystem.Unsubscribe<LevelUnloadedEvent>(OnLevelUnloaded);
-            EventSystem.Unsubscribe<ChestRoomClosedEvent>(OnChestRoomClosed);
+            EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<LevelUnloadedEvent>(OnLevelUnloaded);
+            EventManager.UnregisterHandler<ChestRoomClosedEvent>(OnChestRoomClosed);
         }
 
         public override void Spawn(LevelData data)
@@ -141,23 +157,24 @@ namespace LanroTra.Level
             // The controller list is cleared first, and LevelLoadUIGridEvent is published last, so
             // the UI grid receives the complete list for this level only.
             basketControllers.Clear();
+            InLevelIDs.Clear();
             
             basketObjects = BasketObjectGenerator.GenerateObjects(data, bonusObjectDatas, objectDatas);
             currentLevelData = data;
             
             SpawnBaskets(data);
 
-            if (data.LevelType == LevelType.StandartLevel)
+            if (!(data is BonusLevelData))
             {
-                SpawnBoxes(data.CoopSystemData.BoxDatas);
+                SpawnBoxes(data.BoxDatas);
             }
             
             SetToMiddle();
 
             // The score trigger value is 0 when the player has bonus baskets and 1 otherwise.
-            ScoreController.instance.Trigger(ScoreTrigger.LevelWin, Player.instance.bonusBasketCount > 0 ? 0 : 1);
+            ScoreSystem.Instance.Add(basketControllers.Any(item => item.GetBasketObject().BasketObjectType == EBasketObjectType.OneRowColumn) ? 0 : 1);
             
-            EventSystem.Publish(LevelLoadUIGridEvent.Create(basketControllers));         
+            EventManager.Send(LevelLoadUIGridEvent.Create(basketControllers));         
         }
         
         public override void Desapwn()
@@ -167,7 +184,7 @@ namespace LanroTra.Level
             
             // Boxes are hidden only on standard levels, which mirrors Spawn; the check reads
             // currentLevelData, so Spawn must have run first.
-            if (currentLevelData.LevelType == LevelType.StandartLevel)
+            if (!(currentLevelData is BonusLevelData))
             {
                 DepspawnBoxes();
             }
@@ -182,7 +199,9 @@ namespace LanroTra.Level
         {
             baseBoxGrids.ForEach(item =>
             {
+#if FRIDGE_JOINED // Until the fridge part is built (see Game.csproj), a box is not hidden before it goes.
                 item.GetComponent<Box.Box>().HideBox();
+#endif
             });
         }
         
@@ -195,14 +214,14 @@ namespace LanroTra.Level
         {
             // Only the first identifier with a positive forceCount counts; if none exists, forceId
             // is null and no basket gets skipped.
-            string forceId = data.CoopSystemData.ForcedBasketIdentifiers.Find(id => id.forceCount > 0)
+            string forceId = data.ForcedBasketIdentifiers.Find(id => id.forceCount > 0)
                 ?.identifier.name;
 
             if (!string.IsNullOrEmpty(forceId))
             {
                 // FindBasketObject records ids and InLevelIDs as a side effect, so this must run
                 // before the loop that reads them through TryGetForcedBasket.
-                forcedBaskets = data.CoopSystemData.BasketDatas
+                forcedBaskets = data.BasketObjects
                     .Where(basketData => basketData.IdentifierData.IdentifierData.IdentifierName == forceId)
                     .Select(basketData => FindBasketObject(data, basketData))
                     .Where(basketObject => basketObject != null)
@@ -210,14 +229,14 @@ namespace LanroTra.Level
                     .ToList();
             }
 
-            for (int i = 0; i < data.CoopSystemData.BasketDatas.Count; i++)
+            for (int i = 0; i < data.BasketObjects.Count; i++)
             {
-                BasketData basketData = data.CoopSystemData.BasketDatas[i];
+                BasketData basketData = data.BasketObjects[i];
 
                 if (string.IsNullOrEmpty(forceId) || basketData.IdentifierData.IdentifierData.IdentifierName != forceId)
                 {
                     BasketObject generatedBasketObject = TryGetForcedBasket(basketData, basketObjects, out BasketObject forcedObject) ? forcedObject :
-                        basketObjects.Where(item => IsInSameSize(item, basketData.SpawnLimit) && item.BasketObjectType == basketData.BasketObjectType && basketData.ForcedObjectType != item.ObjectType && basketData.IdentifierData.Identifier != item.Identifier).Select(item => item).ToList().RandomPick();
+                        basketObjects.Where(item => IsInSameSize(item, basketData.GridSize) && item.BasketObjectType == basketData.BasketObjectType && basketData.ForcedObjectType != item.ObjectType && basketData.IdentifierData.Identifier != item.Identifier).Select(item => item).ToList().RandomPick();
 
                     // If no candidate fits, this is only logged; BasketController.Create still
                     // receives null.
@@ -245,22 +264,23 @@ namespace LanroTra.Level
             
             ids.Add(key2);
 
-            if (data.LevelType == LevelType.StandartLevel)
+            if (!(data is BonusLevelData))
             {
                 // There are two row/column bonus baskets, each placed on a random object no larger
                 // than 5x2 or 2x5 with the grid's height.
                 basketController = BasketController.Create(bonusObjectDatas.BasketObjects.Find(item =>
                     item.BasketObjectType == EBasketObjectType.OneRowColumn && item.ObjectType != ObjectType.Viewer).Init(key1), basketObjects
-                    .Where(item => IsInSameSize(item, new Vector3Int(5, 2, data.CoopSystemData.GridData.GridSize.y))).ToList().RandomPick());
+                    .Where(item => IsInSameSize(item, new Vector3Int(5, 2, data.GridSize.y))).ToList().RandomPick());
                 basketControllers.Add(basketController);
             
                 basketController = BasketController.Create(bonusObjectDatas.BasketObjects.Find(item =>
                     item.BasketObjectType == EBasketObjectType.OneRowColumn && item.ObjectType != ObjectType.Viewer).Init(key2), basketObjects
-                    .Where(item => IsInSameSize(item, new Vector3Int(2, 5, data.CoopSystemData.GridData.GridSize.y))).ToList().RandomPick());
+                    .Where(item => IsInSameSize(item, new Vector3Int(2, 5, data.GridSize.y))).ToList().RandomPick());
                 basketControllers.Add(basketController);
             
                 // A resource basket is added only for resource types whose stock is at least the
                 // upgrade cost. These keys are not checked for duplicates, unlike key2.
+#if GROCERY_SHOP_JOINED // Until the grocery shop part is built (see Game.csproj), GroceryShopSystem is left out.
                 foreach (ResourceType resourcesType in Enum.GetValues(typeof(ResourceType)))
                 {
                     if(resourcesType == ResourceType.None || groceryShopSystem.GetResourceCount(resourcesType).Amount < groceryShopSystem.GetUpgradeRequiredCoin())
@@ -272,11 +292,12 @@ namespace LanroTra.Level
                     basketController = BasketController.Create(
                         bonusObjectDatas.BasketObjects.Find(item =>
                             item.BasketObjectType == EBasketObjectType.Resource && item.ResourceType == resourcesType).Init(key1),
-                        basketObjects.Where(item => IsInSameSize(item, new Vector3Int(2, 2, data.CoopSystemData.GridData.GridSize.y))).ToList()
+                        basketObjects.Where(item => IsInSameSize(item, new Vector3Int(2, 2, data.GridSize.y))).ToList()
                             .RandomPick());
                 
                     basketControllers.Add(basketController);
                 }
+#endif
 
                 // A random non-rewarded basket swaps places in the list with an ingredient basket,
                 // picked randomly from a distance-sorted list, and is then replaced by a Viewer
@@ -286,8 +307,8 @@ namespace LanroTra.Level
                     BasketController nonRewardedBasket = RandomNonRewardedBasket();
                     // When there is no non-rewarded basket, a random 2x2 ingredient object hosts
                     // the viewer; the distance ordering below depends on that object being found.
-                    BasketObject nonRewardedBasketObject = nonRewardedBasket ? nonRewardedBasket.BasketObject : basketObjects
-                        .Where(item => IsInSameSize(item,new Vector3Int(2, 2, data.CoopSystemData.GridData.GridSize.y)) && item.BasketObjectType == EBasketObjectType.Ingredient).Select(item => item)
+                    BasketObject nonRewardedBasketObject = nonRewardedBasket ? nonRewardedBasket.GetBasketObject() : basketObjects
+                        .Where(item => IsInSameSize(item,new Vector3Int(2, 2, data.GridSize.y)) && item.BasketObjectType == EBasketObjectType.Ingredient).Select(item => item)
                         .ToList().RandomPick();
                     
                     key2 = RandomKeyGenerator();
@@ -297,7 +318,7 @@ namespace LanroTra.Level
                     }
 
                     ids.Add(key2);
-                    BasketController viewerBasket = basketControllers.Where(item => item.BasketData.BasketObjectType == EBasketObjectType.Ingredient && item != nonRewardedBasket).OrderBy(item => Vector3.Distance(nonRewardedBasketObject.transform.position, item.BasketObjectTransform.position)).ToList()
+                    BasketController viewerBasket = basketControllers.Where(item => item.GetBasketObject().BasketObjectType == EBasketObjectType.Ingredient && item != nonRewardedBasket).OrderBy(item => Vector3.Distance(nonRewardedBasketObject.transform.position, item.GetBasketObject().transform.position)).ToList()
                         .RandomPick();
 
                     if (viewerBasket != null && nonRewardedBasket != null)
@@ -341,29 +362,29 @@ namespace LanroTra.Level
 
             int middleKey = -1;
 
-            if (!currentLevelData.CoopSystemData.middleIdentifier.IsEmpty())
+            if (!currentLevelData.middleIdentifier.IsEmpty())
             {
                 if (FindObjectOfType<Systems.Levels.Level>())
                 {
                     // Only the first Level found is used.
                     var data = FindObjectsOfType<Systems.Levels.Level>()[0].LevelData;
-                    middleKey = data.CoopSystemData.BasketDatas
-                        .Find(x => x.IdentifierData == currentLevelData.CoopSystemData.middleIdentifier).QueueKey;
+                    middleKey = data.BasketObjects
+                        .Find(x => x.IdentifierData == currentLevelData.middleIdentifier).QueueKey;
                     // Camera size and speed change only when the size actually differs and the
                     // level is not a bonus level, so speed stays at 10 when the size already
                     // matches.
-                    if (Camera.main.orthographicSize != data.CoopSystemData.middleCameraSize && !isBonusLevelActivr)
+                    if (Camera.main.orthographicSize != data.middleCameraSize && !isBonusLevelActivr)
                     {
-                        Camera.main.orthographicSize = data.CoopSystemData.middleCameraSize;
-                        basketManager.speed = data.CoopSystemData.basketSpeed;
+                        Camera.main.orthographicSize = data.middleCameraSize;
+                        basketManager.speed = data.basketSpeed;
                     }
                 }
             }
 
             // The bonus branch expects a Viewer basket in basketControllers; Find returns null if
             // there isn't one.
-            if(isBonusLevelActivr && basketControllers.Find(x => x.BasketData.BasketObjectType == EBasketObjectType.Viewer).BasketObject.ObjectType == ObjectType.Box6)
-                basketManager.QueueIndex = basketControllers.Find(x => x.BasketData.BasketObjectType == EBasketObjectType.Viewer).BasketObject.Identifier;
+            if(isBonusLevelActivr && basketControllers.Find(x => x.GetBasketObject().BasketObjectType == EBasketObjectType.Viewer).GetBasketObject().ObjectType == ObjectType.Box6)
+                basketManager.QueueIndex = basketControllers.Find(x => x.GetBasketObject().BasketObjectType == EBasketObjectType.Viewer).GetBasketObject().Identifier;
             else if (middleKey != -1)
                 basketManager.QueueIndex = middleKey;
         }
@@ -421,10 +442,8 @@ namespace LanroTra.Level
 
         private void OnLevelUnloaded(LevelUnloadedEvent obj)
         {
-            Systems.Systems.GetDataSystemToData<UITimerDataSystem>().ResetTimer();
-            
-            forcedBaskets.Clear();
             Desapwn();
+            forcedBaskets.Clear();
         }
 
         private IEnumerator GameWonSquence()
@@ -434,12 +453,16 @@ namespace LanroTra.Level
 
             yield return new WaitForSeconds(0.75f);
             
-            chestRoomSystem.CheckIsCanAndProceedToChestRoom(currentLevelData.CoopSystemData.LevelID);
+#if CHEST_ROOM_JOINED // Until the chest room part is built (see Game.csproj), ChestRoomSystem is left out.
+            chestRoomSystem.CheckIsCanAndProceedToChestRoom(currentLevelData.ID);
+#else
+            EventManager.Send(new ChestRoomClosedEvent());
+#endif
         }
         
         private void OnChestRoomClosed(ChestRoomClosedEvent obj)
         {
-            EventSystem.Publish(LevelWinEvent.Create());
+            EventManager.Send(LevelWinEvent.Create());
         }
 
         public void Swap(List<BasketController> basketList, int indexA, int indexB)
@@ -460,16 +483,16 @@ namespace LanroTra.Level
         /// ingredient basket in the UI grid data.
         /// </summary>
         private bool IsRewardedBasketExist(LevelData data) =>
-            data.CoopSystemData.RewardedBasketIdentifier.identifier.identifier > 0 &&
-            Systems.Systems.GetDataSystemToData<UIBasketGridDataSystem>().BasketData.Find(x => x.BasketData.BasketObjectType == EBasketObjectType.Ingredient).BasketObject.Identifier ==
-            data.CoopSystemData.RewardedBasketIdentifier.identifier.identifier;
+            data.RewardedBasketIdentifier.identifier.identifier > 0 &&
+            basketManager.BasketControllers.Find(x => x.GetBasketObject().BasketObjectType == EBasketObjectType.Ingredient).GetBasketObject().Identifier ==
+            data.RewardedBasketIdentifier.identifier.identifier;
 
         /// <summary>
         /// This returns the first UI-grid ingredient basket whose identifier is in ids, or null if
         /// none is.
         /// </summary>
         private BasketController RandomNonRewardedBasket() =>
-            Systems.Systems.GetDataSystemToData<UIBasketGridDataSystem>().BasketData.FindAll(x => x.BasketData.BasketObjectType == EBasketObjectType.Ingredient)
-                .Find(x => ids.Contains(x.BasketObject.Identifier));
+            basketManager.BasketControllers.FindAll(x => x.GetBasketObject().BasketObjectType == EBasketObjectType.Ingredient)
+                .Find(x => ids.Contains(x.GetBasketObject().Identifier));
     }
 }

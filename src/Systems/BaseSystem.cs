@@ -25,6 +25,8 @@ namespace LanroTra.Systems
         public void Init()
         {
             Gybe.AddSystem<T>(this);
+            // Defaults first; the saved values are loaded over them as the system registers.
+            SetDefaults();
             SaveSystem.Add(this);
 
             // Initialize runs only while isInitialized is false.

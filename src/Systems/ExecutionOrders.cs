@@ -2,10 +2,11 @@ namespace LanroTra.Systems
 {
     /// <summary>
     /// Script execution orders of the systems that must initialize before the others (SaveSystem
-    /// runs first at -9999, SceneSystem at -100).
+    /// runs first at -9999, then LevelSystem; SceneSystem at -100).
     /// </summary>
     public static class ExecutionOrders
     {
+        public const int LEVEL_SYSTEM = -9000;
         public const int APP_SYSTEM = -5000;
         public const int SYSTEM_GAME_STATE = -1000;
     }

@@ -264,6 +264,23 @@ namespace DG.Tweening
 
         public static Tweener DOScale(this Transform tr, Vector3 end, float duration) => Make(tr, () => tr.localScale, v => tr.localScale = v, end, duration, V3);
         public static Tweener DOScale(this Transform tr, float end, float duration) => tr.DOScale(Vector3.one * end, duration);
+        public static Tweener DOScaleX(this Transform tr, float end, float duration) =>
+            Make(tr, () => tr.localScale.x, v => tr.localScale = new Vector3(v, tr.localScale.y, tr.localScale.z), end, duration, F);
+        public static Tweener DOScaleZ(this Transform tr, float end, float duration) =>
+            Make(tr, () => tr.localScale.z, v => tr.localScale = new Vector3(tr.localScale.x, tr.localScale.y, v), end, duration, F);
+
+        /// <summary>Shakes the scale around its start by the punch, fading out, and ends where it began.</summary>
+        public static Tweener DOPunchScale(this Transform tr, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1) =>
+            Make(tr, () => tr.localScale, v => tr.localScale = v, tr.localScale, duration,
+                (a, b, t) => a + punch * ((float)Math.Sin(t * vibrato * Math.PI) * (1 - t)));
+
+        /// <summary>Moves to the end in the given number of hops of the given height.</summary>
+        public static Tweener DOLocalJump(this Transform tr, Vector3 end, float jumpPower, int numJumps, float duration, bool snapping = false) =>
+            Make(tr, () => tr.localPosition, v => tr.localPosition = v, end, duration,
+                (a, b, t) => V3(a, b, t) + Vector3.up * (jumpPower * Math.Abs((float)Math.Sin(t * numJumps * Math.PI))));
+
+        public static Tweener DOLocalMoveY(this Transform tr, float end, float duration, bool snapping = false) =>
+            Make(tr, () => tr.localPosition.y, v => tr.localPosition = new Vector3(tr.localPosition.x, v, tr.localPosition.z), end, duration, F);
         public static Tweener DOMove(this Transform tr, Vector3 end, float duration, bool snapping = false) => Make(tr, () => tr.position, v => tr.position = v, end, duration, V3);
         public static Tweener DOLocalMove(this Transform tr, Vector3 end, float duration, bool snapping = false) => Make(tr, () => tr.localPosition, v => tr.localPosition = v, end, duration, V3);
         public static Tweener DORotate(this Transform tr, Vector3 end, float duration, RotateMode mode = RotateMode.Fast) =>

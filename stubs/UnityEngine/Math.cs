@@ -302,6 +302,23 @@ namespace UnityEngine
         public Vector3 GetPoint(float d) => origin + direction * d;
     }
 
+    public struct Plane
+    {
+        public Vector3 normal;
+        public float distance;
+        public Plane(Vector3 inNormal, float d) { normal = inNormal.normalized; distance = d; }
+
+        /// <summary>The distance along the ray to the plane; false when the ray runs parallel or points away.</summary>
+        public bool Raycast(Ray ray, out float enter)
+        {
+            float along = Vector3.Dot(ray.direction, normal);
+            enter = 0;
+            if (Math.Abs(along) < 1e-8f) return false;
+            enter = -(Vector3.Dot(ray.origin, normal) + distance) / along;
+            return enter > 0;
+        }
+    }
+
     public static class Mathf
     {
         public const float PI = (float)Math.PI;

@@ -37,6 +37,7 @@ namespace UnityEngine
         public static Object Load(string path, Type type)
         {
             if (registered.TryGetValue(path, out Object asset) && type.IsInstanceOfType(asset)) return asset;
+            if (asset is GameObject prefab && typeof(Component).IsAssignableFrom(type)) return prefab.GetComponent(type);
             if (loaded.TryGetValue(path, out asset) && type.IsInstanceOfType(asset)) return asset;
             string file = Path.Combine(Root, path + ".json");
             if (File.Exists(file) && typeof(ScriptableObject).IsAssignableFrom(type))
@@ -144,8 +145,15 @@ namespace UnityEngine
             foreach (FieldInfo f in Fields(target.GetType()))
                 if (e.TryGetProperty(f.Name, out JsonElement v))
                     f.SetValue(target, Read(v, f.FieldType, f.GetValue(target)));
+                else if (f.GetValue(target) == null && IsSerializedValue(f.FieldType))
+                    f.SetValue(target, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : New(f.FieldType));
             if (target is ISerializationCallbackReceiver r) r.OnAfterDeserialize();
         }
+
+        /// <summary>As in Unity, a serialized list, array or [Serializable] class is never null once loaded.</summary>
+        private static bool IsSerializedValue(Type type) =>
+            type != typeof(string) && !typeof(Object).IsAssignableFrom(type) && !type.IsInterface && !type.IsAbstract &&
+            (type.IsArray || (type.IsGenericType && typeof(IList).IsAssignableFrom(type)) || type.IsDefined(typeof(SerializableAttribute), false));
 
         private static object Read(JsonElement e, Type type, object existing = null)
         {

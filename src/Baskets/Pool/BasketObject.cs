@@ -1,8 +1,7 @@
-using DG.Tweening;
+using LanroTra.Level;
 using LanroTra.ObjectToFill.Place;
 using LanroTra.Systems.GameStates.Events;
 using LanroTra.UI.Events;
-using Lofelt.NiceVibrations;
 using UnityEngine;
 
 namespace LanroTra.Baskets.Pool
@@ -18,17 +17,51 @@ namespace LanroTra.Baskets.Pool
         [SerializeField] private string groceryShopID;
         [SerializeField] private string groceryShopName;
         [SerializeField] private Sprite groceryShopImage;
+        [SerializeField] private GameObject visualObj;
+        [SerializeField] private ObjectGridData gridData;
+        [SerializeField] private EBasketObjectType basketObjectType;
         /// <summary>
         /// Set once the level is won or skipped so later game logic on this basket can be stopped.
         /// </summary>
         private bool isGameEnded;
-        public ObjectGridDataContainer ObjectGridDataContainer => null;
-        public string GroceryShopName => null;
-        public string GroceryShopID => null;
-        public Sprite GroceryShopImage => null;
-        public Rigidbody Rigidbody => null;
+        public ObjectGridDataContainer ObjectGridDataContainer => correspondingObject;
+        public string GroceryShopName => groceryShopName;
+        public string GroceryShopID => groceryShopID;
+        public Sprite GroceryShopImage => groceryShopImage;
+        public Rigidbody Rigidbody => rigidbody;
 
-        public ObjectType ObjectType => default(ObjectType);
+        public ObjectType ObjectType => objectType;
+        public GameObject VisualObj => visualObj;
+        public ObjectGridData GridData => gridData;
+        public EBasketObjectType BasketObjectType => basketObjectType;
+
+        /// <summary>
+        /// The key that ties this object to a basket slot; -1 while it has none.
+        /// </summary>
+        public int Identifier { get; private set; } = -1;
+
+        /// <summary>
+        /// Clears what an earlier use of this pooled object left.
+        /// </summary>
+        public void Refresh()
+        {
+            isGameEnded = false;
+            Identifier = -1;
+        }
+
+        /// <summary>
+        /// Takes the identifier the basket slot forces on its object.
+        /// </summary>
+        public void Init(BasketData basketData)
+        {
+            Identifier = basketData.ForcedBasketIdentifier.identifier.identifier;
+        }
+
+        public BasketObject Init(int identifier)
+        {
+            Identifier = identifier;
+            return this;
+        }
 
         /// <summary>
         /// Event subscriptions are tied to enable and disable because pooled objects are toggled

@@ -11,6 +11,11 @@ namespace LanroTra.Baskets.RewardedBasket
         [SerializeField] private Animator lockAnimator;
         [SerializeField] private GameObject particleSpawn;
         /// <summary>
+        /// The basket's materials while it is locked behind a rewarded video, and otherwise.
+        /// </summary>
+        public Material[] rewardedVideoCanvasRenderMaterial;
+        public Material[] normalCanvasRenderMaterial;
+        /// <summary>
         /// Stored when the rewarded box is clicked and invoked after the ad succeeds.
         /// </summary>
         private Action rewardedVideoSuccessfullCallback;

@@ -9,7 +9,7 @@ namespace LanroTra.Fridge.Events
 	{
 		public static BoxUnreadyEvent Create()
 		{
-			return EventPoolManager.TryCreate<BoxUnreadyEvent>();
+			return Create<BoxUnreadyEvent>();
 		}
 	}
 }

@@ -1,4 +1,6 @@
+#if FRIDGE_JOINED // Until the fridge part is built (see Game.csproj), the event carries no box or grid.
 using LanroTra.Fridge.Boxes;
+#endif
 using LanroTra.Systems.EventSystem;
 using UnityEngine;
 
@@ -6,26 +8,30 @@ namespace LanroTra.InputControl.Events
 {
     public class BoxControlInputEvent : CustomEvent
     {
+        public Vector3 newLocation { get; private set; }
+
+#if FRIDGE_JOINED // Until the fridge part is built (see Game.csproj), the event carries no box or grid.
         public BoxConroller BoxController { get; private set; }
         public BaseBoxGrid BaseBoxGrid { get; private set; }
 
         public static BoxControlInputEvent Create(BoxConroller boxController, BaseBoxGrid baseBoxGrid)
         {
-            // GetEvent supplies the instance; both references are overwritten on every Create, so
+            // Create supplies a new instance; both references are overwritten on every Create, so
             // none carry over from an earlier use.
-            BoxControlInputEvent boxControlInputEvent = GetEvent<BoxControlInputEvent>();
+            BoxControlInputEvent boxControlInputEvent = Create<BoxControlInputEvent>();
             boxControlInputEvent.BoxController = boxController;
             boxControlInputEvent.BaseBoxGrid = baseBoxGrid;
             return boxControlInputEvent;
         }
+#endif
     }
 
     public class BoxControlResetEvent : CustomEvent
     {
         public static BoxControlResetEvent Create()
         {
-            // Carries no data, so the instance from GetEvent is returned with nothing set.
-            return GetEvent<BoxControlResetEvent>();
+            // Carries no data, so the new instance is returned with nothing set.
+            return Create<BoxControlResetEvent>();
         }
     }
 }

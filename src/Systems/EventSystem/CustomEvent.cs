@@ -27,4 +27,12 @@ namespace LanroTra.Systems.EventSystem
             return customEvent;
         }
     }
+
+    /// <summary>
+    /// Base of the events that are made through their own parameterless Create.
+    /// </summary>
+    public abstract class CustomEvent<T> : CustomEvent where T : CustomEvent<T>, new()
+    {
+        public static T Create() => Create<T>();
+    }
 }

@@ -5,8 +5,7 @@ using UnityEngine;
 namespace LanroTra.Systems.GameStates
 {
     /// <summary>
-    /// Raises GameFailedEvent when the state starts; FailGame raises its own GameFailedEvent too,
-    /// so a listener may receive two.
+    /// Raises GameFailedEvent when the state starts, once for each loss.
     /// </summary>
     [CreateAssetMenu(fileName = "Game Failed State", menuName = "Systems/Game States/Game Failed State")]
     public class GameFailedState : BaseGameState

@@ -265,7 +265,7 @@ namespace LanroTra.Systems.GameStates
             // pending move above, which a shared singleton tag would make it abort.
             Timing.RunCoroutine(this.MoveToStateCoroutine(delayInSeconds, typeof(GameInitialState), false), this.gameObject);
 
-            EventManager.Send(new GameWonEvent());
+            // GameWonEvent goes out as the won state starts.
             EventManager.Send(new LevelSuccessEvent());
 
             SaveSystem.Instance.SaveAll();
@@ -280,7 +280,7 @@ namespace LanroTra.Systems.GameStates
             this.MoveToState(typeof(GameFailedState));
             Timing.RunCoroutine(this.MoveToStateCoroutine(delayInSeconds, typeof(GameInitialState), false), this.gameObject);
 
-            EventManager.Send(new GameFailedEvent());
+            // GameFailedEvent goes out as the failed state starts.
             EventManager.Send(new LevelFailedEvent());
 
             SaveSystem.Instance.SaveAll();

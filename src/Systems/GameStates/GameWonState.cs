@@ -5,8 +5,7 @@ using UnityEngine;
 namespace LanroTra.Systems.GameStates
 {
     /// <summary>
-    /// Raises GameWonEvent on start; WinGame raises the same event directly, so listeners may see
-    /// it twice.
+    /// Raises GameWonEvent on start, once for each win.
     /// </summary>
     [CreateAssetMenu(fileName = "Game Won State", menuName = "Systems/Game States/Game Won State")]
     public class GameWonState : BaseGameState

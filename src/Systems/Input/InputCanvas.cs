@@ -1,4 +1,3 @@
-using LanroTra.Systems.Zenject;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -38,13 +37,13 @@ namespace LanroTra.Systems.Input
             // skipped, but inputSystem stays assigned.
             if (canvas == null)
             {
-                SystemExtensions.CreateErrorMessage("Input events may not working! Cause input canvas is null");
+                Debug.LogError("Input events may not working! Cause input canvas is null");
                 return;
             }
 
 
             // A screen-space camera canvas needs a world camera to place and raycast its graphics.
-            canvas.worldCamera = ZenjectExtensions.TryResolve<Camera>();
+            canvas.worldCamera = Camera.main;
 
             canvas.sortingLayerName = InputSystem.SORTING_LAYER_ID;
             canvas.sortingOrder = InputSystem.ORDER_IN_LAYER;
@@ -58,7 +57,7 @@ namespace LanroTra.Systems.Input
             if (eventData.pointerId != InputSystem.FINGER_ID)
                 return;
 
-            inputSystem.OnPointerDown(eventData);
+            inputSystem.PointerDown(eventData.position);
         }
 
         public void OnPointerUp(PointerEventData eventData)
@@ -66,7 +65,7 @@ namespace LanroTra.Systems.Input
             if (eventData.pointerId != InputSystem.FINGER_ID)
                 return;
 
-            inputSystem.OnPointerUp(eventData);
+            inputSystem.PointerUp(eventData.position);
         }
 
         public void OnPointerClick(PointerEventData eventData)
@@ -74,7 +73,7 @@ namespace LanroTra.Systems.Input
             if (eventData.pointerId != InputSystem.FINGER_ID)
                 return;
 
-            inputSystem.OnPointerClick(eventData);
+            inputSystem.PointerClick(eventData.position);
         }
 
         public void OnBeginDrag(PointerEventData eventData)
@@ -82,7 +81,7 @@ namespace LanroTra.Systems.Input
             if (eventData.pointerId != InputSystem.FINGER_ID)
                 return;
 
-            inputSystem.OnBeginDrag(eventData);
+            inputSystem.DragStart(eventData.position);
         }
 
         public void OnDrag(PointerEventData eventData)
@@ -90,7 +89,7 @@ namespace LanroTra.Systems.Input
             if (eventData.pointerId != InputSystem.FINGER_ID)
                 return;
 
-            inputSystem.OnDrag(eventData);
+            inputSystem.DragExecuting(eventData.position);
         }
 
         public void OnEndDrag(PointerEventData eventData)
@@ -98,7 +97,7 @@ namespace LanroTra.Systems.Input
             if (eventData.pointerId != InputSystem.FINGER_ID)
                 return;
 
-            inputSystem.OnEndDrag(eventData);
+            inputSystem.DragEnd(eventData.position);
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels.Events;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 namespace LanroTra.Systems.Input
@@ -9,6 +11,15 @@ namespace LanroTra.Systems.Input
     [DisallowMultipleComponent]
     public class InputSystem : BaseSystem<InputSystem>
     {
+        /// <summary>
+        /// The one finger whose touches are taken; the input canvas prefab's Resources path; its
+        /// sorting on screen.
+        /// </summary>
+        public const int FINGER_ID = 0;
+        private const string INPUT_CANVAS_PATH = "InputCanvas";
+        public const string SORTING_LAYER_ID = "Default";
+        public const int ORDER_IN_LAYER = 100;
+
         public event UnityAction<Vector2> OnPanBegan;
         public event UnityAction<Vector2> OnPanExecuting;
         public event UnityAction<Vector2> OnPanEnded;
@@ -17,6 +28,13 @@ namespace LanroTra.Systems.Input
         public event UnityAction<Vector2> OnUp;
 
         public bool IsEnabled => inputCanvas.isActiveAndEnabled;
+
+        /// <summary>
+        /// True once the finger has been lifted, until it touches again.
+        /// </summary>
+        public bool fingerOut { get; private set; } = true;
+
+        public GraphicRaycaster raycaster;
         
         private InputCanvas _inputCanvas;
 
@@ -27,21 +45,22 @@ namespace LanroTra.Systems.Input
 
         public override void Initialize()
         {
-            EventSystem.EventSystem.SubscribeEvent<LevelLoadedEvent>(OnLevelLoaded);
-            EventSystem.EventSystem.SubscribeEvent<LevelUnloadedEvent>(OnLevelUnloaded);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.RegisterHandler<LevelUnloadedEvent>(OnLevelUnloaded);
             
         }
 
         protected override void Start()
         {
-            var inputCanvasObject = Object.Instantiate(GlobalResources.LoadInputCanvas().gameObject, transform);
+            var inputCanvasObject = Object.Instantiate(Resources.Load<InputCanvas>(INPUT_CANVAS_PATH).gameObject, transform);
             _inputCanvas = inputCanvasObject.GetComponent<InputCanvas>();
+            _inputCanvas.SetCanvasProperties(this);
         }
 
         public override void DeInitialize()
         {
-            EventSystem.EventSystem.UnsubscribeEvent<LevelLoadedEvent>(OnLevelLoaded);
-            EventSystem.EventSystem.UnsubscribeEvent<LevelUnloadedEvent>(OnLevelUnloaded);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.UnregisterHandler<LevelUnloadedEvent>(OnLevelUnloaded);
 
         }
 
@@ -58,6 +77,7 @@ namespace LanroTra.Systems.Input
         
         public void PointerDown(Vector2 point)
         {
+            fingerOut = false;
             if(!canGetInput)
                 return;
             
@@ -66,6 +86,7 @@ namespace LanroTra.Systems.Input
 
         public void PointerUp(Vector2 point)
         {
+            fingerOut = true;
             if(!canGetInput)
                 return;
             
@@ -106,13 +127,18 @@ namespace LanroTra.Systems.Input
             InvokeActions(OnPanEnded, delta);
         }
 
+        private void InvokeActions(UnityAction<Vector2> action, Vector2 point)
+        {
+            action?.Invoke(point);
+        }
+
         void FirstInputCheck()
         {
             if (isFirstInputGiven)
                 return;
 
             isFirstInputGiven = true;
-            EventSystem.EventSystem.FireEvent(FirstInputEvent.Create());
+            EventManager.Send(FirstInputEvent.Create());
         }
     }
 }

@@ -12,6 +12,7 @@ namespace LanroTra.Systems.Levels
         /// </summary>
         public Type LevelControllerType { get; }
         public string ID { get; set; }
+        public int Index { get; }
 
         #endregion
     }

@@ -1,9 +1,13 @@
 using System.Collections;
+using UnityEngine;
 
 namespace LanroTra.Systems.Levels
 {
     public interface ILevelController
     {
+        public bool IsActive { get; }
+        public GameObject gameObject { get; }
+
         #region Functions
 
         #region Public Functions

@@ -2,22 +2,20 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Lofelt.NiceVibrations;
-using LanroTra.Systems.Data.Models;
+using LanroTra.RateUs.Events;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
-using LanroTra.Systems.Helpers;
 using LanroTra.Systems.Helpers.Extentions;
-using LanroTra.Systems.Levels.Controller;
 using LanroTra.Systems.Levels.Data;
 using LanroTra.Systems.Levels.Events;
+using LanroTra.Systems.Save;
+using LanroTra.Systems.Scenes.Events;
 using UnityEngine;
-using UnityEngine.AddressableAssets;
-using UnityEngine.Assertions;
 using Object = System.Object;
 
 namespace LanroTra.Systems.Levels
 {
-    [DisallowMultipleComponent, DefaultExecutionOrder((int) ExecutionPriority.First)]
+    [DisallowMultipleComponent, DefaultExecutionOrder(ExecutionOrders.LEVEL_SYSTEM)]
     public partial class LevelSystem : BaseSystem<LevelSystem>, ILevelSystem
     {
         private const int LOOP_LEVEL_INDEX = 3;
@@ -32,6 +30,7 @@ namespace LanroTra.Systems.Levels
         public ILevel CurrentLevel { get => currentLevel; }
         public ILevelController CurrentLevelController { get => currentLevelController; }
         public bool IsLevelReady { get; private set; }
+        public bool BonusLevelActivated => isBonusBasketLevels;
 
         [SerializeField] private bool waitRemoteInEditor;
         [SavedAs("currentLevelNumber")] private int currentLevelNumber;
@@ -75,7 +74,8 @@ namespace LanroTra.Systems.Levels
         {
             this.HighestLevelNumber.WriteToLogger("HighestLevelNumberOnCreateLevel");
 
-            GameStateManager.EventManager.AddListener<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<GameSceneLoadedEvent>(OnGameSceneLoaded);
 
             // Only the first controller that is flagged active and also active in the hierarchy
             // becomes current. Any others are ignored.
@@ -99,7 +99,8 @@ namespace LanroTra.Systems.Levels
         public override void DeInitialize()
         {
             StopAllCoroutines();
-            GameStateManager.EventManager.RemoveListener<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<GameSceneLoadedEvent>(OnGameSceneLoaded);
             IsLevelReady = false;
             currentLevelController = null;
             previousLevelController = null;
@@ -108,12 +109,13 @@ namespace LanroTra.Systems.Levels
 
         public override void SetDefaults()
         {
-            var levelNumberSaveData = GameStateManager.DataStorageService.GetData<LevelNumberData>();
-            currentLevelNumber = levelNumberSaveData.CurrentLevelNumber;
-            highestLevelNumber = levelNumberSaveData.HighestLevelNumber;
-            bonusCurrentLevelNumber = levelNumberSaveData.BonusCurrentLevelNumber;
-            bonusHighestLevelNumber = levelNumberSaveData.BonusHighestLevelNumber;
-            latestBonusShownHighestLevelNumber = levelNumberSaveData.LatestBonusShownHighestLevelNumber;
+            // Play starts at level 1, which is also the highest level reached; no bonus level has
+            // been played yet. Saved numbers are loaded over these.
+            currentLevelNumber = 1;
+            highestLevelNumber = 1;
+            bonusCurrentLevelNumber = 0;
+            bonusHighestLevelNumber = 0;
+            latestBonusShownHighestLevelNumber = 0;
             "HighestLevelNumber is {0} in LevelPreviewSignal.DispatchFirst()".FormatString(highestLevelNumber)
                 .WriteToLogger();
         }
@@ -125,16 +127,20 @@ namespace LanroTra.Systems.Levels
             // longer advances the level until the listener is added again in Initialize.
             if (highestLevelNumber == 0)
             {
-                GameStateManager.EventManager.RemoveListener<GameWonEvent>(OnGameWon);
+                EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
             }
             
-            latestBonusShownHighestLevelNumber = GameStateManager.SaveData.LevelNumberData.LatestBonusShownHighestLevelNumber = highestLevelNumber;
+            latestBonusShownHighestLevelNumber = highestLevelNumber;
             "NEW latestBonusShownHighestLevelNumber {0}".FormatString(latestBonusShownHighestLevelNumber).WriteToLogger();
         }
 
         private void OnGameWon(GameWonEvent gameWonEvent)
         {
             IncreaseLevel();
+
+            // The won level goes and the next one is built behind the won state.
+            LevelUnLoaded();
+            ConfigureAndLoadLevel();
         }
 
         public void IncreaseLevel()
@@ -148,15 +154,8 @@ namespace LanroTra.Systems.Levels
                 IncreaseDefaultLevel();
             }
 
-            // Both normal and bonus progress are written back on every advance, whichever list was
-            // active.
-            GameStateManager.SaveData.LevelNumberData.CurrentLevelNumber = currentLevelNumber;
-            GameStateManager.SaveData.LevelNumberData.HighestLevelNumber = highestLevelNumber;
-
-            GameStateManager.SaveData.LevelNumberData.BonusCurrentLevelNumber = bonusCurrentLevelNumber;
-            GameStateManager.SaveData.LevelNumberData.BonusHighestLevelNumber = bonusHighestLevelNumber;
-
-            GameStateManager.SaveData.Save();
+            // Both normal and bonus progress are saved on every advance, whichever list was active.
+            SaveSystem.Instance.Save(this);
 
             // The highest level is also kept in PlayerPrefs under "hln", separate from the save
             // data.
@@ -184,7 +183,7 @@ namespace LanroTra.Systems.Levels
                     || highestLevelNumber == 15)
                 {
                     "Level {0} passed. Show Level Rate box".FormatString(highestLevelNumber).WriteToLogger("Rate");
-                    UIRateReviewBox.ShowRate = true;
+                    EventManager.Send(RequestRateUsEvent.Create());
                 }
             }
 
@@ -219,7 +218,7 @@ namespace LanroTra.Systems.Levels
                 // After the last bonus level, bonus progress starts over from the first level and
                 // the highest bonus reached is cleared, so the bonus set is unlocked again from
                 // the start.
-                if (bonusCurrentLevelNumber > levelCount)
+                if (bonusCurrentLevelNumber >= levelCount)
                 {
                     bonusCurrentLevelNumber = 1;
                     bonusHighestLevelNumber = 0;
@@ -240,7 +239,7 @@ namespace LanroTra.Systems.Levels
 
         public void SetCurrentLevelNumberViaID(string levelId)
         {
-            var currentLevel = AllLevels.Levels.FirstOrDefault(x => x.Id == levelId);
+            var currentLevel = AllLevels.Levels.FirstOrDefault(x => x.ID == levelId);
             if (currentLevel != null)
             {
                 currentLevelNumber = currentLevel.Index;
@@ -255,17 +254,18 @@ namespace LanroTra.Systems.Levels
         public void OpenSessionFirstLevel()
         {
             "LevelSystem.OpenSessionFirstLevel()".WriteToLogger();
+            ConfigureAndLoadLevel();
         }
 
         private IEnumerator ConfigureAndLoadLevelCoroutine()
         {
             // The level number is 1-based here, so level 1 maps to list entry 0; a level number of
             // 0 or above the list count is out of range.
-            var levelId = AllLevels.Levels[currentLevelNumber - 1].Id;
+            var levelId = AllLevels.Levels[currentLevelNumber - 1].ID;
             "Latest level index is {0}".FormatString(levelId).WriteToLogger();
             "Remote configuration result is {0}".FormatString(currentLevelNumber).WriteToLogger();
 
-            yield return AllLevels.Levels.FirstOrDefault(x => x.Id == levelId);
+            yield return AllLevels.Levels.FirstOrDefault(x => x.ID == levelId);
 
             SetLevel();
         }
@@ -277,11 +277,11 @@ namespace LanroTra.Systems.Levels
         
         public ILevel GetHighestLevelData()
         {
-            "[GetHighestLevelData] highestLevelNumber is {0}".FormatString(GameStateManager.SaveData.LevelNumberData.HighestLevelNumber).WriteToLogger();
+            "[GetHighestLevelData] highestLevelNumber is {0}".FormatString(highestLevelNumber).WriteToLogger();
             
-            // The saved highest level number is used directly as a list index, so it must stay
-            // below the list count.
-            return AllLevels.Levels[GameStateManager.SaveData.LevelNumberData.HighestLevelNumber];
+            // Level numbers count from 1, so level N is list entry N - 1; past the last level the
+            // highest number outgrows the list, and the last level stands for it.
+            return AllLevels.Levels[Mathf.Min(highestLevelNumber, AllLevels.Levels.Count) - 1];
         }
 
         public void ConfigureAndLoadLevel()
@@ -298,9 +298,6 @@ namespace LanroTra.Systems.Levels
 
         public void ConfigureAndLoadBonusLevel()
         {
-            var levelNumberSaveData = GameStateManager.DataStorageService.GetData<LevelNumberData>();
-            bonusCurrentLevelNumber = levelNumberSaveData.BonusCurrentLevelNumber;
-
             // A zero saved bonus number means no bonus level has been played yet, so a random
             // start in 1 to 9 is picked.
             if (bonusCurrentLevelNumber == 0)
@@ -317,8 +314,6 @@ namespace LanroTra.Systems.Levels
                 bonusCurrentLevelNumber += 1;
             }
 
-            bonusHighestLevelNumber = levelNumberSaveData.BonusHighestLevelNumber;
-            
             var currentLevel = AllLevels.Levels[bonusCurrentLevelNumber];
 
             currentLevel.WriteToLogger("ConfigureAndLoadBonusLevel");
@@ -343,7 +338,7 @@ namespace LanroTra.Systems.Levels
         {
             if (isBonusBasketLevels)
             {
-                SetLevel(GetHighestBonusLevel());
+                LevelLoaded(GetHighestBonusLevel());
 
                 if (GetHighestBonusLevel() == AllLevels.Levels[bonusCurrentLevelNumber])
                 {
@@ -352,9 +347,8 @@ namespace LanroTra.Systems.Levels
             }
             else
             {
-                // Unlike the coroutine above, the level number is used directly as the list index,
-                // so with N levels, level N is out of range.
-                SetLevel(AllLevels.Levels[currentLevelNumber]);
+                // As in the coroutine above, level N is list entry N - 1.
+                LevelLoaded(AllLevels.Levels[currentLevelNumber - 1]);
 
                 if (currentLevelNumber == 1)
                 {
@@ -362,7 +356,7 @@ namespace LanroTra.Systems.Levels
                         PlayerPrefs.GetString("ft")).WriteToLogger("Log_On_Dev");
                 }
 
-                GameStateManager.EventManager.Fire(new LevelPreviewEvent());
+                EventManager.Send(new LevelPreviewEvent());
             }
         }
 
@@ -394,14 +388,14 @@ namespace LanroTra.Systems.Levels
                 // The controller index is the view's offset from the Normal view, so controllers
                 // are expected as children in the same order as the view values, with the Normal
                 // controller first.
-                levelIndex = (int) AllLevels.Levels.FirstOrDefault(x => x.Id == currentBonusLevel.Id).GameplayView -
+                levelIndex = (int) AllLevels.Levels.FirstOrDefault(x => x.ID == currentBonusLevel.ID).GameplayView -
                              (int) LevelGameplayViews.Normal;
             }
             else
             {
                 var highestLetvelNumber = GetHighestLevelData().Index;
-                var levelGameViewForHighest = AllLevels.Levels[highestLetvelNumber].GameplayView;
-                var currentLevel = AllLevels.Levels[currentLevelNumber];
+                var levelGameViewForHighest = AllLevels.Levels[highestLetvelNumber - 1].GameplayView;
+                var currentLevel = AllLevels.Levels[currentLevelNumber - 1];
 
                 // While the highest level data has index 1, the controller follows that level's
                 // view rather than the current level's view.
@@ -425,7 +419,10 @@ namespace LanroTra.Systems.Levels
         private void LoadLevel()
         {
             SetLevelContoller();
-            currentLevelController.LoadLevelAsync(currentLevel);
+            currentLevelController.LoadLevel(currentLevel, previousLevelController);
+
+            IsLevelReady = true;
+            EventManager.Send(LevelLoadedEvent.Create(currentLevel, currentLevelController));
         }
         
         public void LevelLoaded<T>(T level, object levelRef = default) where T : ILevel
@@ -433,9 +430,7 @@ namespace LanroTra.Systems.Levels
             // The save runs before loading, so the level numbers are stored even if loading fails.
             currentLevel = level;
 
-            GameStateManager.SaveData.LevelNumberData.CurrentLevelNumber = currentLevelNumber;
-            GameStateManager.SaveData.LevelNumberData.HighestLevelNumber = highestLevelNumber;
-            GameStateManager.SaveData.Save();
+            SaveSystem.Instance.Save(this);
 
             LoadLevel();
         }

@@ -132,11 +132,16 @@ namespace LanroTra.UI.Events
     public class TutorialEvent : CustomEvent
     {
         public int LevelIndex { get; private set; }
+        /// <summary>
+        /// True while the tutorial it announces is showing.
+        /// </summary>
+        public bool isActive { get; private set; }
 
         public static TutorialEvent Create(int levelIndex)
         {
             TutorialEvent customEvent = new TutorialEvent();
             customEvent.LevelIndex = levelIndex;
+            customEvent.isActive = true;
             customEvent.TimeStamp = Stopwatch.GetTimestamp();
 
             return customEvent;

@@ -6,6 +6,8 @@ namespace LanroTra.Systems.Levels.Data
     public abstract class BaseLevel : ScriptableObject, ILevel
     {
         [SerializeField] protected string id;
+        [SerializeField] protected int index;
+        [SerializeField] protected LevelGameplayViews gameplayView;
 
         public Type LevelControllerType { get; }
 
@@ -13,5 +15,11 @@ namespace LanroTra.Systems.Levels.Data
         /// Reads and writes the serialized field, so Inspector edits and code share one value.
         /// </summary>
         public string ID { get => id; set => id = value; }
+
+        /// <summary>
+        /// The level's number in its list, counted from 1.
+        /// </summary>
+        public int Index => index;
+        public LevelGameplayViews GameplayView => gameplayView;
     }
 }

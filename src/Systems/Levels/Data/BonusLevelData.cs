@@ -1,4 +1,3 @@
-using LanroTra.Systems.Currency.Converters;
 using LanroTra.Systems.Levels.Attributes;
 using UnityEngine;
 

@@ -16,5 +16,13 @@ namespace LanroTra.Systems.Levels.Data
         [Header("Default Boxes")]
         public List<BoxData> BoxDatas;
         public List<BasketData> BasketObjects;
+
+        [Header("Baskets")]
+        public Vector3Int GridSize;
+        public List<ForcedBasketIdentifier> ForcedBasketIdentifiers = new List<ForcedBasketIdentifier>();
+        public ForcedBasketIdentifier RewardedBasketIdentifier;
+        public BasketIdentifier middleIdentifier;
+        public float middleCameraSize;
+        public float basketSpeed;
     }
 }

@@ -22,7 +22,7 @@ namespace LanroTra.Systems.Levels.LevelController
 
             var initTask = LoadLevelAssetsAndConfiguration ( );
 
-            while ( !initTask.MoveNext ( ) )
+            while ( initTask.MoveNext ( ) )
             {
                 print ( "Iterating..." );
             }
@@ -31,15 +31,15 @@ namespace LanroTra.Systems.Levels.LevelController
         public override IEnumerator LoadLevelAssetsAndConfiguration ( )
         {
             // The array is indexed by the SpawnType value, so its order must match that enum.
-            // Under a coroutine runner, yielding the nested enumerator waits until the load
-            // finishes.
-            yield return spawnControllers[ ( int ) SpawnType.Level ].LoadKeyedAssets ( );
+            spawnControllers[ ( int ) SpawnType.Level ].Spawn ( Level );
+            yield return null;
         }
 
         public override IEnumerator UnLoadLevelAssetsAndConfiguration ( )
         {
-            // The log below runs only after the unload enumerator has completed.
-            yield return spawnControllers[ ( int ) SpawnType.Level ].UnLoadGameObject ( );
+            // The log below runs only after the level has been taken down.
+            spawnControllers[ ( int ) SpawnType.Level ].Desapwn ( );
+            yield return null;
 
             Debug.Log ( "Level has been unloaded" );
         }

@@ -57,11 +57,7 @@ namespace LanroTra.Systems.Windows.MainUIWindows
                 yield return new WaitForSeconds(0.6f);
 
                 // Only level-1 players get the pointing hand and the flashing spin button.
-#if LEVEL_SYSTEM_JOINED // Until the level part is built (see Game.csproj), level 1 is read as no game won yet.
                 if (LevelSystem.Instance.CurrentLevelNumber == 1)
-#else
-                if (GameStateSystem.Instance.GamesWon == 0)
-#endif
                 {
                     GameObject spinEventHolder = GameObject.FindGameObjectWithTag("SpinButtonEventHolder");
 

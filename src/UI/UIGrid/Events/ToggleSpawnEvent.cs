@@ -1,4 +1,6 @@
+#if FRIDGE_JOINED // Until the fridge part is built (see Game.csproj), the event carries no box or grid.
 using LanroTra.Fridge.Boxes;
+#endif
 using LanroTra.Systems.EventSystem;
 
 namespace LanroTra.UI.UIGrid.Events
@@ -9,13 +11,17 @@ namespace LanroTra.UI.UIGrid.Events
     /// </summary>
     public class ToggleSpawnEvent : CustomEvent
     {
+#if FRIDGE_JOINED // Until the fridge part is built (see Game.csproj), the event carries no box or grid.
         public BaseBoxGrid BaseBoxGrid { get; private set; }
+#endif
         public bool IsDespawnAvalible { get; private set; }
 
+#if FRIDGE_JOINED // Until the fridge part is built (see Game.csproj), the event carries no box or grid.
         public static ToggleSpawnEvent Create(BaseBoxGrid baseBoxGrid, bool isDespawnAvailable) => new ToggleSpawnEvent()
         {
             BaseBoxGrid = baseBoxGrid,
             IsDespawnAvalible = isDespawnAvailable
         }.Dispatch();
+#endif
     }
 }

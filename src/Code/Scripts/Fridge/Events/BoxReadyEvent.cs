@@ -1,6 +1,4 @@
 using LanroTra.Systems.EventSystem;
-using UnityEngine;
-using UnityEngine.Pool;
 
 namespace Code.Scripts.Fridge.Events
 {
@@ -11,7 +9,7 @@ namespace Code.Scripts.Fridge.Events
     {
         public static BoxReadyEvent Create()
         {
-            return null;
+            return Create<BoxReadyEvent>();
         }
     }
 }

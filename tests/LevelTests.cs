@@ -1,0 +1,97 @@
+using System.Linq;
+using LanroTra.Systems.GameStates;
+using LanroTra.Systems.Levels;
+using LanroTra.Systems.Save;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LevelTests
+    {
+        private static int Count(string screen, string prefix) => screen.Split('\n').Count(l => l.StartsWith(prefix));
+
+        private static void Win(GameRun run)
+        {
+            GameStateSystem.Instance.WinGame();
+            run.Wait(4);
+        }
+
+        [Fact]
+        public void Start_BuildsTheFirstLevel_AndPlays()
+        {
+            using var run = new GameRun();
+            run.Wait(5);
+
+            string screen = run.Show();
+            Assert.Contains("level 1 level_1 ready", screen);
+            Assert.Contains("state GamePlayingState", screen);
+            // Its three baskets and the two row and column bonus baskets, and its two boxes.
+            Assert.Equal(3, Count(screen, "basket Ingredient"));
+            Assert.Equal(2, Count(screen, "basket OneRowColumn"));
+            Assert.Equal(2, Count(screen, "box "));
+            Assert.True(LevelSystem.Instance.IsLevelReady);
+            Assert.DoesNotContain(run.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
+        }
+
+        [Fact]
+        public void Win_SavesTheNextLevel_ReplacesTheBuiltLevel_AndPlaysAgain()
+        {
+            using var run = new GameRun();
+            run.Wait(5);
+            Win(run);
+
+            string screen = run.Show();
+            Assert.Contains("level 2 level_2 ready", screen);
+            Assert.Contains("state GamePlayingState", screen);
+            Assert.Equal(4, Count(screen, "basket Ingredient"));
+            Assert.Equal(3, Count(screen, "box "));
+            Assert.Equal(2, SaveSystem.Instance.Get("currentLevelNumber", 0));
+            Assert.DoesNotContain(run.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
+        }
+
+        [Fact]
+        public void Restart_OpensTheSavedLevel()
+        {
+            string dir;
+            using (var first = new GameRun())
+            {
+                dir = first.DataDir;
+                first.Wait(5);
+                Win(first);
+                Host.Player.Quit();
+            }
+            using var second = new GameRun(dir);
+            second.Wait(5);
+            Assert.Contains("level 2 level_2 ready", second.Show());
+        }
+
+        [Fact]
+        public void WinningTheLastLevel_WrapsBackByTheLoopIndex_AndLoadsIt()
+        {
+            using var run = new GameRun();
+            run.Wait(5);
+            LevelSystem.Instance.SetLevelIndex(3);
+            Win(run);
+            // Three levels: 4 - 3 is 1, raised to the loop index 3, so the last level is played again.
+            Assert.Contains("level 3 level_3 ready", run.Show());
+            Win(run);
+            Assert.Contains("level 3 level_3 ready", run.Show());
+            Assert.Equal(4, SaveSystem.Instance.Get("highestLevelNumber", 0));
+            Assert.DoesNotContain(run.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
+        }
+
+        [Fact]
+        public void BonusCounter_StartsOverAtTheEndOfTheBonusList()
+        {
+            using var run = new GameRun();
+            run.Wait(5);
+            LevelSystem.Instance.SetAllLevels(true);
+            LevelSystem.Instance.SetBonusLevelIndex(1);
+            LevelSystem.Instance.IncreaseLevel();
+            Assert.Equal(2, SaveSystem.Instance.Get("bonusCurrentLevelNumber", 0));
+            // Entry 3 of a three-entry list would be past its end.
+            LevelSystem.Instance.IncreaseLevel();
+            Assert.Equal(1, SaveSystem.Instance.Get("bonusCurrentLevelNumber", 0));
+        }
+    }
+}
