@@ -4,8 +4,10 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using AFF;
 using LanroTra.Baskets;
 using LanroTra.Baskets.Pool;
+using LanroTra.Fridge.Boxes;
 using LanroTra.Level;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Levels;
@@ -55,8 +57,23 @@ namespace Host
             Engine.Broadcast("OnApplicationQuit", null);
         }
 
-        private static GameObject Find(string name) =>
-            Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).LastOrDefault(g => g.name == name);
+        /// <summary>The active object of that name; "NAME#2" is the second of several.</summary>
+        private static GameObject Find(string name)
+        {
+            int hash = name.LastIndexOf('#');
+            int nth = hash > 0 && int.TryParse(name.Substring(hash + 1), out int n) ? n : 0;
+            if (nth > 0) name = name.Substring(0, hash);
+            var found = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToList();
+            return nth > 0 ? found.ElementAtOrDefault(nth - 1) : found.LastOrDefault();
+        }
+
+        /// <summary>
+        /// A UI object takes the touch itself; a touch on a world object lands on the full-screen
+        /// input canvas, at the object's point on the screen.
+        /// </summary>
+        private static GameObject Receiver(GameObject go) =>
+            go.transform is RectTransform ? go
+                : Object.FindObjectsOfType<Canvas>().Select(c => c.gameObject).FirstOrDefault(c => c.GetComponent<IPointerDownHandler>() != null) ?? go;
 
         private static bool Blocked(GameObject go)
         {
@@ -86,11 +103,12 @@ namespace Host
             if (Blocked(go)) return "tap: " + name + " does not take touches now";
             PointerEventData data = Pointer(go);
             EventSystem.PointerOverUI = go.transform is RectTransform;
-            GameObject down = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
-            data.pointerPress = down ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
+            GameObject target = Receiver(go);
+            GameObject down = ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
+            data.pointerPress = down ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
             Engine.Frame();
-            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
-            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
+            ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
             EventSystem.PointerOverUI = false;
             Engine.Frame();
             return "tapped " + name;
@@ -140,10 +158,13 @@ namespace Host
                 BasketObject item = basket.GetComponentInChildren<BasketObject>();
                 sb.AppendLine("basket " + (item == null ? "empty" : $"{item.BasketObjectType} {item.ObjectType}"));
             }
-            LevelManager builder = Object.FindObjectOfType<LevelManager>();
-            if (builder != null)
-                foreach (Transform box in builder.transform)
-                    sb.AppendLine($"box {box.name} at {box.position}");
+            foreach (BoxConroller box in Object.FindObjectsOfType<BoxConroller>())
+                sb.AppendLine($"box {box.name} at {box.transform.position}" + (box.IsBoxActive ? " in the fridge" : ""));
+            FridgeDoor door = Object.FindObjectOfType<FridgeDoor>();
+            if (door != null)
+                sb.AppendLine("fridge door " + (door.IsOpen ? "open" : "closed"));
+            foreach (BaseBoxGrid grid in Object.FindObjectsOfType<BaseBoxGrid>())
+                sb.AppendLine($"fill {grid.name}: {grid.FilledGridCount} of {grid.GridCount}");
             foreach (BaseWindow w in Object.FindObjectsOfType<BaseWindow>())
                 if (w.CanvasGroup == null || w.CanvasGroup.alpha > 0)
                     sb.AppendLine("window " + w.name);

@@ -11,7 +11,7 @@ namespace LanroTra.Fridge
         /// </summary>
         public static CloseFridgeDoorEvent Create()
         {
-            var closeFridgeDoorEvent = CreateEvent<CloseFridgeDoorEvent>();
+            var closeFridgeDoorEvent = Create<CloseFridgeDoorEvent>();
 
             return closeFridgeDoorEvent;
         }

@@ -1,15 +1,17 @@
-using System;
 using System.Collections;
+using System.Collections.Generic;
 using DG.Tweening;
 using LanroTra.Fridge.Events;
 using LanroTra.InputControl;
 using LanroTra.InputControl.Events;
+using LanroTra.Fridge.Boxes;
+using LanroTra.Systems;
 using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.Levels.Events;
-using LanroTra.Systems.Mediation;
+using LanroTra.Systems.Publishing;
+using LanroTra.Systems.Publishing.Advertising;
 using LanroTra.Systems.Publishing.RemoteConfig;
-using LanroTra.Systems.Publishing.Solid.Events;
-using LanroTra.Systems.Publishing.Solid.Interfaces;
 using UnityEngine;
 
 namespace LanroTra.Fridge
@@ -27,7 +29,13 @@ namespace LanroTra.Fridge
 		/// <summary>
 		/// Looked up on first use and then cached.
 		/// </summary>
-		private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= Systems.Mediation.Systems.Get<RemoteConfigurationSystem>();
+		private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= Gybe.GetSystem<RemoteConfigurationSystem>();
+
+		/// <summary>
+		/// The box grids the fridge holds.
+		/// </summary>
+		public List<BaseBoxGrid> BaseBoxGridsList => baseBoxGridsList;
+		[SerializeField] private List<BaseBoxGrid> baseBoxGridsList = new List<BaseBoxGrid>();
 
 		/// <summary>
 		/// Pending delayed close. While it is non-null, further CloseDoor calls schedule nothing.
@@ -39,7 +47,7 @@ namespace LanroTra.Fridge
 		{
 			get
 			{
-				bool result = remoteConfigurationSystem.GetBooleanValueOrDefault(RemoteConfigKeys.NewInterActiveKey);
+				bool result = remoteConfigurationSystem.GetBool(RemoteConfigKeys.NewInterActiveKey);
 				return result;
 			}
 		}
@@ -48,31 +56,27 @@ namespace LanroTra.Fridge
 		{
 			get
 			{
-				bool result = remoteConfigurationSystem.GetBooleanValueOrDefault(RemoteConfigKeys.LEndInterKey);
+				bool result = remoteConfigurationSystem.GetBool(RemoteConfigKeys.LEndInterKey);
 				return result;
 			}
 		}
 
-		private void Awake()
-		{
-			EventSystem.Subscribe<FridgeControlInputEvent>(OnFridgeConrol);
-			EventSystem.Subscribe<LevelLoadedEvent>(OnLevelLoad);
-		}
-
 		private void OnEnable()
 		{
-			EventSystem.Subscribe<FridgeControlInputEvent>(OnFridgeConrol);
-			EventSystem.Subscribe<LevelLoadedEvent>(OnLevelLoad);
+			EventManager.RegisterHandler<FridgeControlInputEvent>(OnFridgeConrol);
+			EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoad);
+			EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
 		}
 
 		private void OnDisable()
 		{
-			EventSystem.Unsubscribe<FridgeControlInputEvent>(OnFridgeConrol);
-			EventSystem.Unsubscribe<LevelLoadedEvent>(OnLevelLoad);
+			EventManager.UnregisterHandler<FridgeControlInputEvent>(OnFridgeConrol);
+			EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoad);
+			EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
 			// These two handlers are subscribed only while the door is open, so they are removed
 			// here as well.
-			EventSystem.Unsubscribe<CloseFridgeDoorEvent>(OnDoorClosed);
-			EventSystem.Unsubscribe<LevelUnloadedEvent>(CloseDoor);
+			EventManager.UnregisterHandler<CloseFridgeDoorEvent>(OnDoorClosed);
+			EventManager.UnregisterHandler<LevelUnloadedEvent>(CloseDoor);
 			if (isDoorOpened)
 				closeTween.Kill();
 		}
@@ -83,9 +87,9 @@ namespace LanroTra.Fridge
 
 			// The close-event and level-unload handlers live only for the open period.
 			// OnDoorClosed removes them again.
-			EventSystem.Subscribe<CloseFridgeDoorEvent>(OnDoorClosed);
+			EventManager.RegisterHandler<CloseFridgeDoorEvent>(OnDoorClosed);
 			if (!isInterShown)
-				EventSystem.Subscribe<LevelUnloadedEvent>(CloseDoor);
+				EventManager.RegisterHandler<LevelUnloadedEvent>(CloseDoor);
 			// Clearing the tween lets the next CloseDoor schedule a fresh close.
 			closeTween = null;
 		}
@@ -106,14 +110,21 @@ namespace LanroTra.Fridge
 				CloseDoor(null);
 		}
 
+		private void OnGameWon(GameWonEvent gameWonEvent)
+		{
+			LevelEndInter();
+		}
+
 		private void OnDoorClosed(CloseFridgeDoorEvent obj)
 		{
+			// A shut door may be opened again.
+			isDoorOpened = false;
 			AFF.Anim.FridgeInputController.SetCloseInputState(EnumContainer.FridgeControlButtonState.Passive, -1);
 			AFF.Anim.FridgeInputController.SetOpenInputState(EnumContainer.FridgeControlButtonState.Active, -1);
 			// Publishes the same reset as the delayed close in CloseDoor.
-			EventSystem.PublishEvent(BoxReadyTypeSetEvent.Create(-1));
-			EventSystem.Unsubscribe<CloseFridgeDoorEvent>(OnDoorClosed);
-			EventSystem.Unsubscribe<LevelUnloadedEvent>(CloseDoor);
+			EventManager.Send(BoxReadyTypeSetEvent.Create(-1));
+			EventManager.UnregisterHandler<CloseFridgeDoorEvent>(OnDoorClosed);
+			EventManager.UnregisterHandler<LevelUnloadedEvent>(CloseDoor);
 		}
 
 		/// <summary>
@@ -126,8 +137,8 @@ namespace LanroTra.Fridge
 			AFF.Anim.FridgeInputController.SetCloseInputState(EnumContainer.FridgeControlButtonState.Passive, -1);
 
 			yield return new WaitForSeconds(1f);
-			EventSystem.PublishEvent(BoxDespawnEvent.Create());
-			EventSystem.PublishEvent(BoxUnreadyEvent.Create());
+			EventManager.Send(BoxDespawnEvent.Create());
+			EventManager.Send(BoxUnreadyEvent.Create());
 			// Deactivating first makes SetActive(true) restart the particle even if it is still
 			// showing.
 			if (closeParticle.activeSelf) closeParticle.SetActive(false);
@@ -147,7 +158,7 @@ namespace LanroTra.Fridge
 					AFF.Anim.Fridge.Close();
 					AFF.Anim.FridgeInputController.SetCloseInputState(EnumContainer.FridgeControlButtonState.Passive, -1);
 					AFF.Anim.FridgeInputController.SetOpenInputState(EnumContainer.FridgeControlButtonState.Active, -1);
-					EventSystem.PublishEvent(BoxReadyTypeSetEvent.Create(-1));
+					EventManager.Send(BoxReadyTypeSetEvent.Create(-1));
 				});
 			}
 		}
@@ -161,15 +172,15 @@ namespace LanroTra.Fridge
 				if (isDoorOpened && isLevelEndInter)
 				{
 					if (isNewInterActive)
-						EventSystem.PublishEvent(NewShowInter.Create(MaxSdkBase.AdFormatDataTags.Interstitial, MaxSdkBase.PlacementTags.Level_End));
+						EventManager.Send(ShowInterstitialAdEvent.Create(InterstitialType.LevelEndFridgeClose));
 					else
-						EventSystem.PublishEvent(MaxShowInterstitial.Create());
+						EventManager.Send(ShowInterstitialAdEvent.Create(InterstitialType.LevelEndFridgeClose));
 					// An empty sequence serves as a one-second delay before CloseSeq starts.
 					Sequence doorSequence = DOTween.Sequence();
 					doorSequence.Play().SetAutoKill().OnComplete(() => StartCoroutine(CloseSeq())).SetDelay(1);
 				}
 				else
-					EventSystem.PublishEvent(MaxShowInterstitial.Create());
+					EventManager.Send(ShowInterstitialAdEvent.Create(InterstitialType.LevelEndFridgeClose));
 			}
 		}
 	}

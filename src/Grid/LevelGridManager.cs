@@ -33,8 +33,8 @@ namespace LanroTra.Grid
 
         private void Awake()
         {
-            gameStateSystem = GameStateSystem.GetSystem();
-            levelSystem = LevelSystem.GetSystem();
+            gameStateSystem = GameStateSystem.Instance;
+            levelSystem = LevelSystem.Instance;
             // Needs fridgeController assigned in the inspector, or Awake throws.
             baseboxGrids = fridgeController.BaseBoxGridsList;
             // Seeds the flag from the level system; OnRWExist can only set it to true, never back
@@ -44,20 +44,20 @@ namespace LanroTra.Grid
 
         private void OnEnable()
         {
-            EventSystem.AddListener<Level.Events.LevelUnloadUIGridEvent>(OnLevelUnload);
-            EventSystem.AddListener<Fridge.Events.FilledGridCountEvent>(OnFilledGrid);
-            EventSystem.AddListener<Fridge.Events.GridCountEvent>(OnGridCount);
-            EventSystem.AddListener<Level.Events.LevelWinEvent>(OnLevelWin);
-            EventSystem.AddListener<Level.Events.IsRewardedBasketEvent>(OnRWExist);
+            EventManager.RegisterHandler<Level.Events.LevelUnloadUIGridEvent>(OnLevelUnload);
+            EventManager.RegisterHandler<Fridge.Events.FilledGridCountEvent>(OnFilledGrid);
+            EventManager.RegisterHandler<Fridge.Events.GridCountEvent>(OnGridCount);
+            EventManager.RegisterHandler<Level.Events.LevelWinEvent>(OnLevelWin);
+            EventManager.RegisterHandler<Level.Events.IsRewardedBasketEvent>(OnRWExist);
         }
 
         private void OnDisable()
         {
-            EventSystem.RemoveListener<Level.Events.LevelUnloadUIGridEvent>(OnLevelUnload);
-            EventSystem.RemoveListener<Fridge.Events.FilledGridCountEvent>(OnFilledGrid);
-            EventSystem.RemoveListener<Fridge.Events.GridCountEvent>(OnGridCount);
-            EventSystem.RemoveListener<Level.Events.LevelWinEvent>(OnLevelWin);
-            EventSystem.RemoveListener<Level.Events.IsRewardedBasketEvent>(OnRWExist);
+            EventManager.UnregisterHandler<Level.Events.LevelUnloadUIGridEvent>(OnLevelUnload);
+            EventManager.UnregisterHandler<Fridge.Events.FilledGridCountEvent>(OnFilledGrid);
+            EventManager.UnregisterHandler<Fridge.Events.GridCountEvent>(OnGridCount);
+            EventManager.UnregisterHandler<Level.Events.LevelWinEvent>(OnLevelWin);
+            EventManager.UnregisterHandler<Level.Events.IsRewardedBasketEvent>(OnRWExist);
         }
         #endregion
 
@@ -65,7 +65,7 @@ namespace LanroTra.Grid
         #region Getter Systems
 
         private RemoteConfigurationSystem remoteConfigurationSystem =>
-            this._remoteConfigurationSystem ?? (this._remoteConfigurationSystem = RemoteConfigurationSystem.GetSystem());
+            this._remoteConfigurationSystem ?? (this._remoteConfigurationSystem = RemoteConfigurationSystem.Instance);
 
         #endregion
 
@@ -82,19 +82,25 @@ namespace LanroTra.Grid
 
         private void OnGridCount(Fridge.Events.GridCountEvent gridCountEvent)
         {
+            // A new level's grid: its rewarded basket is read again from the level system.
+            IsRWBasketExist = levelSystem.IsRewardedBasket;
             // Stores the total before publishing, so GridSetReadyEvent handlers see a grid already
             // sized.
-            allLevelGrids = gridCountEvent.AllGridCount;
+            allLevelGrids = gridCountEvent.GridCount;
             // Sent with no box grid, so its BaseBoxGrid property stays unset.
-            EventSystem.Publish(new GridSetReadyEvent());
+            EventManager.Send(new GridSetReadyEvent());
         }
 
         private void OnFilledGrid(Fridge.Events.FilledGridCountEvent filledGridCountEvent)
         {
-            filledLevelGrids = filledGridCountEvent.FilledGridCount;
+            filledLevelGrids = filledGridCountEvent.BaseBoxGrid.FilledGridCount;
             // Sends the pair, for example 3 of 8, and the bar works out its own fraction. Before
             // any GridCountEvent the total is 0.
-            EventSystem.Publish(FilledGridBarEvent.Create(filledLevelGrids, allLevelGrids));
+            EventManager.Send(FilledGridBarEvent.Create(filledLevelGrids, allLevelGrids));
+
+            // A full fridge wins the level being played.
+            if (allLevelGrids > 0 && filledLevelGrids == allLevelGrids && gameStateSystem.IsGamePlaying)
+                gameStateSystem.WinGame();
         }
 
         private void OnLevelUnload(Level.Events.LevelUnloadUIGridEvent levelUnloadUIGridEvent)
@@ -107,11 +113,11 @@ namespace LanroTra.Grid
                 // reports winnable.
                 if (IsRWBasketExist)
                 {
-                    EventSystem.Publish(new LevelIsNotWinnableEvent());
+                    EventManager.Send(new LevelIsNotWinnableEvent());
                 }
                 else
                 {
-                    EventSystem.Publish(new LevelWinnableEvent());
+                    EventManager.Send(new LevelWinnableEvent());
                 }
             }
         }

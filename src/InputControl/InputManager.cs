@@ -1,29 +1,21 @@
-using System;
+using System.Linq;
 using Code.Scripts.Fridge.Events;
-using DG.Tweening;
 using LanroTra.Fridge.Boxes;
-using LanroTra.Fridge.Data;
 using LanroTra.Fridge.Events;
 using LanroTra.InputControl.Events;
 using LanroTra.Level.Events;
+using LanroTra.ObjectToFill.Place;
+using LanroTra.Systems;
 using LanroTra.Systems.EventSystem;
-using LanroTra.Systems.GameData.Level.Events;
-using LanroTra.Systems.GameControllers;
-using LanroTra.Systems.GameData.PlayerPrefs.CustomPlayerPrefs;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.GameStates.Events;
+using LanroTra.Systems.Input;
 using LanroTra.Systems.Input.Events;
 using LanroTra.Systems.Levels;
-using LanroTra.Systems.Levels.Events;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.UI.UIGrid.Buttons;
 using LanroTra.UI.UIGrid.Events;
 using UnityEngine;
-using Code.Scripts.Inputs;
-using Code.Scripts.Systems.GameStates.Events;
-using Code.Scripts.Systems.Safety;
-using Code.Scripts.Systems.Save.Events;
-using LanroTra.Scripts.Level.Events;
 
 namespace LanroTra.InputControl
 {
@@ -65,7 +57,7 @@ namespace LanroTra.InputControl
                 if (_remoteConfigurationSystem == null)
                 {
                     _remoteConfigurationSystem =
-                        GameController.Instance.GetSystem<RemoteConfigurationSystem>();
+                        Gybe.GetSystem<RemoteConfigurationSystem>();
                 }
 
                 return _remoteConfigurationSystem;
@@ -78,7 +70,7 @@ namespace LanroTra.InputControl
             {
                 if (_levelSystem == null)
                 {
-                    _levelSystem = GameController.Instance.GetSystem<LevelSystem>();
+                    _levelSystem = Gybe.GetSystem<LevelSystem>();
                 }
                 return _levelSystem;
             }
@@ -90,20 +82,20 @@ namespace LanroTra.InputControl
         {
             // The pool size is set again here, before any handler below can start a tween.
             LeanTween.init(6400);
-            inputSystem = GameController.Instance.GetSystem<LanroTra.Systems.Input.InputSystem>();
+            inputSystem = Gybe.GetSystem<LanroTra.Systems.Input.InputSystem>();
             // The button manager is read a quarter second later, so any code in this class that
             // reads it during that first quarter second after enabling sees null.
-            LeanTween.delayedCall(0.25f, () => buttonManager = LevelManager.Instance.DiLevel.BaseQuestionButtons);
-            EventManager.Instance.AddEventHandler<ButtonsActiveEvent>(OnButtonsActive);
-            EventManager.Instance.AddEventHandler<InputTouchStartEvent>(OnTouch);
-            EventManager.Instance.AddEventHandler<InputTouchOutEvent>(ResetOnOut);
-            EventManager.Instance.AddEventHandler<RewardedBoxAdNotReadyOrNotFullyWatchedEvent>(OnRewardedBoxAdNotReady);
-            EventManager.Instance.AddEventHandler<BoxControlResetEvent>(OnBoxReset);
-            EventManager.Instance.AddEventHandler<BoxReadyEvent>(OnBoxReady);
-            EventManager.Instance.AddEventHandler<BoxUnreadyEvent>(OnBoxUnready);
-            EventManager.Instance.AddEventHandler<LevelLoadUIGridEvent>(OnLevelLoad);
-            EventManager.Instance.AddEventHandler<GameWonEvent>(OnGameWon);
-            EventManager.Instance.AddEventHandler<GameFailedEvent>(OnGameFail);
+            LeanTween.delayedCall(0.25f, () => buttonManager = FindObjectOfType<ButtonManager>());
+            EventManager.RegisterHandler<ButtonsActiveEvent>(OnButtonsActive);
+            EventManager.RegisterHandler<InputTouchStartEvent>(OnTouch);
+            EventManager.RegisterHandler<InputTouchOutEvent>(ResetOnOut);
+            EventManager.RegisterHandler<RewardedBoxAdNotReadyOrNotFullyWatchedEvent>(OnRewardedBoxAdNotReady);
+            EventManager.RegisterHandler<BoxControlResetEvent>(OnBoxReset);
+            EventManager.RegisterHandler<BoxReadyEvent>(OnBoxReady);
+            EventManager.RegisterHandler<BoxUnreadyEvent>(OnBoxUnready);
+            EventManager.RegisterHandler<LevelLoadUIGridEvent>(OnLevelLoad);
+            EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<GameFailedEvent>(OnGameFail);
 
         }
         /// <summary>
@@ -113,16 +105,16 @@ namespace LanroTra.InputControl
         private void OnDisable()
         {
             LeanTween.init(6400);
-            EventManager.Instance.RemoveEventHandler<ButtonsActiveEvent>(OnButtonsActive);
-            EventManager.Instance.RemoveEventHandler<InputTouchStartEvent>(OnTouch);
-            EventManager.Instance.RemoveEventHandler<InputTouchOutEvent>(ResetOnOut);
-            EventManager.Instance.RemoveEventHandler<RewardedBoxAdNotReadyOrNotFullyWatchedEvent>(OnRewardedBoxAdNotReady);
-            EventManager.Instance.RemoveEventHandler<BoxControlResetEvent>(OnBoxReset);
-            EventManager.Instance.RemoveEventHandler<BoxReadyEvent>(OnBoxReady);
-            EventManager.Instance.RemoveEventHandler<BoxUnreadyEvent>(OnBoxUnready);
-            EventManager.Instance.RemoveEventHandler<LevelLoadUIGridEvent>(OnLevelLoad);
-            EventManager.Instance.RemoveEventHandler<GameWonEvent>(OnGameWon);
-            EventManager.Instance.RemoveEventHandler<GameFailedEvent>(OnGameFail);
+            EventManager.UnregisterHandler<ButtonsActiveEvent>(OnButtonsActive);
+            EventManager.UnregisterHandler<InputTouchStartEvent>(OnTouch);
+            EventManager.UnregisterHandler<InputTouchOutEvent>(ResetOnOut);
+            EventManager.UnregisterHandler<RewardedBoxAdNotReadyOrNotFullyWatchedEvent>(OnRewardedBoxAdNotReady);
+            EventManager.UnregisterHandler<BoxControlResetEvent>(OnBoxReset);
+            EventManager.UnregisterHandler<BoxReadyEvent>(OnBoxReady);
+            EventManager.UnregisterHandler<BoxUnreadyEvent>(OnBoxUnready);
+            EventManager.UnregisterHandler<LevelLoadUIGridEvent>(OnLevelLoad);
+            EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<GameFailedEvent>(OnGameFail);
 
         }
         #endregion
@@ -132,8 +124,10 @@ namespace LanroTra.InputControl
             IsBoxActive = buttonsActiveEvent.IsActive;
         }
 
-        private void OnTouch(Vector2 pos)
+        private void OnTouch(InputTouchStartEvent inputTouchStartEvent)
         {
+            Vector2 pos = inputTouchStartEvent.Position;
+
             // Touches are ignored entirely while the answer buttons are active.
             if (IsBoxActive)
             {
@@ -154,16 +148,46 @@ namespace LanroTra.InputControl
             {
                 return;
             }
+
+            if (isGameEnded)
+            {
+                return;
+            }
+
+            // A tap on a shelf box sends it into the fridge's slot while no other box is there; a
+            // tap on the box in the fridge sends it back.
+            BoxConroller box = hit.collider.GetComponentInParent<BoxConroller>();
+            if (box != null)
+            {
+                if (box.IsBoxActive)
+                {
+                    EventManager.Send(BoxControlResetEvent.Create());
+                }
+                else if (!FindObjectsOfType<BoxConroller>().Any(other => other.IsBoxActive || other.IsBoxPicked))
+                {
+                    box.IsBoxPicked = true;
+                    EventManager.Send(BoxOpenEvent.Create(box, GlobalBaseBoxGrid));
+                }
+
+                return;
+            }
             #endregion
+
+            // A tap on a side of a box grid goes to the placing, with the hit and the side.
+            if (hit.collider.TryGetComponent(out SideController side))
+            {
+                EventManager.Send(BoxGridInputEvent.Create(side.GetComponentInParent<BaseBoxGrid>(), hit.point, InputSystem.FINGER_ID,
+                    new BoxGridInput { hit = hit, currentSide = side }));
+            }
 
         }
 
         private void OnReset(Vector2 pos)
         {
-            ResetOnOut(pos);
+            ResetOnOut(InputTouchOutEvent.Create(pos));
         }
 
-        private void ResetOnOut(Vector2 pos)
+        private void ResetOnOut(InputTouchOutEvent inputTouchOutEvent)
         {
         }
 

@@ -199,9 +199,7 @@ namespace LanroTra.Level
         {
             baseBoxGrids.ForEach(item =>
             {
-#if FRIDGE_JOINED // Until the fridge part is built (see Game.csproj), a box is not hidden before it goes.
-                item.GetComponent<Box.Box>().HideBox();
-#endif
+                item.SetActive(false);
             });
         }
         

@@ -27,6 +27,8 @@ namespace DG.Tweening
         internal object target, id;
         internal TweenCallback onComplete, onKill, onUpdate, onStart;
         private bool startedOnce;
+        /// <summary>How fast the tween runs against game time.</summary>
+        public float timeScale = 1;
 
         /// <summary>Applies the eased position (0..1) of one loop.</summary>
         internal abstract void Apply(float t, bool firstLoopStart);
@@ -62,7 +64,7 @@ namespace DG.Tweening
         internal void Tick(float dt)
         {
             if (killed || !playing || completed) return;
-            Goto(delayElapsed + elapsed + dt);
+            Goto(delayElapsed + elapsed + dt * timeScale);
         }
 
         public void Kill(bool complete = false)
@@ -194,6 +196,9 @@ namespace DG.Tweening
             return n;
         }
 
+        public static bool IsTweening(object targetOrId) =>
+            active.Any(t => !t.killed && (Equals(t.target, targetOrId) || Equals(t.id, targetOrId)));
+
         public static int KillAll(bool complete = false)
         {
             int n = active.Count;
@@ -232,6 +237,7 @@ namespace DG.Tweening
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
+        public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween { t.ease = ease; return t; }
         public static T SetEase<T>(this T t, AnimationCurve curve) where T : Tween { t.ease = Ease.Linear; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.loops = loops == 0 ? 1 : loops; t.loopType = loopType; return t; }

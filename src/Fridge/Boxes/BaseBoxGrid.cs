@@ -1,25 +1,19 @@
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using LanroTra.CustomBridge;
-using LanroTra.Data.Models;
-using LanroTra.Events.ObjectToFill;
 using LanroTra.Fridge.Events;
 using LanroTra.Grid;
 using LanroTra.Grid.Events;
 using LanroTra.InputControl.Events;
-using LanroTra.ObjectToFill;
 using LanroTra.ObjectToFill.Events;
 using LanroTra.ObjectToFill.Place;
 using LanroTra.Systems.Levels;
+using LanroTra.Systems;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels.Events;
-using LanroTra.Systems.Miscellaneous;
-using LanroTra.Systems.Pooling;
-using LanroTra.Systems.Pooling.Events;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.UI.UIGrid.Events;
 using UnityEngine;
-using BralelixLib.Utilities;
 
 namespace LanroTra.Fridge.Boxes
 {
@@ -47,33 +41,33 @@ namespace LanroTra.Fridge.Boxes
         private float lastFeedbackTime;
         
         private RemoteConfigurationSystem _remoteConfigurationSystem;
-        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ?? (_remoteConfigurationSystem = Systems.Systems.Is<RemoteConfigurationSystem>());
+        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ?? (_remoteConfigurationSystem = Gybe.GetSystem<RemoteConfigurationSystem>());
 
         private LevelSystem _levelSystem;
-        private LevelSystem levelSystem => _levelSystem ?? (_levelSystem = Systems.Systems.Is<LevelSystem>());
+        private LevelSystem levelSystem => _levelSystem ?? (_levelSystem = Gybe.GetSystem<LevelSystem>());
 
-        private bool isHelpAvalible => remoteConfigurationSystem.IsHelpAvailable;
-        private bool secondInput => remoteConfigurationSystem.SecondInput;
+        private bool isHelpAvalible => remoteConfigurationSystem.GetBool(RemoteConfigKeys.IsHelpAvailable);
+        private bool secondInput => remoteConfigurationSystem.GetBool(RemoteConfigKeys.SecondInput);
 
         private void OnEnable()
         {
-            EventAggregator.Subscribe<LevelLoadedEvent>(OnLevelLoad);
-            EventAggregator.Subscribe<ToggleSpawnEvent>(OnDespawnToggle);
-            EventAggregator.Subscribe<BoxControlResetEvent>(OnBoxReturn);
-            EventAggregator.Subscribe<FilledGridCountEvent>(OnObjectSpawn);
-            EventAggregator.Subscribe<GridTargettedEvent>(OnGridTargeted);
-            EventAggregator.Subscribe<BoxDespawnEvent>(OnBoxDespawn);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoad);
+            EventManager.RegisterHandler<ToggleSpawnEvent>(OnDespawnToggle);
+            EventManager.RegisterHandler<BoxControlResetEvent>(OnBoxReturn);
+            EventManager.RegisterHandler<FilledGridCountEvent>(OnObjectSpawn);
+            EventManager.RegisterHandler<GridTargettedEvent>(OnGridTargeted);
+            EventManager.RegisterHandler<BoxDespawnEvent>(OnBoxDespawn);
         }
 
         
         private void OnDisable()
         {
-            EventAggregator.Unsubscribe<LevelLoadedEvent>(OnLevelLoad);
-            EventAggregator.Unsubscribe<ToggleSpawnEvent>(OnDespawnToggle);
-            EventAggregator.Unsubscribe<BoxControlResetEvent>(OnBoxReturn);
-            EventAggregator.Unsubscribe<FilledGridCountEvent>(OnObjectSpawn);
-            EventAggregator.Unsubscribe<GridTargettedEvent>(OnGridTargeted);
-            EventAggregator.Unsubscribe<BoxDespawnEvent>(OnBoxDespawn);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoad);
+            EventManager.UnregisterHandler<ToggleSpawnEvent>(OnDespawnToggle);
+            EventManager.UnregisterHandler<BoxControlResetEvent>(OnBoxReturn);
+            EventManager.UnregisterHandler<FilledGridCountEvent>(OnObjectSpawn);
+            EventManager.UnregisterHandler<GridTargettedEvent>(OnGridTargeted);
+            EventManager.UnregisterHandler<BoxDespawnEvent>(OnBoxDespawn);
         }
         
         /// <summary>
@@ -173,7 +167,7 @@ namespace LanroTra.Fridge.Boxes
             {
                 for (int j = gridIndexes.yIndex; j < objectGridDataContainer.sizeY + gridIndexes.yIndex; j++)
                 {
-                    grids[i, 0, j].PlacedObject = objectGridDataContainer.objectToFill;
+                    grids[i, 0, j].PlacedObject = objectGridDataContainer;
                     FilledGridCount += 1;
 
                     objectGridDataContainer.PushPlacedObjectIndex((i, 0, j));
@@ -194,6 +188,7 @@ namespace LanroTra.Fridge.Boxes
                 objectGridDataContainer.transform.position = grids[gridIndexes.xIndex, 0, gridIndexes.yIndex].WorldPosition;
 
             placedObjects.Add(objectGridDataContainer.transform);
+            EventManager.Send(FilledGridCountEvent.Create(this));
         }
 
         /// <summary>
@@ -216,24 +211,27 @@ namespace LanroTra.Fridge.Boxes
             }
 
             objectGridDataContainer.ClearPlacedObjectIndexer();
+            EventManager.Send(FilledGridCountEvent.Create(this));
         }
         
         /// <summary>
-        /// The counts are set before SetGrid, so a level always starts with 15 cells counted as
-        /// filled.
+        /// A level starts with every cell of the box counted and none filled.
         /// </summary>
         private void OnLevelLoad(LevelLoadedEvent levelLoadedEvent)
         {
-            GridCount = 15;
-            FilledGridCount = GridCount;
-
             SetGrid();
+            SetSides();
+            GridCount = grids.Length;
+            FilledGridCount = 0;
             inputColliders.SetActive(true);
+
+            EventManager.Send(GridCountEvent.Create(GridCount, this, false));
+            EventManager.Send(FilledGridCountEvent.Create(this));
         }
         
           /// <summary>
-          /// The first object whose GameObject has a Tween component ends the whole pass, so
-          /// objects after it are not shaken either.
+          /// The first object that is still tweening ends the whole pass, so objects after it are
+          /// not shaken either.
           /// </summary>
           private void ShakeObjects()
         {
@@ -242,7 +240,7 @@ namespace LanroTra.Fridge.Boxes
                 if (placedObject == null)
                     continue;
                 
-                if(placedObject.gameObject.GetComponent<Tween>() != null)
+                if(DOTween.IsTweening(placedObject))
                     return;
                 
                 var sequence = DOTween.Sequence();
@@ -256,7 +254,7 @@ namespace LanroTra.Fridge.Boxes
             }
         }
         /// <summary>
-        /// Kills any tween component, then snaps the rotation back to rest so a cut-short shake
+        /// Kills the object's running shake, then snaps the rotation back to rest so a cut-short shake
         /// leaves no tilt.
         /// </summary>
         private void StopObjects()
@@ -266,10 +264,10 @@ namespace LanroTra.Fridge.Boxes
                 if (placedObject == null)
                     continue;
 
-                if (placedObject.gameObject.GetComponent<Tween>() == null)
+                if (!DOTween.IsTweening(placedObject))
                     continue;
 
-                placedObject.gameObject.GetComponent<Tween>().Kill();
+                placedObject.DOKill();
                 placedObject.transform.localRotation = Quaternion.identity;
             }
         }
@@ -295,7 +293,7 @@ namespace LanroTra.Fridge.Boxes
         
          /// <summary>
          /// A null XIndex means nothing is targeted, so the current highlight is kept. Every cell
-         /// is rewritten to either Targetted or Normal on each call.
+         /// is rewritten to either targetted or not on each call.
          /// </summary>
          private void OnGridTargeted(GridTargettedEvent gridTargettedEvent)
         {
@@ -315,9 +313,9 @@ namespace LanroTra.Fridge.Boxes
                         // For any XIndex other than 0 or 4, the whole grid is highlighted.
                         // Otherwise only cells with a matching i and j are highlighted.
                         if(IsRowTargetted(XIndex) || i == XIndex && j == YIndex)
-                            grids[i, j, k].gridMaterialType = GridMaterialType.Targetted;
+                            grids[i, j, k].isGridTargetted = true;
                         else
-                            grids[i, j, k].gridMaterialType = GridMaterialType.Normal;
+                            grids[i, j, k].isGridTargetted = false;
                     }
                 }
             }

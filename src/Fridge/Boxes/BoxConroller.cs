@@ -1,3 +1,4 @@
+using Code.Scripts.Fridge.Events;
 using DG.Tweening;
 using LanroTra.CustomBridge;
 using LanroTra.Fridge.Boxes.RewardedBoxes;
@@ -5,12 +6,8 @@ using LanroTra.Fridge.Events;
 using LanroTra.Grid.Events;
 using LanroTra.InputControl.Events;
 using LanroTra.Level.Events;
-using LanroTra.ObjectToFill.Events;
-using LanroTra.Sound;
-using LanroTra.Systems.Miscellaneous;
-using LanroTra.UI.UIGrid.Events;
+using LanroTra.Systems.EventSystem;
 using UnityEngine;
-using UnityEngine.Serialization;
 using BralelixLib.Utilities;
 
 namespace LanroTra.Fridge.Boxes
@@ -35,16 +32,20 @@ namespace LanroTra.Fridge.Boxes
         private Vector3 startPos;
         private Vector3 startAngle;
 
-        private bool IsBoxActive;
+        public bool IsBoxActive { get; private set; }
         
         RewardedBoxRenderController chainRenderController;
 
         /// <summary>
-        /// Only rewarded-video boxes look up the chain renderer. SetBoxPosition relies on this
-        /// lookup when isRewardedVideoBox is set.
+        /// The rest pose under the shelf is captured once, when the box is made, and
+        /// ResetBoxPosition restores it there. Only rewarded-video boxes look up the chain
+        /// renderer; SetBoxPosition relies on this lookup when isRewardedVideoBox is set.
         /// </summary>
         private void Awake()
         {
+            startPos = transform.localPosition;
+            startAngle = transform.localEulerAngles;
+
             if (!isRewardedVideoBox)
                 return;
             
@@ -53,27 +54,18 @@ namespace LanroTra.Fridge.Boxes
 
         private void OnEnable()
         {
-            EventAggregator.Subscribe<LevelLoadUIGridEvent>(OnLevelLoad);
-            EventAggregator.Subscribe<BoxOpenEvent>(OnBoxControl);
-            EventAggregator.Subscribe<BoxControlResetEvent>(OnBoxResetControl);
-            EventAggregator.Subscribe<GridSetReadyEvent>(OnGridSet);
+            EventManager.RegisterHandler<LevelLoadUIGridEvent>(OnLevelLoad);
+            EventManager.RegisterHandler<BoxOpenEvent>(OnBoxControl);
+            EventManager.RegisterHandler<BoxControlResetEvent>(OnBoxResetControl);
+            EventManager.RegisterHandler<GridSetReadyEvent>(OnGridSet);
         }
 
         private void OnDisable()
         {
-            EventAggregator.Unsubscribe<LevelLoadUIGridEvent>(OnLevelLoad);
-            EventAggregator.Unsubscribe<BoxOpenEvent>(OnBoxControl);
-            EventAggregator.Unsubscribe<BoxControlResetEvent>(OnBoxResetControl);
-            EventAggregator.Unsubscribe<GridSetReadyEvent>(OnGridSet);
-        }
-
-        /// <summary>
-        /// The rest pose is captured once, and ResetBoxPosition restores it as a local transform.
-        /// </summary>
-        private void Start()
-        {
-            startPos = transform.position;
-            startAngle = transform.eulerAngles;
+            EventManager.UnregisterHandler<LevelLoadUIGridEvent>(OnLevelLoad);
+            EventManager.UnregisterHandler<BoxOpenEvent>(OnBoxControl);
+            EventManager.UnregisterHandler<BoxControlResetEvent>(OnBoxResetControl);
+            EventManager.UnregisterHandler<GridSetReadyEvent>(OnGridSet);
         }
 
         /// <summary>
@@ -111,13 +103,16 @@ namespace LanroTra.Fridge.Boxes
                 IsBoxPicked = false;
                 pickCollider.enabled = true;
 
-                if (EventAggregator.SubscriberExists<BoxSetEvent>())
-                    EventAggregator.Post(this, BoxSetEvent.Create());
+                EventManager.Send(BoxSetEvent.Create());
+                // The box is in place, so its cells take objects now.
+                EventManager.Send(BoxReadyEvent.Create());
 
                 if(isRewardedVideoBox)
-                    chainRenderController.OnCheckChainRender();
+                    chainRenderController.Initialize(isRewardedVideoBox);
 
+#if AUDIO_SYSTEMS_JOINED // Until the audio part is built (see Game.csproj), the box opens silently.
                 SoundManager.Instance.PlaySound2D("box_open");
+#endif
                 
                 // If the package is not active, the rewarded video event is skipped. The sound and
                 // the other steps still run.
@@ -125,7 +120,7 @@ namespace LanroTra.Fridge.Boxes
                     return;
 
                 if (canWatchRewardedVideo)
-                    EventAggregator.Post(this, RewardedVideoBoxOpenedEvent.Create());
+                    EventManager.Send(RewardedVideoBoxOpenedEvent.Create());
             });
             
                 // This local copy shadows the field, and its y is flattened to 0 before the camera
@@ -138,8 +133,8 @@ namespace LanroTra.Fridge.Boxes
                 
                 // The camera is framed around the path of the box, using a fixed field value of
                 // 55.
-                EventAggregator.Post(this, CameraResetEvent.Create(boundPosition[0], boundPosition[1], 55));
-                EventAggregator.Post(this, SmoothCameraEvent.Create());
+                EventManager.Send(CameraResetEvent.Create(boundPosition[0], boundPosition[1], 55));
+                EventManager.Send(SmoothCameraEvent.Create());
         }
 
         private void ResetBoxPosition()
@@ -153,21 +148,20 @@ namespace LanroTra.Fridge.Boxes
         }
 
         /// <summary>
-        /// Only an inactive box whose instance id matches the event moves, and only when a slot was
-        /// given.
+        /// Only an inactive box that the event names moves, and only when a slot was given.
         /// </summary>
         private void OnBoxControl(BoxOpenEvent boxOpenEvent)
         {
             if (IsBoxActive)
                 return;
 
-            if (boxOpenEvent.boxId != gameObject.GetInstanceID())
+            if (boxOpenEvent.BoxController != this)
                 return;
 
-            if (boxOpenEvent.EmptySlot == null)
+            if (boxOpenEvent.BaseBoxGrid == null)
                 return;
 
-            SetBoxPosition(boxOpenEvent.EmptySlot);
+            SetBoxPosition(boxOpenEvent.BaseBoxGrid);
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace LanroTra.Fridge.Events
 	{
 		public static BoxDespawnEvent Create()
 		{
-			return EventPoolManager.TryCreate<BoxDespawnEvent>();
+			return Create<BoxDespawnEvent>();
 		}
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace LanroTra.Fridge.Events
 {
 	/// <summary>
-	/// Carries the first box object; the instance is taken from the event pool.
+	/// Carries the first box object; made by the one CustomEvent factory.
 	/// </summary>
 	public class FirstBoxEvent : CustomEvent
 	{
@@ -12,7 +12,9 @@ namespace LanroTra.Fridge.Events
 		
 		public static FirstBoxEvent Create(GameObject baseBox)
 		{
-			return EventPoolManager.TryCreate<FirstBoxEvent>().With(baseBox);
+			FirstBoxEvent firstBoxEvent = Create<FirstBoxEvent>();
+			firstBoxEvent.BaseBox = baseBox;
+			return firstBoxEvent;
 		}
 	}
 }

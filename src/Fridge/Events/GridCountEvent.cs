@@ -15,7 +15,11 @@ namespace LanroTra.Fridge.Events
 		
 		public static GridCountEvent Create(int gridCount, BaseBoxGrid baseBoxGrid, bool isRewarded)
 		{
-			return EventPoolManager.TryCreate<GridCountEvent>().With(gridCount, baseBoxGrid, isRewarded);
+			GridCountEvent gridCountEvent = Create<GridCountEvent>();
+			gridCountEvent.GridCount = gridCount;
+			gridCountEvent.BaseBoxGrid = baseBoxGrid;
+			gridCountEvent.IsRewarded = isRewarded;
+			return gridCountEvent;
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace LanroTra.Fridge.Events
 	{
 		public static RewardedBoxAdNotReadyOrNotFullyWatchedEvent Create()
 		{
-			return EventPoolManager.TryCreate<RewardedBoxAdNotReadyOrNotFullyWatchedEvent>().With();
+			return Create<RewardedBoxAdNotReadyOrNotFullyWatchedEvent>();
 		}
 	}
 }

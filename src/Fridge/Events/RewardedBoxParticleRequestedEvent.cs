@@ -12,7 +12,9 @@ namespace LanroTra.Fridge.Events
 		
 		public static RewardedBoxParticleRequestedEvent Create(TransformData transformData)
 		{
-			return EventPoolManager.TryCreate<RewardedBoxParticleRequestedEvent>().With(transformData);
+			RewardedBoxParticleRequestedEvent particleRequestedEvent = Create<RewardedBoxParticleRequestedEvent>();
+			particleRequestedEvent.TransformData = transformData;
+			return particleRequestedEvent;
 		}
 	}
 }

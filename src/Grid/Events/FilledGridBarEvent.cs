@@ -20,7 +20,7 @@ namespace LanroTra.Grid.Events
         /// </summary>
         public static FilledGridBarEvent Create(int filledGrid, int allGrid)
         {
-            var filledGridBarEvent = CreateEvent<FilledGridBarEvent>();
+            var filledGridBarEvent = Create<FilledGridBarEvent>();
 
             filledGridBarEvent.FilledGrid = filledGrid;
             filledGridBarEvent.AllGrid = allGrid;

@@ -19,7 +19,7 @@ namespace LanroTra.Grid.Events
         /// </summary>
         public static GridSetReadyEvent Create(BaseBoxGrid baseBoxGrid)
         {
-            var boxControlInputEvent = CreateEvent<GridSetReadyEvent>();
+            var boxControlInputEvent = Create<GridSetReadyEvent>();
 
             boxControlInputEvent.BaseBoxGrid = baseBoxGrid;
 

@@ -12,7 +12,7 @@ namespace LanroTra.Grid.Events
         /// </summary>
         public static LevelIsNotWinnableEvent Create()
         {
-            var initEvent = CreateEvent<LevelIsNotWinnableEvent>();
+            var initEvent = Create<LevelIsNotWinnableEvent>();
 
             return initEvent;
         }

@@ -11,7 +11,7 @@ namespace LanroTra.Grid.Events
         /// </summary>
         public static LevelWinnableEvent Create()
         {
-            var initEvent = CreateEvent<LevelWinnableEvent>();
+            var initEvent = Create<LevelWinnableEvent>();
 
             return initEvent;
         }

@@ -9,9 +9,8 @@ namespace LanroTra.InputControl.Events
 
         public static BasketControlEvent Create(Vector2 delta)
         {
-            // The instance comes from GetEvent, so every field must be set here before the event
-            // is returned.
-            BasketControlEvent basketControlEvent = GetEvent<BasketControlEvent>();
+            // Every field is set here before the event is returned.
+            BasketControlEvent basketControlEvent = Create<BasketControlEvent>();
             basketControlEvent.Delta = delta;
             return basketControlEvent;
         }

@@ -1,6 +1,4 @@
-#if FRIDGE_JOINED // Until the fridge part is built (see Game.csproj), the event carries no box or grid.
 using LanroTra.Fridge.Boxes;
-#endif
 using LanroTra.Systems.EventSystem;
 using UnityEngine;
 
@@ -10,7 +8,6 @@ namespace LanroTra.InputControl.Events
     {
         public Vector3 newLocation { get; private set; }
 
-#if FRIDGE_JOINED // Until the fridge part is built (see Game.csproj), the event carries no box or grid.
         public BoxConroller BoxController { get; private set; }
         public BaseBoxGrid BaseBoxGrid { get; private set; }
 
@@ -23,7 +20,6 @@ namespace LanroTra.InputControl.Events
             boxControlInputEvent.BaseBoxGrid = baseBoxGrid;
             return boxControlInputEvent;
         }
-#endif
     }
 
     public class BoxControlResetEvent : CustomEvent

@@ -16,12 +16,12 @@ namespace LanroTra.InputControl.Events
         #region Static Methods
 
         /// <summary>
-        /// Builds the event through CreateEvent and fills both references; neither argument is
+        /// Builds the event through Create and fills both references; neither argument is
         /// checked, so listeners may receive null.
         /// </summary>
         public static BoxOpenEvent Create(BoxConroller boxController, BaseBoxGrid baseBoxGrid)
         {
-            var gridUnitEvent = CreateEvent<BoxOpenEvent>();
+            var gridUnitEvent = Create<BoxOpenEvent>();
 
             gridUnitEvent.BoxController = boxController;
             gridUnitEvent.BaseBoxGrid = baseBoxGrid;

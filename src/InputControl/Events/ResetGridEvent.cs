@@ -11,7 +11,7 @@ namespace LanroTra.InputControl.Events
         /// </summary>
         public static ResetGridEvent Create()
         {
-            var resetGridEvent = CreateEvent<ResetGridEvent>();
+            var resetGridEvent = Create<ResetGridEvent>();
 
             return resetGridEvent;
         }

@@ -1,7 +1,5 @@
 using LanroTra.Baskets.Pool;
-#if FRIDGE_JOINED // Until the fridge part is built (see Game.csproj), the event carries no box or grid.
 using LanroTra.Fridge.Boxes;
-#endif
 using LanroTra.ObjectToFill.Place;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Utility.HelperClasses;
@@ -26,9 +24,7 @@ namespace LanroTra.ObjectToFill.Events
         /// Passed through unchanged from the caller; this event applies no range check to it.
         /// </summary>
         public int PitchConstant { get; private set; }
-#if FRIDGE_JOINED // Until the fridge part is built (see Game.csproj), the event carries no box or grid.
         public BaseBoxGrid BaseBoxGrid { get; private set; }
-#endif
         public Mesh ObjectMesh { get; private set; }
         public int ObjectID { get; private set; }
 
@@ -39,9 +35,7 @@ namespace LanroTra.ObjectToFill.Events
                                                        List<int> y,
                                                        List<int> z,
                                                        int pitchConstant,
-#if FRIDGE_JOINED // Until the fridge part is built (see Game.csproj), the event carries no box or grid.
                                                        BaseBoxGrid baseBoxGrid,
-#endif
                                                        Mesh objectMesh,
                                                        int id)
         {
@@ -57,9 +51,7 @@ namespace LanroTra.ObjectToFill.Events
             evt.YIndexList = y;
             evt.ZIndexList = z;
             evt.PitchConstant = pitchConstant;
-#if FRIDGE_JOINED // Until the fridge part is built (see Game.csproj), the event carries no box or grid.
             evt.BaseBoxGrid = baseBoxGrid;
-#endif
             evt.ObjectMesh = objectMesh;
             evt.ObjectID = id;
             return evt;

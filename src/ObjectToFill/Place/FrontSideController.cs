@@ -1,6 +1,4 @@
 using UnityEngine;
-using HolderExtensions = LanroTra.Systems.Publishing.RemoteConfig.Extensions.RemoteConfigExtensions;
-using LanroTra.ObjectToFill.Pool;
 
 namespace LanroTra.ObjectToFill.Place
 {

@@ -1,11 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
-using LanroTra.Fridge.Events;
 using UnityEngine;
-using LanroTra.Utilities;
 using LanroTra.ObjectToFill.Events;
 using LanroTra.Fridge.Boxes;
-using LanroTra.InputControl.Events;
+using LanroTra.Systems;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.UI.UIGrid.Events;
 
@@ -21,8 +20,15 @@ namespace LanroTra.ObjectToFill.Place
         protected ObjectGridDataContainer objectGridDataContainer;
         protected BoxCollider boxColldier;
         protected bool despawn;
+        /// <summary>
+        /// The cell size along each axis, and the side's input colliders.
+        /// </summary>
+        [SerializeField] protected float xGrid = 1;
+        [SerializeField] protected float yGrid = 1;
+        [SerializeField] protected float zGrid = 1;
+        [SerializeField] protected List<BoxCollider> Colliders = new List<BoxCollider>();
         private RemoteConfigurationSystem _remoteConfigurationSystem;
-        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= ToolBox.Get<RemoteConfigurationSystem>();
+        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= Gybe.GetSystem<RemoteConfigurationSystem>();
         protected bool secondInput => remoteConfigurationSystem.GetBool("SecondInput");
 
         private void OnEnable()
@@ -39,14 +45,14 @@ namespace LanroTra.ObjectToFill.Place
         protected virtual void InternalInitiaize()
         {
             boxColldier = gameObject.GetComponent<BoxCollider>();
-            EventManager.AddListener<ObjectPickEvent>(OnObjectPick);
-            EventManager.AddListener<ToggleSpawnEvent>(OnToggle);
+            EventManager.RegisterHandler<ObjectPickEvent>(OnObjectPick);
+            EventManager.RegisterHandler<ToggleSpawnEvent>(OnToggle);
         }
 
         protected virtual void InternalDeinitilize()
         {
-            EventManager.RemoveListener<ObjectPickEvent>(OnObjectPick);
-            EventManager.RemoveListener<ToggleSpawnEvent>(OnToggle);
+            EventManager.UnregisterHandler<ObjectPickEvent>(OnObjectPick);
+            EventManager.UnregisterHandler<ToggleSpawnEvent>(OnToggle);
         }
 
         public void SetGrid(BaseBoxGrid BaseBoxGrid)
@@ -77,7 +83,7 @@ namespace LanroTra.ObjectToFill.Place
 
         private void OnToggle(ToggleSpawnEvent toggleSpawnEvent)
         {
-            despawn = toggleSpawnEvent.doSpawn;
+            despawn = toggleSpawnEvent.IsDespawnAvalible;
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Input.Events;
 using LanroTra.Systems.Levels.Events;
 using UnityEngine;
 using UnityEngine.Events;
@@ -82,6 +83,7 @@ namespace LanroTra.Systems.Input
                 return;
             
             InvokeActions(OnDown, point);
+            EventManager.Send(InputTouchStartEvent.Create(point));
         }
 
         public void PointerUp(Vector2 point)
@@ -91,6 +93,7 @@ namespace LanroTra.Systems.Input
                 return;
             
             InvokeActions(OnUp, point);
+            EventManager.Send(InputTouchOutEvent.Create(point));
         }
 
         public void PointerClick(Vector2 point)

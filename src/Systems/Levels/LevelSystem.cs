@@ -31,6 +31,8 @@ namespace LanroTra.Systems.Levels
         public ILevelController CurrentLevelController { get => currentLevelController; }
         public bool IsLevelReady { get; private set; }
         public bool BonusLevelActivated => isBonusBasketLevels;
+        public bool IsRewardedBasket => currentLevel is LevelData levelData && levelData.RewardedBasketIdentifier.identifier != null
+                                        && levelData.RewardedBasketIdentifier.identifier.identifier > 0;
 
         [SerializeField] private bool waitRemoteInEditor;
         [SavedAs("currentLevelNumber")] private int currentLevelNumber;

@@ -2,6 +2,7 @@ using LanroTra.Level.Events;
 using LanroTra.Systems;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Save;
+using LanroTra.Systems.Scores.Events;
 using UnityEngine;
 
 namespace LanroTra.Systems.Scores

@@ -1,12 +1,38 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace LanroTra.Systems.Publishing.RemoteConfig
 {
     /// <summary>
-    /// The remote configuration: a keyed store whose defaults ship with the game.
+    /// The remote configuration: a keyed store whose defaults ship with the game. The remote service
+    /// sends no values, so the defaults hold.
     /// </summary>
     [DisallowMultipleComponent]
     public class RemoteConfigurationSystem : BaseSystem<RemoteConfigurationSystem>
     {
+        [SerializeField] private RemoteConfigDefaults defaults;
+
+        /// <summary>
+        /// The value under the key; false when the key has none.
+        /// </summary>
+        public bool GetBool(string key)
+        {
+            return defaults.Values.Find(value => value.key == key) is RemoteConfigValue found && bool.Parse(found.value);
+        }
+    }
+
+    /// <summary>
+    /// The remote configuration values the game ships with.
+    /// </summary>
+    public class RemoteConfigDefaults : ScriptableObject
+    {
+        public List<RemoteConfigValue> Values = new List<RemoteConfigValue>();
+    }
+
+    [System.Serializable]
+    public class RemoteConfigValue
+    {
+        public string key;
+        public string value;
     }
 }

@@ -4,15 +4,22 @@ using LanroTra.UI.UIGrid.Buttons;
 namespace LanroTra.UI.UIGrid.Events
 {
     /// <summary>
-    /// Announces a ButtonManager to listeners. Dispatch happens inside Create.
+    /// Announces a ButtonManager to listeners, and whether its buttons are shown. Sending happens
+    /// inside Create.
     /// </summary>
     public class ButtonsActiveEvent : CustomEvent
     {
         public ButtonManager ButtonManager { get; private set; }
+        public bool IsActive => ButtonManager.IsActive;
 
-        public static ButtonsActiveEvent Create(ButtonManager buttonManager) => new ButtonsActiveEvent()
+        public static ButtonsActiveEvent Create(ButtonManager buttonManager)
         {
-            ButtonManager = buttonManager
-        }.Dispatch();
+            var buttonsActiveEvent = new ButtonsActiveEvent()
+            {
+                ButtonManager = buttonManager
+            };
+            EventManager.Send(buttonsActiveEvent);
+            return buttonsActiveEvent;
+        }
     }
 }

@@ -1,0 +1,11 @@
+using LanroTra.Systems.EventSystem;
+
+namespace LanroTra.ObjectToFill.Events
+{
+    /// <summary>
+    /// Sent when the player takes an object from a basket into hand.
+    /// </summary>
+    public class ObjectPickEvent : CustomEvent
+    {
+    }
+}

@@ -1,0 +1,109 @@
+using System.Linq;
+using LanroTra.Fridge.Boxes;
+using LanroTra.Systems.GameStates;
+using LanroTra.Systems.Levels;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class FridgeTests
+    {
+        private static BaseBoxGrid Slot => Object.FindObjectOfType<BaseBoxGrid>();
+
+        private static BoxConroller[] Boxes => Object.FindObjectsOfType<BoxConroller>();
+
+        [Fact]
+        public void TappedShelfBox_FliesIntoTheEmptySlot_AndATapSendsItBack()
+        {
+            using var run = new GameRun();
+            run.Wait(3);
+            BoxConroller first = Boxes[0], second = Boxes[1];
+            Vector3 shelf = first.transform.position;
+
+            Host.Player.Tap("Box(Clone)#1");
+            run.Wait(1);
+            Assert.True(first.IsBoxActive);
+            Assert.Equal(Slot.grids[0, 0, 0].WorldPosition + new Vector3(2, 0, -2), first.transform.position);
+
+            // The slot is taken, so the other box stays on the shelf.
+            Host.Player.Tap("Box(Clone)#2");
+            run.Wait(1);
+            Assert.False(second.IsBoxActive);
+
+            Host.Player.Tap("Box(Clone)#1");
+            run.Wait(1);
+            Assert.False(first.IsBoxActive);
+            Assert.Equal(shelf, first.transform.position);
+        }
+
+        [Fact]
+        public void Door_OpensAndCloses_AndOpensAgain()
+        {
+            using var run = new GameRun();
+            run.Wait(3);
+            foreach (string button in new[] { "OpenButton", "CloseButton", "OpenButton" })
+            {
+                Host.Player.Tap(button);
+                run.Wait(2);
+            }
+
+            string screen = run.Show();
+            Assert.Contains("fridge door open", screen);
+            Assert.Contains("button OpenButton (disabled)", screen);
+            Assert.DoesNotContain("button CloseButton (disabled)", screen);
+        }
+
+        [Fact]
+        public void FillingEveryCell_CountsUp_AndWinsTheLevel()
+        {
+            using var run = new GameRun();
+            run.Wait(3);
+            Assert.Contains("fill FridgeSlot: 0 of 25", run.Show());
+
+            for (int x = 0; x < 5; x++)
+            for (int y = 0; y < 5; y++)
+            {
+                Assert.Equal(0, GameStateSystem.Instance.GamesWon);
+                Slot.OccupySet(x, y, 0, true);
+            }
+            Assert.Equal(1, GameStateSystem.Instance.GamesWon);
+            run.Wait(0.5f);
+            Assert.True(GameStateSystem.Instance.IsGameWon);
+
+            // The next level is built with an empty fridge.
+            run.Wait(4);
+            Assert.Equal(2, LevelSystem.Instance.CurrentLevelNumber);
+            Assert.Contains("fill FridgeSlot: 0 of 25", run.Show());
+        }
+
+        [Fact]
+        public void Cells_IndexSideAndOccupancyRules()
+        {
+            using var run = new GameRun();
+            run.Wait(3);
+            BaseBoxGrid slot = Slot;
+
+            // Index: the nearest cell of the bottom layer; x runs along x, y along depth.
+            Assert.Equal((3, 1), slot.GetIndex(0, slot.grids[3, 0, 1].WorldPosition + new Vector3(0.3f, 0, -0.3f)));
+            Assert.Equal((4, 4), slot.GetIndex(0, new Vector3(9, 4.5f, -9)));
+
+            // Side: the side collider that holds the point (front, back, left, right from 2), else 0.
+            Assert.Equal(2, slot.GetSide(new Vector3(1, 4.5f, 0)));
+            Assert.Equal(5, slot.GetSide(new Vector3(5, 4.5f, 3)));
+            Assert.Equal(0, slot.GetSide(new Vector3(2.5f, 4.5f, 2.5f)));
+            Assert.Equal(4, slot.GetClosestSide(new Vector3(0.5f, 4.5f, 2.5f)));
+
+            // Occupancy: a cell counts once however often it is marked, and freeing it takes it back.
+            Assert.Equal(4, slot.GetXYIndexValue(0, 2, 2));
+            slot.SetXYIndex(0, 2, 2, 17);
+            Assert.True(slot.GetXYIndexValue(0, 2, 2, 17));
+            slot.OccupySet(2, 2, 0, true);
+            slot.OccupySet(2, 2, 0, true);
+            Assert.Equal((1, 1), (slot.FilledGridCount, slot.GetOccupiedZSum(2, 2)));
+            slot.OccupySet(2, 2, 0, false);
+            Assert.Equal((0, 0), (slot.FilledGridCount, slot.GetOccupiedZSum(2, 2)));
+            Assert.Equal(new Vector3(2.5f, 4.5f, 2.5f), slot.transform.TransformPoint(slot.GetPositionFromIndex(0, 2, 2)));
+        }
+    }
+}
