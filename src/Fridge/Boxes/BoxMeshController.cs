@@ -55,12 +55,11 @@ namespace LanroTra.Fridge.Boxes
         }
         /// <summary>
         /// Fills the first four material slots, so the renderer must have at least four. With two
-        /// or more normal materials, the level divided by 3 picks one: levels 0 to 2 use index 0,
-        /// and levels 3 to 5 use index 1. That index must stay below normalMat.Length.
+        /// or more normal materials, the level picks one in turn, as SetBoxOpen does.
         /// </summary>
         public void SetBoxSkin()
         {
-            var currentLevel = LevelSystem.Instance.CurrentLevel;
+            var currentLevel = LevelSystem.Instance.CurrentLevelNumber;
             var materials = boxMeshRenderer.materials;
 
             for (var i = 0; i < 4; i++)
@@ -68,9 +67,7 @@ namespace LanroTra.Fridge.Boxes
                 if (normalMat.Length < 2)
                     materials[i] = normalMat[0];
                 else
-                    materials[i] = normalMat[currentLevel / 3
-
-                    ];
+                    materials[i] = normalMat[currentLevel % normalMat.Length];
             }
 
             boxMeshRenderer.materials = materials;
