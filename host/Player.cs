@@ -9,6 +9,7 @@ using LanroTra.Baskets;
 using LanroTra.Baskets.Pool;
 using LanroTra.Fridge.Boxes;
 using LanroTra.Level;
+using LanroTra.ObjectToFill.ObjectDatas;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Windows;
@@ -35,6 +36,9 @@ namespace Host
                 case "tap":
                     print(Tap(string.Join(" ", parts.Skip(1))));
                     return true;
+                case "cell" when parts.Length >= 3:
+                    print(TapCell(int.Parse(parts[1]), int.Parse(parts[2])));
+                    return true;
                 case "drag" when parts.Length >= 3:
                     print(Drag(parts[1], parts[2]));
                     return true;
@@ -45,7 +49,7 @@ namespace Host
                     Quit();
                     return false;
                 default:
-                    print("commands: tap NAME | drag NAME NAME | wait SECONDS | show | quit");
+                    print("commands: tap NAME | cell X Y | drag NAME NAME | wait SECONDS | show | quit");
                     return true;
             }
         }
@@ -95,13 +99,28 @@ namespace Host
             return data;
         }
 
+        /// <summary>A finger down and up on the cell (x, y) of the fridge's box grid, counted from its lower left.</summary>
+        public static string TapCell(int x, int y)
+        {
+            BaseBoxGrid grid = Object.FindObjectOfType<BaseBoxGrid>();
+            if (grid == null || grid.grids == null || x < 0 || y < 0 || x >= grid.GetXLength() || y >= grid.GetYLength())
+                return $"cell: no cell {x} {y} in the fridge";
+            return Tap(grid.gameObject, Camera.main.WorldToScreenPoint(grid.grids[x, y, 0].WorldPosition), $"cell {x} {y}");
+        }
+
         /// <summary>A finger down and up on the named object: down, up and click go to the first handler above it.</summary>
         public static string Tap(string name)
         {
             GameObject go = Find(name);
             if (go == null) return "tap: no active object named " + name;
             if (Blocked(go)) return "tap: " + name + " does not take touches now";
+            return Tap(go, Pointer(go).position, name);
+        }
+
+        private static string Tap(GameObject go, Vector2 screen, string name)
+        {
             PointerEventData data = Pointer(go);
+            data.position = data.pressPosition = screen;
             EventSystem.PointerOverUI = go.transform is RectTransform;
             GameObject target = Receiver(go);
             GameObject down = ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
@@ -120,8 +139,8 @@ namespace Host
             GameObject a = Find(from), b = Find(to);
             if (a == null || b == null) return "drag: no active object named " + (a == null ? from : to);
             PointerEventData data = Pointer(a);
-            ExecuteEvents.ExecuteHierarchy(a, data, ExecuteEvents.pointerDownHandler);
-            GameObject dragged = ExecuteEvents.ExecuteHierarchy(a, data, ExecuteEvents.beginDragHandler);
+            ExecuteEvents.ExecuteHierarchy(Receiver(a), data, ExecuteEvents.pointerDownHandler);
+            GameObject dragged = ExecuteEvents.ExecuteHierarchy(Receiver(a), data, ExecuteEvents.beginDragHandler);
             Engine.Frame();
             Vector2 end = Pointer(b).position;
             const int steps = 5;
@@ -135,8 +154,8 @@ namespace Host
                 if (dragged != null) ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);
                 Engine.Frame();
             }
-            ExecuteEvents.ExecuteHierarchy(b, data, ExecuteEvents.pointerUpHandler);
-            ExecuteEvents.ExecuteHierarchy(b, data, ExecuteEvents.dropHandler);
+            ExecuteEvents.ExecuteHierarchy(Receiver(b), data, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.ExecuteHierarchy(Receiver(b), data, ExecuteEvents.dropHandler);
             if (dragged != null) ExecuteEvents.Execute(dragged, data, ExecuteEvents.endDragHandler);
             Engine.Frame();
             return "dragged " + from + " to " + to;
@@ -156,15 +175,22 @@ namespace Host
             foreach (BasketController basket in Object.FindObjectsOfType<BasketController>())
             {
                 BasketObject item = basket.GetComponentInChildren<BasketObject>();
-                sb.AppendLine("basket " + (item == null ? "empty" : $"{item.BasketObjectType} {item.ObjectType}"));
+                sb.AppendLine($"basket {basket.name}: " + (item == null ? "empty" : $"{item.BasketObjectType} {item.ObjectType}")
+                              + $" x{basket.BasketObjectData.InLevelCount}" + (basket.isOn ? " lifted" : ""));
             }
+            var hand = Resources.Load<ObjectDataManager>("Levels/ObjectDataManager")?.GetSelectedObjectDataGridContainer;
+            sb.AppendLine("in hand: " + (hand == null ? "nothing" : hand.name.Replace("Item", "")));
             foreach (BoxConroller box in Object.FindObjectsOfType<BoxConroller>())
                 sb.AppendLine($"box {box.name} at {box.transform.position}" + (box.IsBoxActive ? " in the fridge" : ""));
             FridgeDoor door = Object.FindObjectOfType<FridgeDoor>();
             if (door != null)
                 sb.AppendLine("fridge door " + (door.IsOpen ? "open" : "closed"));
             foreach (BaseBoxGrid grid in Object.FindObjectsOfType<BaseBoxGrid>())
+            {
                 sb.AppendLine($"fill {grid.name}: {grid.FilledGridCount} of {grid.GridCount}");
+                foreach (var placed in grid.GetComponentsInChildren<LanroTra.ObjectToFill.Place.ObjectGridDataContainer>())
+                    sb.AppendLine($"placed {placed.name.Replace("Item(Clone)", "")} at cell {placed.firstCellIndex.x} {placed.firstCellIndex.y}");
+            }
             foreach (BaseWindow w in Object.FindObjectsOfType<BaseWindow>())
                 if (w.CanvasGroup == null || w.CanvasGroup.alpha > 0)
                     sb.AppendLine("window " + w.name);

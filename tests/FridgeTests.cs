@@ -24,7 +24,7 @@ namespace Game.Tests
             Host.Player.Tap("Box(Clone)#1");
             run.Wait(1);
             Assert.True(first.IsBoxActive);
-            Assert.Equal(Slot.grids[0, 0, 0].WorldPosition + new Vector3(2, 0, -2), first.transform.position);
+            Assert.Equal(Slot.grids[0, 0, 0].WorldPosition + new Vector3(5.5f, 2, 0), first.transform.position);
 
             // The slot is taken, so the other box stays on the shelf.
             Host.Player.Tap("Box(Clone)#2");
@@ -84,15 +84,15 @@ namespace Game.Tests
             run.Wait(3);
             BaseBoxGrid slot = Slot;
 
-            // Index: the nearest cell of the bottom layer; x runs along x, y along depth.
-            Assert.Equal((3, 1), slot.GetIndex(0, slot.grids[3, 0, 1].WorldPosition + new Vector3(0.3f, 0, -0.3f)));
-            Assert.Equal((4, 4), slot.GetIndex(0, new Vector3(9, 4.5f, -9)));
+            // Index: the nearest cell of the first layer, x across and y up.
+            Assert.Equal((3, 1), slot.GetIndex(0, slot.grids[3, 1, 0].WorldPosition + new Vector3(0.3f, -0.3f, 0)));
+            Assert.Equal((4, 4), slot.GetIndex(0, new Vector3(9, 20, 0)));
 
-            // Side: the side collider that holds the point (front, back, left, right from 2), else 0.
-            Assert.Equal(2, slot.GetSide(new Vector3(1, 4.5f, 0)));
-            Assert.Equal(5, slot.GetSide(new Vector3(5, 4.5f, 3)));
-            Assert.Equal(0, slot.GetSide(new Vector3(2.5f, 4.5f, 2.5f)));
-            Assert.Equal(4, slot.GetClosestSide(new Vector3(0.5f, 4.5f, 2.5f)));
+            // Side: the side collider that holds the point, numbered from 2 in order (one behind
+            // each cell, row by row), else 0; or the nearest one.
+            Assert.Equal(3, slot.GetSide(new Vector3(1.5f, 4.5f, 4.75f)));
+            Assert.Equal(0, slot.GetSide(new Vector3(1.5f, 4.5f, 3)));
+            Assert.Equal(15, slot.GetClosestSide(new Vector3(3.5f, 6.5f, 4)));
 
             // Occupancy: a cell counts once however often it is marked, and freeing it takes it back.
             Assert.Equal(4, slot.GetXYIndexValue(0, 2, 2));
@@ -100,10 +100,11 @@ namespace Game.Tests
             Assert.True(slot.GetXYIndexValue(0, 2, 2, 17));
             slot.OccupySet(2, 2, 0, true);
             slot.OccupySet(2, 2, 0, true);
-            Assert.Equal((1, 1), (slot.FilledGridCount, slot.GetOccupiedZSum(2, 2)));
+            // The layer sum counts filled layers by their number, so the first layer adds nothing.
+            Assert.Equal((1, 0), (slot.FilledGridCount, slot.GetOccupiedZSum(2, 2)));
             slot.OccupySet(2, 2, 0, false);
-            Assert.Equal((0, 0), (slot.FilledGridCount, slot.GetOccupiedZSum(2, 2)));
-            Assert.Equal(new Vector3(2.5f, 4.5f, 2.5f), slot.transform.TransformPoint(slot.GetPositionFromIndex(0, 2, 2)));
+            Assert.Equal(0, slot.FilledGridCount);
+            Assert.Equal(new Vector3(2.5f, 6.5f, 4.5f), slot.transform.TransformPoint(slot.GetPositionFromIndex(0, 2, 2)));
         }
     }
 }

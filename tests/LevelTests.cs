@@ -8,7 +8,8 @@ namespace Game.Tests
 {
     public class LevelTests
     {
-        private static int Count(string screen, string prefix) => screen.Split('\n').Count(l => l.StartsWith(prefix));
+        private static int Count(string screen, string prefix, string part = "") =>
+            screen.Split('\n').Count(l => l.StartsWith(prefix) && l.Contains(part));
 
         private static void Win(GameRun run)
         {
@@ -26,8 +27,8 @@ namespace Game.Tests
             Assert.Contains("level 1 level_1 ready", screen);
             Assert.Contains("state GamePlayingState", screen);
             // Its three baskets and the two row and column bonus baskets, and its two boxes.
-            Assert.Equal(3, Count(screen, "basket Ingredient"));
-            Assert.Equal(2, Count(screen, "basket OneRowColumn"));
+            Assert.Equal(3, Count(screen, "basket ", ": Ingredient"));
+            Assert.Equal(2, Count(screen, "basket ", ": OneRowColumn"));
             Assert.Equal(2, Count(screen, "box "));
             Assert.True(LevelSystem.Instance.IsLevelReady);
             Assert.DoesNotContain(run.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
@@ -43,7 +44,7 @@ namespace Game.Tests
             string screen = run.Show();
             Assert.Contains("level 2 level_2 ready", screen);
             Assert.Contains("state GamePlayingState", screen);
-            Assert.Equal(4, Count(screen, "basket Ingredient"));
+            Assert.Equal(4, Count(screen, "basket ", ": Ingredient"));
             Assert.Equal(3, Count(screen, "box "));
             Assert.Equal(2, SaveSystem.Instance.Get("currentLevelNumber", 0));
             Assert.DoesNotContain(run.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));

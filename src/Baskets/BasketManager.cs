@@ -1,9 +1,12 @@
 using System.Collections.Generic;
+using System.Linq;
 using LanroTra.Systems.Input;
 using UnityEngine;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Level.Events;
+using LanroTra.Level.UI.Grid;
 using LanroTra.Systems.Levels;
+using LanroTra.ObjectToFill.Events;
 using LanroTra.ObjectToFill.Place;
 using LanroTra.Systems.GameStates;
 using LanroTra.InputControl.Events;
@@ -37,7 +40,7 @@ namespace LanroTra.Baskets
         private LevelSystem levelSystem;
         private ObjectGridDataContainer objectGridDataContainer;
 
-        private BasketController downBasket, upBasket, selectedBasket;
+        private BasketController downBasket, upBasket, selectedBasket, pickedBasket;
         private Vector3 basePosition;
         private Vector3 baseScale;
 
@@ -64,6 +67,10 @@ namespace LanroTra.Baskets
             EventManager.RegisterHandler<GameFailedEvent>(OnGameFail);
             EventManager.RegisterHandler<TutorialEvent>(OnTutorial);
             EventManager.RegisterHandler<TutorialStateEnded>(OnTutorialStateEnded);
+            EventManager.RegisterHandler<ObjectPickEvent>(OnObjectPick);
+            EventManager.RegisterHandler<ResetToInventoryEvent>(OnResetToInventory);
+            EventManager.RegisterHandler<TakeObjectFromBoxEvent>(OnTakeObjectFromBox);
+            EventManager.RegisterHandler<ObjectSpawnEvent>(OnObjectSpawn);
             SetPosition();
         }
 
@@ -84,12 +91,17 @@ namespace LanroTra.Baskets
             EventManager.UnregisterHandler<GameFailedEvent>(OnGameFail);
             EventManager.UnregisterHandler<TutorialEvent>(OnTutorial);
             EventManager.UnregisterHandler<TutorialStateEnded>(OnTutorialStateEnded);
+            EventManager.UnregisterHandler<ObjectPickEvent>(OnObjectPick);
+            EventManager.UnregisterHandler<ResetToInventoryEvent>(OnResetToInventory);
+            EventManager.UnregisterHandler<TakeObjectFromBoxEvent>(OnTakeObjectFromBox);
+            EventManager.UnregisterHandler<ObjectSpawnEvent>(OnObjectSpawn);
         }
         
         private void OnLevelLoad(LevelLoadUIGridEvent levelLoadUIGridEvent)
         {
             BasketControllers = levelLoadUIGridEvent.BasketData;
-#if BASKET_PLAY_JOINED // Until the baskets-and-items part is built (see Game.csproj), no basket is played.
+            // A new level is played again, whatever the last one ended with.
+            isGameEnded = false;
             if (levelSystem.TryGetUIGridById(levelLoadUIGridEvent.GridID, out UIGrid uiGrid))
             {
                 objectGridDataContainer = uiGrid.ObjectDataContainer;
@@ -100,12 +112,10 @@ namespace LanroTra.Baskets
                 inputSystem.OnDown += OnDown;
                 inputSystem.OnUp += OnUp;
             }
-#endif
         }
 
         private void OnLevelUnload(LevelUnloadUIGridEvent levelUnloadUIGridEvent)
         {
-#if BASKET_PLAY_JOINED // Until the baskets-and-items part is built (see Game.csproj), no basket is played.
             if(levelSystem.TryGetUIGridById(levelUnloadUIGridEvent.GridID, out UIGrid uiGrid))
             {
                 objectGridDataContainer = null;
@@ -114,7 +124,6 @@ namespace LanroTra.Baskets
                 inputSystem.OnDown -= OnDown;
                 inputSystem.OnUp -= OnUp;
             }
-#endif
         }
 
         private void OnDrag(Vector2 delta)
@@ -211,9 +220,7 @@ namespace LanroTra.Baskets
                             if (selectedBasket == upBasket)
                             {
                                 selectedBasket.transform.DOScale(Vector3.one * 1.75f, .2f).SetLoops(2, LoopType.Yoyo).SetEase(Ease.InQuart);
-#if BASKET_PLAY_JOINED // Until the baskets-and-items part is built (see Game.csproj), no basket is played.
                                 StartCoroutine(levelSystem.CurrentLevel.GetData<ObjectLevelData>(levelSystem.CurrentLevelID).GetBasketObject(upBasket.GetObjectID()).GetBasketObject(upBasket));
-#endif
                             }
                         }
 
@@ -268,6 +275,44 @@ namespace LanroTra.Baskets
 
         private void SetPosition()
         {
+            basePosition = transform.position;
+        }
+
+        /// <summary>
+        /// Remembers the basket whose piece is in hand.
+        /// </summary>
+        private void OnObjectPick(ObjectPickEvent objectPickEvent)
+        {
+            pickedBasket = BasketControllers.Find(basket => basket.GetBasketObject() == objectPickEvent.GetObject());
+        }
+
+        /// <summary>
+        /// The piece in hand goes back to its basket.
+        /// </summary>
+        private void OnResetToInventory(ResetToInventoryEvent resetToInventoryEvent)
+        {
+            if (pickedBasket != null)
+                pickedBasket.BasketObjectData.InLevelCount++;
+        }
+
+        /// <summary>
+        /// A piece taken out of a box goes back to the first basket of its object.
+        /// </summary>
+        private void OnTakeObjectFromBox(TakeObjectFromBoxEvent takeObjectFromBoxEvent)
+        {
+            int objectId = takeObjectFromBoxEvent.objectToSpawn.GetComponent<ObjectGridDataContainer>().ObjectID;
+            BasketController basket = BasketControllers.Find(item => item.GetObjectID() == objectId);
+            if (basket != null)
+                basket.BasketObjectData.InLevelCount++;
+        }
+
+        /// <summary>
+        /// Once every basket is empty, the baskets' grid is done with.
+        /// </summary>
+        private void OnObjectSpawn(ObjectSpawnEvent objectSpawnEvent)
+        {
+            if (BasketControllers.All(basket => basket.BasketObjectData.InLevelCount <= 0))
+                EventManager.Send(LevelUnloadUIGridEvent.Create(levelSystem.CurrentLevelNumber));
         }
 
         private void BasketPick(BasketController basketController)

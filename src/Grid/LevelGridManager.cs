@@ -114,12 +114,20 @@ namespace LanroTra.Grid
                 if (IsRWBasketExist)
                 {
                     EventManager.Send(new LevelIsNotWinnableEvent());
+                    // A level that can no longer be won is lost.
+                    if (gameStateSystem.IsGamePlaying)
+                        gameStateSystem.FailGame();
                 }
                 else
                 {
                     EventManager.Send(new LevelWinnableEvent());
                 }
             }
+
+            // The grid is done with, so the next level's counts and rewarded basket start afresh.
+            allLevelGrids = 0;
+            filledLevelGrids = 0;
+            IsRWBasketExist = false;
         }
 
         #endregion

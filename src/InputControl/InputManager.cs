@@ -173,10 +173,13 @@ namespace LanroTra.InputControl
             }
             #endregion
 
-            // A tap on a side of a box grid goes to the placing, with the hit and the side.
-            if (hit.collider.TryGetComponent(out SideController side))
+            // A tap on a side of a box grid, or on an object placed in one, goes to the placing, with
+            // the hit and the side it came through.
+            BaseBoxGrid boxGrid = hit.collider.GetComponentInParent<BaseBoxGrid>();
+            if (boxGrid != null)
             {
-                EventManager.Send(BoxGridInputEvent.Create(side.GetComponentInParent<BaseBoxGrid>(), hit.point, InputSystem.FINGER_ID,
+                SideController side = hit.collider.TryGetComponent(out SideController hitSide) ? hitSide : boxGrid.GetSideController(hit.point);
+                EventManager.Send(BoxGridInputEvent.Create(boxGrid, hit.point, InputSystem.FINGER_ID,
                     new BoxGridInput { hit = hit, currentSide = side }));
             }
 

@@ -174,7 +174,7 @@ namespace LanroTra.Level
             // The score trigger value is 0 when the player has bonus baskets and 1 otherwise.
             ScoreSystem.Instance.Add(basketControllers.Any(item => item.GetBasketObject().BasketObjectType == EBasketObjectType.OneRowColumn) ? 0 : 1);
             
-            EventManager.Send(LevelLoadUIGridEvent.Create(basketControllers));         
+            EventManager.Send(LevelLoadUIGridEvent.Create(basketControllers, levelSystem.CurrentLevelNumber));         
         }
         
         public override void Desapwn()
@@ -242,6 +242,7 @@ namespace LanroTra.Level
                         Debug.Log(basketData.ToString());
 
                     basketController = BasketController.Create(generatedBasketObject);
+                    basketController.BasketObjectData.InLevelCount = basketData.CorrespondingObjectLevelCount;
 
                     basketControllers.Add(basketController);
                 }
@@ -440,6 +441,8 @@ namespace LanroTra.Level
 
         private void OnLevelUnloaded(LevelUnloadedEvent obj)
         {
+            // The baskets' grid goes with the level.
+            EventManager.Send(LevelUnloadUIGridEvent.Create(levelSystem.CurrentLevelNumber));
             Desapwn();
             forcedBaskets.Clear();
         }

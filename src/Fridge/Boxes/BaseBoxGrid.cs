@@ -219,6 +219,7 @@ namespace LanroTra.Fridge.Boxes
         /// </summary>
         private void OnLevelLoad(LevelLoadedEvent levelLoadedEvent)
         {
+            ClearPlacedObjects();
             SetGrid();
             SetSides();
             GridCount = grids.Length;

@@ -12,12 +12,17 @@ namespace LanroTra.Level.Events
     public class LevelLoadUIGridEvent : CustomEvent
     {
         public List<BasketController> BasketData { get; private set; }
+        /// <summary>
+        /// The grid the baskets serve: the level's number.
+        /// </summary>
+        public int GridID { get; private set; }
 
-        public static LevelLoadUIGridEvent Create(List<BasketController> basketData)
+        public static LevelLoadUIGridEvent Create(List<BasketController> basketData, int gridId)
         {
             return new LevelLoadUIGridEvent
             {
-                BasketData = basketData
+                BasketData = basketData,
+                GridID = gridId
             };
         }
     }

@@ -23,9 +23,9 @@ namespace LanroTra.ObjectToFill.Place
             vector3 = transform.position + vector3;
 
             var totalAdd = new Vector3(0, 0, 0);
-            // Only points at or beyond the first cell step along the side's right axis; a point in
-            // the first cell stays at the base offset.
-            if (point.x >= xGrid)
+            // Points step by whole cells along the side's right axis, the first cell included, so
+            // every cell maps to its own column.
+            if (point.x >= 0)
             {
                 var result = HelperClasses.ValueInHowMuchGrid(point.x, xGrid);
                 vector3.x -= point.x + .5f;

@@ -11,5 +11,10 @@ namespace LanroTra.ObjectToFill.Place
         None,
         Right,
         Left,
+        LeftUpD,
+        RightLowerD,
+        RightUpD,
+        LeftLowerD,
+        AllD,
     }
 }

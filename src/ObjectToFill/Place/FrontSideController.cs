@@ -25,8 +25,9 @@ namespace LanroTra.ObjectToFill.Place
             vector3 = transform.position + vector3;
 
             var totalAdd = new Vector3(0, 0, 0);
-            // Points inside the first x cell skip the stepped offset.
-            if (point.x >= xGrid)
+            // Points step by whole cells, the first x cell included, so every cell maps to its own
+            // column.
+            if (point.x >= 0)
             {
                 var result = HelperClasses.ValueInHowMuchGrid(point.x, xGrid);
                 vector3.x -= point.x + .5f;

@@ -9,6 +9,24 @@ namespace LanroTra.ObjectToFill.Place
     {
         public ObjectData ObjectData;
         /// <summary>
+        /// The object's footprint: one entry per column, each with its rows of cells in depth.
+        /// </summary>
+        public ObjectData[] objectDataArray = new ObjectData[0];
+        public ObjectNature objectNature;
+        public Sprite ObjectSprite;
+
+        public int ObjectColumnCount => objectDataArray.Length;
+        public int ObjectRowCount => objectDataArray.Length == 0 ? 0 : objectDataArray[0].objectRows.Length;
+
+        /// <summary>
+        /// Where the object was placed: the cell it was put on (x, y and the layer z), the cells it
+        /// fills, and the last cell it was taken from.
+        /// </summary>
+        public Vector3 firstCellIndex;
+        public (int x, int y)[] multiPathIndex;
+        public (int, int, int) LastCellIndex;
+        public (int, int, int) LastCellInputIndex;
+        /// <summary>
         /// Unity creates serialized List fields on load, so these are empty rather than null unless
         /// cleared.
         /// </summary>

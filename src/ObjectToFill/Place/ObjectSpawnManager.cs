@@ -4,9 +4,11 @@ using LanroTra.Fridge.Boxes;
 using LanroTra.InputControl.Events;
 using LanroTra.ObjectToFill.Events;
 using LanroTra.ObjectToFill.ObjectDatas;
+using LanroTra.Baskets;
+using LanroTra.Systems;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using UnityEngine;
-using LanroTra.Utilities;
 using LanroTra.Fridge.Events;
 using LanroTra.UI.UIGrid.Events;
 using LanroTra.Systems.Levels;
@@ -32,8 +34,8 @@ namespace LanroTra.ObjectToFill.Place
         /// Cells of the item being taken out, without repeats; Place and MiddleInput treat these
         /// cells as still free for the same item.
         /// </summary>
-        private List<(int, int)> passedIndexes;
-        private List<(int, int)> nonDuplicatedPassedIndexes;
+        private List<(int, int)> passedIndexes = new List<(int, int)>();
+        private List<(int, int)> nonDuplicatedPassedIndexes = new List<(int, int)>();
         private Vector3 hitPoint;
         private RemoteConfigurationSystem _remoteConfigurationSystem;
         private LevelSystem _levelSystem;
@@ -41,13 +43,13 @@ namespace LanroTra.ObjectToFill.Place
         [SerializeField] private ObjectDataManager objectDataManager;
 
         /// <summary>
-        /// Resolved lazily on first use and cached, so ToolBox is queried only once per instance.
+        /// Resolved lazily on first use and cached, so Gybe is queried only once per instance.
         /// </summary>
         private RemoteConfigurationSystem remoteConfigurationSystem =>
-            _remoteConfigurationSystem ??= ToolBox.Get<RemoteConfigurationSystem>();
+            _remoteConfigurationSystem ??= Gybe.GetSystem<RemoteConfigurationSystem>();
 
         private LevelSystem levelSystem =>
-            _levelSystem ??= ToolBox.Get<LevelSystem>();
+            _levelSystem ??= Gybe.GetSystem<LevelSystem>();
         
         /// <summary>
         /// Read from remote config on every access, so a change takes effect on the next placement
@@ -65,35 +67,41 @@ namespace LanroTra.ObjectToFill.Place
         {
             // Take is registered before Place for the same event; both run on one grid input, and
             // a hit on a placed item is handled by Take.
-            EventManager.AddListener<BoxGridInputEvent>(Take);
-            EventManager.AddListener<BoxGridInputEvent>(Place);
-            EventManager.AddListener<ResetGridEvent>(ResetTarget);
-            EventManager.AddListener<ObjectPickEvent>(OnObjectPicked);
-            EventManager.AddListener<BoxControlInputEvent>(OnBoxControl);
-            EventManager.AddListener<BoxControlResetEvent>(OnBoxReset);
-            EventManager.AddListener<Code.Scripts.Fridge.Events.BoxReadyEvent>(OnBoxReady);
-            EventManager.AddListener<BoxUnreadyEvent>(OnBoxUnready);
-            EventManager.AddListener<ToggleSpawnEvent>(OnToggleSpawn);
-            EventManager.AddListener<LevelLoadedEvent>(OnLevelLoad);
+            EventManager.RegisterHandler<BoxGridInputEvent>(Take);
+            EventManager.RegisterHandler<BoxGridInputEvent>(Place);
+            EventManager.RegisterHandler<ResetGridEvent>(ResetTarget);
+            EventManager.RegisterHandler<ObjectPickEvent>(OnObjectPicked);
+            EventManager.RegisterHandler<BoxControlInputEvent>(OnBoxControl);
+            EventManager.RegisterHandler<BoxControlResetEvent>(OnBoxReset);
+            EventManager.RegisterHandler<Code.Scripts.Fridge.Events.BoxReadyEvent>(OnBoxReady);
+            EventManager.RegisterHandler<BoxUnreadyEvent>(OnBoxUnready);
+            EventManager.RegisterHandler<ToggleSpawnEvent>(OnToggleSpawn);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoad);
         }
 
         private void OnDisable()
         {
-            EventManager.RemoveListener<BoxGridInputEvent>(Take);
-            EventManager.RemoveListener<BoxGridInputEvent>(Place);
-            EventManager.RemoveListener<ResetGridEvent>(ResetTarget);
-            EventManager.RemoveListener<ObjectPickEvent>(OnObjectPicked);
-            EventManager.RemoveListener<BoxControlInputEvent>(OnBoxControl);
-            EventManager.RemoveListener<BoxControlResetEvent>(OnBoxReset);
-            EventManager.RemoveListener<Code.Scripts.Fridge.Events.BoxReadyEvent>(OnBoxReady);
-            EventManager.RemoveListener<BoxUnreadyEvent>(OnBoxUnready);
-            EventManager.RemoveListener<ToggleSpawnEvent>(OnToggleSpawn);
-            EventManager.RemoveListener<LevelLoadedEvent>(OnLevelLoad);
+            EventManager.UnregisterHandler<BoxGridInputEvent>(Take);
+            EventManager.UnregisterHandler<BoxGridInputEvent>(Place);
+            EventManager.UnregisterHandler<ResetGridEvent>(ResetTarget);
+            EventManager.UnregisterHandler<ObjectPickEvent>(OnObjectPicked);
+            EventManager.UnregisterHandler<BoxControlInputEvent>(OnBoxControl);
+            EventManager.UnregisterHandler<BoxControlResetEvent>(OnBoxReset);
+            EventManager.UnregisterHandler<Code.Scripts.Fridge.Events.BoxReadyEvent>(OnBoxReady);
+            EventManager.UnregisterHandler<BoxUnreadyEvent>(OnBoxUnready);
+            EventManager.UnregisterHandler<ToggleSpawnEvent>(OnToggleSpawn);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoad);
         }
 
+        /// <summary>
+        /// The picked object goes to hand; one still held goes back to the inventory first.
+        /// </summary>
         private void OnObjectPicked(ObjectPickEvent objectPickEvent)
         {
-            objectDataManager.SetObjectDataWithObjectType(objectPickEvent.GetObject().objectType);
+            if (objectDataManager.GetSelectedObjectDataGridContainer != null)
+                EventManager.Send(new ResetToInventoryEvent());
+            objectDataManager.SetObjectDataWithObjectType(objectPickEvent.GetObject().ObjectType);
+            objectID = objectDataManager.GetSelectedObjectDataGridContainer.ObjectID;
         }
 
         /// <summary>
@@ -103,6 +111,12 @@ namespace LanroTra.ObjectToFill.Place
         /// </summary>
         private void Place(BoxGridInputEvent boxGridInputEvent)
         {
+            // A tap on a placed object is Take's alone, and with nothing in hand there is nothing to
+            // place.
+            if (boxGridInputEvent.boxGridInput.hit.transform.TryGetComponent(out ObjectGridDataContainer _)
+                || objectDataManager.GetSelectedObjectDataGridContainer == null)
+                return;
+
             if (isBoxReady && !isBoxInTransition)
             {
                 // A pending despawn toggle swallows exactly one placement and is then cleared.
@@ -112,14 +126,14 @@ namespace LanroTra.ObjectToFill.Place
                     return;
                 }
 
-                // Parented to the hit transform with world position kept, so the localPosition set
-                // below is relative to the grid.
-                var objectDataGridContainer = Object.Instantiate(ObjectCache.Get(objectDataManager.GetSelectedObjectDataGridContainer.ObjectID),
-                    boxGridInputEvent.boxGridInput.hit.transform, true);
+                // The hit side belongs to the grid. The object is parented to the grid with world
+                // position kept, so the localPosition set below is relative to the grid.
+                BaseBoxGrid baseBoxGrid =
+                    boxGridInputEvent.boxGridInput.hit.transform.GetComponentInParent<BaseBoxGrid>();
+                var objectDataGridContainer = Object.Instantiate(objectDataManager.GetSelectedObjectDataGridContainer.gameObject,
+                    baseBoxGrid.transform, true);
                 ObjectGridDataContainer objectGridDataContainer =
                     objectDataGridContainer.GetComponent<ObjectGridDataContainer>();
-                BaseBoxGrid baseBoxGrid =
-                    boxGridInputEvent.boxGridInput.hit.transform.GetComponent<BaseBoxGrid>();
                 baseBoxGridGlobal = baseBoxGrid;
                 hitPoint = boxGridInputEvent.boxGridInput.hit.point;
                 
@@ -141,12 +155,12 @@ namespace LanroTra.ObjectToFill.Place
                 // Takes the lowest layer whose cells in the footprint are free; -1 when none is.
                 int zIndex = AvailableZ(index, xSize, ySize, zSize, baseBoxGrid);
 
-                (List<int> xList, List<int> yList) indexes = AvailableIndexes(index, zSize, xSize, ySize,
-                    baseBoxGrid);
-                // The first strategy is used only when the exact footprint yielded at least one
-                // cell.
+                (List<int> xList, List<int> yList) indexes = IsZAvailable(zIndex)
+                    ? AvailableIndexes(index, zIndex, xSize, ySize, baseBoxGrid)
+                    : (new List<int>(), new List<int>());
+                // The first strategy is used only when every cell of the exact footprint is free.
                 if (indexes.xList != null)
-                    if (indexes.xList.Count > 0)
+                    if (indexes.xList.Count == xSize * ySize)
                         if (indexes.yList.Count > 0)
                         {
                             // The start index recorded on the item is the raw hit cell, not the
@@ -156,7 +170,7 @@ namespace LanroTra.ObjectToFill.Place
                                 baseBoxGrid, objectGridDataContainer, new List<int> { xStart, yStart, zIndex });
 
                             objectDataGridContainer.transform.localPosition = firstPos;
-                            EventManager.Notify(new ObjectSpawnEvent());
+                            EventManager.Send(new ObjectSpawnEvent());
                             return;
                         }
 
@@ -187,7 +201,7 @@ namespace LanroTra.ObjectToFill.Place
                             {
                                 if (indexItem == yIndex)
                                 {
-                                    ZaldaLix.Start(WrongFeedback(objectGridDataContainer, index, baseBoxGrid, zIndex));
+                                    StartCoroutine(WrongFeedback(objectGridDataContainer, index, baseBoxGrid, zIndex));
                                     return;
                                 }
                             }
@@ -200,10 +214,10 @@ namespace LanroTra.ObjectToFill.Place
                             zIndex,
                             baseBoxGrid, objectGridDataContainer, new List<int> {xStart, yStart, zIndex});
                         
-                        Logger.Log($"placed at {index}");
+                        Debug.Log($"placed at {index}");
 
                         objectDataGridContainer.transform.localPosition = firstPos;
-                        EventManager.Notify(new ObjectSpawnEvent());
+                        EventManager.Send(new ObjectSpawnEvent());
                         return;
                     }
                 }
@@ -220,13 +234,15 @@ namespace LanroTra.ObjectToFill.Place
                             baseBoxGrid, objectGridDataContainer, new List<int> { xStart, yStart, zIndex });
 
                         objectDataGridContainer.transform.localPosition = firstPos;
-                        EventManager.Notify(new ObjectSpawnEvent());
+                        EventManager.Send(new ObjectSpawnEvent());
                         return;
                     }
                 }
-                // This is reached only when every enabled strategy failed. Destroy is passed the
-                // component, so only the container component is removed, not its GameObject.
-                EventManager.Notify(new ResetToInventoryEvent());
+                // This is reached only when every enabled strategy failed: the footprint flashes,
+                // the object goes back to the inventory, and the placed copy is removed.
+                StartCoroutine(WrongFeedback(objectGridDataContainer, index, baseBoxGrid, zIndex));
+                EventManager.Send(new ResetToInventoryEvent());
+                objectDataManager.SetObjectDataWithObjectType(ObjectType.None);
                 Object.Destroy(objectDataGridContainer);
             }
         }
@@ -247,8 +263,8 @@ namespace LanroTra.ObjectToFill.Place
                     // no grid cells are touched.
                     if (nature == ObjectNature.Second)
                     {
-                        Logger.Log("Second case");
-                        EventManager.Notify(new TakeObjectFromBoxEvent()
+                        Debug.Log("Second case");
+                        EventManager.Send(new TakeObjectFromBoxEvent()
                         {
                             baseBoxGrid = boxGridInputEvent.boxGridInput.hit.transform.GetComponent<BaseBoxGrid>(),
                             index = (0, 0),
@@ -262,9 +278,9 @@ namespace LanroTra.ObjectToFill.Place
                     }
                     else if (nature == ObjectNature.First)
                     {
-                        Logger.Log("First case");
+                        Debug.Log("First case");
                         var baseBoxGrid =
-                            boxGridInputEvent.boxGridInput.hit.transform.GetComponent<BaseBoxGrid>();
+                            boxGridInputEvent.boxGridInput.hit.transform.GetComponentInParent<BaseBoxGrid>();
                         List<int> indexList = new List<int>();
 
                         hitPoint = boxGridInputEvent.boxGridInput.hit.point;
@@ -278,9 +294,8 @@ namespace LanroTra.ObjectToFill.Place
 
                         var tempObj = HighestObject(index, baseBoxGrid);
 
-                        // Exceptions while rebuilding the passed-cell lists are swallowed. This
-                        // includes the lists being null, since they are never allocated here, so
-                        // the lists may stay stale or empty.
+                        // Exceptions while rebuilding the passed-cell lists are swallowed, so the
+                        // lists may stay stale or empty.
                         try
                         {
                             passedIndexes.Clear();
@@ -292,13 +307,12 @@ namespace LanroTra.ObjectToFill.Place
                                     passedIndexes.Add(((int) p.Item1, (int) p.Item2));
                             }
 
-                            // Only cells with both coordinates above 4 are released one by one
-                            // below.
+                            // Every cell the object filled is released one by one below.
                             foreach (var i in passedIndexes)
-                                if (i.Item1 > 4 && i.Item2 > 4)
+                                if (i.Item1 >= 0 && i.Item2 >= 0)
                                     nonDuplicatedPassedIndexes.Add(i);
                                 else
-                                    Logger.Log("\"item1 or item2 is lower than or equal to 4\"");
+                                    Debug.Log("\"item1 or item2 is lower than or equal to 4\"");
                         }
                         catch
                         {
@@ -315,11 +329,11 @@ namespace LanroTra.ObjectToFill.Place
                             }
                             : new List<int>();
 
-                        // Grid type 10 marks cells that are restored to 11 instead of 4 when
-                        // released.
-                        int tempObjectNaturalGridType = tempObj.objectDataArray[(int) tempObj.firstCellIndex.x]
-                            .objectRows[(int) tempObj.firstCellIndex.y]
-                            .grids[(int) tempObj.firstCellIndex.z].gridType;
+                        // Grid type 10 of the object's first cell marks cells that are restored to 11
+                        // instead of 4 when released.
+                        int tempObjectNaturalGridType = tempObj.objectDataArray[0]
+                            .objectRows[0]
+                            .grids[0].gridType;
 
                         if (nonDuplicatedPassedIndexes != null && nonDuplicatedPassedIndexes.Count > 0)
                         {
@@ -328,6 +342,7 @@ namespace LanroTra.ObjectToFill.Place
                                 baseBoxGrid.SetXYIndex((int) tempObj.firstCellIndex.z, index1.Item1,
                                     index1.Item2,
                                     tempObjectNaturalGridType == 10 ? 11 : 4);
+                                baseBoxGrid.OccupySet(index1.Item1, index1.Item2, (int) tempObj.firstCellIndex.z, false);
                             }
                             
                             // Single-cell items free only their one cell, so the occupancy flag is
@@ -352,9 +367,9 @@ namespace LanroTra.ObjectToFill.Place
                                 (int)tempObj.firstCellIndex.z, false);
                         }
 
-                        EventManager.Notify(new TakeObjectFromBoxEvent()
+                        EventManager.Send(new TakeObjectFromBoxEvent()
                         {
-                            baseBoxGrid = boxGridInputEvent.boxGridInput.hit.transform.GetComponent<BaseBoxGrid>(),
+                            baseBoxGrid = baseBoxGrid,
                             index = tempObj.firstCellIndex.z > 0 ? ((int) tempObj.firstCellIndex.y, (int) tempObj.firstCellIndex.x) : (tempObj.LastCellIndex.Item3, tempObj.LastCellIndex.Item2),
                             posToReset = boxGridInputEvent.boxGridInput.hit.transform.gameObject.transform.position,
                             isCellBased = true,
@@ -369,12 +384,12 @@ namespace LanroTra.ObjectToFill.Place
         }
 
         /// <summary>
-        /// Finds the container on the hit side and stamps its last-cell indexes in the callback. It
-        /// then writes 4 back into the cells the container covered.
+        /// Finds the container on the side nearest the hit and stamps its last-cell indexes in the
+        /// callback. It then writes 4 back into the cells the container covered.
         /// </summary>
         private ObjectGridDataContainer HighestObject((int, int) index, BaseBoxGrid baseBoxGrid)
         {
-            var lastCellObj = baseBoxGrid.GetContainer(baseBoxGrid.GetSide(hitPoint) - 2, current =>
+            var lastCellObj = baseBoxGrid.GetContainer(baseBoxGrid.GetClosestSide(hitPoint) - 2, current =>
             {
                 ObjectGridDataContainer grid = current.GetComponent<ObjectGridDataContainer>();
                 // This reduces to (index.Item1, index.Item2); any cell on row or column 0 is
@@ -428,8 +443,8 @@ namespace LanroTra.ObjectToFill.Place
         /// </summary>
         private void ResetTarget(ResetGridEvent resetGridEvent)
         {
-            Logger.Log("Reset");
-            Logger.Log(
+            Debug.Log("Reset");
+            Debug.Log(
                 $"{resetGridEvent.GetCurrentObjectGridDataContainer() == null} , {resetGridEvent.GetCurrentBaseBoxGrid() == null}");
             if (resetGridEvent.GetCurrentObjectGridDataContainer() != null &&
                 resetGridEvent.GetCurrentBaseBoxGrid() != null)
@@ -446,17 +461,17 @@ namespace LanroTra.ObjectToFill.Place
                         currentBaseBoxGrid.SetXYIndex(z,
                             (int) (currentObjectDataContainer.firstCellIndex.z > 0
                                 ? currentObjectDataContainer.firstCellIndex.y
-                                : currentObjectDataContainer.lastCellInputIndex.y),
+                                : currentObjectDataContainer.LastCellInputIndex.Item3),
                             (int) (currentObjectDataContainer.firstCellIndex.z > 0
                                 ? currentObjectDataContainer.firstCellIndex.x
-                                : currentObjectDataContainer.lastCellInputIndex.x), resetGridEvent.GetGridType(z));
+                                : currentObjectDataContainer.LastCellInputIndex.Item2), resetGridEvent.GetGridType(z));
                         currentBaseBoxGrid.OccupySet(
                             (int) (currentObjectDataContainer.firstCellIndex.z > 0
                                 ? currentObjectDataContainer.firstCellIndex.y
-                                : currentObjectDataContainer.lastCellInputIndex.y),
+                                : currentObjectDataContainer.LastCellInputIndex.Item3),
                             (int) (currentObjectDataContainer.firstCellIndex.z > 0
                                 ? currentObjectDataContainer.firstCellIndex.x
-                                : currentObjectDataContainer.lastCellInputIndex.x), z, false);
+                                : currentObjectDataContainer.LastCellInputIndex.Item2), z, false);
                     }
                 }
                 else
@@ -477,37 +492,39 @@ namespace LanroTra.ObjectToFill.Place
 
         private void ResetTargetByIndex((int, int) index)
         {
-            Logger.Log($"indres: {index.Item1} {index.Item2}");
+            Debug.Log($"indres: {index.Item1} {index.Item2}");
         }
 
         /// <summary>
-        /// Writes objectID into every footprint cell on zIndex and marks it occupied. It returns
-        /// the world-to-local position of the first cell visited.
+        /// Writes objectID into every footprint cell on zIndex and marks it occupied; the two lists
+        /// name the cells in pairs. It returns the world-to-local position of the first cell, and
+        /// the object in hand is placed.
         /// </summary>
         private Vector3 FindPlacePositionAndSetTrue(List<int> xIndexList, List<int> yIndexList, int zIndex,
             BaseBoxGrid baseBoxGrid,
             ObjectGridDataContainer objectGridDataContainer, List<int> indexList)
         {
             Vector3 firstPos = new Vector3();
-            // Needs xIndexList to hold at least ObjectColumnCount entries and yIndexList at least
-            // ObjectRowCount; shorter lists throw.
-            for (int i = 0; i < objectDataManager.GetSelectedObjectDataGridContainer.ObjectRowCount; i++)
+            var cellCount = Mathf.Min(xIndexList.Count, objectDataManager.GetSelectedObjectDataGridContainer.ObjectRowCount
+                                                        * objectDataManager.GetSelectedObjectDataGridContainer.ObjectColumnCount);
+            for (int i = 0; i < cellCount; i++)
             {
-                for (int j = 0; j < objectDataManager.GetSelectedObjectDataGridContainer.ObjectColumnCount; j++)
-                {
-                    baseBoxGrid.SetXYIndex(zIndex, xIndexList[j],
-                        yIndexList[i], objectID);
-                    baseBoxGrid.OccupySet(xIndexList[j],
-                        yIndexList[i], zIndex, true);
-                    if (i == 0 && j == 0)
-                        firstPos =
-                            baseBoxGrid.GetPositionFromIndex(zIndex,
-                                xIndexList[j], yIndexList[i]);
-                }
+                baseBoxGrid.SetXYIndex(zIndex, xIndexList[i],
+                    yIndexList[i], objectID);
+                baseBoxGrid.OccupySet(xIndexList[i],
+                    yIndexList[i], zIndex, true);
+                if (i == 0)
+                    firstPos =
+                        baseBoxGrid.GetPositionFromIndex(zIndex,
+                            xIndexList[i], yIndexList[i]);
             }
 
-            // Stored reversed as (z, y, x) into the vector's x, y, z.
-            objectGridDataContainer.firstCellIndex = new Vector3(indexList[2], indexList[1], indexList[0]);
+            // Stored as (x, y, z) into the vector's x, y, z, with the cells the object fills.
+            objectGridDataContainer.firstCellIndex = new Vector3(indexList[0], indexList[1], indexList[2]);
+            objectGridDataContainer.multiPathIndex = new (int x, int y)[cellCount];
+            for (int i = 0; i < cellCount; i++)
+                objectGridDataContainer.multiPathIndex[i] = (xIndexList[i], yIndexList[i]);
+            objectDataManager.SetObjectDataWithObjectType(ObjectType.None);
 
             return firstPos;
         }
@@ -568,13 +585,13 @@ namespace LanroTra.ObjectToFill.Place
                 // Bounds check: the footprint must fit both the layer's size and the space left
                 // from the start index. Example: 6 columns, start 4, size 3 gives 4+3=7>6, so the
                 // layer is skipped.
-                if (objectDataArray[0].objectRows.Length >= ySize && objectDataArray[0].objectRows[0].grids.Length >= xSize && index.Item1 + ySize <= objectDataArray[0].objectRows[0].grids.Length && index.Item2 + xSize <= objectDataArray[0].objectRows.Length)
+                if (objectDataArray[0].objectRows.Length >= ySize && objectDataArray[0].objectRows[0].grids.Length >= xSize && index.Item1 + xSize <= objectDataArray[0].objectRows[0].grids.Length && index.Item2 + ySize <= objectDataArray[0].objectRows.Length)
                 {
                     int tempVar = 0;
                     bool isAvailable = true;
 
-                    for (int y = index.Item1; y < index.Item1 + ySize; y++)
-                    for (int x = index.Item2; x < index.Item2 + xSize; x++)
+                    for (int y = index.Item2; y < index.Item2 + ySize; y++)
+                    for (int x = index.Item1; x < index.Item1 + xSize; x++)
                     {
                         int tempIndexValue = baseBoxGrid.GetXYIndexValue(i, x, y);
                         if (tempIndexValue == 7 || tempIndexValue == 11)
@@ -911,7 +928,8 @@ namespace LanroTra.ObjectToFill.Place
         }
 
         /// <summary>
-        /// Flashes the footprint cells twice at 0.2 s intervals by rewriting them to 4 each pass.
+        /// Flashes the footprint cells inside the grid twice at 0.2 s intervals by lighting them up
+        /// and down again.
         /// </summary>
         private IEnumerator WrongFeedback(ObjectGridDataContainer objectGridDataContainer,
             (int, int) index,
@@ -921,29 +939,21 @@ namespace LanroTra.ObjectToFill.Place
             {
                 yield return new WaitForSeconds(.2f);
 
-                for (int j = 0; j < objectDataManager.GetSelectedObjectDataGridContainer.ObjectRowCount; j++)
-                for (int z = 0; z < objectDataManager.GetSelectedObjectDataGridContainer.ObjectColumnCount; z++)
-                {
-                    baseBoxGrid.SetXYIndex(zIndex, index.Item1 + z, index.Item2 + j, 4);
-                }
-
+                baseBoxGrid.SetTargetted(index, objectGridDataContainer.ObjectColumnCount, objectGridDataContainer.ObjectRowCount, true);
                 yield return new WaitForSeconds(.2f);
+                baseBoxGrid.SetTargetted(index, objectGridDataContainer.ObjectColumnCount, objectGridDataContainer.ObjectRowCount, false);
             }
         }
 
         private void OnToggleSpawn(ToggleSpawnEvent toggleSpawnEvent)
         {
-            isDespawn = toggleSpawnEvent.doSpawn;
+            isDespawn = toggleSpawnEvent.IsDespawnAvalible;
         }
 
         private void OnLevelLoad(LevelLoadedEvent levelLoadedEvent)
         {
-            var currentLevel = levelSystem.GetCurrentLevel();
-            var levelDatas = currentLevel.GetLevelData();
-            
-            // Levels whose first data value is below 2 start with input blocked until a box-ready
-            // or reset event.
-            if (levelDatas[0] < 2)
+            // The first level starts with input blocked until a box-ready or reset event.
+            if (levelSystem.CurrentLevelNumber < 2)
                 isBoxInTransition = true;
         }
 

@@ -14,6 +14,11 @@ namespace LanroTra.Systems.Levels
         public string ID { get; set; }
         public int Index { get; }
 
+        /// <summary>
+        /// The level's data of the given kind, when the id is this level's.
+        /// </summary>
+        public T GetData<T>(string levelId) where T : class, new();
+
         #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections;
+using LanroTra.Level.UI.Grid;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels.Events;
 using LanroTra.Systems.Scenes.Events;
@@ -13,6 +14,16 @@ namespace LanroTra.Systems.Levels
         private void OnGameSceneLoaded(GameSceneLoadedEvent gameSceneLoadedEvent)
         {
             OpenSessionFirstLevel();
+        }
+
+        /// <summary>
+        /// The baskets' grid of the level being played, named by its level number; false for any
+        /// other number.
+        /// </summary>
+        public bool TryGetUIGridById(int gridId, out UIGrid uiGrid)
+        {
+            uiGrid = gridId == currentLevelNumber ? new UIGrid { GridID = gridId } : null;
+            return uiGrid != null;
         }
 
         /// <summary>

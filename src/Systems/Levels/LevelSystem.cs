@@ -31,6 +31,7 @@ namespace LanroTra.Systems.Levels
         public ILevelController CurrentLevelController { get => currentLevelController; }
         public bool IsLevelReady { get; private set; }
         public bool BonusLevelActivated => isBonusBasketLevels;
+        public string CurrentLevelID => currentLevel?.ID;
         public bool IsRewardedBasket => currentLevel is LevelData levelData && levelData.RewardedBasketIdentifier.identifier != null
                                         && levelData.RewardedBasketIdentifier.identifier.identifier > 0;
 

@@ -21,5 +21,7 @@ namespace LanroTra.Systems.Levels.Data
         /// </summary>
         public int Index => index;
         public LevelGameplayViews GameplayView => gameplayView;
+
+        public T GetData<T>(string levelId) where T : class, new() => levelId == id ? new T() : null;
     }
 }
