@@ -1,0 +1,165 @@
+using System.Linq;
+using LanroTra.Baskets;
+using LanroTra.Fridge.Boxes;
+using LanroTra.Grid.Events;
+using LanroTra.Level;
+using LanroTra.Level.Events;
+using LanroTra.ObjectToFill.Events;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates;
+using LanroTra.Systems.Levels;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class BasketTests
+    {
+        private static BaseBoxGrid Slot => Object.FindObjectOfType<BaseBoxGrid>();
+
+        private static BasketController Basket(int n) => Object.FindObjectsOfType<BasketController>()[n - 1];
+
+        /// <summary>Starts play with a box opened into the fridge, so its cells take objects.</summary>
+        private static GameRun Play()
+        {
+            var run = new GameRun();
+            run.Wait(3);
+            Host.Player.Tap("Box(Clone)#1");
+            run.Wait(1);
+            return run;
+        }
+
+        private static void Pick(GameRun run, int n)
+        {
+            Host.Player.Drag($"Basket(Clone)#{n}", $"Basket(Clone)#{n}");
+            run.Wait(0.6f);
+        }
+
+        private static void Cell(GameRun run, int x, int y)
+        {
+            Host.Player.TapCell(x, y);
+            run.Wait(0.5f);
+        }
+
+        /// <summary>Puts an object of the kind in hand, as a basket hands it out.</summary>
+        private static void Hold(ObjectType type)
+        {
+            var prefab = Resources.Load<ObjectDatas>("Levels/ObjectDatas").BasketObjects.Find(b => b.ObjectType == type);
+            EventManager.Send(ObjectPickEvent.Create(prefab, Vector3.zero));
+        }
+
+        [Fact]
+        public void ReleasingOnAPickedBasket_HandsItsPieceToThePlayer()
+        {
+            using var run = Play();
+            ObjectType type = Basket(1).GetBasketObject().ObjectType;
+
+            Pick(run, 1);
+
+            string screen = run.Show();
+            Assert.Contains("in hand: " + type, screen);
+            Assert.Equal(24, Basket(1).BasketObjectData.InLevelCount);
+        }
+
+        [Fact]
+        public void TappedCells_TakeTheObjectInHand_AndATappedObjectGoesBackToItsBasket()
+        {
+            using var run = Play();
+            Pick(run, 1);
+            Cell(run, 2, 3);
+
+            Assert.Equal(1, Slot.FilledGridCount);
+            Assert.Contains("placed", run.Show());
+            Assert.Contains("in hand: nothing", run.Show());
+
+            Cell(run, 2, 3);
+            Assert.Equal(0, Slot.FilledGridCount);
+            Assert.Equal(4, Slot.GetXYIndexValue(0, 2, 3));
+            Assert.Equal(25, Basket(1).BasketObjectData.InLevelCount);
+        }
+
+        [Fact]
+        public void Placing_FillsTheFootprint_BesideOthers_ButNotOverTheEdgeOrAnotherObject()
+        {
+            using var run = Play();
+            BaseBoxGrid slot = Slot;
+
+            // A 2 x 1 object fills its two cells.
+            Hold(ObjectType.Eggs6);
+            Cell(run, 1, 1);
+            Assert.Equal((2, 4), (slot.FilledGridCount, slot.GetXYIndexValue(0, 3, 1)));
+            Assert.Equal(slot.GetXYIndexValue(0, 1, 1), slot.GetXYIndexValue(0, 2, 1));
+
+            // A 2 x 2 object does not fit past the edge or over the 2 x 1: nothing is placed, the
+            // footprint flashes and the hand is empty again.
+            Hold(ObjectType.Pizza);
+            Host.Player.TapCell(4, 4);
+            run.Wait(0.3f);
+            Assert.True(slot.grids[4, 4, 0].isGridTargetted);
+            run.Wait(1);
+            Assert.False(slot.grids[4, 4, 0].isGridTargetted);
+            Hold(ObjectType.Pizza);
+            Cell(run, 0, 0);
+            Assert.Equal(2, slot.FilledGridCount);
+            Assert.Contains("in hand: nothing", run.Show());
+
+            // Right beside it, it fits.
+            Hold(ObjectType.Pizza);
+            Cell(run, 3, 1);
+            Assert.Equal(6, slot.FilledGridCount);
+
+            // Taking the 2 x 1 out frees both of its cells.
+            Cell(run, 1, 1);
+            Assert.Equal((4, 4, 4), (slot.FilledGridCount, slot.GetXYIndexValue(0, 1, 1), slot.GetXYIndexValue(0, 2, 1)));
+        }
+
+        [Fact]
+        public void FillingTheFridgeByPlay_WinsAndOpensTheNextLevel()
+        {
+            using var run = Play();
+            for (int y = 0; y < 5; y++)
+            for (int x = 0; x < 5; x++)
+            {
+                Pick(run, 1);
+                Cell(run, x, y);
+            }
+
+            Assert.Equal(1, GameStateSystem.Instance.GamesWon);
+            run.Wait(4);
+            Assert.Contains("level 2 level_2 ready", run.Show());
+        }
+
+        [Fact]
+        public void RunningOutOfBaskets_IsReportedWinnable_AndWithARewardedBasketTheLevelIsLost()
+        {
+            foreach (bool rewarded in new[] { false, true })
+            {
+                using var run = new GameRun();
+                run.Wait(3);
+                // The third level's baskets hold one piece each.
+                LevelSystem.Instance.SetLevelIndex(3);
+                GameStateSystem.Instance.WinGame();
+                run.Wait(4);
+                Host.Player.Tap("Box(Clone)#1");
+                run.Wait(1);
+                int winnable = 0;
+                void OnWinnable(LevelWinnableEvent e) => winnable++;
+                EventManager.RegisterHandler<LevelWinnableEvent>(OnWinnable);
+                if (rewarded)
+                    EventManager.Send(IsRewardedBasketEvent.Create(true));
+
+                var cells = new[] { (0, 0), (3, 0), (2, 2), (0, 3), (3, 3) };
+                for (int n = 1; n <= cells.Length; n++)
+                {
+                    Pick(run, n);
+                    Cell(run, cells[n - 1].Item1, cells[n - 1].Item2);
+                }
+                run.Wait(0.5f);
+                EventManager.UnregisterHandler<LevelWinnableEvent>(OnWinnable);
+
+                Assert.Equal(rewarded ? 0 : 1, winnable);
+                Assert.Equal(rewarded ? 1 : 0, GameStateSystem.Instance.GamesFailed);
+            }
+        }
+    }
+}
