@@ -105,6 +105,8 @@ namespace LanroTra.Baskets
                 basket.AddToBasketObejctList(heldObject);
             }
 
+            basket.Initialize(false, false);
+
             return basket;
         }
 
@@ -164,9 +166,10 @@ namespace LanroTra.Baskets
 
         private void OnSpawn(SpawnObjectPoolableEvent spawnObjectPoolableEvent)
         {
-            // Every basket listens to the same spawn event, so each basket that receives it
-            // reparents the object to itself.
-            if (spawnObjectPoolableEvent.ObjectGridDataContainer.TryGetComponent(out BasketObject basketObject))
+            // Every basket listens to the same spawn event; only the basket of the object's kind
+            // takes it.
+            if (spawnObjectPoolableEvent.ObjectGridDataContainer.TryGetComponent(out BasketObject basketObject)
+                && spawnObjectPoolableEvent.ObjectID == objectID)
             {
                 basketObject.transform.position = transform.position;
                 basketObject.transform.SetParent(transform);
@@ -174,9 +177,8 @@ namespace LanroTra.Baskets
                 // at local y 0.108.
                 basketObject.transform.localPosition += new Vector3(0, 3.10f , 0);
                 basketObject.transform.DOLocalJump(new Vector3(0, 0.108f, 0), 1, 2, 1);
-                // Multiplies rather than assigns, so an object spawned again without its scale
-                // being reset shrinks by another 4% each time.
-                basketObject.transform.localScale *= 0.96f;
+                // Assigned rather than multiplied, so an object spawned again keeps its size.
+                basketObject.transform.localScale = Vector3.one * 0.96f;
                 BasketObjects.Add(basketObject);
             }
             

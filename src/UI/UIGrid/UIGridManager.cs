@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using LanroTra.Baskets;
 using LanroTra.Level.Events;
+using LanroTra.ObjectToFill.Events;
 using LanroTra.Systems.EventSystem;
 using LanroTra.UI.UIGrid.Events;
 using LanroTra.UI.UIGrid.TouchInput;
@@ -31,6 +33,11 @@ namespace LanroTra.UI.UIGrid
         [SerializeField] private GameObject uiGridObjectPrefab;
 
         /// <summary>
+        /// The level's baskets, one for each icon in load order.
+        /// </summary>
+        private List<BasketController> baskets = new List<BasketController>();
+
+        /// <summary>
         /// The cell size is the smaller of the panel's width and height split into visibleGridCount
         /// cells, capped at maxImageSize. For example, a 600 by 400 panel with 4 visible cells
         /// gives min(150, 100) = 100, and a cap of 80 makes it 80.
@@ -50,24 +57,30 @@ namespace LanroTra.UI.UIGrid
         /// </summary>
         private void OnEnable()
         {
-            DragEvent.AddListener(OnDrag);
-            DragEndEvent.AddListener(OnEndDrag);
-            UIGridAddEvent.AddListener(OnAddToGrid);
-            UIGridRemovelEvent.AddListener(OnRemoveFromGrid);
-            LevelLoadUIGridEvent.AddListener(OnLevelLoad);
-            LevelUnloadUIGridEvent.AddListener(OnLevelUnload);
-            ToggleClickedEvent.AddListener(OnToggleClicked);
+            EventManager.RegisterHandler<DragEvent>(OnDrag);
+            EventManager.RegisterHandler<DragEndEvent>(OnEndDrag);
+            EventManager.RegisterHandler<UIGridAddEvent>(OnAddToGrid);
+            EventManager.RegisterHandler<UIGridRemovelEvent>(OnRemoveFromGrid);
+            EventManager.RegisterHandler<LevelLoadUIGridEvent>(OnLevelLoad);
+            EventManager.RegisterHandler<LevelUnloadUIGridEvent>(OnLevelUnload);
+            EventManager.RegisterHandler<ToggleClickedEvent>(OnToggleClicked);
+            EventManager.RegisterHandler<ObjectPickEvent>(OnBasketCountChanged);
+            EventManager.RegisterHandler<ResetToInventoryEvent>(OnBasketCountChanged);
+            EventManager.RegisterHandler<TakeObjectFromBoxEvent>(OnBasketCountChanged);
         }
 
         private void OnDisable()
         {
-            DragEvent.RemoveListener(OnDrag);
-            DragEndEvent.RemoveListener(OnEndDrag);
-            UIGridAddEvent.RemoveListener(OnAddToGrid);
-            UIGridRemovelEvent.RemoveListener(OnRemoveFromGrid);
-            LevelLoadUIGridEvent.RemoveListener(OnLevelLoad);
-            LevelUnloadUIGridEvent.RemoveListener(OnLevelUnload);
-            ToggleClickedEvent.RemoveListener(OnToggleClicked);
+            EventManager.UnregisterHandler<DragEvent>(OnDrag);
+            EventManager.UnregisterHandler<DragEndEvent>(OnEndDrag);
+            EventManager.UnregisterHandler<UIGridAddEvent>(OnAddToGrid);
+            EventManager.UnregisterHandler<UIGridRemovelEvent>(OnRemoveFromGrid);
+            EventManager.UnregisterHandler<LevelLoadUIGridEvent>(OnLevelLoad);
+            EventManager.UnregisterHandler<LevelUnloadUIGridEvent>(OnLevelUnload);
+            EventManager.UnregisterHandler<ToggleClickedEvent>(OnToggleClicked);
+            EventManager.UnregisterHandler<ObjectPickEvent>(OnBasketCountChanged);
+            EventManager.UnregisterHandler<ResetToInventoryEvent>(OnBasketCountChanged);
+            EventManager.UnregisterHandler<TakeObjectFromBoxEvent>(OnBasketCountChanged);
         }
 
         /// <summary>
@@ -78,10 +91,10 @@ namespace LanroTra.UI.UIGrid
         {
             for (int i = 0; i < IconGrid.Length; i++)
             {
-                if (IconGrid[i].GridableObject != null)
+                if (IconGrid[i].GridObject != null)
                 {
-                    IconGrid[i].GridableObject.Image.color = Color.white;
-                    IconGrid[i].GridableObject.TextMesh.color = Color.white;
+                    IconGrid[i].GridObject.Image.color = Color.white;
+                    IconGrid[i].GridObject.TextMesh.color = Color.white;
                 }
             }
 
@@ -119,21 +132,37 @@ namespace LanroTra.UI.UIGrid
         private void OnLevelLoad(LevelLoadUIGridEvent levelLoadUIGridEvent)
         {
             gridableObjects = new List<UIGridObject>();
+            baskets = new List<BasketController>(levelLoadUIGridEvent.BasketData);
 
-            for (int i = 0; i < levelLoadUIGridEvent.UIGridData.Length; i++)
+            for (int i = 0; i < levelLoadUIGridEvent.BasketData.Count; i++)
             {
                 // Each icon gets its load order as its index, along with the data container it
-                // represents.
+                // represents and its basket's count.
                 var gridObject = Instantiate(uiGridObjectPrefab, transform).GetComponent<UIGridObject>();
                 gridObject.gameObject.
                     GetComponent<UISwiperHandler>()
-                    .Initialize(i, levelLoadUIGridEvent.UIGridData[i].ObjectGridDataContainer);
-                gridObject.TextMesh.text = levelLoadUIGridEvent.UIGridData[i].InLevelCount.ToString();
-                gridObject.Image.overrideSprite = levelLoadUIGridEvent.UIGridData[i].ObjectGridDataContainer.ObjectSprite;
+                    .Initialize(i, levelLoadUIGridEvent.BasketData[i].GetObjectData());
+                gridObject.InLevelCount = levelLoadUIGridEvent.BasketData[i].BasketObjectData.InLevelCount;
+                gridObject.TextMesh.text = gridObject.InLevelCount.ToString();
+                gridObject.Image.overrideSprite = levelLoadUIGridEvent.BasketData[i].GetObjectData().ObjectSprite;
                 gridableObjects.Add(gridObject);
             }
 
             SetIconGrid();
+        }
+
+        /// <summary>
+        /// A piece that leaves or comes back to a basket shows in its icon's count; an icon at zero
+        /// hides and comes back with a piece.
+        /// </summary>
+        private void OnBasketCountChanged(CustomEvent basketCountEvent)
+        {
+            for (int i = 0; i < gridableObjects.Count && i < baskets.Count; i++)
+            {
+                gridableObjects[i].InLevelCount = baskets[i].BasketObjectData.InLevelCount;
+                gridableObjects[i].TextMesh.text = gridableObjects[i].InLevelCount.ToString();
+                gridableObjects[i].GridRect.gameObject.SetActive(gridableObjects[i].InLevelCount > 0);
+            }
         }
 
         /// <summary>
@@ -184,7 +213,7 @@ namespace LanroTra.UI.UIGrid
                     // The layout is row-major, so the index is x + y * gridSize. With gridSize 5,
                     // the cell (2, 1) is index 7.
                     var gridIndex = x + y * gridSize;
-                    IconGrid[gridIndex].Position = new Vector2Int(x, y);
+                    IconGrid[gridIndex] = new UIGridData { UIPosition = new Vector2Int(x, y) };
                 }
             }
 
@@ -192,13 +221,13 @@ namespace LanroTra.UI.UIGrid
 
             for (int i = 0; i < gridableObjects.Count; i++)
             {
-                var gridPosition = IconGrid[count].Position;
+                var gridPosition = IconGrid[count].UIPosition;
 
                 // A column past the visible width wraps the index to the start of the next row.
                 if (gridPosition.x > visibleGridCount - 1)
                 {
                     count = (int)(gridPosition.x + (gridPosition.y + 1) * gridSize);
-                    gridPosition = IconGrid[count].Position;
+                    gridPosition = IconGrid[count].UIPosition;
                 }
                 else
                 {
@@ -207,7 +236,7 @@ namespace LanroTra.UI.UIGrid
 
                     for (var j = 0; j < gridableObjects.Count; j++)
                     {
-                        gridPosition = IconGrid[curIndex].Position;
+                        gridPosition = IconGrid[curIndex].UIPosition;
 
                         while (gridPosition.x > visibleGridCount -1 )
                         {
@@ -215,7 +244,7 @@ namespace LanroTra.UI.UIGrid
                             // squareCount accumulates across iterations, so every wrap moves down
                             // one more row than the one before it.
                             curIndex = (int)(gridPosition.x + (gridPosition.y + squareCount) * gridSize);
-                            gridPosition = IconGrid[curIndex].Position;
+                            gridPosition = IconGrid[curIndex].UIPosition;
                         }
                         
                         if (gridableObjects.Count > j && gridableObjects[j].GridIndex == curIndex)
@@ -224,17 +253,17 @@ namespace LanroTra.UI.UIGrid
                         }
                         
                         curIndex = (int)(gridPosition.x + (gridPosition.y) * gridSize);
-                        gridPosition = IconGrid[curIndex].Position;
+                        gridPosition = IconGrid[curIndex].UIPosition;
                         curIndex += 1;
-                        gridPosition = IconGrid[curIndex].Position;
+                        gridPosition = IconGrid[curIndex].UIPosition;
                     }
 
-                    gridPosition = IconGrid[curIndex].Position;
+                    gridPosition = IconGrid[curIndex].UIPosition;
 
                     count = curIndex;
                 }
 
-                gridPosition = IconGrid[count].Position;
+                gridPosition = IconGrid[count].UIPosition;
 
                 if (i < gridableObjects.Count)
                 {
@@ -245,18 +274,17 @@ namespace LanroTra.UI.UIGrid
                     newPosition.x = gridPosition.x * imageSize;
                     newPosition.y = -(gridPosition.y * imageSize);
                     #region Modification
-                    // An icon that lands beyond the visible columns triggers a relayout, and the
-                    // index written for it is reset to 0.
+                    // An icon that lands beyond the visible columns triggers a relayout; it keeps its
+                    // own cell.
                     if (gridPosition.x > visibleGridCount-1 )
                     {
                         SetPositions();
                         SetIconSizeAndPosition();
-                        count =0;
                     }
                     #endregion
                     gridableObject.GridIndex = count;
                     gridableObject.GridRect.anchoredPosition = newPosition;
-                    IconGrid[count].GridableObject = gridableObject;
+                    IconGrid[count].GridObject = gridableObject;
                 }
             }
             
@@ -284,9 +312,9 @@ namespace LanroTra.UI.UIGrid
                         -(startYPosition + y * imageSize));
                     var gridIndex = x + y * gridSize;
                     
-                    IconGrid[gridIndex].IconRectTransform.anchoredPosition = newPosition;
+                    IconGrid[gridIndex].GridObject.GridRect.anchoredPosition = newPosition;
                     
-                    IconGrid[gridIndex].IconRectTransform.sizeDelta = new Vector2(imageSize, imageSize);
+                    IconGrid[gridIndex].GridObject.GridRect.sizeDelta = new Vector2(imageSize, imageSize);
                 }
             }
         }
@@ -310,12 +338,12 @@ namespace LanroTra.UI.UIGrid
                     // Columns run to twice visibleGridCount, so gridSize must be at least that or
                     // the index reaches into the next row.
                     var newPosition = new Vector2((startXPosition + x * imageSizeMerge) + 84f,
-                        -(startYPosition - y * imageSizeMerge));
+                        -(startYPosition + y * imageSizeMerge));
                     var gridIndex = x + y * gridSize;
 
 
-                    IconGrid[gridIndex].IconRectTransform.anchoredPosition = newPosition;
-                    IconGrid[gridIndex].IconRectTransform.sizeDelta = new Vector2(imageSizeMerge, imageSizeMerge);
+                    IconGrid[gridIndex].GridObject.GridRect.anchoredPosition = newPosition;
+                    IconGrid[gridIndex].GridObject.GridRect.sizeDelta = new Vector2(imageSizeMerge, imageSizeMerge);
                 }
             }
         }
@@ -356,10 +384,10 @@ namespace LanroTra.UI.UIGrid
 
             for (int i = 0; i < IconGrid.Length; i++)
             {
-                if (IconGrid[i].GridableObject != null)
+                if (IconGrid[i].GridObject != null)
                 {
-                    IconGrid[i].GridableObject.Image.color = Color.white;
-                    IconGrid[i].GridableObject.TextMesh.color = Color.white;
+                    IconGrid[i].GridObject.Image.color = Color.white;
+                    IconGrid[i].GridObject.TextMesh.color = Color.white;
                 }
             }
 
@@ -371,10 +399,10 @@ namespace LanroTra.UI.UIGrid
             var curIndex = Mathf.Clamp((int)gridPositionX + (int)(gridPositionY * gridSize), 0, IconGrid.Length - 1);
             var curGridObject = IconGrid[curIndex];
 
-            if (curGridObject.GridableObject != null)
+            if (curGridObject.GridObject != null)
             {
-                curGridObject.GridableObject.Image.color = Color.grey;
-                curGridObject.GridableObject.TextMesh.color = Color.grey;
+                curGridObject.GridObject.Image.color = Color.grey;
+                curGridObject.GridObject.TextMesh.color = Color.grey;
             }
         }
 

@@ -1,5 +1,6 @@
 using LanroTra.ObjectToFill.Events;
 using LanroTra.ObjectToFill.Place;
+using LanroTra.Systems.EventSystem;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,17 +24,17 @@ namespace LanroTra.UI.UIGrid {
     }
 
     private void OnEnable() {
-      SpawnObjectPoolableEvent.AddListener(OnSpawnObject);
-      DespawnObjectPoolableEvent.AddListener(OnDespawnObject);
+      EventManager.RegisterHandler<SpawnObjectPoolableEvent>(OnSpawnObject);
+      EventManager.RegisterHandler<DespawnObjectPoolableEvent>(OnDespawnObject);
     }
 
     private void OnDisable() {
-      SpawnObjectPoolableEvent.RemoveListener(OnSpawnObject);
-      DespawnObjectPoolableEvent.RemoveListener(OnDespawnObject);
+      EventManager.UnregisterHandler<SpawnObjectPoolableEvent>(OnSpawnObject);
+      EventManager.UnregisterHandler<DespawnObjectPoolableEvent>(OnDespawnObject);
     }
     
     private void OnSpawnObject(SpawnObjectPoolableEvent spawnObjectPoolableEvent) {
-      if (spawnObjectPoolableEvent.ObjectPoolable != objectGridDataContainer) {
+      if (spawnObjectPoolableEvent.ObjectGridDataContainer != objectGridDataContainer) {
         return;
       }
       // The post-decrement compares the count before it drops, so the text changes only if at
@@ -51,7 +52,7 @@ namespace LanroTra.UI.UIGrid {
     /// already visible.
     /// </summary>
     private void OnDespawnObject(DespawnObjectPoolableEvent despawnObjectPoolableEvent) {
-      if (despawnObjectPoolableEvent.ObjectPoolable != objectGridDataContainer)
+      if (despawnObjectPoolableEvent.ObjectGridDataContainer != objectGridDataContainer)
         return;
 
       InLevelCount++;

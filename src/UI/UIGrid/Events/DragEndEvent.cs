@@ -10,9 +10,14 @@ namespace LanroTra.UI.UIGrid.Events
     {
         public Vector2 Delta { get; private set; }
 
-        public static DragEndEvent Create(Vector2 delta) => new DragEndEvent()
+        public static DragEndEvent Create(Vector2 delta)
         {
-            Delta = delta
-        }.Dispatch();
+            var dragEndEvent = new DragEndEvent()
+            {
+                Delta = delta
+            };
+            EventManager.Send(dragEndEvent);
+            return dragEndEvent;
+        }
     }
 }

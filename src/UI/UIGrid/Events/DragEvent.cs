@@ -10,9 +10,14 @@ namespace LanroTra.UI.UIGrid.Events
     {
         public Vector2 Delta { get; private set; }
 
-        public static DragEvent Create(Vector2 delta) => new DragEvent()
+        public static DragEvent Create(Vector2 delta)
         {
-            Delta = delta
-        }.Dispatch();
+            var dragEvent = new DragEvent()
+            {
+                Delta = delta
+            };
+            EventManager.Send(dragEvent);
+            return dragEvent;
+        }
     }
 }

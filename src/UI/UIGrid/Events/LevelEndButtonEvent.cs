@@ -12,10 +12,15 @@ namespace LanroTra.UI.UIGrid.Events
     {
         public float levelPassPercentage;
 
-        public static LevelEndButtonEvent Create(float levelPassPercentage) => new LevelEndButtonEvent() 
-        { 
-            levelPassPercentage = levelPassPercentage,  
-        }.Dispatch();
+        public static LevelEndButtonEvent Create(float levelPassPercentage)
+        {
+            var levelEndButtonEvent = new LevelEndButtonEvent()
+            {
+                levelPassPercentage = levelPassPercentage,
+            };
+            EventManager.Send(levelEndButtonEvent);
+            return levelEndButtonEvent;
+        }
 
     }
 }

@@ -7,6 +7,11 @@ namespace LanroTra.UI.UIGrid.Events
     /// </summary>
     public class SpawnDeactiveEvent : CustomEvent
     {
-        public static SpawnDeactiveEvent Create() => new SpawnDeactiveEvent().Dispatch();
+        public static SpawnDeactiveEvent Create()
+        {
+            var created = new SpawnDeactiveEvent();
+            EventManager.Send(created);
+            return created;
+        }
     }
 }

@@ -10,9 +10,14 @@ namespace LanroTra.UI.UIGrid.Events
     {
         public UIGridObject UIGridObject { get; private set; }
 
-        public static ToggleClickedEvent Create(UIGridObject uiGridObject) => new ToggleClickedEvent()
+        public static ToggleClickedEvent Create(UIGridObject uiGridObject)
         {
-            UIGridObject = uiGridObject
-        }.Dispatch();
+            var toggleClickedEvent = new ToggleClickedEvent()
+            {
+                UIGridObject = uiGridObject
+            };
+            EventManager.Send(toggleClickedEvent);
+            return toggleClickedEvent;
+        }
     }
 }

@@ -10,9 +10,14 @@ namespace LanroTra.UI.UIGrid.Events
     {
         public UIGridObject UIGridObject;
 
-        public static UIGridAddEvent Create(UIGridObject uiGridObject) => new UIGridAddEvent()
+        public static UIGridAddEvent Create(UIGridObject uiGridObject)
         {
-            UIGridObject = uiGridObject
-        }.Dispatch();
+            var uIGridAddEvent = new UIGridAddEvent()
+            {
+                UIGridObject = uiGridObject
+            };
+            EventManager.Send(uIGridAddEvent);
+            return uIGridAddEvent;
+        }
     }
 }

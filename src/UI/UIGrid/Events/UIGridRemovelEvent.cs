@@ -11,9 +11,14 @@ namespace LanroTra.UI.UIGrid.Events
     {
         public UIGridObject UIGridObject;
 
-        public static UIGridRemovelEvent Create(UIGridObject uiGridObject) => new UIGridRemovelEvent()
+        public static UIGridRemovelEvent Create(UIGridObject uiGridObject)
         {
-            UIGridObject = uiGridObject
-        }.Dispatch();
+            var uIGridRemovelEvent = new UIGridRemovelEvent()
+            {
+                UIGridObject = uiGridObject
+            };
+            EventManager.Send(uIGridRemovelEvent);
+            return uIGridRemovelEvent;
+        }
     }
 }

@@ -7,6 +7,11 @@ namespace LanroTra.UI.UIGrid.Events
     /// </summary>
     public class UndoButtonRewardedVideoSuccessEvent : CustomEvent
     {
-        public static UndoButtonRewardedVideoSuccessEvent Create() => new UndoButtonRewardedVideoSuccessEvent().Dispatch();
+        public static UndoButtonRewardedVideoSuccessEvent Create()
+        {
+            var created = new UndoButtonRewardedVideoSuccessEvent();
+            EventManager.Send(created);
+            return created;
+        }
     }
 }

@@ -11,6 +11,16 @@ namespace LanroTra.UI.UIGrid.TouchInput
     /// </summary>
     public class UISwiperHandler : MonoBehaviour, IDragHandler, IEndDragHandler
     {
+        /// <summary>
+        /// The icon takes its place in the panel and the object it stands for.
+        /// </summary>
+        public void Initialize(int gridIndex, LanroTra.ObjectToFill.Place.ObjectGridDataContainer objectGridDataContainer)
+        {
+            UIGridObject gridObject = GetComponent<UIGridObject>();
+            gridObject.GridIndex = gridIndex;
+            gridObject.objectGridDataContainer = objectGridDataContainer;
+        }
+
         public void OnDrag(PointerEventData eventData)
         {
             DragEvent.Create(eventData.delta);
