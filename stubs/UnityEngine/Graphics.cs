@@ -101,6 +101,7 @@ namespace UnityEngine
         public bool flipX, flipY;
     }
     public class ParticleSystemRenderer : Renderer { }
+    public class ParticleSystem : Component { }
     public class LineRenderer : Renderer
     {
         public int positionCount;

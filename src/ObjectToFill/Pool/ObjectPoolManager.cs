@@ -19,7 +19,7 @@ namespace LanroTra.ObjectToFill.Pool
     public class ObjectPoolManager : BaseInGamePoolController<ObjectGridDataContainer>
     {
         #region variable
-        private ObjectGridDataContainer _objectGridDataContainerPrefab;
+        [SerializeField] private ObjectGridDataContainer _objectGridDataContainerPrefab;
 
         private RemoteConfigurationSystem _remoteConfigurationSystem;
 

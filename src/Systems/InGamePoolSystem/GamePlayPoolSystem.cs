@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LanroTra.Systems.EventSystem;
 
 namespace LanroTra.Systems.InGamePoolSystem
 {
@@ -6,6 +7,29 @@ namespace LanroTra.Systems.InGamePoolSystem
     {
         private Dictionary<object, IDespawnablePoolController> poolSystemDictionary =
             new Dictionary<object, IDespawnablePoolController>();
+
+        public override void Initialize()
+        {
+            EventManager.RegisterHandler<PoolSystemStartEvent>(OnPoolSystemStart);
+            EventManager.RegisterHandler<PoolSystemShutdownEvent>(OnPoolSystemShutdown);
+        }
+
+        public override void DeInitialize()
+        {
+            EventManager.UnregisterHandler<PoolSystemStartEvent>(OnPoolSystemStart);
+            EventManager.UnregisterHandler<PoolSystemShutdownEvent>(OnPoolSystemShutdown);
+            base.DeInitialize();
+        }
+
+        private void OnPoolSystemStart(PoolSystemStartEvent poolSystemStartEvent)
+        {
+            AddToPool(poolSystemStartEvent.PoolController);
+        }
+
+        private void OnPoolSystemShutdown(PoolSystemShutdownEvent poolSystemShutdownEvent)
+        {
+            RemoveFromPool(poolSystemShutdownEvent.PoolController);
+        }
 
         public void AddToPool(IDespawnablePoolController poolManagerInstance)
         {
