@@ -59,6 +59,11 @@ namespace Game.Tests
             string screen = run.Show();
             Assert.Contains("in hand: " + type, screen);
             Assert.Equal(24, Basket(1).BasketObjectData.InLevelCount);
+
+            // Picking another basket sends the held piece back to its own.
+            Pick(run, 2);
+            Assert.Contains("in hand: " + Basket(2).GetBasketObject().ObjectType, run.Show());
+            Assert.Equal((25, 5), (Basket(1).BasketObjectData.InLevelCount, Basket(2).BasketObjectData.InLevelCount));
         }
 
         [Fact]

@@ -279,10 +279,13 @@ namespace LanroTra.Baskets
         }
 
         /// <summary>
-        /// Remembers the basket whose piece is in hand.
+        /// Remembers the basket whose piece is in hand; a piece still held from another pick goes
+        /// back to its basket.
         /// </summary>
         private void OnObjectPick(ObjectPickEvent objectPickEvent)
         {
+            if (pickedBasket != null)
+                pickedBasket.BasketObjectData.InLevelCount++;
             pickedBasket = BasketControllers.Find(basket => basket.GetBasketObject() == objectPickEvent.GetObject());
         }
 
@@ -293,6 +296,7 @@ namespace LanroTra.Baskets
         {
             if (pickedBasket != null)
                 pickedBasket.BasketObjectData.InLevelCount++;
+            pickedBasket = null;
         }
 
         /// <summary>
@@ -311,6 +315,7 @@ namespace LanroTra.Baskets
         /// </summary>
         private void OnObjectSpawn(ObjectSpawnEvent objectSpawnEvent)
         {
+            pickedBasket = null;
             if (BasketControllers.All(basket => basket.BasketObjectData.InLevelCount <= 0))
                 EventManager.Send(LevelUnloadUIGridEvent.Create(levelSystem.CurrentLevelNumber));
         }

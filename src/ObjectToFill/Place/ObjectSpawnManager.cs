@@ -94,14 +94,13 @@ namespace LanroTra.ObjectToFill.Place
         }
 
         /// <summary>
-        /// The picked object goes to hand; one still held goes back to the inventory first.
+        /// The picked object goes to hand, and its id is the one written into the cells it fills.
         /// </summary>
         private void OnObjectPicked(ObjectPickEvent objectPickEvent)
         {
-            if (objectDataManager.GetSelectedObjectDataGridContainer != null)
-                EventManager.Send(new ResetToInventoryEvent());
             objectDataManager.SetObjectDataWithObjectType(objectPickEvent.GetObject().ObjectType);
-            objectID = objectDataManager.GetSelectedObjectDataGridContainer.ObjectID;
+            if (objectDataManager.GetSelectedObjectDataGridContainer != null)
+                objectID = objectDataManager.GetSelectedObjectDataGridContainer.ObjectID;
         }
 
         /// <summary>
