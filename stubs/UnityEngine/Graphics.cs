@@ -102,6 +102,7 @@ namespace UnityEngine
     }
     public class ParticleSystemRenderer : Renderer { }
     public class ParticleSystem : Component { }
+    public class AudioClip : Object { }
     public class LineRenderer : Renderer
     {
         public int positionCount;

@@ -1,6 +1,4 @@
-using LanroTra.Patterns;
 using LanroTra.Systems.AudioSystems.SoundSystem;
-using LanroTra.Systems.Currency.Events;
 using System;
 using UnityEngine;
 
@@ -76,7 +74,8 @@ namespace LanroTra.Systems.Currency
             // Clamp goes through float, so balances above about 16.7 million lose whole units; a
             // MaxAmount of 0 forces every balance to 0.
             Currency = Mathf.Clamp((float)Currency, 0, MaxAmount);
-            OnVisibleCurrencyUpdate?.Invoke(Currency, isAnimated);
+            // The panel takes an instant update, the opposite of an animated one.
+            OnVisibleCurrencyUpdate?.Invoke(Currency, !isAnimated);
             PlayerPrefs.SetString(saveKey, Currency.ToString());
             // Returns the requested amount, not the clamped balance stored.
             return amount;
@@ -117,7 +116,7 @@ namespace LanroTra.Systems.Currency
         {
             Currency += amount;
             Currency =  Mathf.Clamp((float)Currency, 0, MaxAmount);
-            OnVisibleCurrencyUpdate?.Invoke(Currency, isAnimated);
+            OnVisibleCurrencyUpdate?.Invoke(Currency, !isAnimated);
             PlayerPrefs.SetString(saveKey, Currency.ToString());
             return amount;
         }

@@ -1,15 +1,12 @@
-using LanroTra.Patterns;
 using TMPro;
-using LanroTra.Systems.Taptic;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using LanroTra.Systems.Levels.Events;
 using System;
-using LanroTra.Systems.AudioSystems.SoundSystem.Events;
 using LanroTra.Systems.AudioSystems.SoundSystem;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
-using LanroTra.UI.Shop.Events;
 using LanroTra.UI.Events;
 using LanroTra.Systems.Currency.Events;
 
@@ -72,13 +69,13 @@ namespace LanroTra.Systems.Currency
 			}
 			currencyData.OnVisibleCurrencyUpdate += OnVisibleCurrencyUpdate;
 
-			LevelUnloadSignal.AddListener(OnLevelUnloaded);
-			ShopWindowOpenedSignal.AddListener(OnshopWindowsOpened);
-			ShopWindowClosedSignal.AddListener(OnShopClosed);
-			GamePlayingSignal.AddListener(OnGamePlayingEvent);
-			GamePlayingEndSignal.AddListener(OnGamePlayingEndEvent);
-			IsCurrencyEnoughSignal.AddListener(OnIsCurrencyEnoughEvent);
-			CurrencySpentSignal.AddListener(OnCurrencySpent);
+			EventManager.RegisterHandler<LevelUnloadedEvent>(OnLevelUnloaded);
+			EventManager.RegisterHandler<ShopWindowOpenedEvent>(OnshopWindowsOpened);
+			EventManager.RegisterHandler<ShopWindowClosedEvent>(OnShopClosed);
+			EventManager.RegisterHandler<GamePlayingEvent>(OnGamePlayingEvent);
+			EventManager.RegisterHandler<GamePlayingEndEvent>(OnGamePlayingEndEvent);
+			EventManager.RegisterHandler<IsCurrencyEnoughEvent>(OnIsCurrencyEnoughEvent);
+			EventManager.RegisterHandler<CurrencySpentEvent>(OnCurrencySpent);
 		}
 
         private void RemoveEventListeners()
@@ -92,28 +89,28 @@ namespace LanroTra.Systems.Currency
 			}
 			currencyData.OnVisibleCurrencyUpdate -= OnVisibleCurrencyUpdate;
 
-			LevelUnloadSignal.RemoveListener(OnLevelUnloaded);
-			ShopWindowOpenedSignal.RemoveListener(OnshopWindowsOpened);
-			ShopWindowClosedSignal.RemoveListener(OnShopClosed);
-			GamePlayingSignal.RemoveListener(OnGamePlayingEvent);
-			GamePlayingEndSignal.RemoveListener(OnGamePlayingEndEvent);
-			IsCurrencyEnoughSignal.RemoveListener(OnIsCurrencyEnoughEvent);
-			CurrencySpentSignal.RemoveListener(OnCurrencySpent);
+			EventManager.UnregisterHandler<LevelUnloadedEvent>(OnLevelUnloaded);
+			EventManager.UnregisterHandler<ShopWindowOpenedEvent>(OnshopWindowsOpened);
+			EventManager.UnregisterHandler<ShopWindowClosedEvent>(OnShopClosed);
+			EventManager.UnregisterHandler<GamePlayingEvent>(OnGamePlayingEvent);
+			EventManager.UnregisterHandler<GamePlayingEndEvent>(OnGamePlayingEndEvent);
+			EventManager.UnregisterHandler<IsCurrencyEnoughEvent>(OnIsCurrencyEnoughEvent);
+			EventManager.UnregisterHandler<CurrencySpentEvent>(OnCurrencySpent);
 		}
 
-		private void OnLevelUnloaded(LevelUnloadedEvent obj) => this.EnsureHide();
+		private void OnLevelUnloaded(LevelUnloadedEvent obj) => SetCanvasGroup(0);
 
 		#endregion
 
 		#region EVENTS
 
-		private void OnshopWindowsOpened(ShopWindowOpenedEvent obj) => this.EnsureHide();
+		private void OnshopWindowsOpened(ShopWindowOpenedEvent obj) => SetCanvasGroup(0);
 
-		private void OnShopClosed(ShopWindowClosedEvent obj) => this.EnsureShow();
+		private void OnShopClosed(ShopWindowClosedEvent obj) => SetCanvasGroup(2);
 
-		private void OnGamePlayingEvent(GamePlayingEvent gamePlaying) => this.EnsureHide();
+		private void OnGamePlayingEvent(GamePlayingEvent gamePlaying) => SetCanvasGroup(0);
 
-		private void OnGamePlayingEndEvent(GamePlayingEndEvent gamePlayingEndEvent) => this.EnsureShow();
+		private void OnGamePlayingEndEvent(GamePlayingEndEvent gamePlayingEndEvent) => SetCanvasGroup(2);
 
 		private void OnIsCurrencyEnoughEvent(IsCurrencyEnoughEvent isCurrencyEnoughEvent)
 		{

@@ -1,4 +1,3 @@
-using LanroTra.Patterns;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

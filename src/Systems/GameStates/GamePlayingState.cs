@@ -22,6 +22,7 @@ namespace LanroTra.Systems.GameStates
 
         protected override void OnStateStop()
         {
+            EventManager.Send(new GamePlayingEndEvent());
         }
     }
 }

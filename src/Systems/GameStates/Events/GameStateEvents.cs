@@ -24,6 +24,13 @@ namespace LanroTra.Systems.GameStates.Events
     }
 
     /// <summary>
+    /// Sent when play stops, for a pause or the level's end.
+    /// </summary>
+    public class GamePlayingEndEvent : CustomEvent
+    {
+    }
+
+    /// <summary>
     /// Sent when play is paused.
     /// </summary>
     public class GamePausedEvent : CustomEvent
