@@ -481,19 +481,19 @@ namespace LanroTra.Level
         
         /// <summary>
         /// This is true only when a rewarded identifier is set (&gt; 0) and it matches the first
-        /// ingredient basket in the UI grid data.
+        /// ingredient basket of the level's baskets.
         /// </summary>
         private bool IsRewardedBasketExist(LevelData data) =>
             data.RewardedBasketIdentifier.identifier.identifier > 0 &&
-            basketManager.BasketControllers.Find(x => x.GetBasketObject().BasketObjectType == EBasketObjectType.Ingredient).GetBasketObject().Identifier ==
+            basketControllers.Find(x => x.GetBasketObject().BasketObjectType == EBasketObjectType.Ingredient).GetBasketObject().Identifier ==
             data.RewardedBasketIdentifier.identifier.identifier;
 
         /// <summary>
-        /// This returns the first UI-grid ingredient basket whose identifier is in ids, or null if
+        /// This returns the level's first ingredient basket whose identifier is in ids, or null if
         /// none is.
         /// </summary>
         private BasketController RandomNonRewardedBasket() =>
-            basketManager.BasketControllers.FindAll(x => x.GetBasketObject().BasketObjectType == EBasketObjectType.Ingredient)
+            basketControllers.FindAll(x => x.GetBasketObject().BasketObjectType == EBasketObjectType.Ingredient)
                 .Find(x => ids.Contains(x.GetBasketObject().Identifier));
     }
 }
