@@ -311,7 +311,7 @@ namespace LanroTra.ObjectToFill.Place
                                 if (i.Item1 >= 0 && i.Item2 >= 0)
                                     nonDuplicatedPassedIndexes.Add(i);
                                 else
-                                    Debug.Log("\"item1 or item2 is lower than or equal to 4\"");
+                                    Debug.Log("\"item1 or item2 is below 0\"");
                         }
                         catch
                         {
