@@ -192,10 +192,12 @@ namespace Host
                     sb.AppendLine($"placed {placed.name.Replace("Item(Clone)", "")} at cell {placed.firstCellIndex.x} {placed.firstCellIndex.y}");
             }
             foreach (BaseWindow w in Object.FindObjectsOfType<BaseWindow>())
-                if (w.CanvasGroup == null || w.CanvasGroup.alpha > 0)
+                if (w.IsVisible || w.CanvasGroup == null || w.CanvasGroup.alpha > 0)
                     sb.AppendLine("window " + w.name);
             foreach (TMP_Text t in Object.FindObjectsOfType<TMP_Text>())
                 sb.AppendLine($"text {t.name}: {t.text}");
+            foreach (Image i in Object.FindObjectsOfType<Image>().Where(i => i.name.EndsWith("Bar")))
+                sb.AppendLine($"bar {i.name}: {i.fillAmount:0.##}");
             foreach (Slider s in Object.FindObjectsOfType<Slider>())
                 sb.AppendLine($"bar {s.name}: {s.value:0.##}");
             foreach (Button b in Object.FindObjectsOfType<Button>())

@@ -6,6 +6,7 @@ using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Publishing.RemoteConfig;
+using LanroTra.Systems.Stars;
 using UnityEngine;
 
 namespace LanroTra.Grid
@@ -120,7 +121,7 @@ namespace LanroTra.Grid
                 }
                 else
                 {
-                    EventManager.Send(new LevelWinnableEvent());
+                    EventManager.Send(LevelWinnableEvent.Create(StarSystem.Instance.StarCountInCurrentLevel));
                 }
             }
 

@@ -1,17 +1,19 @@
 using System;
 using System.Collections;
 using LanroTra.Systems.Currency;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Publishing.Advertising;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.Systems.Scores;
 using LanroTra.Systems.Stars;
+#if VIBRATION_JOINED
 using LanroTra.Systems.Vibration;
+#endif
 using LanroTra.Systems.Windows;
-using MaxScripts;
+using LanroTra.Systems.Windows.MainUIWindows;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using LanroTra.UIExtensions;
-using Minimon.Scripts.Systems.Level.LevelRewardRouleteSelector;
 
 namespace LanroTra.RewardRoulette
 {
@@ -47,38 +49,42 @@ namespace LanroTra.RewardRoulette
         private StarSystem _starSystem;
         private RemoteConfigurationSystem _remoteConfigurationSystem;
         private CurrencySystem _currencySystem;
+#if VIBRATION_JOINED // Until the vibration part is built (see Game.csproj), VibrationSystem is left out.
         private VibrationSystem _vibrationSystem;
+#endif
 
         /// <summary>
         /// Seconds (realtime) before the get button starts pulsing, read from remote config with a
         /// default of 2.
         /// </summary>
-        private float getButtonDelay => (float) remoteConfigurationSystem.Configuration.GetFloat("roulette_x2_button_appear_time", 2f);
+        private float getButtonDelay => (float) remoteConfigurationSystem.GetFloat("roulette_x2_button_appear_time", 2f);
         private CanvasGroup canvasGroup => _canvasGroup ?? (_canvasGroup = GetComponent<CanvasGroup>());
-        private ScoreSystem scoreSystem => _scoreSystem ?? (_scoreSystem = Game.Core.GetSystem<ScoreSystem>());
-        private IWindow baseWindow => _baseWindow ?? (_baseWindow = Game.Core.GetSystem<WindowSystem>().GetWindow("Panel_BaseSceneWindow"));
+        private ScoreSystem scoreSystem => _scoreSystem ?? (_scoreSystem = ScoreSystem.Instance);
+        private IWindow baseWindow => _baseWindow ?? (_baseWindow = WindowSystem.Instance.Get<GameWonWindow>());
 
-        private StarSystem starSystem => _starSystem ?? (_starSystem = Game.Core.GetSystem<StarSystem>());
+        private StarSystem starSystem => _starSystem ?? (_starSystem = StarSystem.Instance);
 
         private RemoteConfigurationSystem remoteConfigurationSystem =>
-            _remoteConfigurationSystem ?? (_remoteConfigurationSystem = Game.Core.GetSystem<RemoteConfigurationSystem>());
+            _remoteConfigurationSystem ?? (_remoteConfigurationSystem = RemoteConfigurationSystem.Instance);
 
         private CurrencySystem currencySystem =>
-            _currencySystem ?? (_currencySystem = Game.Core.GetSystem<CurrencySystem>());
+            _currencySystem ?? (_currencySystem = CurrencySystem.Instance);
 
+#if VIBRATION_JOINED
         private VibrationSystem vibrationSystem =>
-            _vibrationSystem ?? (_vibrationSystem = Game.Core.GetSystem<VibrationSystem>());
+            _vibrationSystem ?? (_vibrationSystem = VibrationSystem.Instance);
+#endif
 
         /// <summary>
-        /// True only when the third metered product value is zero; the same entry decides in Appear
+        /// True only when the remote rewarded-button value is zero; the same value decides in Appear
         /// whether the rewarded button is shown.
         /// </summary>
-        private bool isNoThanksInterActive => Game.Core.GetSystem<CurveSystem>().MeteredProductValues[2] == 0;
+        private bool isNoThanksInterActive => remoteConfigurationSystem.GetFloat("roulette_rewarded_button", 1) == 0;
 
         public void Appear(float time)
         {
             gameObject.SetActive(true);
-            rewardedButton.gameObject.SetActive(Game.Core.GetSystem<CurveSystem>().MeteredProductValues[2] == 1);
+            rewardedButton.gameObject.SetActive(remoteConfigurationSystem.GetFloat("roulette_rewarded_button", 1) == 1);
             // The stored multiplier is raised to at least 2, so the wheel's first label never
             // shows less than X2.
             currentMultiplier = PlayerPrefs.GetFloat("current_roulette_multiplier", 2);
@@ -102,7 +108,7 @@ namespace LanroTra.RewardRoulette
 
             // Web builds never show the rewarded option: this overrides the layout chosen above
             // and hides the multiplier label's parent.
-            if (MasoBuildSettings.CurrentBuildData.Version == "WEB")
+            if (Application.platform == RuntimePlatform.WebGLPlayer)
             {
                 rewardedButton.SetActive(false);
                 NonMultipliedRectTransform.pivot = new Vector2(0.5f, 0.5f);
@@ -110,7 +116,6 @@ namespace LanroTra.RewardRoulette
                 multiplierText.transform.parent.gameObject.SetActive(false);
             }
 
-            RewardedInterstitialAd.InitializeRewardedVideo();
             canvasGroup.alpha = 0;
             LeanTween.value(gameObject, 0f, 1f, 0.25f).setOnUpdate(value => { canvasGroup.alpha = value; });
             // The wheel starts half a second in, after the 0.25 s fade-in has finished.
@@ -133,12 +138,11 @@ namespace LanroTra.RewardRoulette
 
         private void ShowGroceryShopPanel(bool isRewarded)
         {
-            Animator goPanelAnimator = GoPanel.SharedInstance.GetPanelAnimator();
-            goPanelAnimator.gameObject.SetActive(true);
-            bool isOpenAnimator = goPanelAnimator.GetBool("isShow");
-            // If the go panel already reports "isShow", a second claim returns here, so the reward
-            // panel is not requested twice.
-            if(isOpenAnimator) return;
+#if GROCERY_SHOP_JOINED // Until the grocery shop part is built (see Game.csproj), GroceryShopWindow is left out.
+            // If the shop is already showing, a second claim returns here, so the reward panel is not
+            // requested twice.
+            if (WindowSystem.Instance.IsVisible<GroceryShopWindow>()) return;
+#endif
             int multiplier = ((int) currentMultiplier);
             // The float multiplier is truncated, so 2.5 gives 2; zero or below also falls back to
             // 2.
@@ -146,12 +150,13 @@ namespace LanroTra.RewardRoulette
             {
                 multiplier = 2;
             }
-            GoPanel.SharedInstance.WhenPlayerClickedGetReward(isRewarded, multiplier);
+#if GROCERY_SHOP_JOINED
+            WindowSystem.Instance.Show<GroceryShopWindow>();
+#endif
         }
         
         private void LoadLevel(bool isRewarded)
         {
-            CanvasSwitcher.SharedInstance.Set(CanvasState.WaitSplash, "RewardRoulette.LoadNextLevel");
             onCompletedCallback?.Invoke(isRewarded);
         }
 
@@ -160,8 +165,6 @@ namespace LanroTra.RewardRoulette
             nonMultipliedText.transform.localScale = Vector3.one / 2f;
             multiplierText.transform.localScale = Vector3.one / 2f;
             getButtonRect.transform.localScale = Vector3.zero;
-
-            RewardRouletteHintController.Show();
 
             NonMultipliedRectTransform.gameObject.SetActive(true);
             MultipliedRectTransform.gameObject.SetActive(false);
@@ -181,7 +184,9 @@ namespace LanroTra.RewardRoulette
                     MultipliedRectTransform.gameObject.SetActive(true);
                     LeanTween.scale(multiplierText.transform.gameObject, Vector3.one * 1.2f, 0.125f).setEaseOutBack()
                         .setIgnoreTimeScale(true);
-                    vibrationSystem.Heavy();
+#if VIBRATION_JOINED
+                    vibrationSystem.TriggerHeavy();
+#endif
                 });
                 LeanTween.delayedCall(gameObject,1f, () =>
                 {
@@ -229,9 +234,9 @@ namespace LanroTra.RewardRoulette
             var arrow_Rotation1 = WrapAngle(arrowPivot.localEulerAngles.z);
             foreach (var angleData in angleDatas)
             {
-                if (arrow_Rotation1 >= angleData.minAngle && arrow_Rotation1 <= angleData.maxAngle)
+                if (arrow_Rotation1 >= angleData.Min && arrow_Rotation1 <= angleData.Max)
                 {
-                    currentMultiplier = angleData.multiplier;
+                    currentMultiplier = angleData.Multiplier;
                     break;
                 }
             }
@@ -267,8 +272,7 @@ namespace LanroTra.RewardRoulette
             NonMultipliedRectTransform.gameObject.SetActive(false);
 
             // Coins equal multiplier times stars, truncated: 3 × 7 stars gives 21.
-            currencySystem.AddCurrency(currencyData, currencyData.PremiumCurrency,
-                (int) (currentMultiplierCheck * starSystem.Current));
+            currencyData.AddCurrency((int) (currentMultiplierCheck * starSystem.Current), true);
             ShowCurrency(currentMultiplierCheck, multiplierText.rectTransform);
             ShowGroceryShopPanel(true);
         }
@@ -280,7 +284,8 @@ namespace LanroTra.RewardRoulette
 
         public void _OnGetButtonClicked()
         {
-            RewardedInterstitialAd.ShowRewardedInterstitialAd(isTag: AdTag.REVIVE_DOUBLE_XP, getWatched: true);
+            EventManager.Send(ShowRewardedVideoEvent.Create(RewardedStatus.RewardedType.Other, OnShowRewardedVideoSuccess,
+                OnShowRewardedVideoFail, OnShowRewardedVideoFail));
          
         }
 
@@ -289,10 +294,9 @@ namespace LanroTra.RewardRoulette
             MultipliedRectTransform.gameObject.SetActive(false);
             NonMultipliedRectTransform.gameObject.SetActive(false);
 
-            // The X1 path still pays currentMultiplierCheck, the same amount as the rewarded path.
-            currencySystem.AddCurrency(currencyData, currencyData.PremiumCurrency,
-                (int) (currentMultiplierCheck * starSystem.Current));
-            ShowCurrency(currentMultiplierCheck, multiplierTextClaim.rectTransform);
+            // The X1 path pays the stars once.
+            currencyData.AddCurrency(starSystem.Current, true);
+            ShowCurrency(1, multiplierTextClaim.rectTransform);
             ShowGroceryShopPanel(false);
         }
 
@@ -306,8 +310,9 @@ namespace LanroTra.RewardRoulette
         {
             // The preview shows the same truncated amount that was just added, starting from the
             // given label's position.
-            ObjectsInteractionManager.SharedInstance.RequestCurrencyPreview(currencyData.PremiumCurrency,
-                (int) (multiplier * starSystem.Current), null, rectTransform.transform.position);
+            // The coins fly from the label to the coin panel.
+            new CurrencyParticleFlow().MoveFromTo(currencyData.IconSprite, rectTransform.transform.position,
+                FindObjectOfType<CurrencyPanelHandler>().GetTextTransform(), transform, amount: (int) (multiplier * starSystem.Current));
         }
 
         private void FailVideo_Editor()

@@ -291,6 +291,8 @@ namespace DG.Tweening
         public static Tweener DOLocalMove(this Transform tr, Vector3 end, float duration, bool snapping = false) => Make(tr, () => tr.localPosition, v => tr.localPosition = v, end, duration, V3);
         public static Tweener DORotate(this Transform tr, Vector3 end, float duration, RotateMode mode = RotateMode.Fast) =>
             Make(tr, () => tr.eulerAngles, v => tr.eulerAngles = v, end, duration, V3);
+        public static Tweener DOAnchorPos3DY(this RectTransform rt, float end, float duration, bool snapping = false) =>
+            Make(rt, () => rt.localPosition.y, v => rt.localPosition = new Vector3(rt.localPosition.x, v, rt.localPosition.z), end, duration, F);
         public static Tweener DOFade(this CanvasGroup g, float end, float duration) => Make(g, () => g.alpha, v => g.alpha = v, end, duration, F);
         public static int DOKill(this Component c, bool complete = false) => DOTween.Kill(c, complete);
     }

@@ -131,6 +131,12 @@ namespace UnityEngine.UI
 
     public class GraphicRaycaster : BaseRaycaster { }
 
+    /// <summary>There is no layout pass: rebuilding a layout changes nothing.</summary>
+    public static class LayoutRebuilder
+    {
+        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
+    }
+
     public class CanvasScaler : UIBehaviour
     {
         public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize }

@@ -4,14 +4,17 @@ namespace LanroTra.Grid.Events
 {
     public class LevelWinnableEvent : CustomEvent
     {
+        /// <summary>
+        /// The stars the level has reached.
+        /// </summary>
+        public int Star { get; private set; }
+
         #region Static Methods
 
-        /// <summary>
-        /// Carries no data; LevelGridManager constructs it directly instead of calling Create.
-        /// </summary>
-        public static LevelWinnableEvent Create()
+        public static LevelWinnableEvent Create(int star)
         {
             var initEvent = Create<LevelWinnableEvent>();
+            initEvent.Star = star;
 
             return initEvent;
         }

@@ -28,8 +28,10 @@ namespace LanroTra.Systems.Currency
             Timing.RunCoroutine(DestroyAfterTime(sprite, point, to, parent, onComplete));
         }
 
-        public void MoveFromTo(Sprite sprite, Vector3 fromWorldPosition, RectTransform to, Transform parent, Action<double?> onComplete = null)
+        public void MoveFromTo(Sprite sprite, Vector3 fromWorldPosition, RectTransform to, Transform parent, Action<double?> onComplete = null, double? amount = null)
         {
+            // The amount is handed on to onComplete when the icons arrive.
+            currencyAmount = amount;
             Timing.RunCoroutine(DestroyAfterTime(sprite, fromWorldPosition, to, parent, onComplete));
         }
 

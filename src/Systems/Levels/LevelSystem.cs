@@ -140,10 +140,6 @@ namespace LanroTra.Systems.Levels
         private void OnGameWon(GameWonEvent gameWonEvent)
         {
             IncreaseLevel();
-
-            // The won level goes and the next one is built behind the won state.
-            LevelUnLoaded();
-            ConfigureAndLoadLevel();
         }
 
         public void IncreaseLevel()

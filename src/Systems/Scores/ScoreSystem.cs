@@ -57,8 +57,27 @@ namespace LanroTra.Systems.Scores
 		{
 		}
 
+		/// <summary>
+		/// The score grows by the amount; the final and best scores are saved.
+		/// </summary>
 		public void Add(int amount)
 		{
+			previousScore = currentScore;
+			currentScore += amount;
+			savedScores ??= new SavedScores();
+			savedScores.Add(currentScore);
+			if (currentScore > savedScores.BestScore)
+				savedScores.BestScore = currentScore;
+			SaveSystem.Instance.Save(this);
+		}
+
+		/// <summary>
+		/// A retried level gives back the score its last start added, so playing it again counts once.
+		/// </summary>
+		public void RecoverObstacleCount()
+		{
+			currentScore = previousScore;
+			savedScores?.Add(currentScore);
 		}
 	}
 }

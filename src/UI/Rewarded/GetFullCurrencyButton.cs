@@ -1,6 +1,7 @@
 using System.Collections;
 using LanroTra.Grid.Events;
 using LanroTra.Systems.Currency;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using TMPro;
 using UnityEngine;
@@ -20,12 +21,12 @@ namespace LanroTra.UI.Rewarded
 		private CurrencySystem _currencySystem;
 		private RemoteConfigurationSystem _remoteConfigurationSystem;
 
-		private StarSystem starSystem => _starSystem ?? (_starSystem = LanroTra.Framework.FrameworkApplication.GetSystem<StarSystem>());
-		private CurrencySystem currencySystem => _currencySystem ?? (_currencySystem = LanroTra.Framework.FrameworkApplication.GetSystem<CurrencySystem>());
+		private StarSystem starSystem => _starSystem ?? (_starSystem = StarSystem.Instance);
+		private CurrencySystem currencySystem => _currencySystem ?? (_currencySystem = CurrencySystem.Instance);
 		/// <summary>
 		/// Hides the base property but resolves the same system through the same lookup.
 		/// </summary>
-		private new RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ?? (_remoteConfigurationSystem = LanroTra.Framework.FrameworkApplication.GetSystem<RemoteConfigurationSystem>());
+		private new RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ?? (_remoteConfigurationSystem = RemoteConfigurationSystem.Instance);
 		
 		#region Unity events
 		
@@ -35,13 +36,13 @@ namespace LanroTra.UI.Rewarded
 		/// </summary>
 		protected override void InternalInitiaize()
 		{
-			starSystem.OnLevelWinnable += OnGameWinnable;
+			EventManager.RegisterHandler<LevelWinnableEvent>(OnGameWinnable);
 			
 		}
 
 		protected override void InternalDeinitilize()
 		{
-			starSystem.OnLevelWinnable -= OnGameWinnable;
+			EventManager.UnregisterHandler<LevelWinnableEvent>(OnGameWinnable);
 		}
 
 		#endregion
@@ -59,15 +60,15 @@ namespace LanroTra.UI.Rewarded
 			// other count pays nothing.
 			if (loseCout == 3)
 			{
-				currencySystem.Add(remoteConfigurationSystem.lastRemoteData.goldReward * 1); 
+				currencySystem.GetCurrency("coin").AddCurrency(remoteConfigurationSystem.GetFloat("goldReward", 0) * 1, true); 
 			}
 			else if (loseCout == 2)
 			{
-				currencySystem.Add(remoteConfigurationSystem.lastRemoteData.goldReward * 2);
+				currencySystem.GetCurrency("coin").AddCurrency(remoteConfigurationSystem.GetFloat("goldReward", 0) * 2, true);
 			}
 			else if (loseCout == 1)
 			{
-				currencySystem.Add(remoteConfigurationSystem.lastRemoteData.goldReward * 3);
+				currencySystem.GetCurrency("coin").AddCurrency(remoteConfigurationSystem.GetFloat("goldReward", 0) * 3, true);
 			}
 			
 			Debug.DrawLine(new Vector3(0, 0, 0), new Vector3(1, 1, 1), Color.black, float.PositiveInfinity);

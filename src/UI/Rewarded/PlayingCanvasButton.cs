@@ -1,5 +1,6 @@
-using LanroTra.Framework;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels;
+using LanroTra.Systems.Publishing.Advertising;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.Systems.Windows;
 using UnityEngine;
@@ -26,8 +27,8 @@ namespace LanroTra.UI.Rewarded
 		/// Resolved lazily and cached; a null lookup is retried on the next access.
 		/// </summary>
 		protected IWindow baseWindow => _baseWindow ?? (_baseWindow = GetComponentInParent<IWindow>());
-        protected LevelSystem levelSystem => _levelSystem ?? (_levelSystem = FrameworkApplication.GetSystem<LevelSystem>());
-        protected RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ?? (_remoteConfigurationSystem = FrameworkApplication.GetSystem<RemoteConfigurationSystem>());
+        protected LevelSystem levelSystem => _levelSystem ?? (_levelSystem = LevelSystem.Instance);
+        protected RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ?? (_remoteConfigurationSystem = RemoteConfigurationSystem.Instance);
         protected CanvasGroup canvasGroup => _canvasGroup ?? (_canvasGroup = GetComponent<CanvasGroup>());
 
         #endregion
@@ -62,6 +63,8 @@ namespace LanroTra.UI.Rewarded
 
         public void _ShowRewardedAd()
 		{
+			EventManager.Send(ShowRewardedVideoEvent.Create(RewardedStatus.RewardedType.Tap, OnRewardedVideoSucess,
+				OnRewardedVideoFailOrSkipped, OnRewardedVideoFailOrSkipped));
 		}
 
 		/// <summary>
@@ -85,7 +88,7 @@ namespace LanroTra.UI.Rewarded
         /// </summary>
         protected virtual void OnRewardedVideoFailOrSkipped()
         {
-	        baseWindow.DeActivateWindow();
+	        baseWindow.Disappear();
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace LanroTra.UI.Stars
         {
             for (int i = 0; i < stars.Length; i++)
             {
-                stars[i].Reset();
+                stars[i].ResetUI();
             }
         }
     }

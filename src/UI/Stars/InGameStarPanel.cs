@@ -1,6 +1,5 @@
 using LanroTra.Baskets;
 using LanroTra.Systems.Currency.Events;
-using LanroTra.Systems.Interfaces;
 using LanroTra.Systems.EventSystem;
 using UnityEngine;
 using LanroTra.Systems.Publishing.RemoteConfig;
@@ -8,14 +7,12 @@ using DG.Tweening;
 using UnityEngine.UI;
 using TMPro;
 using System;
-using LanroTra.Systems.Input.Events;
 using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.Input;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Events;
 using LanroTra.Systems.Stars;
 using LanroTra.Systems.Currency;
-using LanroTra.Systems.Remote;
 
 namespace LanroTra.UI.Stars
 {
@@ -46,7 +43,7 @@ namespace LanroTra.UI.Stars
             get
             {
                 if (_starSystem == null)
-                    _starSystem = Systems.instance.StarSystem;
+                    _starSystem = StarSystem.Instance;
                 return _starSystem;
             }
         }
@@ -56,7 +53,7 @@ namespace LanroTra.UI.Stars
             get
             {
                 if (_inputSystem == null)
-                    _inputSystem = Systems.instance.InputSystem;
+                    _inputSystem = InputSystem.Instance;
                 return _inputSystem;
             }
         }
@@ -66,7 +63,7 @@ namespace LanroTra.UI.Stars
             get
             {
                 if (_remoteConfigurationSystem == null)
-                    _remoteConfigurationSystem = Systems.instance.RemoteConfigurationSystem;
+                    _remoteConfigurationSystem = RemoteConfigurationSystem.Instance;
                 return _remoteConfigurationSystem;
             }
         }
@@ -76,19 +73,19 @@ namespace LanroTra.UI.Stars
             get
             {
                 if (_currencySystem == null)
-                    _currencySystem = Systems.instance.CurrencySystem;
+                    _currencySystem = CurrencySystem.Instance;
                 return _currencySystem;
             }
         }
 
         private void OnEnable()
         {
-            EventManager<InputDownEvent, Vector2>.Subscribe("InputDownEvent", InputDown);
-            EventManager<InputUpEvent, Vector2>.Subscribe("InputUpEvent", InputUp);
-            EventManager<GamePlayingEvent>.Subscribe("GamePlayingEvent", OnGamePlayingStarted);
-            EventManager<GameWonEvent>.Subscribe("GameWonEvent", OnGameWon);
-            EventManager<LevelLoadedEvent>.Subscribe("LevelLoadedEvent", OnLevelLoaded);
-            EventManager<StarProgressUpdateEvent>.Subscribe("StarProgressUpdateEvent", OnStarProgressUpdate);
+            inputSystem.OnDown += InputDown;
+            inputSystem.OnUp += InputUp;
+            EventManager.RegisterHandler<GamePlayingEvent>(OnGamePlayingStarted);
+            EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.RegisterHandler<StarProgressUpdateEvent>(OnStarProgressUpdate);
 
             // Recomputes the target each time the panel is enabled so the fill does not show an
             // old level's value.
@@ -97,12 +94,12 @@ namespace LanroTra.UI.Stars
 
         private void OnDisable()
         {
-            EventManager<InputDownEvent, Vector2>.Unsubscribe("InputDownEvent", InputDown);
-            EventManager<InputUpEvent, Vector2>.Unsubscribe("InputUpEvent", InputUp);
-            EventManager<GamePlayingEvent>.Unsubscribe("GamePlayingEvent", OnGamePlayingStarted);
-            EventManager<GameWonEvent>.Unsubscribe("GameWonEvent", OnGameWon);
-            EventManager<LevelLoadedEvent>.Unsubscribe("LevelLoadedEvent", OnLevelLoaded);
-            EventManager<StarProgressUpdateEvent>.Unsubscribe("StarProgressUpdateEvent", OnStarProgressUpdate);
+            inputSystem.OnDown -= InputDown;
+            inputSystem.OnUp -= InputUp;
+            EventManager.UnregisterHandler<GamePlayingEvent>(OnGamePlayingStarted);
+            EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.UnregisterHandler<StarProgressUpdateEvent>(OnStarProgressUpdate);
 
             fillableImage.fillAmount = 0f;
         }
@@ -110,7 +107,7 @@ namespace LanroTra.UI.Stars
         private void OnLevelLoaded(LevelLoadedEvent obj)
         {
             fillableImage.fillAmount = 0f;
-            UpdateStars();
+            ResetUI();
         }
 
         private void OnGameWon(GameWonEvent obj)
@@ -121,7 +118,7 @@ namespace LanroTra.UI.Stars
         private void UpdateStarsPositions()
         {
             // One fill cycle per ten currency: 23 gives 3, a target of 0.3.
-            int currenntProgress = currencySystem.CurrencyCount % 10;
+            int currenntProgress = (int)currencySystem.GetCurrency("coin").Currency % 10;
             Debug.Log("currenntProgress " + currenntProgress);
 
             targetFillAmount = (float)currenntProgress / 10f;
@@ -138,11 +135,18 @@ namespace LanroTra.UI.Stars
         private void OnStarProgressUpdate(StarProgressUpdateEvent obj)
         {
             UpdateStars();
+            UpdateFillAmount(obj.CurrentProgress);
+            // The star just reached pops.
+            if (obj.StarCount > 0 && obj.StarCount <= stars.Length)
+                stars[obj.StarCount - 1].PlayCompletedAnimation();
         }
 
+        /// <summary>
+        /// The bar follows the level's filled share.
+        /// </summary>
         private void UpdateFillAmount(float currentProgress)
         {
-
+            targetFillAmount = currentProgress;
         }
 
         private void Update()

@@ -19,6 +19,16 @@ namespace LanroTra.Systems.Publishing.RemoteConfig
         {
             return defaults.Values.Find(value => value.key == key) is RemoteConfigValue found && bool.Parse(found.value);
         }
+
+        /// <summary>
+        /// The number under the key, or the given default when the key has none.
+        /// </summary>
+        public float GetFloat(string key, float defaultValue)
+        {
+            return defaults.Values.Find(value => value.key == key) is RemoteConfigValue found
+                ? float.Parse(found.value, System.Globalization.CultureInfo.InvariantCulture)
+                : defaultValue;
+        }
     }
 
     /// <summary>

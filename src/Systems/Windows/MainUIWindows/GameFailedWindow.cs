@@ -1,15 +1,26 @@
-using LanroTra.Geolocation;
-using LanroTra.Managers;
-using LanroTra.UI;
-using LanroTra.UI.Notifs;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates.Events;
+using LanroTra.Systems.Levels;
+using LanroTra.Systems.Scores;
 using System.Collections;
-using UnityEngine;
-using UnityEngine.UI;
 
 namespace LanroTra.Systems.Windows.MainUIWindows
 {
     public class GameFailedWindow : BaseWindow
     {
+        protected override void Initialize()
+        {
+            EventManager.RegisterHandler<LevelFailedEvent>(OnLevelFailed);
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            EventManager.UnregisterHandler<LevelFailedEvent>(OnLevelFailed);
+        }
+
+        private void OnLevelFailed(LevelFailedEvent levelFailedEvent) => Appear();
+
         protected override IEnumerator AppearProgress()
         {
             yield return null;
@@ -21,22 +32,16 @@ namespace LanroTra.Systems.Windows.MainUIWindows
         }
 
         /// <summary>
-        /// Respawns the basket, counts a reload and restores the obstacle count.
+        /// Reloads the same level, with its baskets, and restores the obstacle count.
         /// </summary>
         public void _RetryButton()
         {
-            GameManager.Instance
-                .SpawnBasket();
-
-            SceneManager.Instance.AddReloadCount();
+            LevelSystem.Instance.LevelUnLoaded();
+            LevelSystem.Instance.ConfigureAndLoadLevel();
 
             ScoreSystem.Instance.RecoverObstacleCount();
 
-            // The banner is hidden only for level type 1.
-            if(SceneManager.Instance.GetCurrentLevelInfo.type == 1)
-            {
-                AdvertSystem.Instance.HideBanner();
-            }
+            Disappear();
         }
     }
 }

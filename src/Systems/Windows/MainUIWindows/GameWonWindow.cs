@@ -1,19 +1,12 @@
 using System.Collections;
-using LanroTra.Settings;
-using LanroTra.Systems.AudioManagement;
-using LanroTra.Systems.Events;
+using DG.Tweening;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.Levels;
-using LanroTra.Systems.Levels.Events;
-using LanroTra.Systems.Levels.SaveSystem;
 using LanroTra.Systems.Publishing.RemoteConfig;
-using LanroTra.Systems.Publishing.RemoteConfig.Keys;
-using LanroTra.Systems.Rewarded.LevelFail;
+using LanroTra.Systems.Save;
 using LanroTra.Systems.Stars;
-using LanroTra.Systems.Windows.Events;
-using LanroTra.UI;
-using LanroTra.UI.Events;
 using LanroTra.RewardRoulette;
-using Slate.Utility;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -48,14 +41,36 @@ namespace LanroTra.Systems.Windows.MainUIWindows
         /// search the scene.
         /// </summary>
         private StarSystem starSystem =>
-            _starSystem ?? FindObjectOfType<StarSystem>();
+            _starSystem ?? StarSystem.Instance;
 
         [SerializeField] private RewardRoluettePanel rewardRoulettePanel;
         
         private RemoteConfigurationSystem remoteConfigurationSystem =>
-            _remoteConfigurationSystem ?? FindObjectOfType<RemoteConfigurationSystem>();
+            _remoteConfigurationSystem ?? RemoteConfigurationSystem.Instance;
         
         private bool isRewardedVideoWatched = false;
+
+        private int wonLevelNumber;
+
+        protected override void Initialize()
+        {
+            EventManager.RegisterHandler<LevelSuccessEvent>(OnLevelSuccess);
+        }
+
+        /// <summary>
+        /// A won level opens the window; its number is taken before the level system moves on.
+        /// </summary>
+        private void OnLevelSuccess(LevelSuccessEvent levelSuccessEvent)
+        {
+            wonLevelNumber = LevelSystem.Instance.CurrentLevelNumber;
+            Appear();
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            EventManager.UnregisterHandler<LevelSuccessEvent>(OnLevelSuccess);
+        }
 
         protected override IEnumerator AppearProgress()
         {
@@ -68,38 +83,36 @@ namespace LanroTra.Systems.Windows.MainUIWindows
             int collectedStarCount = 0;
             // The count-up target is read from the star label's current text, so that label must
             // hold an integer.
-            int realStarCount = starSystem.starText.text.ToInteger();
+            int realStarCount = int.Parse(starSystem.starText.text);
             // Counts from 0 to the label value over 2 seconds, rewriting the label and playing the
             // coin sound on every tween step.
-            TweenManager.Instance.AddTween(SaveDataKeys.CurrencyKey, 0, realStarCount, 2f, x =>
+            DOVirtual.Int(0, realStarCount, 2f, x =>
             {
                 starSystem.starText.text = x.ToString();
-                AudioManager.Instance.PlaySfx("SFX_Coins",1);
+#if AUDIO_SYSTEMS_JOINED // Until the audio part is built (see Game.csproj), SoundSystem is left out.
+                AudioSystems.SoundSystem.SoundSystem.Instance.PlayUI(name: "SFX_Coins");
+#endif
             });
 
             percentageText.text = "0%";
 
-            int percentageNumber = LevelPathTransformSetter.Instance.GetTotalPercent(1);
+            int percentageNumber = Mathf.RoundToInt(starSystem.CurrentProgressInLevel * 100);
 
             // Maps the level's total percent into the image's fill range given by these two
             // bounds.
-            float fillAmount = UiFillPercentCalculator.CalculatePercent(0.5177922f, 0.3116461f, percentageNumber);
+            float fillAmount = Mathf.Lerp(0.3116461f, 0.5177922f, percentageNumber / 100f);
 
             fillImage.fillAmount = fillAmount;
 
-            TweenManager.Instance.AddTween(SaveDataKeys.CurrencyKey, 0, percentageNumber, 2, x =>
+            DOVirtual.Int(0, percentageNumber, 2, x =>
             {
                 percentageText.text = "%" + x;
                 
             });
 
-            TextAnimationBehaviour textAnimationBehaviour = levelCompletedText.GetComponent<TextAnimationBehaviour>();
+            int currentLevel = wonLevelNumber;
 
-            textAnimationBehaviour.Play();
-
-            int currentLevel = 1;
-
-            levelCompletedText.text = LanguageSystem.GetInstance().GetText(LanguageComponentKeys.WinningCurrentLevelKey)
+            levelCompletedText.text = "LEVEL #LEVELNUMBER# COMPLETED"
                 .Replace("#LEVELNUMBER#", currentLevel.ToString());
 
             yield return new WaitForSeconds(1);
@@ -108,15 +121,14 @@ namespace LanroTra.Systems.Windows.MainUIWindows
 
             for (int i = 0; i < starCount; i++)
             {
-                // Integer Random.Range excludes the upper bound, so with starCount 3 this yields 1
-                // or 2.
-                int random = Random.Range(1, starCount);
+                // Integer Random.Range excludes the upper bound, so this yields 1 to starCount.
+                int random = Random.Range(1, starCount + 1);
 
                 // Rerolls until the pick differs from the previous one, so consecutive picks
                 // alternate.
                 while (collectedStarCount == random)
                 {
-                    random = Random.Range(1, starCount);
+                    random = Random.Range(1, starCount + 1);
                 }
 
                 collectedStarCount = random;
@@ -124,7 +136,9 @@ namespace LanroTra.Systems.Windows.MainUIWindows
                 // Picks are 1-based, so subtract one to index the star array.
                 stars[collectedStarCount - 1].SetActive(true);
 
-                AudioManager.Instance.PlaySfx("SFX_LevelRestore");
+#if AUDIO_SYSTEMS_JOINED // Until the audio part is built (see Game.csproj), SoundSystem is left out.
+                AudioSystems.SoundSystem.SoundSystem.Instance.PlayUI(name: "SFX_LevelRestore");
+#endif
                 yield return new WaitForSeconds(0.2f);
             }
 
@@ -133,32 +147,22 @@ namespace LanroTra.Systems.Windows.MainUIWindows
             // Awards and saves the full array length, not the number of stars lit above.
             starSystem.AddStar(stars.Length);
 
-            ES3.Save(SaveDataKeys.LevelSuccessfulStarSaveKey, stars.Length);
+            SaveSystem.Instance.Set("LevelSuccessfulStar", stars.Length);
 
-            GameSettingsContainer.Instance.GetWindow(WindowType.Toaster)
-                .ShowWindow();
+            WindowSystem.Instance.Show<ToastMessageWindow>();
 
-            var componentOfType = GetComponentOfType<WindowCloser>();
-
-            // The closer is enabled only while the toaster reports itself active.
-            boolToasterActiveEventChannel.Event += active => { componentOfType.enabled = active; };
-            
-            LevelFailReward levelFailReward = new LevelFailReward(rewardRoulettePanel, GetComponent<WindowCloser>());
-
-            StartCoroutine(levelFailReward.OnLevelFailedRewardActive(OnRouletteRoutineCompleted));
-
-            // Raised last, after the roulette coroutine has started.
-            levelSuccessedEventChannel.Raise();
+            rewardRoulettePanel.SetOnCompletedCallback(OnRouletteRoutineCompleted);
+            rewardRoulettePanel.Appear(0);
         }
 
         protected override void OnAppearingComplete()
         {
             base.OnAppearingComplete();
             
-            componentsEventChannel.Raise(this);
-            
-            // Loading of the next level begins as soon as the window has fully appeared.
-            FindObjectOfType<AppContext>().GetGame().LevelSceneLoader.NextLevel();
+            // Loading of the next level begins as soon as the window has fully appeared; the level
+            // system has already moved its number on.
+            LevelSystem.Instance.LevelUnLoaded();
+            LevelSystem.Instance.ConfigureAndLoadLevel();
         }
 
         private void OnRouletteRoutineCompleted(bool isRewarded)
@@ -167,23 +171,20 @@ namespace LanroTra.Systems.Windows.MainUIWindows
             {
                 isRewardedVideoWatched = true;
 
-                GameSettingsContainer.Instance.GetWindow(WindowType.No_Ads_LowerPanel).ShowWindow();
+                WindowSystem.Instance.Get<StaticMainCanvas>().NoAdsButton.gameObject.SetActive(true);
             }
+        }
+
+        /// <summary>
+        /// Next: the window goes, showing the next level loaded behind it.
+        /// </summary>
+        public void _NextButton()
+        {
+            Disappear();
         }
 
         protected override IEnumerator DisappearProgress()
         {
-            if (WindowButton.Right == ButtonNumber)
-            {
-                // Subscribed before the base disappear runs, so a preload signal raised during it
-                // still switches to gameplay.
-                boolLevelPreloadReadyEventChannel.Event += preload =>
-                {
-                    if (preload)
-                        stateEventChannel.Raise(GameState.InGamePlay.ToGameState());
-                };
-            }
-
             yield return StartCoroutine(base.DisappearProgress());
         }
     }

@@ -1,0 +1,98 @@
+using System.Linq;
+using LanroTra.Systems.Currency;
+using LanroTra.Systems.GameStates;
+using LanroTra.Systems.Stars;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class RewardTests
+    {
+        private static string Tap(string name)
+        {
+            string said = null;
+            Host.Player.Command("tap " + name, s => said = s);
+            return said;
+        }
+
+        private static double Coins => CurrencySystem.Instance.GetCurrency("coin").Currency;
+
+        [Fact]
+        public void Win_ShowsTheLevelAndStars_PaysThem_AndTheRouletteStopsOnItsBand()
+        {
+            using var run = new GameRun();
+            run.Wait(5);
+            // The arrow rests in the band from 18 to 54 degrees.
+            GameObject.Find("GameWonWindow").GetComponentsInChildren<Transform>(true).First(t => t.name == "Arrow").localEulerAngles = new Vector3(0, 0, 30);
+            GameStateSystem.Instance.WinGame();
+            run.Wait(6);
+
+            string screen = run.Show();
+            Assert.Contains("window GameWonWindow", screen);
+            Assert.Contains("text LevelCompletedText: LEVEL 1 COMPLETED", screen);
+            Assert.Contains("text MultiplierText: COINS X3", screen);
+            Assert.Contains("level 2 level_2 ready", screen);
+            Assert.Equal(3, Coins);
+            Assert.Equal(3, StarSystem.Instance.Current);
+            Assert.DoesNotContain(run.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
+        }
+
+        [Fact]
+        public void ClaimWithoutTheAd_PaysTheStarsOnce_ThenNextShowsTheNextLevel()
+        {
+            using var run = new GameRun();
+            run.Wait(5);
+            GameStateSystem.Instance.WinGame();
+            run.Wait(6);
+
+            Assert.Equal("tapped NoThanksButton", Tap("NoThanksButton"));
+            run.Wait(1);
+            Assert.Equal(6, Coins);
+            Tap("NextButton");
+            run.Wait(1);
+            string screen = run.Show();
+            Assert.DoesNotContain("window GameWonWindow", screen);
+            Assert.Contains("level 2 level_2 ready", screen);
+            Assert.Contains("state GamePlayingState", screen);
+        }
+
+        [Fact]
+        public void Loss_ShowsTheFailedWindow_AndRetryReloadsTheSameLevel()
+        {
+            using var run = new GameRun();
+            run.Wait(5);
+            GameStateSystem.Instance.FailGame();
+            run.Wait(1);
+            Assert.Contains("window GameFailedWindow", run.Show());
+
+            Tap("RetryButton");
+            run.Wait(3);
+            string screen = run.Show();
+            Assert.DoesNotContain("window GameFailedWindow", screen);
+            Assert.Contains("level 1 level_1 ready", screen);
+            Assert.Contains("state GamePlayingState", screen);
+        }
+
+        [Fact]
+        public void StarBar_FillsAsTheFridgeFills_AndAStarIsReachedEachThird()
+        {
+            using var run = new GameRun();
+            run.Wait(3);
+            Host.Player.Command("tap Box(Clone)#1", _ => { });
+            run.Wait(1);
+            for (int i = 0; i < 9; i++)
+            {
+                Host.Player.Command("drag Basket(Clone)#1 Basket(Clone)#1", _ => { });
+                run.Wait(0.5f);
+                Host.Player.Command($"cell {i % 5} {i / 5}", _ => { });
+                run.Wait(0.5f);
+            }
+            run.Wait(2);
+
+            Assert.Equal(9 / 25f, StarSystem.Instance.CurrentProgressInLevel, 3);
+            Assert.Equal(1, StarSystem.Instance.StarCountInCurrentLevel);
+            Assert.Contains("bar StarBar: 0.36", run.Show());
+        }
+    }
+}
