@@ -58,6 +58,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ClaimWithTheAd_PaysTheStarsTimesTheMultiplier()
+        {
+            using var run = new GameRun();
+            run.Wait(5);
+            GameStateSystem.Instance.WinGame();
+            run.Wait(6);
+
+            Tap("GetButton");
+            run.Wait(1);
+            // 3 stars paid on the win, then 3 times the arrow's X5.
+            Assert.Equal(18, Coins);
+            Assert.Contains(run.Log, l => l.StartsWith("Rewarded ad shown"));
+        }
+
+        [Fact]
         public void Loss_ShowsTheFailedWindow_AndRetryReloadsTheSameLevel()
         {
             using var run = new GameRun();

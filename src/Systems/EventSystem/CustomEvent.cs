@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using LanroTra.Systems.AnalyticsSystem;
 
 namespace LanroTra.Systems.EventSystem
 {
@@ -9,6 +10,7 @@ namespace LanroTra.Systems.EventSystem
     public abstract class CustomEvent
     {
         public string EventName { get; private set; }
+        public EventType EventType { get; private set; }
         public long TimeStamp { get; set; }
 
         protected CustomEvent()
@@ -18,6 +20,12 @@ namespace LanroTra.Systems.EventSystem
         protected CustomEvent(string eventName)
         {
             EventName = eventName;
+        }
+
+        protected CustomEvent(string eventName, EventType eventType)
+        {
+            EventName = eventName;
+            EventType = eventType;
         }
 
         public static T Create<T>() where T : CustomEvent, new()

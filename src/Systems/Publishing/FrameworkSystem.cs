@@ -1,31 +1,31 @@
 using System;
 using Firebase;
-using LanroTra.Anaytics;
 using LanroTra.Analytics;
+#if BONUS_LEVEL_JOINED // Until the bonus level part is built (see Game.csproj), BonusRewardedEvent is left out.
 using LanroTra.BonusLevel;
+#endif
 using LanroTra.Fridge.Events;
-using LanroTra.Gameplay;
-using LanroTra.Network;
 using LanroTra.PublisherEvents;
-using LanroTra.Ratings;
-using LanroTra.Ratings.Events;
+using LanroTra.RateUs.Events;
+#if GROCERY_SHOP_JOINED // Until the grocery shop part is built (see Game.csproj), its events are left out.
 using LanroTra.Shop.Events;
+#endif
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.IAP;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Events;
-using LanroTra.Systems.Monetization.DailyRewards;
 using LanroTra.Systems.Publishing.Advertising;
 using LanroTra.Systems.Publishing.RemoteConfig;
-using LanroTra.Systems.SaveLoad;
 using LanroTra.Systems.Stars;
 using LanroTra.UI;
 using LanroTra.UI.Events;
 using LanroTra.UI.UIGrid.Events;
+#if AUDIO_SYSTEMS_JOINED // Until the audio part is built (see Game.csproj), SoundSystem is left out.
 using LanroTra.Systems.AudioSystems.SoundSystem;
+#endif
 using RennoNia.Advertisements;
 using UnityEngine;
-using UnityEngine.Purchasing;
 
 namespace LanroTra.Systems.Publishing
 {
@@ -35,7 +35,9 @@ namespace LanroTra.Systems.Publishing
         private LevelSystem _levelSystem;
         private RemoteConfigurationSystem _remoteConfigurationSystem;
         private StarSystem _starSystem;
+#if AUDIO_SYSTEMS_JOINED
         private SoundSystem _soundSystem;
+#endif
 
         private int currentLevelIndex;
         private int highestLevelNumber;
@@ -103,7 +105,7 @@ namespace LanroTra.Systems.Publishing
             {
                 if (_levelSystem == null)
                 {
-                    _levelSystem = ServiceLocator.Instance.GetSystem<LevelSystem>();
+                    _levelSystem = LevelSystem.Instance;
                 }
                 return _levelSystem;
             }
@@ -115,7 +117,7 @@ namespace LanroTra.Systems.Publishing
             {
                 if (_remoteConfigurationSystem == null)
                 {
-                    _remoteConfigurationSystem = ServiceLocator.Instance.GetSystem<RemoteConfigurationSystem>();
+                    _remoteConfigurationSystem = RemoteConfigurationSystem.Instance;
                 }
                 return _remoteConfigurationSystem;
             }
@@ -127,69 +129,71 @@ namespace LanroTra.Systems.Publishing
             {
                 if (_starSystem == null)
                 {
-                    _starSystem = ServiceLocator.Instance.GetSystem<StarSystem>();
+                    _starSystem = StarSystem.Instance;
                 }
                 return _starSystem;
             }
         }
 
+#if AUDIO_SYSTEMS_JOINED
         private SoundSystem soundSystem
         {
             get
             {
                 if (_soundSystem == null)
                 {
-                    _soundSystem = ServiceLocator.Instance.GetSystem<SoundSystem>();
+                    _soundSystem = SoundSystem.Instance;
                 }
                 return _soundSystem;
             }
         }
+#endif
 
 
         #region base initiliaze
         public override void Initialize()
         {
-            EventManager.StartListening<VibrationOnEvent>(OnVibrationOnEvent);
-            EventManager.StartListening<VibrationOffEvent>(OnVibrationOffEvent);
-            EventManager.StartListening<UndoButtonRwTappedEvent>(OnUndoButtonRwTappedEvent);
-            EventManager.StartListening<UndoButtonRwCompletedEvent>(OnUndoButtonRwCompletedEvent);
-            EventManager.StartListening<UndoButtonRwAppearedEvent>(OnUndoButtonRwAppearedEvent);
-            EventManager.StartListening<UndoButtonClickEvent>(OnUndoButtonClickEvent);
-            EventManager.StartListening<SoundOnEvent>(OnSoundOnEvent);
-            EventManager.StartListening<SoundOffEvent>(OnSoundOffEvent);
-            EventManager.StartListening<SettingsPopupClosedEvent>(OnSettingsPopupClosedEvent);
-            EventManager.StartListening<SettingsButtonTappedEvent>(OnSettingsButtonTappedEvent);
-            EventManager.StartListening<RestartButtonTappedEvent>(OnRestartButtonTappedEvent);
-            EventManager.StartListening<PremiumBasketRwTappedEvent>(OnPremiumBasketRwTappedEvent);
-            EventManager.StartListening<PremiumBasketRwCompletedEvent>(OnPremiumBasketRwCompletedEvent);
-            EventManager.StartListening<NextLevelTappedEvent>(OnNextLevelTappedEvent);
-            EventManager.StartListening<MoneyEvent>(OnMoneyEvent);
-            EventManager.StartListening<IAPPaymentFailedEvent>(OnIAPPaymentFailedEvent);
-            EventManager.StartListening<IAPItemTappedEvent>(OnIAPItemTappedEvent);
-            EventManager.StartListening<IAPItemPurchasedEvent>(OnIAPItemPurchasedEvent);
-            EventManager.StartListening<GroceryShopRewardedCompletedEvent>(OnGroceryShopRewardedCompletedEvent);
-            EventManager.StartListening<GroceryShopPopupNextLevelTappedEvent>(
+            EventManager.RegisterHandler<VibrationOnEvent>(OnVibrationOnEvent);
+            EventManager.RegisterHandler<VibrationOffEvent>(OnVibrationOffEvent);
+            EventManager.RegisterHandler<UndoButtonRwTappedEvent>(OnUndoButtonRwTappedEvent);
+            EventManager.RegisterHandler<UndoButtonRwCompletedEvent>(OnUndoButtonRwCompletedEvent);
+            EventManager.RegisterHandler<UndoButtonRwAppearedEvent>(OnUndoButtonRwAppearedEvent);
+            EventManager.RegisterHandler<UndoButtonClickEvent>(OnUndoButtonClickEvent);
+            EventManager.RegisterHandler<SoundOnEvent>(OnSoundOnEvent);
+            EventManager.RegisterHandler<SoundOffEvent>(OnSoundOffEvent);
+            EventManager.RegisterHandler<SettingsPopupClosedEvent>(OnSettingsPopupClosedEvent);
+            EventManager.RegisterHandler<SettingsButtonTappedEvent>(OnSettingsButtonTappedEvent);
+            EventManager.RegisterHandler<RestartButtonTappedEvent>(OnRestartButtonTappedEvent);
+            EventManager.RegisterHandler<PremiumBasketRwTappedEvent>(OnPremiumBasketRwTappedEvent);
+            EventManager.RegisterHandler<PremiumBasketRwCompletedEvent>(OnPremiumBasketRwCompletedEvent);
+            EventManager.RegisterHandler<NextLevelTappedEvent>(OnNextLevelTappedEvent);
+            EventManager.RegisterHandler<MoneyEvent>(OnMoneyEvent);
+            EventManager.RegisterHandler<IAPPaymentFailedEvent>(OnIAPPaymentFailedEvent);
+            EventManager.RegisterHandler<IAPItemTappedEvent>(OnIAPItemTappedEvent);
+            EventManager.RegisterHandler<IAPItemPurchasedEvent>(OnIAPItemPurchasedEvent);
+            EventManager.RegisterHandler<GroceryShopRewardedCompletedEvent>(OnGroceryShopRewardedCompletedEvent);
+            EventManager.RegisterHandler<GroceryShopPopupNextLevelTappedEvent>(
                 OnGroceryShopPopupNextLevelTappedEvent);
-            EventManager.StartListening<GroceryShopOfferedEvent>(OnGroceryShopOfferedEvent);
-            EventManager.StartListening<GroceryShopAllUnlockedEvent>(OnGroceryShopAllUnlockedEvent);
-            EventManager.StartListening<GroceryShopAllOfferedEvent>(OnGroceryShopAllOfferedEvent);
-            EventManager.StartListening<Claim5xRwTappedEvent>(OnClaim5xRwTappedEvent);
-            EventManager.StartListening<Claim5xRwRejectedEvent>(OnClaim5xRwRejectedEvent);
-            EventManager.StartListening<Claim5xRwOfferedEvent>(OnClaim5xRwOfferedEvent);
-            EventManager.StartListening<Claim5xRwCompletedEvent>(OnClaim5xRwCompletedEvent);
-            EventManager.StartListening<BonusLevelStartedEvent>(OnBonusLevelStartedEvent);
-            EventManager.StartListening<BonusLevelRwTappedEvent>(OnBonusLevelRwTappedEvent);
-            EventManager.StartListening<BonusLevelRwRejectedEvent>(OnBonusLevelRwRejectedEvent);
-            EventManager.StartListening<BonusLevelRwOfferedEvent>(OnBonusLevelRwOfferedEvent);
-            EventManager.StartListening<BonusLevelRwCompletedEvent>(OnBonusLevelRwCompletedEvent);
-            EventManager.StartListening<BonusLevelCompletedEvent>(OnBonusLevelCompletedEvent);
-            EventManager.StartListening<ShopUnlockRandomEvent>(OnShopUnlockRandomEvent);
-            EventManager.StartListening<ShopUnlockRandomButtonTappedEvent>(OnShopUnlockRandomButtonTappedEvent);
-            EventManager.StartListening<RewardedShopEvent>(OnRewardedShopEvent);
-            EventManager.StartListening<RewardedShopMoneyEvent>(OnRewardedShopMoneyEvent);
-            EventManager.StartListening<ShopButtonTappedEvent>(OnShopButtonTappedEvent);
-            EventManager.StartListening<RewardedMoreKeysEvent>(OnRewardedMoreKeysButtonEvent);
-            EventManager.StartListening<RewardedBubbleKeyEvent>(OnRewardedBubbleKeyEvent);
+            EventManager.RegisterHandler<GroceryShopOfferedEvent>(OnGroceryShopOfferedEvent);
+            EventManager.RegisterHandler<GroceryShopAllUnlockedEvent>(OnGroceryShopAllUnlockedEvent);
+            EventManager.RegisterHandler<GroceryShopAllOfferedEvent>(OnGroceryShopAllOfferedEvent);
+            EventManager.RegisterHandler<Claim5xRwTappedEvent>(OnClaim5xRwTappedEvent);
+            EventManager.RegisterHandler<Claim5xRwRejectedEvent>(OnClaim5xRwRejectedEvent);
+            EventManager.RegisterHandler<Claim5xRwOfferedEvent>(OnClaim5xRwOfferedEvent);
+            EventManager.RegisterHandler<Claim5xRwCompletedEvent>(OnClaim5xRwCompletedEvent);
+            EventManager.RegisterHandler<BonusLevelStartedEvent>(OnBonusLevelStartedEvent);
+            EventManager.RegisterHandler<BonusLevelRwTappedEvent>(OnBonusLevelRwTappedEvent);
+            EventManager.RegisterHandler<BonusLevelRwRejectedEvent>(OnBonusLevelRwRejectedEvent);
+            EventManager.RegisterHandler<BonusLevelRwOfferedEvent>(OnBonusLevelRwOfferedEvent);
+            EventManager.RegisterHandler<BonusLevelRwCompletedEvent>(OnBonusLevelRwCompletedEvent);
+            EventManager.RegisterHandler<BonusLevelCompletedEvent>(OnBonusLevelCompletedEvent);
+            EventManager.RegisterHandler<ShopUnlockRandomEvent>(OnShopUnlockRandomEvent);
+            EventManager.RegisterHandler<ShopUnlockRandomButtonTappedEvent>(OnShopUnlockRandomButtonTappedEvent);
+            EventManager.RegisterHandler<RewardedShopEvent>(OnRewardedShopEvent);
+            EventManager.RegisterHandler<RewardedShopMoneyEvent>(OnRewardedShopMoneyEvent);
+            EventManager.RegisterHandler<ShopButtonTappedEvent>(OnShopButtonTappedEvent);
+            EventManager.RegisterHandler<RewardedMoreKeysEvent>(OnRewardedMoreKeysButtonEvent);
+            EventManager.RegisterHandler<RewardedBubbleKeyEvent>(OnRewardedBubbleKeyEvent);
 
             ListenEvents();
             InitializeFirebase();
@@ -214,22 +218,27 @@ namespace LanroTra.Systems.Publishing
         #region configs
         private void ListenEvents()
         {
-            EventManager.StartListening<GamePlayingEvent>(OnGamePlaying);
-            EventManager.StartListening<GameWonEvent>(OnGameWon);
-            EventManager.StartListening<GameFailedEvent>(OnGameFailed);
-            EventManager.StartListening<IsIAPEligibleEvent>(OnIsIAPEligibality);
-            EventManager.StartListening<BonusRewardedEvent>(OnBonusLevelRewarded);
-            EventManager.StartListening<RewardedVideoBoxOpenedEvent>(OnRewardedVideoBoxOpenedEvent);
-            EventManager.StartListening<GroceryShopItemBoughtEvent>(OnGroceryShopItemBoughtEvent);
-            EventManager.StartListening<GetFullCurrencyRewardedVideoSuccessEvent>(
+            EventManager.RegisterHandler<GamePlayingEvent>(OnGamePlaying);
+            EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<GameFailedEvent>(OnGameFailed);
+            EventManager.RegisterHandler<IsIAPEligibleEvent>(OnIsIAPEligibality);
+#if BONUS_LEVEL_JOINED
+            EventManager.RegisterHandler<BonusRewardedEvent>(OnBonusLevelRewarded);
+#endif
+            EventManager.RegisterHandler<RewardedVideoBoxOpenedEvent>(OnRewardedVideoBoxOpenedEvent);
+#if GROCERY_SHOP_JOINED
+            EventManager.RegisterHandler<GroceryShopItemBoughtEvent>(OnGroceryShopItemBoughtEvent);
+#endif
+            EventManager.RegisterHandler<GetFullCurrencyRewardedVideoSuccessEvent>(
                 OnGetFullCurrencyRewardedVideoSuccess);
-            EventManager.StartListening<RewardedVideoSuccessEvent>(OnRewardedWatch);
-            EventManager.StartListening<UndoButtonRewardedVideoSuccessEvent>(OnUndoButtonRewardedVideoSuccessEvent);
-            EventManager.StartListening<ToggleSpawnEvent>(OnToggleSpawnEvent);
-            EventManager.StartListening<ShowInterstitialAdEvent>(OnShowInterstitial);
-            EventManager.StartListening<ShowInterstitialAdImmediateEvent>(OnShowInterstitialImmediate);
-            EventManager.StartListening<ShowRewardedVideoEvent>(OnShowRewardedVideo);
-            EventManager.StartListening<IsRewardedAdReadyEvent>(OnRewardedVideoReady);
+            EventManager.RegisterHandler<RewardedVideoSuccessEvent>(OnRewardedWatch);
+            EventManager.RegisterHandler<UndoButtonRewardedVideoSuccessEvent>(OnUndoButtonRewardedVideoSuccessEvent);
+            EventManager.RegisterHandler<ToggleSpawnEvent>(OnToggleSpawnEvent);
+            EventManager.RegisterHandler<ShowInterstitialAdEvent>(OnShowInterstitial);
+            EventManager.RegisterHandler<ShowInterstitialAdImmediateEvent>(OnShowInterstitialImmediate);
+            EventManager.RegisterHandler<ShowRewardedVideoEvent>(OnShowRewardedVideo);
+            EventManager.RegisterHandler<IsRewardedAdReadyEvent>(OnRewardedVideoReady);
+            MaxSdk.OnRewardedAdCompleted += OnRewardedAdCompleted;
         }
 
         private void SetRemoteConfigs()
@@ -409,7 +418,7 @@ namespace LanroTra.Systems.Publishing
         #region GameplayFunctions
         private void SendAdjustLevelEvents()
         {
-            if (UserData.Instance.SaveData.GetFridgeLevelNumber() == 7)
+            if (levelSystem.CurrentLevelNumber == 7)
             {
                 AnalyticSystem.Instance.LogCustomEvent(FirebaseAnalysisEvent.Level7);
             }
@@ -417,11 +426,10 @@ namespace LanroTra.Systems.Publishing
 
         private void OnGameWon(GameWonEvent gameWonEvent)
         {
-            if (UserData.Instance.SaveData.GetFridgeLevelNumber() ==
-                NetworkManager.Instance.PlayerSupplier.GetRatingLevelId())
+            if (levelSystem.CurrentLevelNumber ==
+                (int)remoteConfigurationSystem.GetFloat("rating_level_id", 0))
             {
-                ServiceLocator.Instance.GetSystem<IRatingSystem>()
-                    .SetCustomState(RatingState.LevelPopup, RatingPopupType.Default);
+                EventManager.Send(RequestRateUsEvent.Create());
             }
         }
 
@@ -434,7 +442,7 @@ namespace LanroTra.Systems.Publishing
         #region Monetization
         private void InitiliazeMonetization()
         {
-            EventManager.StartListening<NoAdsBuyEvent>(OnNoAdsBuy);
+            EventManager.RegisterHandler<NoAdsBuyEvent>(OnNoAdsBuy);
         }
         
         private void OnNoAdsBuy(NoAdsBuyEvent obj)
@@ -518,17 +526,25 @@ namespace LanroTra.Systems.Publishing
         {
         }
 
+        /// <summary>
+        /// The ad SDK reports a rewarded ad watched to its end.
+        /// </summary>
+        private void OnRewardedAdCompleted(string adUnitId)
+        {
+            RewardedAdResultCallback(RLRewardedAdResult.Finished);
+        }
+
         private void RewardedAdResultCallback(RLRewardedAdResult rLRewardedAdResult)
         {
-            if (rLRewardedAdResult.Result == AdResult.Completed)
+            if (rLRewardedAdResult == RLRewardedAdResult.Finished)
             {
                 rewardedCompletedCallback();
             }
-            else if (rLRewardedAdResult.Result == AdResult.Skipped)
+            else if (rLRewardedAdResult == RLRewardedAdResult.Skipped)
             {
                 rewardedSkippedCallback();
             }
-            else if (rLRewardedAdResult.Result == AdResult.Failure)
+            else if (rLRewardedAdResult == RLRewardedAdResult.Failed)
             {
                 rewardedFailedCompletedCallback();
             }
@@ -602,82 +618,91 @@ namespace LanroTra.Systems.Publishing
 
         private void RemoveEventListeners()
         {
-            EventManager.StopListening<GamePlayingEvent>(OnGamePlaying);
-            EventManager.StopListening<GameWonEvent>(OnGameWon);
-            EventManager.StopListening<GameFailedEvent>(OnGameFailed);
-            EventManager.StopListening<IsIAPEligibleEvent>(OnIsIAPEligibality);
-            EventManager.StopListening<BonusRewardedEvent>(OnBonusLevelRewarded);
-            EventManager.StopListening<RewardedVideoBoxOpenedEvent>(OnRewardedVideoBoxOpenedEvent);
-            EventManager.StopListening<GroceryShopItemBoughtEvent>(OnGroceryShopItemBoughtEvent);
-            EventManager.StopListening<GetFullCurrencyRewardedVideoSuccessEvent>(
+            EventManager.UnregisterHandler<GamePlayingEvent>(OnGamePlaying);
+            EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<GameFailedEvent>(OnGameFailed);
+            EventManager.UnregisterHandler<IsIAPEligibleEvent>(OnIsIAPEligibality);
+#if BONUS_LEVEL_JOINED
+            EventManager.UnregisterHandler<BonusRewardedEvent>(OnBonusLevelRewarded);
+#endif
+            EventManager.UnregisterHandler<RewardedVideoBoxOpenedEvent>(OnRewardedVideoBoxOpenedEvent);
+#if GROCERY_SHOP_JOINED
+            EventManager.UnregisterHandler<GroceryShopItemBoughtEvent>(OnGroceryShopItemBoughtEvent);
+#endif
+            EventManager.UnregisterHandler<GetFullCurrencyRewardedVideoSuccessEvent>(
                 OnGetFullCurrencyRewardedVideoSuccess);
-            EventManager.StopListening<RewardedVideoSuccessEvent>(OnRewardedWatch);
-            EventManager.StopListening<UndoButtonRewardedVideoSuccessEvent>(OnUndoButtonRewardedVideoSuccessEvent);
-            EventManager.StopListening<ToggleSpawnEvent>(OnToggleSpawnEvent);
-            EventManager.StopListening<VibrationOnEvent>(OnVibrationOnEvent);
-            EventManager.StopListening<VibrationOffEvent>(OnVibrationOffEvent);
-            EventManager.StopListening<UndoButtonRwTappedEvent>(OnUndoButtonRwTappedEvent);
-            EventManager.StopListening<UndoButtonRwCompletedEvent>(OnUndoButtonRwCompletedEvent);
-            EventManager.StopListening<UndoButtonRwAppearedEvent>(OnUndoButtonRwAppearedEvent);
-            EventManager.StopListening<UndoButtonClickEvent>(OnUndoButtonClickEvent);
-            EventManager.StopListening<SoundOnEvent>(OnSoundOnEvent);
-            EventManager.StopListening<SoundOffEvent>(OnSoundOffEvent);
-            EventManager.StopListening<SettingsPopupClosedEvent>(OnSettingsPopupClosedEvent);
-            EventManager.StopListening<SettingsButtonTappedEvent>(OnSettingsButtonTappedEvent);
-            EventManager.StopListening<RestartButtonTappedEvent>(OnRestartButtonTappedEvent);
-            EventManager.StopListening<PremiumBasketRwTappedEvent>(OnPremiumBasketRwTappedEvent);
-            EventManager.StopListening<PremiumBasketRwCompletedEvent>(OnPremiumBasketRwCompletedEvent);
-            EventManager.StopListening<NextLevelTappedEvent>(OnNextLevelTappedEvent);
-            EventManager.StopListening<MoneyEvent>(OnMoneyEvent);
-            EventManager.StopListening<IAPPaymentFailedEvent>(OnIAPPaymentFailedEvent);
-            EventManager.StopListening<IAPItemTappedEvent>(OnIAPItemTappedEvent);
-            EventManager.StopListening<IAPItemPurchasedEvent>(OnIAPItemPurchasedEvent);
-            EventManager.StopListening<GroceryShopRewardedCompletedEvent>(OnGroceryShopRewardedCompletedEvent);
-            EventManager.StopListening<GroceryShopPopupNextLevelTappedEvent>(
+            EventManager.UnregisterHandler<RewardedVideoSuccessEvent>(OnRewardedWatch);
+            EventManager.UnregisterHandler<UndoButtonRewardedVideoSuccessEvent>(OnUndoButtonRewardedVideoSuccessEvent);
+            EventManager.UnregisterHandler<ToggleSpawnEvent>(OnToggleSpawnEvent);
+            EventManager.UnregisterHandler<VibrationOnEvent>(OnVibrationOnEvent);
+            EventManager.UnregisterHandler<VibrationOffEvent>(OnVibrationOffEvent);
+            EventManager.UnregisterHandler<UndoButtonRwTappedEvent>(OnUndoButtonRwTappedEvent);
+            EventManager.UnregisterHandler<UndoButtonRwCompletedEvent>(OnUndoButtonRwCompletedEvent);
+            EventManager.UnregisterHandler<UndoButtonRwAppearedEvent>(OnUndoButtonRwAppearedEvent);
+            EventManager.UnregisterHandler<UndoButtonClickEvent>(OnUndoButtonClickEvent);
+            EventManager.UnregisterHandler<SoundOnEvent>(OnSoundOnEvent);
+            EventManager.UnregisterHandler<SoundOffEvent>(OnSoundOffEvent);
+            EventManager.UnregisterHandler<SettingsPopupClosedEvent>(OnSettingsPopupClosedEvent);
+            EventManager.UnregisterHandler<SettingsButtonTappedEvent>(OnSettingsButtonTappedEvent);
+            EventManager.UnregisterHandler<RestartButtonTappedEvent>(OnRestartButtonTappedEvent);
+            EventManager.UnregisterHandler<PremiumBasketRwTappedEvent>(OnPremiumBasketRwTappedEvent);
+            EventManager.UnregisterHandler<PremiumBasketRwCompletedEvent>(OnPremiumBasketRwCompletedEvent);
+            EventManager.UnregisterHandler<NextLevelTappedEvent>(OnNextLevelTappedEvent);
+            EventManager.UnregisterHandler<MoneyEvent>(OnMoneyEvent);
+            EventManager.UnregisterHandler<IAPPaymentFailedEvent>(OnIAPPaymentFailedEvent);
+            EventManager.UnregisterHandler<IAPItemTappedEvent>(OnIAPItemTappedEvent);
+            EventManager.UnregisterHandler<IAPItemPurchasedEvent>(OnIAPItemPurchasedEvent);
+            EventManager.UnregisterHandler<GroceryShopRewardedCompletedEvent>(OnGroceryShopRewardedCompletedEvent);
+            EventManager.UnregisterHandler<GroceryShopPopupNextLevelTappedEvent>(
                 OnGroceryShopPopupNextLevelTappedEvent);
-            EventManager.StopListening<GroceryShopOfferedEvent>(OnGroceryShopOfferedEvent);
-            EventManager.StopListening<GroceryShopAllUnlockedEvent>(OnGroceryShopAllUnlockedEvent);
-            EventManager.StopListening<GroceryShopAllOfferedEvent>(OnGroceryShopAllOfferedEvent);
-            EventManager.StopListening<Claim5xRwTappedEvent>(OnClaim5xRwTappedEvent);
-            EventManager.StopListening<Claim5xRwRejectedEvent>(OnClaim5xRwRejectedEvent);
-            EventManager.StopListening<Claim5xRwOfferedEvent>(OnClaim5xRwOfferedEvent);
-            EventManager.StopListening<Claim5xRwCompletedEvent>(OnClaim5xRwCompletedEvent);
-            EventManager.StopListening<BonusLevelStartedEvent>(OnBonusLevelStartedEvent);
-            EventManager.StopListening<BonusLevelRwTappedEvent>(OnBonusLevelRwTappedEvent);
-            EventManager.StopListening<BonusLevelRwRejectedEvent>(OnBonusLevelRwRejectedEvent);
-            EventManager.StopListening<BonusLevelRwOfferedEvent>(OnBonusLevelRwOfferedEvent);
-            EventManager.StopListening<BonusLevelRwCompletedEvent>(OnBonusLevelRwCompletedEvent);
-            EventManager.StopListening<BonusLevelCompletedEvent>(OnBonusLevelCompletedEvent);
-            EventManager.StopListening<ShopUnlockRandomEvent>(OnShopUnlockRandomEvent);
-            EventManager.StopListening<ShopUnlockRandomButtonTappedEvent>(OnShopUnlockRandomButtonTappedEvent);
-            EventManager.StopListening<RewardedShopEvent>(OnRewardedShopEvent);
-            EventManager.StopListening<RewardedShopMoneyEvent>(OnRewardedShopMoneyEvent);
-            EventManager.StopListening<ShopButtonTappedEvent>(OnShopButtonTappedEvent);
-            EventManager.StopListening<RewardedMoreKeysEvent>(OnRewardedMoreKeysButtonEvent);
-            EventManager.StopListening<RewardedBubbleKeyEvent>(OnRewardedBubbleKeyEvent);
+            EventManager.UnregisterHandler<GroceryShopOfferedEvent>(OnGroceryShopOfferedEvent);
+            EventManager.UnregisterHandler<GroceryShopAllUnlockedEvent>(OnGroceryShopAllUnlockedEvent);
+            EventManager.UnregisterHandler<GroceryShopAllOfferedEvent>(OnGroceryShopAllOfferedEvent);
+            EventManager.UnregisterHandler<Claim5xRwTappedEvent>(OnClaim5xRwTappedEvent);
+            EventManager.UnregisterHandler<Claim5xRwRejectedEvent>(OnClaim5xRwRejectedEvent);
+            EventManager.UnregisterHandler<Claim5xRwOfferedEvent>(OnClaim5xRwOfferedEvent);
+            EventManager.UnregisterHandler<Claim5xRwCompletedEvent>(OnClaim5xRwCompletedEvent);
+            EventManager.UnregisterHandler<BonusLevelStartedEvent>(OnBonusLevelStartedEvent);
+            EventManager.UnregisterHandler<BonusLevelRwTappedEvent>(OnBonusLevelRwTappedEvent);
+            EventManager.UnregisterHandler<BonusLevelRwRejectedEvent>(OnBonusLevelRwRejectedEvent);
+            EventManager.UnregisterHandler<BonusLevelRwOfferedEvent>(OnBonusLevelRwOfferedEvent);
+            EventManager.UnregisterHandler<BonusLevelRwCompletedEvent>(OnBonusLevelRwCompletedEvent);
+            EventManager.UnregisterHandler<BonusLevelCompletedEvent>(OnBonusLevelCompletedEvent);
+            EventManager.UnregisterHandler<ShopUnlockRandomEvent>(OnShopUnlockRandomEvent);
+            EventManager.UnregisterHandler<ShopUnlockRandomButtonTappedEvent>(OnShopUnlockRandomButtonTappedEvent);
+            EventManager.UnregisterHandler<RewardedShopEvent>(OnRewardedShopEvent);
+            EventManager.UnregisterHandler<RewardedShopMoneyEvent>(OnRewardedShopMoneyEvent);
+            EventManager.UnregisterHandler<ShopButtonTappedEvent>(OnShopButtonTappedEvent);
+            EventManager.UnregisterHandler<RewardedMoreKeysEvent>(OnRewardedMoreKeysButtonEvent);
+            EventManager.UnregisterHandler<RewardedBubbleKeyEvent>(OnRewardedBubbleKeyEvent);
 
-            EventManager.StopListening<ShowInterstitialAdEvent>(OnShowInterstitial);
-            EventManager.StopListening<ShowInterstitialAdImmediateEvent>(OnShowInterstitialImmediate);
-            EventManager.StopListening<ShowRewardedVideoEvent>(OnShowRewardedVideo);
-            EventManager.StopListening<IsRewardedAdReadyEvent>(OnRewardedVideoReady);
-            EventManager.StopListening<NoAdsBuyEvent>(OnNoAdsBuy);
+            EventManager.UnregisterHandler<ShowInterstitialAdEvent>(OnShowInterstitial);
+            EventManager.UnregisterHandler<ShowInterstitialAdImmediateEvent>(OnShowInterstitialImmediate);
+            EventManager.UnregisterHandler<ShowRewardedVideoEvent>(OnShowRewardedVideo);
+            EventManager.UnregisterHandler<IsRewardedAdReadyEvent>(OnRewardedVideoReady);
+            EventManager.UnregisterHandler<NoAdsBuyEvent>(OnNoAdsBuy);
+            MaxSdk.OnRewardedAdCompleted -= OnRewardedAdCompleted;
         }
 
         private void OnIsIAPEligibality(IsIAPEligibleEvent obj)
         {
         }
 
+#if BONUS_LEVEL_JOINED
         private void OnBonusLevelRewarded(BonusRewardedEvent obj)
         {
         }
+#endif
 
         private void OnRewardedVideoBoxOpenedEvent(RewardedVideoBoxOpenedEvent obj)
         {
         }
 
+#if GROCERY_SHOP_JOINED
         private void OnGroceryShopItemBoughtEvent(GroceryShopItemBoughtEvent obj)
         {
         }
+#endif
 
         private void OnGetFullCurrencyRewardedVideoSuccess(
             GetFullCurrencyRewardedVideoSuccessEvent obj)

@@ -1,0 +1,10 @@
+namespace LanroTra.Systems.AnalyticsSystem
+{
+    /// <summary>
+    /// The analytics stream a named event is reported to.
+    /// </summary>
+    public enum EventType
+    {
+        FE
+    }
+}
