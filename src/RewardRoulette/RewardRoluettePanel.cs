@@ -308,9 +308,8 @@ namespace LanroTra.RewardRoulette
 
         public void ShowCurrency(double multiplier, RectTransform rectTransform)
         {
-            // The preview shows the same truncated amount that was just added, starting from the
-            // given label's position.
-            // The coins fly from the label to the coin panel.
+            // The preview shows the same truncated amount that was just added, flying from the given
+            // label's position to the coin panel.
             new CurrencyParticleFlow().MoveFromTo(currencyData.IconSprite, rectTransform.transform.position,
                 FindObjectOfType<CurrencyPanelHandler>().GetTextTransform(), transform, amount: (int) (multiplier * starSystem.Current));
         }

@@ -37,8 +37,7 @@ namespace LanroTra.Systems.Windows.MainUIWindows
         private StarSystem _starSystem;
         private RemoteConfigurationSystem _remoteConfigurationSystem;
         /// <summary>
-        /// Falls back to a scene search whenever no cached instance is set, so each access may
-        /// search the scene.
+        /// Falls back to the system's instance whenever no cached instance is set.
         /// </summary>
         private StarSystem starSystem =>
             _starSystem ?? StarSystem.Instance;
