@@ -165,8 +165,6 @@ namespace LanroTra.Systems.Stars
 		private void ResetValues()
 		{
 			grids.Clear();
-			currentAllGrids = 0;
-			currentGridPlacedInNet = 0;
 			currentProgressInLevel = 0;
 			StarCountInCurrentLevel = 0;
 			IsRWBasketLevel = false;
