@@ -20,9 +20,9 @@ namespace LanroTra.InGameSounds
         #region Getter Systems
 
         private RemoteConfigurationSystem remoteConfigurationSystem =>
-            this._remoteConfigurationSystem ?? (this._remoteConfigurationSystem = RemoteConfigurationSystem.GetSystem());
+            this._remoteConfigurationSystem ?? (this._remoteConfigurationSystem = RemoteConfigurationSystem.Instance);
 
-        private InputSystem inputSystem => this._inputSystem ?? (this._inputSystem = InputSystem.GetSystem());
+        private InputSystem inputSystem => this._inputSystem ?? (this._inputSystem = InputSystem.Instance);
 
         #endregion
         #region Private Variables
@@ -41,8 +41,7 @@ namespace LanroTra.InGameSounds
         /// Read from remote config on every access, so a changed value applies from the next spawn
         /// onward.
         /// </summary>
-        private bool isNewSoundActive => remoteConfigurationSystem.GetValue(RemoteConfigDicStrings.IS_NEW_SOUND_ACTIVE,
-            RemoteConstants.IS_NEW_SOUND_ACTIVE_DEFAULT_VALUE);
+        private bool isNewSoundActive => remoteConfigurationSystem.GetBool("IsNewSoundActive");
 
         #endregion
 
@@ -54,30 +53,30 @@ namespace LanroTra.InGameSounds
         /// </summary>
         private void OnEnable()
         {
-            inputSystem.OnTouchDown += this.ResetCons;
-            EventSystem.AddListener<DespawnObjectPoolableEvent>(OnDespawn);
-            EventSystem.AddListener<SpawnObjectPoolableEvent>(OnSpawn);
-            EventSystem.AddListener<CloseFridgeDoorEvent>(OnFridgeCloseDoor);
-            EventSystem.AddListener<FridgeControlInputEvent>(OnFridgeControl);
-            EventSystem.AddListener<BoxControlInputEvent>(OnBoxControl);
-            EventSystem.AddListener<BoxControlResetEvent>(OnBoxReset);
+            inputSystem.OnDown += this.ResetCons;
+            EventManager.RegisterHandler<TakeObjectFromBoxEvent>(OnDespawn);
+            EventManager.RegisterHandler<ObjectSpawnEvent>(OnSpawn);
+            EventManager.RegisterHandler<CloseFridgeDoorEvent>(OnFridgeCloseDoor);
+            EventManager.RegisterHandler<FridgeControlInputEvent>(OnFridgeControl);
+            EventManager.RegisterHandler<BoxOpenEvent>(OnBoxControl);
+            EventManager.RegisterHandler<BoxControlResetEvent>(OnBoxReset);
         }
 
         private void OnDisable()
         {
-            inputSystem.OnTouchDown -= this.ResetCons;
-            EventSystem.RemoveListener<DespawnObjectPoolableEvent>(OnDespawn);
-            EventSystem.RemoveListener<SpawnObjectPoolableEvent>(OnSpawn);
-            EventSystem.RemoveListener<CloseFridgeDoorEvent>(OnFridgeCloseDoor);
-            EventSystem.RemoveListener<FridgeControlInputEvent>(OnFridgeControl);
-            EventSystem.RemoveListener<BoxControlInputEvent>(OnBoxControl);
-            EventSystem.RemoveListener<BoxControlResetEvent>(OnBoxReset);
+            inputSystem.OnDown -= this.ResetCons;
+            EventManager.UnregisterHandler<TakeObjectFromBoxEvent>(OnDespawn);
+            EventManager.UnregisterHandler<ObjectSpawnEvent>(OnSpawn);
+            EventManager.UnregisterHandler<CloseFridgeDoorEvent>(OnFridgeCloseDoor);
+            EventManager.UnregisterHandler<FridgeControlInputEvent>(OnFridgeControl);
+            EventManager.UnregisterHandler<BoxOpenEvent>(OnBoxControl);
+            EventManager.UnregisterHandler<BoxControlResetEvent>(OnBoxReset);
         }
 
         #endregion
 
         #region Interface Methods
-        private void OnSpawn(SpawnObjectPoolableEvent spawnObjectPoolableEvent)
+        private void OnSpawn(ObjectSpawnEvent spawnObjectPoolableEvent)
         {
             // With the new sound on, only the first two spawns since the last touch play; with it
             // off, every spawn plays.
@@ -86,7 +85,7 @@ namespace LanroTra.InGameSounds
                 // Pitch rises 0.1 per spawn since the last touch: 1.0, 1.1, 1.2 and so on. With
                 // the new sound off and no cap, many spawns give a high pitch.
                 var sParam = new Sound.SoundParameters() { Volume = 1f, Pitch = 1f + ((float)pitchCons * 0.1f), Priority = 128, Loop = false, SpatialBlend = 0 };
-                soundComponent.PlaySound(MusicDataKeys.NEW_SFX_COIN_COLLECT_POP, sParam);
+                soundComponent.PlaySound(SoundType.ObjectDespawnNew, sParam);
             }
             // Counts every spawn, even muted ones, so the cap and the pitch step follow the real
             // spawn count.
@@ -95,48 +94,34 @@ namespace LanroTra.InGameSounds
             spawnCons++;
         }
 
-        private void OnDespawn(DespawnObjectPoolableEvent despawnObjectPoolableEvent)
+        private void OnDespawn(TakeObjectFromBoxEvent despawnObjectPoolableEvent)
         {
-            // Only despawns of objects with a SandCoin component make a sound; other pooled
-            // objects are silent.
-            if(despawnObjectPoolableEvent.DespawningObject.TryGetComponent(out SandCoin coin))
-            {
-                // Coins whose box is the free box get the air pop at a lower pitch; all others get
-                // the regular collect sound.
-                if(coin.BoxController.BoxData.BoxKey.Equals(BoxKeys.FREE_BOX))
-                {
-                    var sParam = new Sound.SoundParameters() { Volume = 1f, Pitch = 0.9f, Priority = 128, Loop = false, SpatialBlend = 0 };
-                    soundComponent.PlaySound(MusicDataKeys.NEW_SFX_AIR_POP, sParam);
-                }
-                else
-                {
-                    var sParam = new Sound.SoundParameters() { Volume = 1f, Pitch = 1f, Priority = 128, Loop = false, SpatialBlend = 0 };
-                    soundComponent.PlaySound(MusicDataKeys.NEW_SFX_COIN_COLLECT_REGULAR, sParam);
-                }
-            }
+            // A piece taken out of its box gets the regular despawn sound.
+            var sParam = new Sound.SoundParameters() { Volume = 1f, Pitch = 1f, Priority = 128, Loop = false, SpatialBlend = 0 };
+            soundComponent.PlaySound(SoundType.ObjectDespawn, sParam);
         }
 
         private void OnFridgeControl(FridgeControlInputEvent fridgeControlInputEvent)
         {
             var sParam = new Sound.SoundParameters() { Volume = 1f, Pitch = 1.4f, Priority = 128, Loop = false, SpatialBlend = 0 };
-            soundComponent.PlaySound(MusicDataKeys.NEW_SFX_BUTTONCLICK_GENERAL, sParam);
+            soundComponent.PlaySound(SoundType.ButtonClick, sParam);
         }
 
         private void OnFridgeCloseDoor(CloseFridgeDoorEvent closeFridgeDoorEvent)
         {
             var sParam = new Sound.SoundParameters() { Volume = 1f, Pitch = 1f, Priority = 128, Loop = false, SpatialBlend = 0 };
-            soundComponent.PlaySound(MusicDataKeys.NEW_SFX_DOOR_FRIDGE_CLOSE, sParam);
+            soundComponent.PlaySound(SoundType.FridgeClose, sParam);
         }
 
-        private void OnBoxControl(BoxControlInputEvent boxControlInputEvent)
+        private void OnBoxControl(BoxOpenEvent boxControlInputEvent)
         {
             var sParam = new Sound.SoundParameters() { Volume = 1f, Pitch = 1.4f, Priority = 128, Loop = false, SpatialBlend = 0 };
-            soundComponent.PlaySound(MusicDataKeys.NEW_SFX_FREE_COINS_CLAIM_GENERAL, sParam);
+            soundComponent.PlaySound(SoundType.ButtonClick, sParam);
         }
         private void OnBoxReset(BoxControlResetEvent boxControlResetEvent)
         {
             var sParam = new Sound.SoundParameters() { Volume = 1f, Pitch = 1.4f, Priority = 128, Loop = false, SpatialBlend = 0 };
-            soundComponent.PlaySound(MusicDataKeys.NEW_SFX_FREE_COINS_CLAIM_GENERAL, sParam);
+            soundComponent.PlaySound(SoundType.ButtonClick, sParam);
         }
 
         /// <summary>

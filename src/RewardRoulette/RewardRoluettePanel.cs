@@ -6,9 +6,7 @@ using LanroTra.Systems.Publishing.Advertising;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.Systems.Scores;
 using LanroTra.Systems.Stars;
-#if VIBRATION_JOINED
 using LanroTra.Systems.Vibration;
-#endif
 using LanroTra.Systems.Windows;
 using LanroTra.Systems.Windows.MainUIWindows;
 using TMPro;
@@ -49,9 +47,7 @@ namespace LanroTra.RewardRoulette
         private StarSystem _starSystem;
         private RemoteConfigurationSystem _remoteConfigurationSystem;
         private CurrencySystem _currencySystem;
-#if VIBRATION_JOINED // Until the vibration part is built (see Game.csproj), VibrationSystem is left out.
         private VibrationSystem _vibrationSystem;
-#endif
 
         /// <summary>
         /// Seconds (realtime) before the get button starts pulsing, read from remote config with a
@@ -70,10 +66,8 @@ namespace LanroTra.RewardRoulette
         private CurrencySystem currencySystem =>
             _currencySystem ?? (_currencySystem = CurrencySystem.Instance);
 
-#if VIBRATION_JOINED
         private VibrationSystem vibrationSystem =>
             _vibrationSystem ?? (_vibrationSystem = VibrationSystem.Instance);
-#endif
 
         /// <summary>
         /// True only when the remote rewarded-button value is zero; the same value decides in Appear
@@ -184,9 +178,7 @@ namespace LanroTra.RewardRoulette
                     MultipliedRectTransform.gameObject.SetActive(true);
                     LeanTween.scale(multiplierText.transform.gameObject, Vector3.one * 1.2f, 0.125f).setEaseOutBack()
                         .setIgnoreTimeScale(true);
-#if VIBRATION_JOINED
                     vibrationSystem.TriggerHeavy();
-#endif
                 });
                 LeanTween.delayedCall(gameObject,1f, () =>
                 {

@@ -9,5 +9,9 @@ namespace LanroTra.Systems
         public const int LEVEL_SYSTEM = -9000;
         public const int APP_SYSTEM = -5000;
         public const int SYSTEM_GAME_STATE = -1000;
+        /// <summary>
+        /// After the systems of the default order, the remote configuration it reads among them.
+        /// </summary>
+        public const int SOUND_SYSTEM = 100;
     }
 }

@@ -6,6 +6,7 @@ using LanroTra.Fridge.Events;
 using LanroTra.Grid.Events;
 using LanroTra.InputControl.Events;
 using LanroTra.Level.Events;
+using LanroTra.Systems.AudioSystems.SoundSystem;
 using LanroTra.Systems.EventSystem;
 using UnityEngine;
 using BralelixLib.Utilities;
@@ -110,9 +111,7 @@ namespace LanroTra.Fridge.Boxes
                 if(isRewardedVideoBox)
                     chainRenderController.Initialize(isRewardedVideoBox);
 
-#if AUDIO_SYSTEMS_JOINED // Until the audio part is built (see Game.csproj), the box opens silently.
-                SoundManager.Instance.PlaySound2D("box_open");
-#endif
+                SoundSystem.Instance.PlayUI(name: "box_open");
                 
                 // If the package is not active, the rewarded video event is skipped. The sound and
                 // the other steps still run.

@@ -23,6 +23,10 @@ namespace LanroTra.Systems.AudioSystems
         [SerializeField] private float spatialBlend;
         [SerializeField] private float reverbZoneMix;
         [SerializeField] private ThreeDSoundSettings threeDSoundSettings;
+        /// <summary>
+        /// A ready source that components with these settings play on.
+        /// </summary>
+        [SerializeField] private AudioSource audioSource;
 
         public int Priority => priority;
 
@@ -37,5 +41,7 @@ namespace LanroTra.Systems.AudioSystems
         public float ReverbZoneMix => reverbZoneMix;
 
         public ThreeDSoundSettings ThreeDSoundSettings => threeDSoundSettings;
+
+        public AudioSource AudioSource => audioSource;
     }
 }

@@ -14,6 +14,17 @@ namespace LanroTra.Systems.AudioSystems
 
         public AudioSource AudioSource => audioSource;
 
+        public Transform OwnerTransform { get; set; }
+
+        /// <summary>
+        /// Its owner builds the source through CreateSource.
+        /// </summary>
+        public StaticAudioSource(AudioMixerGroup audioMixerGroup, Transform ownerTransform)
+        {
+            this.audioMixerGroup = audioMixerGroup;
+            OwnerTransform = ownerTransform;
+        }
+
         public void CreateSource()
         {
             // The object is created without a parent, so it lives in the active scene.
@@ -44,6 +55,29 @@ namespace LanroTra.Systems.AudioSystems
             }
         }
 
+        public void Pause()
+        {
+            if (audioSource) audioSource.Pause();
+        }
+
+        /// <summary>
+        /// Resumes the paused clip; a source holding another clip plays the given one instead.
+        /// </summary>
+        public void UnPause(IListenableData listenableData)
+        {
+            if (!audioSource) return;
+
+            if (audioSource.clip == listenableData.Clip)
+                audioSource.UnPause();
+            else
+                Play(listenableData, false);
+        }
+
+        public void Stop()
+        {
+            if (audioSource) audioSource.Stop();
+        }
+
         private void SetSourceToListenableData(IListenableData listenableData)
         {
             if (audioSource == null || !audioSource.enabled)
@@ -51,10 +85,10 @@ namespace LanroTra.Systems.AudioSystems
                 return;
             }
 
-            audioSource.clip = listenableData.AudioClip;
+            audioSource.clip = listenableData.Clip;
 
             audioSource.priority = listenableData.AudioableData.Priority;
-            audioSource.loop = listenableData.IsLoop;
+            audioSource.loop = listenableData.Loop;
             // A fixed volume overrides the asset volume when IsFixedVolume is set.
             audioSource.volume = listenableData.IsFixedVolume
                 ? listenableData.FixedVolume

@@ -21,9 +21,7 @@ using LanroTra.Systems.Stars;
 using LanroTra.UI;
 using LanroTra.UI.Events;
 using LanroTra.UI.UIGrid.Events;
-#if AUDIO_SYSTEMS_JOINED // Until the audio part is built (see Game.csproj), SoundSystem is left out.
 using LanroTra.Systems.AudioSystems.SoundSystem;
-#endif
 using RennoNia.Advertisements;
 using UnityEngine;
 
@@ -35,9 +33,7 @@ namespace LanroTra.Systems.Publishing
         private LevelSystem _levelSystem;
         private RemoteConfigurationSystem _remoteConfigurationSystem;
         private StarSystem _starSystem;
-#if AUDIO_SYSTEMS_JOINED
         private SoundSystem _soundSystem;
-#endif
 
         private int currentLevelIndex;
         private int highestLevelNumber;
@@ -135,7 +131,6 @@ namespace LanroTra.Systems.Publishing
             }
         }
 
-#if AUDIO_SYSTEMS_JOINED
         private SoundSystem soundSystem
         {
             get
@@ -147,7 +142,6 @@ namespace LanroTra.Systems.Publishing
                 return _soundSystem;
             }
         }
-#endif
 
 
         #region base initiliaze

@@ -22,7 +22,7 @@ namespace LanroTra.Systems.Vibration
             {
                 if (_vibrationSystem == null)
                 {
-                    _vibrationSystem = SystemLocator.Get<VibrationSystem>();
+                    _vibrationSystem = VibrationSystem.Instance;
                 }
 
                 return _vibrationSystem;
@@ -45,11 +45,11 @@ namespace LanroTra.Systems.Vibration
 
         private void ListenEvents()
         {
-            UnityEventHandler.AddListener<GameWonEvent>(OnGameWon);
-            UnityEventHandler.AddListener<GameFailedEvent>(OnGameFailed);
+            EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<GameFailedEvent>(OnGameFailed);
 
-            UnityEventHandler.AddListener<ObjectPlaceHapticEvent>(OnObjectPlaced);
-            UnityEventHandler.AddListener<ObjectNonPlacableHpaticEvent>(OnCantObjectPlaced);
+            EventManager.RegisterHandler<ObjectSpawnEvent>(OnObjectPlaced);
+            EventManager.RegisterHandler<ResetToInventoryEvent>(OnCantObjectPlaced);
         }
 
         /// <summary>
@@ -58,11 +58,11 @@ namespace LanroTra.Systems.Vibration
         /// </summary>
         private void RemoveEventListeners()
         {
-            UnityEventHandler.RemoveListener<GameWonEvent>(OnGameWon);
-            UnityEventHandler.RemoveListener<GameFailedEvent>(OnGameFailed);
+            EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<GameFailedEvent>(OnGameFailed);
 
-            UnityEventHandler.RemoveListener<ObjectPlaceHapticEvent>(OnObjectPlaced);
-            UnityEventHandler.RemoveListener<ObjectNonPlacableHpaticEvent>(OnCantObjectPlaced);
+            EventManager.UnregisterHandler<ObjectSpawnEvent>(OnObjectPlaced);
+            EventManager.UnregisterHandler<ResetToInventoryEvent>(OnCantObjectPlaced);
         }
 
         private void OnGameWon(GameWonEvent gameWonEvent)
@@ -76,11 +76,11 @@ namespace LanroTra.Systems.Vibration
         /// Subject to VibrationSystem's enabled flag and its 0.2 second gap, so rapid placements
         /// may produce only one pulse.
         /// </summary>
-        private void OnObjectPlaced(ObjectPlaceHapticEvent objectPlaceHapticEvent)
+        private void OnObjectPlaced(ObjectSpawnEvent objectPlaceHapticEvent)
         {
             vibrationSystem.TriggerLight();
         }
-        private void OnCantObjectPlaced(ObjectNonPlacableHpaticEvent objectNonPlacableHpaticEvent)
+        private void OnCantObjectPlaced(ResetToInventoryEvent objectNonPlacableHpaticEvent)
         {
 
         }

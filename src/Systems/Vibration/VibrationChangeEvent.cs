@@ -12,11 +12,11 @@ namespace LanroTra.Systems.Vibration
         public bool VibrationStatus { get; private set; }
 
         /// <summary>
-        /// Reuses an instance from GetEvent, so the caller sets VibrationStatus on every Create.
+        /// Builds a new instance through the CustomEvent factory and sets VibrationStatus on it.
         /// </summary>
         public static VibrationChangeEvent Create(bool vibrationStatus)
         {
-            var _gameEvent = GetEvent<VibrationChangeEvent>();
+            var _gameEvent = Create<VibrationChangeEvent>();
 
             _gameEvent.VibrationStatus = vibrationStatus;
 

@@ -3,6 +3,7 @@ using Lofelt.NiceVibrations;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Save;
 using LanroTra.Systems.Vibration;
 
 namespace LanroTra.Systems.Vibration
@@ -31,7 +32,7 @@ namespace LanroTra.Systems.Vibration
             base.Initialize();
             // With saved data the restored value is kept; otherwise defaults depend on device
             // haptic support.
-            if (HasItData)
+            if (SaveSystem.HasSave())
                 IsVibrationEnabled = isVibrationEnabled;
             else
                 SetDefaults();
@@ -111,8 +112,9 @@ namespace LanroTra.Systems.Vibration
             // Flips the state and announces it, so listeners always see the post-toggle value.
             IsVibrationEnabled = !IsVibrationEnabled;
 
+            SaveSystem.Instance.Save(this);
 
-            UnityEventHandler.Trigger<VibrationChangeEvent>(VibrationChangeEvent.Create(IsVibrationEnabled));
+            EventManager.Send(VibrationChangeEvent.Create(IsVibrationEnabled));
 
             return IsVibrationEnabled;
 

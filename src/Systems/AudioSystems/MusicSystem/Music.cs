@@ -29,6 +29,14 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
 
         public bool Loop => loop;
 
+        public IAudioableData AudioableData => audioableData;
+
+        public bool IsFixedVolume => true;
+
+        public float FixedVolume => volume;
+
+        public bool IsDisabled => !MusicSystem.Instance.IsMusicEnabled;
+
         #endregion
 
         #region Serialized Fields
@@ -42,6 +50,7 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
         /// </summary>
         [SerializeField, Range(-3f, 3f)] private float pitch;
         [SerializeField] private bool loop;
+        [SerializeField] private AudioableData audioableData;
 
         #endregion
     }

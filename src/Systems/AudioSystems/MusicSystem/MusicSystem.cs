@@ -2,6 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
+using LanroTra.Systems.AudioSystems.MusicSystem.Events;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Publishing.RemoteConfig;
+using LanroTra.Systems.Save;
 
 namespace LanroTra.Systems.AudioSystems.MusicSystem
 {
@@ -23,7 +27,7 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
         [SerializeField] private List<Music> musicList;
         
         private StaticAudioSource<Music> staticAudioSource;
-        [SavedAs] private bool isMusicEnabled;
+        [SavedAs] private bool isMusicEnabled = true;
 
         #endregion
 
@@ -35,12 +39,13 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
 
             // A saved session restores the source, its settings and the enabled flag instead of
             // the fresh source created above.
-            var lastSession = lanroTraManager.LocalSaveSystem.LoadSaveData<MusicSystem>();
+            // The save's values were loaded over this system as it registered.
+            var lastSession = this;
 
             bool isBackgroundMusicPlaying = default;
                 
             //if lastSession is not null, get data from last session.
-            if (lastSession != null && lastSession.staticAudioSource.IsNotNull())
+            if (lastSession != null && lastSession.staticAudioSource != null)
             {
                 staticAudioSource = lastSession.staticAudioSource;
                 // The transform is reassigned because the loaded source belongs to a previous
@@ -58,13 +63,12 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
 
             if (!isBackgroundMusicPlaying)
             {
-                var gameData = lanroTraManager.GetSystem<GameDataPoolSystem>().GetGameData<GameData>();
                 // Only starts menu music when game data asks for it; PlayAsync is still gated by
                 // the enabled flag inside Play.
-                if (gameData.mainMenuMusicBool.Value) PlayAsync();
+                if (RemoteConfigurationSystem.Instance.GetBool("main_menu_music")) PlayAsync();
             }
                 
-            SetToDefaults();
+            SetDefaults();
         }
 
         /// <summary>
@@ -106,6 +110,14 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
         #endregion
 
         #region Private Methods
+
+        /// <summary>
+        /// Starts the background music: a clip of the game's music type.
+        /// </summary>
+        private void PlayAsync()
+        {
+            Play(musicType: MusicType.Music1);
+        }
 
         /// <summary>
         /// A type with no matching clips gives an empty list, so indexing it throws; an unknown
@@ -151,9 +163,9 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
             }
             
             // SAVE
-            SaveMusicSystem();
+            SaveSystem.Instance.Save(this);
             
-            lanroTraManager.SubSystems.InvokeCustomEvent<MusicStatusChangedEvent>(new MusicStatusChangedEvent(IsMusicEnabled));
+            EventManager.Send(MusicStatusChangedEvent.Create(IsMusicEnabled));
 
             return IsMusicEnabled;
         }

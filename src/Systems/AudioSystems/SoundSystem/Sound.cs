@@ -23,6 +23,19 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
 
         public float Pitch => pitch;
 
+        /// <summary>
+        /// Effects are played once, not looped.
+        /// </summary>
+        public bool Loop => false;
+
+        public IAudioableData AudioableData => audioableData;
+
+        public bool IsFixedVolume => true;
+
+        public float FixedVolume => volume;
+
+        public bool IsDisabled => !SoundSystem.Instance.IsSoundEnabled;
+
         #endregion
 
         #region Serialized Fields
@@ -35,7 +48,20 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
         /// Unity AudioSource pitch range; negative values play the clip backwards.
         /// </summary>
         [SerializeField, Range(-3f, 3f)] private float pitch;
+        [SerializeField] private AudioableData audioableData;
 
         #endregion
+
+        /// <summary>
+        /// The source settings one play of a sound asks for.
+        /// </summary>
+        public class SoundParameters
+        {
+            public float Volume;
+            public float Pitch;
+            public int Priority;
+            public bool Loop;
+            public float SpatialBlend;
+        }
     }
 }

@@ -2,14 +2,15 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
-using LanroTra.Systems.Audio;
 using LanroTra.Systems.AudioSystems.SoundSystem.Events;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Publishing.RemoteConfig;
+using LanroTra.Systems.Save;
 
 namespace LanroTra.Systems.AudioSystems.SoundSystem
 {
     [DisallowMultipleComponent]
-    [DefaultExecutionOrder(ScriptExecutionOrder.ExecutionOrder.SoundSystem)]
+    [DefaultExecutionOrder(ExecutionOrders.SOUND_SYSTEM)]
     public partial class SoundSystem : BaseSystem<SoundSystem>, IListenable, IAudioSystem
     {
         #region Properties
@@ -20,6 +21,14 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
         public bool IsSoundEnabled { get => isSoundEnabled; private set => isSoundEnabled = value; }
 
         private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem;
+
+        /// <summary>
+        /// The sounds the SoundComponents registered: each type's position in SoundsList, and the
+        /// position the next one gets.
+        /// </summary>
+        public Dictionary<SoundType, int> SoundEnumIndexDictionary { get; } = new Dictionary<SoundType, int>();
+        public int SoundListIndex { get; set; }
+        public List<Sound> SoundsList { get; } = new List<Sound>();
         
         #endregion
 
@@ -43,11 +52,11 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
             uiStaticAudioSource = new StaticAudioSource<Sound>(soundMixerGroup, transform);
 
             // Restores the UI source, enabled flag and remote-applied flag from the last session
-            // when saved data exists.
-            SoundSystem lastSession = lanroTraManager.LocalSaveSystem.LoadSaveData<SoundSystem>();
+            // when saved data exists: the save's values were loaded over this system as it registered.
+            SoundSystem lastSession = this;
 
             //if lastSession is not null, get data from last session.
-            if (lastSession != null && lastSession.uiStaticAudioSource.IsNotNull())
+            if (lastSession != null && lastSession.uiStaticAudioSource != null)
             {
                 uiStaticAudioSource = lastSession.uiStaticAudioSource;
                 uiStaticAudioSource.OwnerTransform = transform;
@@ -56,22 +65,20 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
                 isRemoteSoundSet = lastSession.isRemoteSoundSet;
             }
             
-            _remoteConfigurationSystem = lanroTraManager.GetSystem<RemoteConfigurationSystem>();
-
-            var gameData = lanroTraManager.GetSystem<GameDataPoolSystem>().GetGameData<GameData>();
+            _remoteConfigurationSystem = RemoteConfigurationSystem.Instance;
 
             // Remote config decides the sound setting only once; afterwards the player's saved
             // choice wins.
             if (!isRemoteSoundSet)
             {
-                bool isSoundOn = remoteConfigurationSystem.GetBool(gameData.remoteConfigDataKeysSo.sfxSoundStatus.dataKey);
+                bool isSoundOn = remoteConfigurationSystem.GetBool("sfx_sound_status");
                 // SetRemoteSound marks the remote value applied and toggles only if it differs,
                 // which also saves the flag.
                 SetRemoteSound(isSoundOn);
             }
             else
             {
-                SetToDefaults();
+                SetDefaults();
             }
         }
         
@@ -121,9 +128,9 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
             IsSoundEnabled = !IsSoundEnabled;
             
             // SAVE
-            SaveSoundSystem();
+            SaveSystem.Instance.Save(this);
             
-            lanroTraManager.SubSystems.InvokeCustomEvent<SoundStatusChangedEvent>(SoundStatusChangedEvent.Create(IsSoundEnabled));
+            EventManager.Send(SoundStatusChangedEvent.Create(IsSoundEnabled));
 
             return IsSoundEnabled;
         }

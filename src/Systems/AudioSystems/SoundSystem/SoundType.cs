@@ -14,5 +14,6 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem {
         BoxClosed,
         ObjectDespawn,
         ObjectDespawnNew,
+        DenemeSound,
     }
 }

@@ -12,31 +12,31 @@ namespace LanroTra.Systems.Vibration.Example
         {
             // Looks up the system on every call and goes through the same enabled check and 0.2
             // second gap as gameplay haptics.
-            SystemLocator.Get<VibrationSystem>().TriggerFailure();
+            VibrationSystem.Instance.TriggerFailure();
         }
         public void _Heavy()
         {
-            SystemLocator.Get<VibrationSystem>().TriggerHeavy();
+            VibrationSystem.Instance.TriggerHeavy();
         }
         public void _Light()
         {
-            SystemLocator.Get<VibrationSystem>().TriggerLight();
+            VibrationSystem.Instance.TriggerLight();
         }
         public void _Selection()
         {
-            SystemLocator.Get<VibrationSystem>().TriggerSelection();
+            VibrationSystem.Instance.TriggerSelection();
         }
         public void _Medium()
         {
-            SystemLocator.Get<VibrationSystem>().TriggerMedium();
+            VibrationSystem.Instance.TriggerMedium();
         }
         public void _Success()
         {
-            SystemLocator.Get<VibrationSystem>().TriggerSuccess();
+            VibrationSystem.Instance.TriggerSuccess();
         }
         public void _Warning()
         {
-            SystemLocator.Get<VibrationSystem>().TriggerWarning();
+            VibrationSystem.Instance.TriggerWarning();
         }
     }
 }

@@ -88,9 +88,7 @@ namespace LanroTra.Systems.Windows.MainUIWindows
             DOVirtual.Int(0, realStarCount, 2f, x =>
             {
                 starSystem.starText.text = x.ToString();
-#if AUDIO_SYSTEMS_JOINED // Until the audio part is built (see Game.csproj), SoundSystem is left out.
                 AudioSystems.SoundSystem.SoundSystem.Instance.PlayUI(name: "SFX_Coins");
-#endif
             });
 
             percentageText.text = "0%";
@@ -135,9 +133,7 @@ namespace LanroTra.Systems.Windows.MainUIWindows
                 // Picks are 1-based, so subtract one to index the star array.
                 stars[collectedStarCount - 1].SetActive(true);
 
-#if AUDIO_SYSTEMS_JOINED // Until the audio part is built (see Game.csproj), SoundSystem is left out.
                 AudioSystems.SoundSystem.SoundSystem.Instance.PlayUI(name: "SFX_LevelRestore");
-#endif
                 yield return new WaitForSeconds(0.2f);
             }
 

@@ -35,9 +35,7 @@ namespace LanroTra.Systems.Windows.MainUIWindows
                 string username = PlayerPrefs.GetString("Username");
                 // The welcome is shown as a toast message, when the scene has a toast window.
                 WindowSystem.Instance.Get<ToastMessageWindow>()?.ShowPanel(username + " (you)\nWelcome to " + Application.productName + "!");
-#if AUDIO_SYSTEMS_JOINED // Until the audio part is built (see Game.csproj), SoundSystem is left out.
                 AudioSystems.SoundSystem.SoundSystem.Instance.PlayUI(name: "SFX_Success");
-#endif
 
                 // Gives the welcome popup time before the spin state is shown.
                 yield return new WaitForSeconds(1.5f);

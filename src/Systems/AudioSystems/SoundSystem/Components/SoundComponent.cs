@@ -80,6 +80,23 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem.Components
             sAudioSource.Play();
         }
 
+        /// <summary>
+        /// Plays the registered sound for the type with the settings given for this play; nothing
+        /// while sound is off.
+        /// </summary>
+        public void PlaySound(SoundType soundType, Sound.SoundParameters soundParameters)
+        {
+            if (!audioSource || !SoundSystem.Instance.IsSoundEnabled) return;
+
+            audioSource.clip = SoundSystem.Instance.SoundsList[SoundSystem.Instance.SoundEnumIndexDictionary[soundType]].Clip;
+            audioSource.volume = soundParameters.Volume;
+            audioSource.pitch = soundParameters.Pitch;
+            audioSource.priority = soundParameters.Priority;
+            audioSource.loop = soundParameters.Loop;
+            audioSource.spatialBlend = soundParameters.SpatialBlend;
+            audioSource.Play();
+        }
+
         #endregion
     }
 }
