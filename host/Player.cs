@@ -200,6 +200,8 @@ namespace Host
                 sb.AppendLine($"bar {i.name}: {i.fillAmount:0.##}");
             foreach (Slider s in Object.FindObjectsOfType<Slider>())
                 sb.AppendLine($"bar {s.name}: {s.value:0.##}");
+            foreach (Toggle t in Object.FindObjectsOfType<Toggle>())
+                sb.AppendLine("toggle " + t.name + (t.isOn ? " on" : " off"));
             foreach (Button b in Object.FindObjectsOfType<Button>())
                 sb.AppendLine("button " + b.name + (b.IsInteractable() ? "" : " (disabled)"));
             return sb.ToString().TrimEnd();

@@ -1,19 +1,25 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
+#if FINGER_CURSOR_JOINED
+using LanroTra.UI.Cursors.Finger;
+#endif
 
 public class ToggleButton : MonoBehaviour, IBeginDragHandler, IEventSystemHandler, IDragHandler
 {
 	public void Start()
 	{
-		ReliableOnClick.AddTouchListenerTo(this.toggle.ClickListener, delegate()
+		this.toggle.onValueChanged.AddListener(delegate
 		{
-			CursorManager.SetCursor(CURSOR_TYPE.FINGER);
-		}, false);
+#if FINGER_CURSOR_JOINED // Until the finger cursor is built (see Game.csproj), it is left out.
+			FindObjectOfType<FingerCursorController>().SetActive(true);
+#endif
+		});
 	}
 
 	public void OnBeginDrag(PointerEventData eventData)
 	{
-		this.toggle.Toggle();
+		this.toggle.isOn = !this.toggle.isOn;
 	}
 
 	/// <summary>
@@ -21,8 +27,8 @@ public class ToggleButton : MonoBehaviour, IBeginDragHandler, IEventSystemHandle
 	/// </summary>
 	public void OnDrag(PointerEventData eventData)
 	{
-		this.toggle.Toggle();
+		this.toggle.isOn = !this.toggle.isOn;
 	}
 
-	private ToggleController toggle;
+	private Toggle toggle;
 }

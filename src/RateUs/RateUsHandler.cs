@@ -15,23 +15,22 @@ namespace LanroTra.RateUs
         private RemoteConfigurationSystem _remoteConfigurationSystem;
         private LevelSystem _levelSystem;
 
-        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ?? (_remoteConfigurationSystem = Game.Core.GetSystem<RemoteConfigurationSystem>());
+        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ?? (_remoteConfigurationSystem = RemoteConfigurationSystem.Instance);
 
-        private LevelSystem levelSystem => _levelSystem ?? (_levelSystem = Game.Core.GetSystem<LevelSystem>());
+        private LevelSystem levelSystem => _levelSystem ?? (_levelSystem = LevelSystem.Instance);
 
         /// <summary>
-        /// Both the level system's ScreenCompleted event and an explicit RequestRateUs event lead
-        /// to the same review request.
+        /// The level system's milestone requests and any explicit request come as RequestRateUs
+        /// events, and each leads to the same review request.
         /// </summary>
         private void OnEnable()
         {
-            Game.EventBus().Subscribe(new SubscriptionToken(new EventFilter(Reasons.ScreenCompleted, null, levelSystem), OnRequestRateUs));
-            Game.EventBus().Subscribe(new SubscriptionToken(new EventFilter(Reasons.RequestRateUs, null, null), OnRequestRateUs));
+            EventManager.RegisterHandler<RequestRateUsEvent>(OnRequestRateUs);
         }
 
         private void OnDisable()
         {
-            Game.EventBus().Unsubscribe(this);
+            EventManager.UnregisterHandler<RequestRateUsEvent>(OnRequestRateUs);
         }
 
         private void OnRequestRateUs(RequestRateUsEvent obj)

@@ -1,3 +1,5 @@
+using LanroTra.Systems.ConnectionSystem;
+using LanroTra.Systems.IAP;
 using LanroTra.Systems.PopUp;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,17 +16,23 @@ namespace LanroTra.Settings
 		/// </summary>
 		protected override void Initialize()
 		{
-			
+			base.Initialize();
+			tryAginButton.onClick.AddListener(TryAgain);
+			buyNoAdsButton.onClick.AddListener(BuyNoAds);
 		}
 
+		/// <summary>
+		/// Closes once the connection is back; offline it stays.
+		/// </summary>
 		public void TryAgain()
 		{
-			
+			if (ConnectionSystem.InternetReachable)
+				Disappear();
 		}
 
 		public void BuyNoAds()
 		{
-
+			IAPSystem.Instance.TryBuyNoAds();
 		}
 	}
 }

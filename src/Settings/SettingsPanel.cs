@@ -1,3 +1,4 @@
+using LanroTra.Systems.PopUp;
 using UnityEngine;
 
 namespace LanroTra.Settings
@@ -9,7 +10,7 @@ namespace LanroTra.Settings
 		/// </summary>
 		public void _OpenSettingsPopUp()
 		{
-			
+			PopUpSystem.Instance.ForceGet<SettingsPopUp>().Appear();
 		}
 	}
 }

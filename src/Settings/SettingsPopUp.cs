@@ -1,5 +1,9 @@
+using LanroTra.Systems.AudioSystems.MusicSystem;
+using LanroTra.Systems.AudioSystems.SoundSystem;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.IAP;
 using LanroTra.Systems.PopUp;
+using LanroTra.Systems.Vibration;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,6 +19,7 @@ namespace LanroTra.Settings
 		[SerializeField] private Button privacyPolicyButton;
 		[SerializeField] private Button restorePuchaseButton;
 		[SerializeField] private Button noAdsButton;
+		[SerializeField] private string privacyPolicyUrl;
 
 		/// <summary>
 		/// Each control is set up separately, so one toggle or button can change without touching
@@ -22,6 +27,7 @@ namespace LanroTra.Settings
 		/// </summary>
 		protected override void Initialize()
 		{
+			base.Initialize();
 			InitializeVibration();
 			InitializeSound();
 			InitializeMusic();
@@ -41,67 +47,78 @@ namespace LanroTra.Settings
 
 		protected override void OnPreDisappear()
 		{
-
+			EventManager.UnregisterHandler<NoAdsBuyEvent>(OnNoAdsBuyEvent);
 		}
 
 		public override void OnBackgroundTap()
 		{
-			
+			Disappear();
 		}
 
+		/// <summary>
+		/// Each toggle starts from its system's saved state; a switch changes the system.
+		/// </summary>
 		void InitializeVibration()
 		{
-			
+			vibrationToggle.isOn = VibrationSystem.Instance.IsVibrationEnabled;
+			vibrationToggle.onValueChanged.AddListener(isOn => ChangeVibrationStatus());
 		}
 
 		private void ChangeVibrationStatus()
 		{
-			
+			VibrationSystem.Instance.ChangeVibrationStatus();
 		}
 
 		void InitializeSound()
 		{
-			
+			soundToggle.isOn = SoundSystem.Instance.IsSoundEnabled;
+			soundToggle.onValueChanged.AddListener(isOn => ChangeSoundStatus());
 		}
 
 		private void ChangeSoundStatus()
 		{
-			
+			SoundSystem.Instance.ChangeSoundStatus();
 		}
 
 		void InitializeMusic()
 		{
-			
+			musicToggle.isOn = MusicSystem.Instance.IsMusicEnabled;
+			musicToggle.onValueChanged.AddListener(isOn => ChangeMusicStatus());
 		}
 
 		private void ChangeMusicStatus()
 		{
-			
+			MusicSystem.Instance.ChangeMusicStatus();
 		}
 
 		void InitializePrivacyPolicy()
 		{
-			
+			privacyPolicyButton.onClick.AddListener(OpenPrivacyPolicy);
 		}
 
 		private void OpenPrivacyPolicy()
 		{
-			
+			Application.OpenURL(privacyPolicyUrl);
 		}
 
 		void InitializeRestorePurchase()
 		{
-			
+			restorePuchaseButton.onClick.AddListener(RestorePurchase);
 		}
 
 		private void RestorePurchase()
 		{
-			
+			IAPSystem.Instance.RestorePurchases();
 		}
 
+		/// <summary>
+		/// The button shows while no-ads is not owned, and hides once it is bought.
+		/// </summary>
 		void InitializeNoAds()
 		{
-			
+			noAdsButton.gameObject.SetActive(!IAPSystem.IsNoAds);
+			noAdsButton.onClick.AddListener(BuyNoAdsButton);
+			EventManager.RegisterHandler<NoAdsBuyEvent>(OnNoAdsBuyEvent);
 		}
 
 		/// <summary>
@@ -110,12 +127,12 @@ namespace LanroTra.Settings
 		/// </summary>
 		private void OnNoAdsBuyEvent(NoAdsBuyEvent obj)
 		{
-
+			noAdsButton.gameObject.SetActive(false);
 		}
 
 		private void BuyNoAdsButton()
 		{
-
+			IAPSystem.Instance.TryBuyNoAds();
 		}
 	}
 }

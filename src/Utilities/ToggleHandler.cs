@@ -1,3 +1,4 @@
+using LanroTra.Systems.AudioSystems.MusicSystem;
 using LanroTra.Utilities.Extensions;
 using UnityEngine;
 using UnityEngine.Events;
@@ -19,7 +20,7 @@ namespace LanroTra.Utilities
         private void Awake()
         {
             // Starts from the saved music setting, whatever this toggle controls.
-            connectedToggle.isOn = SaveSystem.MusicToggle;
+            connectedToggle.isOn = MusicSystem.Instance.IsMusicEnabled;
             if (connectedToggle)
             {
                 connectedToggle.onValueChanged.AddListener(OnValueChanged);

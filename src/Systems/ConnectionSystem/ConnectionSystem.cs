@@ -1,4 +1,5 @@
 using UnityEngine;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.IAP;
 
 namespace LanroTra.Systems.ConnectionSystem
@@ -7,14 +8,17 @@ namespace LanroTra.Systems.ConnectionSystem
     {
         private Coroutine coroutine;
 
-        public static bool InternetReachable => false;
+        public static bool InternetReachable => Application.internetReachability != NetworkReachability.NotReachable;
 
         public override void Initialize()
         {
+            EventManager.RegisterHandler<NoAdsBuyEvent>(OnNoAdsBuyEvent);
+            coroutine = StartCoroutine(CR_CheckConnection(CHECK_INTERVAL));
         }
 
         public override void DeInitialize()
         {
+            EventManager.UnregisterHandler<NoAdsBuyEvent>(OnNoAdsBuyEvent);
         }
 
 

@@ -1,5 +1,8 @@
 using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Windows;
+using LanroTra.Systems.Windows.MainUIWindows;
 using Sirenix.OdinInspector;
+using UnityEngine;
 using UnityEngine.Purchasing;
 
 namespace LanroTra.Systems.IAP
@@ -11,7 +14,12 @@ namespace LanroTra.Systems.IAP
 
         public static string noAdsProductID;
 
-        public static bool IsNoAds => CustomPlayerPrefs.GetInt("NoAds") == 1;
+        /// <summary>
+        /// The store's id of the no-ads product on Android.
+        /// </summary>
+        [SerializeField] private string noAdsAndroidIAPID;
+
+        public static bool IsNoAds => PlayerPrefs.GetInt("NoAds") == 1;
 
         public override void Initialize()
         {
@@ -20,7 +28,7 @@ namespace LanroTra.Systems.IAP
 
         public void InitializePurchasing()
         {
-            noAdsProductID = globalData.BundlesData.NoAds.androidIAPID;
+            noAdsProductID = noAdsAndroidIAPID;
             
             if (IsInitialized())
                 return;
@@ -38,11 +46,11 @@ namespace LanroTra.Systems.IAP
 
         public void TryBuyNoAds()
         {
-            var requiredAdText = LanguageManager.Instance.GetTextValue(GameKeys.REQUIRED_AD_TEXT);
+            var requiredAdText = "Ads are already removed.";
             var eligibleEvent =
-                IsIAPEligibleEvent.Create(BuyNoAds, () => { AdManager.ShowNotEligibleWarning(requiredAdText); });
+                IsIAPEligibleEvent.Create(BuyNoAds, () => { WindowSystem.Instance.Get<ToastMessageWindow>()?.ShowPanel(requiredAdText); });
 
-            EventSystem.EventSystem.FireEvent(eligibleEvent);
+            EventManager.Send(eligibleEvent);
         }
 
         private void BuyNoAds()
@@ -132,7 +140,7 @@ namespace LanroTra.Systems.IAP
 
             if (purchasedProduct.definition.id == noAdsProductID)
             {
-                EventSystem.EventSystem.FireEvent(NoAdsBuyEvent.Create());
+                EventManager.Send(NoAdsBuyEvent.Create());
             }
 
 

@@ -1,3 +1,4 @@
+using LanroTra.Systems.Save;
 using UnityEngine;
 
 namespace LanroTra.Systems.Premium
@@ -20,7 +21,8 @@ namespace LanroTra.Systems.Premium
 
         public void BuyHasNoAd()
         {
-            
+            hasNoAd = true;
+            SaveSystem.Instance.Save(this);
         }
     }
 }

@@ -15,6 +15,7 @@ using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.IAP;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Events;
+using LanroTra.Systems.Premium;
 using LanroTra.Systems.Publishing.Advertising;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.Systems.Stars;
@@ -233,6 +234,8 @@ namespace LanroTra.Systems.Publishing
             EventManager.RegisterHandler<ShowRewardedVideoEvent>(OnShowRewardedVideo);
             EventManager.RegisterHandler<IsRewardedAdReadyEvent>(OnRewardedVideoReady);
             MaxSdk.OnRewardedAdCompleted += OnRewardedAdCompleted;
+            MaxSdk.OnSdkInitializedEvent += OnAdsInitialized;
+            MaxSdk.InitializeSdk();
         }
 
         private void SetRemoteConfigs()
@@ -441,6 +444,8 @@ namespace LanroTra.Systems.Publishing
         
         private void OnNoAdsBuy(NoAdsBuyEvent obj)
         {
+            PlayerPrefs.SetInt("NoAds", 1);
+            PremiumSystem.Instance.BuyHasNoAd();
         }
 
         private void OnInterstitialFailed(string arg1, string arg2)
@@ -676,10 +681,19 @@ namespace LanroTra.Systems.Publishing
             EventManager.UnregisterHandler<IsRewardedAdReadyEvent>(OnRewardedVideoReady);
             EventManager.UnregisterHandler<NoAdsBuyEvent>(OnNoAdsBuy);
             MaxSdk.OnRewardedAdCompleted -= OnRewardedAdCompleted;
+            MaxSdk.OnSdkInitializedEvent -= OnAdsInitialized;
         }
 
+        /// <summary>
+        /// No-ads is bought once: while it is not owned the purchase goes ahead, after that the
+        /// warning is shown.
+        /// </summary>
         private void OnIsIAPEligibality(IsIAPEligibleEvent obj)
         {
+            if (IAPSystem.IsNoAds)
+                obj.OnNonEligibleCallback?.Invoke();
+            else
+                obj.OnEligibleCallback?.Invoke();
         }
 
 #if BONUS_LEVEL_JOINED

@@ -1,0 +1,157 @@
+using System.Linq;
+using LanroTra.RateUs.Events;
+using LanroTra.Systems.AudioSystems.MusicSystem;
+using LanroTra.Systems.AudioSystems.SoundSystem;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates;
+using LanroTra.Systems.IAP;
+using LanroTra.Systems.Premium;
+using LanroTra.Systems.Vibration;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SettingsTests
+    {
+        private static GameRun Boot(string dataDir = null)
+        {
+            var run = new GameRun(dataDir);
+            run.Wait(3);
+            return run;
+        }
+
+        private static void Tap(GameRun run, string name)
+        {
+            Host.Player.Tap(name);
+            run.Wait(0.5f);
+        }
+
+        [Fact]
+        public void SettingsPopUp_ShowsTheSavedStates_EachToggleSwitchesItsSystem_AndARestartKeepsThem()
+        {
+            string dataDir;
+            using (var run = Boot())
+            {
+                dataDir = run.DataDir;
+                Tap(run, "SettingsButton");
+                string screen = run.Show();
+                Assert.Contains("window SettingsPopUp(Clone)", screen);
+                Assert.Contains("toggle VibrationToggle on", screen);
+                Assert.Contains("toggle SoundToggle on", screen);
+                Assert.Contains("toggle MusicToggle on", screen);
+
+                Tap(run, "SoundToggle");
+                Tap(run, "VibrationToggle");
+                Tap(run, "MusicToggle");
+                Assert.False(SoundSystem.Instance.IsSoundEnabled);
+                Assert.False(VibrationSystem.Instance.IsVibrationEnabled);
+                Assert.False(MusicSystem.Instance.IsMusicEnabled);
+                run.Log.Clear();
+                Tap(run, "OpenButton");
+                Assert.DoesNotContain(run.Log, l => l.StartsWith("sound "));
+            }
+
+            using (var run = Boot(dataDir))
+            {
+                Assert.DoesNotContain("sound Music1", run.Log);
+                Tap(run, "SettingsButton");
+                string screen = run.Show();
+                Assert.Contains("toggle VibrationToggle off", screen);
+                Assert.Contains("toggle SoundToggle off", screen);
+                Assert.Contains("toggle MusicToggle off", screen);
+                Tap(run, "SettingsBackground");
+                Assert.DoesNotContain("SettingsPopUp", run.Show());
+            }
+        }
+
+        [Fact]
+        public void PrivacyPolicy_OpensItsUrl_AndRestore_FindsNothingToRestore()
+        {
+            using var run = Boot();
+            Tap(run, "SettingsButton");
+            Tap(run, "PrivacyPolicyButton");
+            Assert.Contains("OpenURL https://example.com/privacy", run.Log);
+            Tap(run, "RestorePurchaseButton");
+            Assert.Contains(run.Log, l => l.Contains("no purchases available to restore"));
+            Assert.False(IAPSystem.IsNoAds);
+        }
+
+        [Fact]
+        public void NoAds_UnpaidKeepsTheButton_PaidHidesItAndIsKeptAfterARestart()
+        {
+            string dataDir;
+            using (var run = Boot())
+            {
+                dataDir = run.DataDir;
+                Tap(run, "SettingsButton");
+                Tap(run, "NoAdsButton");
+                Assert.Contains("Store: purchase of com.game.fridge.noads not paid", run.Log);
+                Assert.Contains("button NoAdsButton", run.Show());
+                Assert.False(IAPSystem.IsNoAds);
+                Assert.False(PremiumSystem.Instance.HasNoAd);
+
+                Store.AnswersPaid = true;
+                try
+                {
+                    Tap(run, "NoAdsButton");
+                }
+                finally
+                {
+                    Store.AnswersPaid = false;
+                }
+                Assert.DoesNotContain("button NoAdsButton", run.Show());
+                Assert.True(IAPSystem.IsNoAds);
+                Assert.True(PremiumSystem.Instance.HasNoAd);
+            }
+
+            using (var run = Boot(dataDir))
+            {
+                Assert.True(IAPSystem.IsNoAds);
+                Assert.True(PremiumSystem.Instance.HasNoAd);
+                Tap(run, "SettingsButton");
+                Assert.DoesNotContain("button NoAdsButton", run.Show());
+            }
+        }
+
+        [Fact]
+        public void Offline_ShowsTheNoInternetPopUp_AndTryAgainClosesItOnlyOnceOnline()
+        {
+            Application.internetReachability = NetworkReachability.NotReachable;
+            try
+            {
+                using var run = Boot();
+                Assert.Contains("window NoInternetPopup(Clone)", run.Show());
+                Tap(run, "TryAgainButton");
+                Assert.Contains("window NoInternetPopup(Clone)", run.Show());
+
+                Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+                Tap(run, "TryAgainButton");
+                run.Wait(3);
+                Assert.DoesNotContain("NoInternetPopup", run.Show());
+            }
+            finally
+            {
+                Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            }
+        }
+
+        [Fact]
+        public void ReachingLevel3_ShowsTheReviewFlowOnce_AndNeverAfterItWasSeen()
+        {
+            using var run = Boot();
+            GameStateSystem.Instance.WinGame();
+            run.Wait(6);
+            Tap(run, "NextButton");
+            Assert.DoesNotContain("Review flow shown", run.Log);
+            GameStateSystem.Instance.WinGame();
+            run.Wait(6);
+            Assert.Single(run.Log, l => l == "Review flow shown");
+
+            EventManager.Send(RequestRateUsEvent.Create());
+            run.Wait(1);
+            Assert.Single(run.Log, l => l == "Review flow shown");
+        }
+    }
+}
