@@ -3,16 +3,19 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using AFF;
 using LanroTra.Baskets;
 using LanroTra.Baskets.Pool;
 using LanroTra.Fridge.Boxes;
+using LanroTra.Fridge.Magnet;
 using LanroTra.Level;
 using LanroTra.ObjectToFill.ObjectDatas;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Windows;
+using LanroTra.UI.Shop;
 using TMPro;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -190,6 +193,22 @@ namespace Host
                 sb.AppendLine($"fill {grid.name}: {grid.FilledGridCount} of {grid.GridCount}");
                 foreach (var placed in grid.GetComponentsInChildren<LanroTra.ObjectToFill.Place.ObjectGridDataContainer>())
                     sb.AppendLine($"placed {placed.name.Replace("Item(Clone)", "")} at cell {placed.firstCellIndex.x} {placed.firstCellIndex.y}");
+            }
+            GameObject fridge = GameObject.Find("Fridge");
+            if (fridge != null)
+                sb.AppendLine("skin fridge " + fridge.GetComponent<MeshRenderer>().materials[0]?.name + ", magnets "
+                              + string.Join(" ", fridge.GetComponentsInChildren<MagnetDataContainer>().Select(m => m.ID)));
+            foreach (BoxMeshController box in Object.FindObjectsOfType<BoxMeshController>())
+                sb.AppendLine($"skin {box.name} {box.GetComponent<MeshFilter>().mesh?.name}");
+            foreach (BasketMeshController basket in Object.FindObjectsOfType<BasketMeshController>().Take(1))
+                sb.AppendLine($"skin baskets {basket.GetComponent<MeshFilter>().mesh?.name}");
+            SkinShopWindow shop = Object.FindObjectOfType<SkinShopWindow>();
+            if (shop != null && shop.IsVisible)
+            {
+                const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                sb.AppendLine($"shop {typeof(SkinShopWindow).GetField("CurrentCategory", flags).GetValue(shop)} {typeof(SkinShopWindow).GetField("CurrentShopTab", flags).GetValue(shop)}");
+                foreach (ShopItem item in Object.FindObjectsOfType<ShopItem>())
+                    sb.AppendLine($"item {item.ItemID}: " + (item.IsOwned ? "owned" : $"locked, {item.Price} coins") + (item.IsSelected ? ", selected" : ""));
             }
             foreach (BaseWindow w in Object.FindObjectsOfType<BaseWindow>())
                 if (w.IsVisible || w.CanvasGroup == null || w.CanvasGroup.alpha > 0)

@@ -1,7 +1,6 @@
 using LanroTra.Systems.Inventory;
 using LanroTra.Systems.Levels.Events;
 using UnityEngine;
-using LanroTra.Systems.BasketManager;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.UI.Shop.Events;
@@ -27,11 +26,11 @@ namespace LanroTra.Baskets
         /// Resolved from SystemHub on first use and cached, so the lookup runs at most once while
         /// it returns non-null.
         /// </summary>
-        private InventorySystem inventorySystem => _inventorySystem ??= SystemHub.Get<InventorySystem>();
+        private InventorySystem inventorySystem => _inventorySystem ??= InventorySystem.Instance;
 
-        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= SystemHub.Get<RemoteConfigurationSystem>();           
+        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= RemoteConfigurationSystem.Instance;           
         
-        private bool IsSkinShopActive => remoteConfigurationSystem.IsFeatureEnable(FeatureKeys.SKIN_SHOP);
+        private bool IsSkinShopActive => remoteConfigurationSystem.GetBool(RemoteConfigKeys.IsSkinShopActive);
         
         /// <summary>
         /// Listeners are added on enable and removed on disable, so a disabled basket ignores level
@@ -39,14 +38,14 @@ namespace LanroTra.Baskets
         /// </summary>
         private void OnEnable()
         {
-            EventSystem.Instance.AddListener<LevelLoadedEvent>(OnLevelLoaded);
-            EventSystem.Instance.AddListener<BasketSkinChangeEvent>(OnBasketChange);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.RegisterHandler<BasketSkinChangeEvent>(OnBasketChange);
         }
 
         private void OnDisable()
         {
-            EventSystem.Instance.RemoveListener<LevelLoadedEvent>(OnLevelLoaded);
-            EventSystem.Instance.RemoveListener<BasketSkinChangeEvent>(OnBasketChange);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.UnregisterHandler<BasketSkinChangeEvent>(OnBasketChange);
         }
 
         private void OnLevelLoaded(LevelLoadedEvent obj)
@@ -64,16 +63,11 @@ namespace LanroTra.Baskets
         }
         
         /// <summary>
-        /// Requires an object tagged "BasketController" carrying a BasketController, and a SkinID
-        /// that indexes into Skins.
+        /// The basket wears the mesh of the equipped basket skin.
         /// </summary>
         public void SetMesh()
         {
-            BasketController basketController = GameObject.FindWithTag("BasketController").GetComponent<BasketController>();
-                // The skin's ContentPrefab must carry both a MeshFilter and a MeshRenderer; their
-                // shared mesh and material are read from it.
-                basketMeshFilter.mesh = inventorySystem.SkinContentDataLibrary.Skins[basketController.SelectedBasketData.SkinID].ContentPrefab.GetComponent<MeshFilter>().sharedMesh;
-                basketMeshRenderer.material = inventorySystem.SkinContentDataLibrary.Skins[basketController.SelectedBasketData.SkinID].ContentPrefab.GetComponent<MeshRenderer>().sharedMaterial;
+                basketMeshFilter.mesh = inventorySystem.GetCurrentBasketMesh();
         }
     }
 }

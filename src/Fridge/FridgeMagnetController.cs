@@ -4,7 +4,6 @@ using LanroTra.Fridge.Magnet;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Inventory;
 using LanroTra.Systems.Levels.Events;
-using LanroTra.Systems.Mediation;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.UI.Shop.Events;
 using UnityEngine;
@@ -21,21 +20,21 @@ namespace LanroTra.Fridge
 		[SerializeField] private List<MagnetDataContainer> defaultMagnets;
 
 		private InventorySystem _inventorySystem;
-		private InventorySystem inventorySystem => _inventorySystem ??= Systems.Mediation.Systems.Get<InventorySystem>();
+		private InventorySystem inventorySystem => _inventorySystem ??= InventorySystem.Instance;
 		private RemoteConfigurationSystem _remoteConfigurationSystem;
-		private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= Systems.Mediation.Systems.Get<RemoteConfigurationSystem>();
-		private bool IsSkinShopActive => remoteConfigurationSystem.GetBooleanValueOrDefault(RemoteConfigKeys.IsSkinShopActive);
+		private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= RemoteConfigurationSystem.Instance;
+		private bool IsSkinShopActive => remoteConfigurationSystem.GetBool(RemoteConfigKeys.IsSkinShopActive);
 
 		private void OnEnable()
 		{
-			EventSystem.Subscribe<LevelLoadedEvent>(OnLevelLoaded);
-			EventSystem.Subscribe<MagnetChangeEvent>(OnMagnetChange);
+			EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+			EventManager.RegisterHandler<MagnetChangeEvent>(OnMagnetChange);
 		}
 
 		private void OnDisable()
 		{
-			EventSystem.Unsubscribe<LevelLoadedEvent>(OnLevelLoaded);
-			EventSystem.Unsubscribe<MagnetChangeEvent>(OnMagnetChange);
+			EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+			EventManager.UnregisterHandler<MagnetChangeEvent>(OnMagnetChange);
 		}
 
 		private void OnLevelLoaded(LevelLoadedEvent obj)
@@ -69,7 +68,7 @@ namespace LanroTra.Fridge
 			// they are on this path.
 			for (int i = 0; i < allMagnets.Count; i++)
 			{
-				if (inventorySystem.HasMagnet(allMagnets[i].MagnetData.Id))
+				if (inventorySystem.GetMangnets().Contains(allMagnets[i].ID))
 				{
 					allMagnets[i].gameObject.SetActive(true);
 					continue;

@@ -1,8 +1,6 @@
-using LanroTra.Systems.AssetManagement;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Inventory;
 using LanroTra.Systems.Levels.Events;
-using LanroTra.Systems.Mediation;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.UI.Shop.Events;
 using UnityEngine;
@@ -16,25 +14,25 @@ namespace LanroTra.Fridge
 	public class FridgeMaterialController : MonoBehaviour
 	{
 		private InventorySystem _inventorySystem;
-		private InventorySystem inventorySystem => _inventorySystem ??= Systems.Mediation.Systems.Get<InventorySystem>();
+		private InventorySystem inventorySystem => _inventorySystem ??= InventorySystem.Instance;
 		[SerializeField] private MeshRenderer baseMeshRenderer;
 		[SerializeField] private MeshRenderer door1MeshRenderer;
 		[SerializeField] private MeshRenderer door2MeshRenderer;
 
 		private RemoteConfigurationSystem _remoteConfigurationSystem;
-		private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= Systems.Mediation.Systems.Get<RemoteConfigurationSystem>();
-		private bool IsSkinShopActive => remoteConfigurationSystem.GetBooleanValueOrDefault(RemoteConfigKeys.IsSkinShopActive);
+		private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= RemoteConfigurationSystem.Instance;
+		private bool IsSkinShopActive => remoteConfigurationSystem.GetBool(RemoteConfigKeys.IsSkinShopActive);
 
 		private void OnEnable()
 		{
-			EventSystem.Subscribe<LevelLoadedEvent>(OnLevelLoaded);
-			EventSystem.Subscribe<FridgeSkinChangeEvent>(OnFridgeChange);
+			EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+			EventManager.RegisterHandler<FridgeSkinChangeEvent>(OnFridgeChange);
 		}
 
 		private void OnDisable()
 		{
-			EventSystem.Unsubscribe<LevelLoadedEvent>(OnLevelLoaded);
-			EventSystem.Unsubscribe<FridgeSkinChangeEvent>(OnFridgeChange);
+			EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+			EventManager.UnregisterHandler<FridgeSkinChangeEvent>(OnFridgeChange);
 		}
 
 		private void OnLevelLoaded(LevelLoadedEvent obj)
@@ -51,7 +49,7 @@ namespace LanroTra.Fridge
 		{
 			if (IsSkinShopActive == false)
 			{
-				Material material = AssetManager.Get<Material>(ConstantsAsset.CommonFridgeMaterial);
+				Material material = Resources.Load<Material>("Materials/CommonFridgeMaterial");
 				// Renderer.materials returns a copy, so the array is edited and assigned back.
 				// Only slot 0 is replaced, and the other slots keep their materials.
 				var materials = baseMeshRenderer.materials;
@@ -65,16 +63,15 @@ namespace LanroTra.Fridge
 				door2MeshRenderer.materials = materials2;
 				return;
 			}
-			// With the shop on, the base gets the equipped skin's material without outline, while
-			// both doors get its regular material.
+			// With the shop on, the base and both doors get the equipped skin's material.
 			var baseMaterials = baseMeshRenderer.materials;
-			baseMaterials[0] = inventorySystem.GetEquippedFridge().MaterialWithoutOutline;
+			baseMaterials[0] = inventorySystem.GetCurrentFridgeSkin()[0];
 			baseMeshRenderer.materials = baseMaterials;
 			var door1Materials = door1MeshRenderer.materials;
-			door1Materials[0] = inventorySystem.GetEquippedFridge().Material;
+			door1Materials[0] = inventorySystem.GetCurrentFridgeSkin()[0];
 			door1MeshRenderer.materials = door1Materials;
 			var door2Materials = door2MeshRenderer.materials;
-			door2Materials[0] = inventorySystem.GetEquippedFridge().Material;
+			door2Materials[0] = inventorySystem.GetCurrentFridgeSkin()[0];
 			door2MeshRenderer.materials = door2Materials;
 		}
 	}

@@ -1,9 +1,9 @@
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Events;
 using LanroTra.Systems.Publishing.RemoteConfig;
-using LanroTra.Utilities.Messaging;
 using UnityEngine;
 
 namespace LanroTra.Utilities
@@ -35,7 +35,7 @@ namespace LanroTra.Utilities
                 if (remoteConfigurationSystem)
                 {
                     // Defaults to false, so a missing key keeps the shop hidden.
-                    active = remoteConfigurationSystem.GetValue(RemoteConfigurationSystem.SKIN_SHOP_ENABLED_KEY, false);
+                    active = remoteConfigurationSystem.GetBool(RemoteConfigKeys.IsSkinShopActive);
                 }
 
                 return active;
@@ -55,14 +55,14 @@ namespace LanroTra.Utilities
                 }
             }
             
-            MessageBus.AddListener<GamePlayingEvent>(OnGamePlaying);
-            MessageBus.AddListener<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.RegisterHandler<GamePlayingEvent>(OnGamePlaying);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
         }
 
         private void OnDisable()
         {
-            MessageBus.RemoveListener<GamePlayingEvent>(OnGamePlaying);
-            MessageBus.RemoveListener<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.UnregisterHandler<GamePlayingEvent>(OnGamePlaying);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
         }
 
         private void OnGamePlaying(GamePlayingEvent obj)
@@ -71,7 +71,7 @@ namespace LanroTra.Utilities
             {
                 // Resumed sessions show the button at play start; fresh loads wait for
                 // OnLevelLoaded, so each case is handled by exactly one event.
-                if (LevelSystem.Instance.ResumedFromSavedData && IsSkinShopActive)
+                if (!GameStateSystem.Instance.IsNewUser && IsSkinShopActive)
                 {
                     shopButton.SetActive(true);
                 }
@@ -85,7 +85,7 @@ namespace LanroTra.Utilities
             {
                 // Reads LevelSystem.Instance directly rather than the fallback property, so it
                 // requires the singleton to exist.
-                if (!LevelSystem.Instance.ResumedFromSavedData && IsSkinShopActive)
+                if (GameStateSystem.Instance.IsNewUser && IsSkinShopActive)
                 {
                     shopButton.SetActive(true);
                 }

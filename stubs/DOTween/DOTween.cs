@@ -289,6 +289,11 @@ namespace DG.Tweening
             Make(tr, () => tr.localPosition.y, v => tr.localPosition = new Vector3(tr.localPosition.x, v, tr.localPosition.z), end, duration, F);
         public static Tweener DOMove(this Transform tr, Vector3 end, float duration, bool snapping = false) => Make(tr, () => tr.position, v => tr.position = v, end, duration, V3);
         public static Tweener DOLocalMove(this Transform tr, Vector3 end, float duration, bool snapping = false) => Make(tr, () => tr.localPosition, v => tr.localPosition = v, end, duration, V3);
+        /// <summary>Shakes the rotation around its start by the strength, fading out, and ends where it began.</summary>
+        public static Tweener DOShakeRotation(this Transform tr, float duration, Vector3 strength, int vibrato = 10, float randomness = 90, bool fadeOut = true) =>
+            Make(tr, () => tr.localEulerAngles, v => tr.localEulerAngles = v, tr.localEulerAngles, duration,
+                (a, b, t) => a + strength * ((float)Math.Sin(t * vibrato * Math.PI) * (1 - t)));
+
         public static Tweener DORotate(this Transform tr, Vector3 end, float duration, RotateMode mode = RotateMode.Fast) =>
             Make(tr, () => tr.eulerAngles, v => tr.eulerAngles = v, end, duration, V3);
         public static Tweener DOAnchorPos3DY(this RectTransform rt, float end, float duration, bool snapping = false) =>

@@ -24,6 +24,13 @@ namespace Lean.Pool
         {
         }
 
+        /// <summary>Removes a spawned clone after the delay.</summary>
+        public static void Despawn(Object clone, float delay = 0)
+        {
+            spawned.Remove(clone);
+            Object.Destroy(clone is Component c ? c.gameObject : clone, delay);
+        }
+
         public static void DespawnAll()
         {
             foreach (Object clone in spawned)

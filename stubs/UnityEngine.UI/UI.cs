@@ -146,6 +146,13 @@ namespace UnityEngine.UI
     }
 
     public class LayoutElement : UIBehaviour { public bool ignoreLayout; }
+    public class HorizontalLayoutGroup : UIBehaviour { public float spacing; }
+    public class ScrollRect : UIBehaviour
+    {
+        public RectTransform content;
+        public Vector2 velocity;
+        public void StopMovement() => velocity = Vector2.zero;
+    }
     public class Mask : UIBehaviour { }
     public class RectMask2D : UIBehaviour { }
 }

@@ -101,7 +101,11 @@ namespace UnityEngine
         public bool flipX, flipY;
     }
     public class ParticleSystemRenderer : Renderer { }
-    public class ParticleSystem : Component { }
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play(bool withChildren = true) => isPlaying = true;
+    }
     public class AudioClip : Object { }
     public class LineRenderer : Renderer
     {

@@ -53,9 +53,9 @@ namespace UnityEngine
                 Engine.Send(so, "OnEnable", null);
                 return so;
             }
-            if (type == typeof(Sprite) || type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(AudioClip))
+            if (type == typeof(Sprite) || type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(AudioClip) || type == typeof(Material) || type == typeof(Mesh))
             {
-                Object blank = type == typeof(Sprite) ? new Sprite() : type == typeof(AudioClip) ? new AudioClip() : new Texture2D(1, 1);
+                Object blank = type == typeof(Sprite) ? new Sprite() : type == typeof(Texture2D) || type == typeof(Texture) ? new Texture2D(1, 1) : (Object)Activator.CreateInstance(type);
                 blank.name = Path.GetFileName(path);
                 loaded[path] = blank;
                 return blank;

@@ -13,6 +13,12 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
+        public void SetLocalPositionAndRotation(Vector3 position, Quaternion rotation)
+        {
+            localPosition = position;
+            localRotation = rotation;
+        }
+
         internal void CopyFrom(Transform t)
         {
             parentValue = t.parentValue;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Inventory;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Events;
@@ -15,7 +16,7 @@ namespace LanroTra.Fridge.Boxes
     public class BoxMeshController : MonoBehaviour
     {
         private InventorySystem _inventorySystem;
-        private InventorySystem inventorySystem => _inventorySystem ?? (_inventorySystem = Systems.Systems.Is<InventorySystem>());
+        private InventorySystem inventorySystem => _inventorySystem ?? (_inventorySystem = InventorySystem.Instance);
 
         [SerializeField] private MeshRenderer boxMeshRenderer;
         [SerializeField] private MeshFilter boxMeshFilter;
@@ -24,21 +25,21 @@ namespace LanroTra.Fridge.Boxes
         [SerializeField] private Material[] openMat;
 
         private RemoteConfigurationSystem _remoteConfigurationSystem;
-        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ?? (_remoteConfigurationSystem = Systems.Systems.Is<RemoteConfigurationSystem>());
+        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ?? (_remoteConfigurationSystem = RemoteConfigurationSystem.Instance);
         
-        private bool IsSkinShopActive => remoteConfigurationSystem.IsSkinShopAvailable;
-        private bool isOpenBoxActive => remoteConfigurationSystem.OpenBoxActive;
+        private bool IsSkinShopActive => remoteConfigurationSystem.GetBool(RemoteConfigKeys.IsSkinShopActive);
+        private bool isOpenBoxActive => remoteConfigurationSystem.GetBool(RemoteConfigKeys.OpenBoxActive);
         
         private void OnEnable()
         {
-            EventAggregator.Subscribe<LevelLoadedEvent>(OnLevelLoaded);
-            EventAggregator.Subscribe<BoxSkinChangeEvent>(OnBoxChange);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.RegisterHandler<BoxSkinChangeEvent>(OnBoxChange);
         }
         
         private void OnDisable()
         {
-            EventAggregator.Unsubscribe<LevelLoadedEvent>(OnLevelLoaded);
-            EventAggregator.Unsubscribe<BoxSkinChangeEvent>(OnBoxChange);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.UnregisterHandler<BoxSkinChangeEvent>(OnBoxChange);
         }
         
         //Set box skin
@@ -80,7 +81,7 @@ namespace LanroTra.Fridge.Boxes
         /// </summary>
         private Mesh GetCurrentMesh()
         {
-            var currentIndex = inventorySystem.BoxData.CurrentIndex;
+            var currentIndex = (int)inventorySystem.BoxCurrentSkinType;
             
             if (currentIndex < meshList.Count)
                 if (meshList[currentIndex] == null)
@@ -104,7 +105,7 @@ namespace LanroTra.Fridge.Boxes
                 if (openMat.Length < 2)
                     materials[i] = openMat[0];
                 else
-                    materials[i] = openMat[LevelSystem.Instance.CurrentLevel % 3];
+                    materials[i] = openMat[LevelSystem.Instance.CurrentLevelNumber % 3];
             }
 
             boxMeshRenderer.materials = materials;

@@ -23,34 +23,34 @@ namespace LanroTra.Fridge.Boxes
         /// Resolved lazily on first use, so the service must be registered before any handler or
         /// OnEnable reads it.
         /// </summary>
-        private InventorySystem inventorySystem => _inventorySystem ??= ServiceLocator.GetService<InventorySystem>(); 
-        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= ServiceLocator.GetService<RemoteConfigurationSystem>(); 
-        private bool IsSkinShopActive => remoteConfigurationSystem.isSkinShopActive;
+        private InventorySystem inventorySystem => _inventorySystem ??= InventorySystem.Instance; 
+        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= RemoteConfigurationSystem.Instance; 
+        private bool IsSkinShopActive => remoteConfigurationSystem.GetBool(RemoteConfigKeys.IsSkinShopActive);
         
         private void OnEnable()
         {
             // The skin listener is added regardless of the skin shop flag, so OnDisable must
             // remove it before the same early return.
-            EventManager.AddListener<BoxSkinChangeEvent>(OnBoxSkinChanged);
+            EventManager.RegisterHandler<BoxSkinChangeEvent>(OnBoxSkinChanged);
             // If the remote flag flips between enable and disable, the sticker listeners are
             // removed without having been added, or left attached.
             if (!IsSkinShopActive) return;
             SetSticker();
-            EventManager.AddListener<StickerChangeEvent>(OnStickerChange);
-            EventManager.AddListener<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.RegisterHandler<StickerChangeEvent>(OnStickerChange);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
         }
 
         private void OnDisable()
         {
-            EventManager.RemoveListener<BoxSkinChangeEvent>(OnBoxSkinChanged);
+            EventManager.UnregisterHandler<BoxSkinChangeEvent>(OnBoxSkinChanged);
             if (!IsSkinShopActive) return;
-            EventManager.RemoveListener<StickerChangeEvent>(OnStickerChange);
-            EventManager.RemoveListener<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.UnregisterHandler<StickerChangeEvent>(OnStickerChange);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
         }
 
         private void OnBoxSkinChanged(BoxSkinChangeEvent obj)
         {
-             UpdateStickerTransform(inventorySystem.InstanceDressSO.boxSkinType);
+             UpdateStickerTransform(inventorySystem.BoxCurrentSkinType);
         }
         
 
@@ -66,7 +66,7 @@ namespace LanroTra.Fridge.Boxes
 
         public void SetSticker()
         {
-            sticker.material = inventorySystem.InstanceDressSO.stickerMaterial;
+            sticker.material = inventorySystem.GetCurrentSticker();
         }
 
         private void UpdateStickerTransform(BoxSkinType boxSkinType)
@@ -74,8 +74,8 @@ namespace LanroTra.Fridge.Boxes
             // Indexes the list by the enum's integer value, so the serialized list must hold one
             // entry per BoxSkinType in enum order; a shorter list throws here.
             sticker.transform.localPosition = stickerTransformData[(int)boxSkinType].position;
-            sticker.transform.localRotation = Quaternion.Euler(stickerTransformData[(int)boxSkinType].rotation);
-            sticker.transform.localScale = stickerTransformData[(int)boxSkinType].scale;
+            sticker.transform.localRotation = stickerTransformData[(int)boxSkinType].rotation;
+            sticker.transform.localScale = stickerTransformData[(int)boxSkinType].localScale;
         }
     }
 }

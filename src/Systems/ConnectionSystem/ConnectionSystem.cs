@@ -18,6 +18,7 @@ namespace LanroTra.Systems.ConnectionSystem
 
         public override void DeInitialize()
         {
+            base.DeInitialize();
             EventManager.UnregisterHandler<NoAdsBuyEvent>(OnNoAdsBuyEvent);
         }
 

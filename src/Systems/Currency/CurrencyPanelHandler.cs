@@ -16,7 +16,7 @@ namespace LanroTra.Systems.Currency
 	/// Shows one currency's balance with a counting animation, answers affordability checks and
 	/// applies spends for that currency only.
 	/// </summary>
-	public class CurrencyPanelHandler : MonoBehaviour
+	public class CurrencyPanelHandler : MonoBehaviour, ICurrencyPanelHandler
 	{
 		[SerializeField]
 		private CurrencyData currencyData;
@@ -208,6 +208,11 @@ namespace LanroTra.Systems.Currency
 		#endregion
 
 		public RectTransform GetTextTransform() => currencyText.rectTransform;
+
+		/// <summary>
+		/// Shows the real balance again, whatever the shop previewed on the panel.
+		/// </summary>
+		public void StopPreview() => OnVisibleCurrencyUpdate(currencyData.Currency, true);
 
 		public void SetCanvasGroup(int alpha)
 		{

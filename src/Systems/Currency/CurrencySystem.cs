@@ -13,5 +13,16 @@ namespace LanroTra.Systems.Currency
         /// Returns null for an unknown key; with duplicate keys the first in the list wins.
         /// </summary>
         public CurrencyData GetCurrency(string key) => currencyScriptables.FirstOrDefault(p => p.Key == key);
+
+        /// <summary>
+        /// The key of each currency under its position in the list.
+        /// </summary>
+        public Dictionary<uint, string> GetIdDictionary()
+        {
+            var ids = new Dictionary<uint, string>();
+            for (var i = 0; i < currencyScriptables.Count; i++)
+                ids[(uint)i] = currencyScriptables[i].Key;
+            return ids;
+        }
     }
 }

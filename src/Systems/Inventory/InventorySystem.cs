@@ -1,20 +1,16 @@
 using System;
 using System.Collections.Generic;
-using LanroTra.Foundation;
 using LanroTra.Fridge.Boxes;
-using LanroTra.GameData;
-using LanroTra.Medias.AudioManagement;
+#if SHOP_PREVIEW_JOINED
 using LanroTra.Shop.Preview.Controllers;
-using LanroTra.StorageSystems;
+#endif
+using LanroTra.RateUs.Events;
 using LanroTra.Systems.Currency;
-using LanroTra.Systems.Ads;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Save;
 using LanroTra.UI.Events;
 using LanroTra.UI.Shop.Data;
 using LanroTra.UI.Shop.Events;
-using LanroTra.Systems.InGame.Events;
-using LanroTra.Systems.IoC;
-using LanroTra.Systems.OneSignal;
-using LanroTra.Systems.Socials.Rating.Events;
 using UnityEngine;
 
 namespace LanroTra.Systems.Inventory
@@ -24,7 +20,7 @@ namespace LanroTra.Systems.Inventory
     /// are the saved fields; unlock flags on the item assets are rebuilt from the owned ids after
     /// load.
     /// </summary>
-    [DefaultExecutionOrder(DefaultExecutionOrders.InventorySystem)]
+    [DefaultExecutionOrder(ExecutionOrders.INVENTORY_SYSTEM)]
     [DisallowMultipleComponent]
     public class InventorySystem : BaseSystem<InventorySystem>
     {
@@ -49,14 +45,16 @@ namespace LanroTra.Systems.Inventory
         /// boxCurrentSkinType.
         /// </summary>
         [SavedAs] private int boxCurrentSkinTypeID;
-        [SavedAs] private MagnetItems currentMagnets;
-        [SavedAs] private BoughtItems playerOwnedItems;
+        [SavedAs] private MagnetItems currentMagnets = new MagnetItems();
+        [SavedAs] private BoughtItems playerOwnedItems = new BoughtItems();
         /// <summary>
         /// ids and counts are parallel lists: counts[i] is the number of ads watched so far for
         /// ids[i]. They must always be added to and removed from together.
         /// </summary>
-        [SavedAs] private RewardedItems rewardedAdStackItems;
+        [SavedAs] private RewardedItems rewardedAdStackItems = new RewardedItems();
+#if SHOP_PREVIEW_JOINED // Until the shop preview is built (see Game.csproj), items are not previewed.
         private ShopPreviewController _shopPreviewController;
+#endif
 
         public string FridgeCurrentSkin { get => fridgeCurrentSkin; set => fridgeCurrentSkin = value; }
         public string BoxCurrentSkin { get => boxCurrrentSkin; set => boxCurrrentSkin = value; }
@@ -75,6 +73,7 @@ namespace LanroTra.Systems.Inventory
             set => boxCurrentSkinTypeID = (int)value;
         }
 
+#if SHOP_PREVIEW_JOINED
         /// <summary>
         /// Looked up lazily with FindObjectOfType on first use and cached; it stays null if no
         /// preview controller is in the scene.
@@ -89,6 +88,7 @@ namespace LanroTra.Systems.Inventory
                 return _shopPreviewController;
             }
         }
+#endif
 
         #region Monobehaviour
 
@@ -105,8 +105,8 @@ namespace LanroTra.Systems.Inventory
             {
                 // This adds without checking, so a pre-bought id already in the list is stored
                 // again. Lookups only look for the first match, so repeats do not change results.
-                playerOwnedItems.ids.Add(preBoughtItems[i].ShopItemId);
-                var item = GetItem(preBoughtItems[i].ShopItemId);
+                playerOwnedItems.ids.Add(preBoughtItems[i].ItemID);
+                var item = GetItem(preBoughtItems[i].ItemID);
 
                 item.IsUnlocked = true;
             }
@@ -114,8 +114,8 @@ namespace LanroTra.Systems.Inventory
             {
                 if (string.IsNullOrEmpty(fridgeCurrentSkin) || !IsItemUnlocked(fridgeCurrentSkin))
                 {
-                    var item = GetItem(defaultFridge.ShopItemId);
-                    fridgeCurrentSkin = item.ShopItemId;
+                    var item = GetItem(defaultFridge.ItemID);
+                    fridgeCurrentSkin = item.ItemID;
                 }
             }
 
@@ -124,8 +124,8 @@ namespace LanroTra.Systems.Inventory
                 // different items.
                 if (string.IsNullOrEmpty(boxCurrrentSkin) || !IsItemUnlocked(boxCurrrentSkin))
                 {
-                    var item = GetItem(defaultBox.ShopItemId);
-                    boxCurrrentSkin = item.ShopItemId;
+                    var item = GetItem(defaultBox.ItemID);
+                    boxCurrrentSkin = item.ItemID;
                     boxCurrentSkinType = item.BoxSkinType;
                 }
             }
@@ -133,16 +133,16 @@ namespace LanroTra.Systems.Inventory
             {
                 if (string.IsNullOrEmpty(basketCurrentSkin) || !IsItemUnlocked(basketCurrentSkin))
                 {
-                    var item = GetItem(defaultBasket.ShopItemId);
-                    basketCurrentSkin = item.ShopItemId;
+                    var item = GetItem(defaultBasket.ItemID);
+                    basketCurrentSkin = item.ItemID;
                 }
             }
 
             {
                 if (string.IsNullOrEmpty(stickerCurrentSkin) || !IsItemUnlocked(stickerCurrentSkin))
                 {
-                    var item = GetItem(defaultSticker.ShopItemId);
-                    stickerCurrentSkin = item.ShopItemId;
+                    var item = GetItem(defaultSticker.ItemID);
+                    stickerCurrentSkin = item.ItemID;
                 }
             }
 
@@ -157,9 +157,9 @@ namespace LanroTra.Systems.Inventory
                     // least as many entries as the highest slot id plus one.
                     for (int i = 0; i < defaultMagnets.Count; i++)
                     {
-                        var item = GetItem(defaultMagnets[i].ShopItemId);
+                        var item = GetItem(defaultMagnets[i].ItemID);
 
-                        currentMagnets.ids.Add(item.ShopItemId);
+                        currentMagnets.ids.Add(item.ItemID);
                     }
                 }
             }
@@ -171,14 +171,13 @@ namespace LanroTra.Systems.Inventory
         /// </summary>
         public override void PostLoad()
         {
-            for (int i = 0; i < allShopItemsData.shopCategoryItems.Count; i++)
+            for (int i = 0; i < allShopItemsData.GetDataList().Count; i++)
             {
-                for (int j = 0; j < allShopItemsData.shopCategoryItems[i].ShopItemData.Count; j++)
                 {
-                    ShopItemDataSO currentShopItem = allShopItemsData.shopCategoryItems[i].ShopItemData[j];
+                    ShopItemDataSO currentShopItem = allShopItemsData.GetDataList()[i];
 
                     for (int k = 0; k < playerOwnedItems.ids.Count; k++)
-                        if (playerOwnedItems.ids[k].Equals(currentShopItem.ShopItemId))
+                        if (playerOwnedItems.ids[k].Equals(currentShopItem.ItemID))
                             currentShopItem.IsUnlocked = true;
                 }
             }
@@ -186,12 +185,12 @@ namespace LanroTra.Systems.Inventory
 
         public override void Initialize()
         {
-            EventSystem.Subscribe<ShopItemBoughtEvent>(OnShopItemBought);
-            EventSystem.Subscribe<ShopItemPreviewedEvent>(OnShopItemPreviewed);
-            EventSystem.Subscribe<ShopWindowClosedEvent>(OnShopClosed);
-            EventSystem.Subscribe<ShopRewardedVideoIncreaseEvent>(OnRewardedVideoIncreasedEvent);
-
-            InGameEventSystem.Subscribe<Shown_AS_СontinueBanner>(OnContinuePromptShown);
+            EventManager.RegisterHandler<ShopItemBoughtEvent>(OnShopItemBought);
+#if SHOP_PREVIEW_JOINED
+            EventManager.RegisterHandler<ShopItemPreviewedEvent>(OnShopItemPreviewed);
+#endif
+            EventManager.RegisterHandler<ShopWindowClosedEvent>(OnShopClosed);
+            EventManager.RegisterHandler<ShopRewardedVideoIncreaseEvent>(OnRewardedVideoIncreasedEvent);
         }
 
         /// <summary>
@@ -206,11 +205,10 @@ namespace LanroTra.Systems.Inventory
             {
                 playerOwnedItems.ids = new List<string>();
 
-                for (var i = 0; i < allShopItemsData.shopCategoryItems.Count; i++)
-                for (var j = 0; j < allShopItemsData.shopCategoryItems[i].ShopItemData.Count; j++)
-                    if (allShopItemsData.shopCategoryItems[i].ShopItemData[j].IsUnlocked)
+                for (var i = 0; i < allShopItemsData.GetDataList().Count; i++)
+                    if (allShopItemsData.GetDataList()[i].IsUnlocked)
                     {
-                        playerOwnedItems.ids.Add(allShopItemsData.shopCategoryItems[i].ShopItemData[j].ShopItemId);
+                        playerOwnedItems.ids.Add(allShopItemsData.GetDataList()[i].ItemID);
                     }
             }
 
@@ -225,12 +223,13 @@ namespace LanroTra.Systems.Inventory
 
         public override void DeInitialize()
         {
-            EventSystem.Unsubscribe<ShopItemBoughtEvent>(OnShopItemBought);
-            EventSystem.Unsubscribe<ShopItemPreviewedEvent>(OnShopItemPreviewed);
-            EventSystem.Unsubscribe<ShopWindowClosedEvent>(OnShopClosed);
-            EventSystem.Unsubscribe<ShopRewardedVideoIncreaseEvent>(OnRewardedVideoIncreasedEvent);
-
-            InGameEventSystem.Unsubscribe<Shown_AS_СontinueBanner>(OnContinuePromptShown);
+            base.DeInitialize();
+            EventManager.UnregisterHandler<ShopItemBoughtEvent>(OnShopItemBought);
+#if SHOP_PREVIEW_JOINED
+            EventManager.UnregisterHandler<ShopItemPreviewedEvent>(OnShopItemPreviewed);
+#endif
+            EventManager.UnregisterHandler<ShopWindowClosedEvent>(OnShopClosed);
+            EventManager.UnregisterHandler<ShopRewardedVideoIncreaseEvent>(OnRewardedVideoIncreasedEvent);
         }
 
         #endregion
@@ -251,9 +250,10 @@ namespace LanroTra.Systems.Inventory
         /// </summary>
         private void OnRewardedVideoIncreasedEvent(ShopRewardedVideoIncreaseEvent obj)
         {
-            BuyRewardedAdItem(obj.ShopItemData.ShopItemId);
+            BuyRewardedAdItem(obj.ItemID);
         }
 
+#if SHOP_PREVIEW_JOINED
         private void OnShopItemPreviewed(ShopItemPreviewedEvent shopItemPreviewedEvent)
         {
             switch (shopItemPreviewedEvent.ShopItemData.ItemType)
@@ -275,10 +275,11 @@ namespace LanroTra.Systems.Inventory
                     break;
             }
         }
+#endif
 
         private void OnShopItemBought(ShopItemBoughtEvent obj)
         {
-            BuyItem(obj.ShopItemData.ShopItemId);
+            BuyItem(obj.ShopItemData.ItemID);
         }
 
         #endregion
@@ -308,7 +309,7 @@ namespace LanroTra.Systems.Inventory
         {
             {
                 var item = GetItem(editorItemBuyID);
-                playerOwnedItems.ids.Add(item.ShopItemId);
+                playerOwnedItems.ids.Add(item.ItemID);
 
                 item.IsUnlocked = true;
             }
@@ -329,43 +330,57 @@ namespace LanroTra.Systems.Inventory
             var item = GetItem(itemID);
 
             item.IsUnlocked = true;
+            SetItemToInventory(itemID);
+
+            // Each purchase publishes a rating request.
+            EventManager.Send(RequestRateUsEvent.Create());
+        }
+
+        /// <summary>
+        /// Equips an owned item in its kind's slot, and tells the objects in play that wear it.
+        /// </summary>
+        public void SetItemToInventory(string itemID)
+        {
+            var item = GetItem(itemID);
             switch (item.ItemType)
             {
                 case ShopItemType.Fridge:
                 {
                     var shopItem = GetItem(itemID);
-                    FridgeCurrentSkin = shopItem.ShopItemId;
+                    FridgeCurrentSkin = shopItem.ItemID;
+                    EventManager.Send(FridgeSkinChangeEvent.Create());
                 }
                     break;
                 case ShopItemType.Box:
                     {
                         var shopItem = GetItem(itemID);
-                        BoxCurrentSkin = shopItem.ShopItemId;
+                        BoxCurrentSkin = shopItem.ItemID;
                         boxCurrentSkinType = shopItem.BoxSkinType;
+                        EventManager.Send(BoxSkinChangeEvent.Create());
                     }
                     break;
                 case ShopItemType.Basket:
                 {
                     var shopItem = GetItem(itemID);
-                    BasketCurrentSkin = shopItem.ShopItemId;
+                    BasketCurrentSkin = shopItem.ItemID;
+                    EventManager.Send(BasketSkinChangeEvent.Create(true));
                 }
                     break;
-                case ShopItemType.Magnets:
+                case ShopItemType.Magnet:
                 {
                     var shopItem = GetItem(itemID);
-                    CurrentMagnets.ids[shopItem.ItemSlotID] = shopItem.ShopItemId;
+                    CurrentMagnets.ids[shopItem.ItemSlotID] = shopItem.ItemID;
+                    EventManager.Send(MagnetChangeEvent.Create());
                 }
                     break;
-                case ShopItemType.Stickers:
+                case ShopItemType.Sticker:
                 {
                     var shopItem = GetItem(itemID);
-                    StickerCurrentSkin = shopItem.ShopItemId;
+                    StickerCurrentSkin = shopItem.ItemID;
+                    EventManager.Send(StickerChangeEvent.Create());
                 }
                     break;
             }
-
-            // Each purchase publishes a rating request.
-            EventSystem.Publish(RequestRatingEvent.Create(RatingRequestEvents.Event_6));
         }
 
         /// <summary>
@@ -395,7 +410,7 @@ namespace LanroTra.Systems.Inventory
 
                     // The purchase goes through ShopItemBoughtEvent, so OnShopItemBought runs
                     // BuyItem and equips the item like any other purchase.
-                    EventSystem.Publish(ShopItemBoughtEvent.Create(shopItem));
+                    EventManager.Send(ShopItemBoughtEvent.Create(shopItem));
                 }
                 break;
             }
@@ -438,16 +453,7 @@ namespace LanroTra.Systems.Inventory
         /// </summary>
         public ShopItemDataSO GetItem(string itemId)
         {
-            for (var i = 0; i < allShopItemsData.shopCategoryItems.Count; i++)
-            {
-                var item = allShopItemsData.shopCategoryItems[i].ShopItemData.Find(x => x.ShopItemId.Equals(itemId));
-
-                if (item == null) continue;
-
-                return item;
-            }
-
-            return null;
+            return allShopItemsData.GetData(itemId);
         }
 
         /// <summary>
@@ -461,7 +467,7 @@ namespace LanroTra.Systems.Inventory
             {
                 // Find returns null when no category has this type, and reading ShopItemData then
                 // throws. The ?. only guards against a missing category list.
-                var allItems = allShopItemsData.shopCategoryItems?.Find(x => x.ItemType.Equals(shopItemType)).ShopItemData;
+                var allItems = allShopItemsData.GetDataList()?.FindAll(x => x.ItemType.Equals(shopItemType));
 
                 if (allItems != null)
                 {
@@ -470,7 +476,7 @@ namespace LanroTra.Systems.Inventory
                     var itemIndex = UnityEngine.Random.Range(0, allItems.Count);
 
                     // If the selected item is default
-                    if (shopItemType == ShopItemType.Magnets)
+                    if (shopItemType == ShopItemType.Magnet)
                     {
                         var isItemDefault = false;
                         foreach (var itemBase in defaultMagnets)
@@ -498,13 +504,13 @@ namespace LanroTra.Systems.Inventory
         public Material[] GetCurrentFridgeSkin(string id = null)
         {
             var idMat = string.IsNullOrEmpty(id) ? FridgeCurrentSkin : id;
-            return GetItem(idMat).Materials;
+            return GetItem(idMat).FridgeMat;
         }
 
         public Material[] GetCurrentBoxMaterials(string id = null)
         {
             var idMat = string.IsNullOrEmpty(id) ? BoxCurrentSkin : id;
-            return GetItem(idMat).Materials;
+            return GetItem(idMat).BoxMat;
         }
 
         public Mesh GetCurrentBasketMesh(string id = null)
@@ -527,12 +533,22 @@ namespace LanroTra.Systems.Inventory
         public Material GetCurrentSticker(string id = null)
         {
             var idMat = string.IsNullOrEmpty(id) ? StickerCurrentSkin : id;
-            return GetItem(idMat).Materials[0];
+            return GetItem(idMat).StickerMat;
         }
 
         public List<string> GetMangnets()
         {
             return CurrentMagnets.ids;
+        }
+
+        /// <summary>
+        /// The items worn now: the fridge, box, basket and sticker skins and the magnets.
+        /// </summary>
+        public List<ShopItemDataSO> GetPlayerEquippedShopItems()
+        {
+            var equippedItems = new List<ShopItemDataSO> { GetItem(fridgeCurrentSkin), GetItem(boxCurrrentSkin), GetItem(basketCurrentSkin), GetItem(stickerCurrentSkin) };
+            equippedItems.AddRange(currentMagnets.ids.ConvertAll(GetItem));
+            return equippedItems;
         }
 
         [System.Serializable]

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
+#if CHEST_ROOM_JOINED
 using LanroTra.Chest.Events;
-using LanroTra.CoreEvents;
+#endif
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Inventory;
 using LanroTra.UI.Shop.Data;
 using LanroTra.UI.Shop.Events;
@@ -22,7 +24,9 @@ namespace LanroTra.UI.Shop
 		public void OnEnable()
 		{
 			this.AssignRemoteConfig();
-			Events.ListenTo<ChestItemShopTabEvent>(new EventBind<ChestItemShopTabEvent>(this.OnChestItem), false, null);
+#if CHEST_ROOM_JOINED // Until the chest room is built (see Game.csproj), no chest prize opens the shop.
+			EventManager.RegisterHandler<ChestItemShopTabEvent>(this.OnChestItem);
+#endif
 			// Each enable starts on the "Hats" page whatever was shown before.
 			this.currentIndex = base.GetIndex(this.CategoryPairs, "Hats");
 			this.UpdateDots(this.currentIndex);
@@ -31,8 +35,12 @@ namespace LanroTra.UI.Shop
 
 		private void OnDisable()
 		{
-			Events.RemoveListener<ChestItemShopTabEvent>(new EventBind<ChestItemShopTabEvent>(this.OnChestItem));
+#if CHEST_ROOM_JOINED
+			EventManager.UnregisterHandler<ChestItemShopTabEvent>(this.OnChestItem);
+#endif
 		}
+
+#if CHEST_ROOM_JOINED
 
 		/// <summary>
 		/// Switches to the page matching the chest item's tab, then scrolls to the item; errors are
@@ -42,8 +50,8 @@ namespace LanroTra.UI.Shop
 		{
 			try
 			{
-				ShopTabRarity shopTabRarity = MonoBehaviourSingleton<InventorySystem>.Instance.FindItemTabType(obj.ShopItem.ShopItemData.Id);
-				switch (shopTabRarity.shopTab)
+				ShopTabs shopTabRarity = InventorySystem.Instance.GetItem(obj.ShopItemDataSo.ItemID).shopTab;
+				switch (shopTabRarity.ToString())
 				{
 				case "Skin":
 				{
@@ -64,13 +72,14 @@ namespace LanroTra.UI.Shop
 					break;
 				}
 				}
-				this.GoToShopItem(obj.ShopItem.ShopItemData.Id);
+				this.GoToShopItem(obj.ShopItemDataSo.ItemID);
 			}
 			catch (Exception ex)
 			{
 				Debug.LogError(ex);
 			}
 		}
+#endif
 
 		private void AssignRemoteConfig()
 		{
@@ -106,14 +115,14 @@ namespace LanroTra.UI.Shop
 		{
 			// Highlights the chosen dot at 1.32 scale and returns all others to 1; index must be
 			// valid for CategoryPairs.
-			this.CategoryPairs[index].Dot.onDot = true;
+			this.CategoryPairs[index].Dot.Select();
 			Transform component = this.CategoryPairs[index].Dot.GetComponent<Transform>();
 			component.DOScale(new Vector3(1.32f, 1.32f, 1.32f), 0.25f).SetEase(Ease.Linear);
 			for (int i = 0; i < this.CategoryPairs.Count; i++)
 			{
 				if (i != index)
 				{
-					this.CategoryPairs[i].Dot.onDot = false;
+					this.CategoryPairs[i].Dot.Deselect();
 					Transform component2 = this.CategoryPairs[i].Dot.GetComponent<Transform>();
 					component2.DOScale(new Vector3(1f, 1f, 1f), 0.25f).SetEase(Ease.Linear);
 				}
@@ -172,8 +181,6 @@ namespace LanroTra.UI.Shop
 		public override void InitializeShopItems(InventorySystem inventorySystem)
 		{
 			base.InitializeShopItems(inventorySystem);
-			Dictionary<string, int> newBottomLayoutSortingOrders = base.GetNewBottomLayoutSortingOrders(this.shopSO);
-			base.SetSortingOrders(this.shopContainers, newBottomLayoutSortingOrders);
 		}
 
 		public override void GoToShopItem(string itemID)
@@ -183,7 +190,7 @@ namespace LanroTra.UI.Shop
 			{
 				return;
 			}
-			CategoryIndexPair categoryIndexPair = this.CategoryPairs.FirstOrDefault((MorePageShopMenu.CategoryIndexPair pair) => pair.Container.ShopItems.Contains(item.Item));
+			CategoryIndexPair categoryIndexPair = this.CategoryPairs.FirstOrDefault((MorePageShopMenu.CategoryIndexPair pair) => pair.Container.Items.Contains(item.Item));
 			if (categoryIndexPair == null)
 			{
 				return;
@@ -196,7 +203,7 @@ namespace LanroTra.UI.Shop
 			RectTransform component = item.Item.GetComponent<RectTransform>();
 			// Item position counts spacing for every item in the container, minus half the scaled
 			// viewport width rounded up to whole pixels.
-			float num3 = (float)(categoryIndexPair.Container.ShopItems.Count - 1) * this.layoutGroup.spacing + component.anchoredPosition.x - (float)(num2 / 2);
+			float num3 = (float)(categoryIndexPair.Container.Items.Count - 1) * this.layoutGroup.spacing + component.anchoredPosition.x - (float)(num2 / 2);
 			float x = (num3 - this.defaultCanvasRectWidth / 2f) * -1f;
 			this.scrollRectContent.DOLocalMove(new Vector3(x, 0f, 0f), 1f, false).OnComplete(delegate()
 			{
@@ -216,11 +223,11 @@ namespace LanroTra.UI.Shop
 			{
 				// No early exit: with duplicate IDs the last match wins, and the tab comes from
 				// shopSO.ShopTabs at the same index as the container.
-				foreach (ShopItem shopItem in this.shopContainers[i].ShopItems)
+				foreach (ShopItem shopItem in this.shopContainers[i].Items)
 				{
-					if (shopItem.ShopItemData.Id.Equals(itemID))
+					if (shopItem.ShopItemData.ItemID.Equals(itemID))
 					{
-						result = new ShopItemTabPair(shopItem, this.shopSO.ShopTabs[i]);
+						result = new ShopItemTabPair { Item = shopItem, Tab = this.shopContainers[i].ShopTab };
 					}
 				}
 			}
@@ -259,10 +266,9 @@ namespace LanroTra.UI.Shop
 
 		private bool isDragging;
 
-		private Vector2 targetPosition;
+		private bool _interacting;
 
-		[SerializeField]
-		private List<MorePageShopMenu.CategoryIndexPair> CategoryPairs;
+		private Vector2 targetPosition;
 
 		[Serializable]
 		public class CategoryIndexPair

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using LanroTra.CoreEvents;
 using LanroTra.Systems.Currency;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels.Events;
 using LanroTra.UI.Events;
 using UnityEngine;
@@ -17,7 +17,7 @@ namespace LanroTra.UI.Shop
 			{
 				if (this._currencySystem == null)
 				{
-					this._currencySystem = MonoBehaviourSingleton<CurrencySystem>.Instance;
+					this._currencySystem = CurrencySystem.Instance;
 				}
 				return this._currencySystem;
 			}
@@ -28,9 +28,9 @@ namespace LanroTra.UI.Shop
 		/// </summary>
 		private void OnEnable()
 		{
-			Events.ListenTo<ShopWindowClosedEvent>(new EventBind<ShopWindowClosedEvent>(this.OnShopWindowClosed), false, null);
-			Events.ListenTo<LevelLoadedEvent>(new EventBind<LevelLoadedEvent>(this.OnLevelLoaded), false, null);
-			Events.ListenTo<ShopWindowOpenedEvent>(new EventBind<ShopWindowOpenedEvent>(this.OnShopWindowOpened), false, null);
+			EventManager.RegisterHandler<ShopWindowClosedEvent>(this.OnShopWindowClosed);
+			EventManager.RegisterHandler<LevelLoadedEvent>(this.OnLevelLoaded);
+			EventManager.RegisterHandler<ShopWindowOpenedEvent>(this.OnShopWindowOpened);
 			foreach (KeyValuePair<uint, string> keyValuePair in this.currencySystem.GetIdDictionary())
 			{
 				this.Add(keyValuePair.Value);
@@ -39,9 +39,9 @@ namespace LanroTra.UI.Shop
 
 		private void OnDisable()
 		{
-			Events.RemoveListener<ShopWindowClosedEvent>(new EventBind<ShopWindowClosedEvent>(this.OnShopWindowClosed));
-			Events.RemoveListener<LevelLoadedEvent>(new EventBind<LevelLoadedEvent>(this.OnLevelLoaded));
-			Events.RemoveListener<ShopWindowOpenedEvent>(new EventBind<ShopWindowOpenedEvent>(this.OnShopWindowOpened));
+			EventManager.UnregisterHandler<ShopWindowClosedEvent>(this.OnShopWindowClosed);
+			EventManager.UnregisterHandler<LevelLoadedEvent>(this.OnLevelLoaded);
+			EventManager.UnregisterHandler<ShopWindowOpenedEvent>(this.OnShopWindowOpened);
 		}
 
 		private void OnShopWindowClosed(ShopWindowClosedEvent obj)
@@ -56,9 +56,8 @@ namespace LanroTra.UI.Shop
 
 		private void OnShopWindowOpened(ShopWindowOpenedEvent obj)
 		{
-			// Kills every DOTween tween in the game, not just this badge's, then snaps the badge
-			// back to rest.
-			DOTween.KillAll(false);
+			// Kills the badge's tweens, then snaps the badge back to rest.
+			this.notficationRect.DOKill(false);
 			this.notficationRect.SetLocalPositionAndRotation(new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f));
 			this.notficationRect.localScale = new Vector3(1f, 1f, 1f);
 		}

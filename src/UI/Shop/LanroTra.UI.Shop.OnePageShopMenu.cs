@@ -21,8 +21,6 @@ namespace LanroTra.UI.Shop
 		public override void InitializeShopItems(InventorySystem inventorySystem)
 		{
 			base.InitializeShopItems(inventorySystem);
-			Dictionary<string, int> newLeftLayoutSortingOrders = base.GetNewLeftLayoutSortingOrders(this.shopSO);
-			base.SetSortingOrders(this.shopContainers, newLeftLayoutSortingOrders);
 		}
 
 		/// <summary>
@@ -36,8 +34,8 @@ namespace LanroTra.UI.Shop
 			{
 				return;
 			}
-			ShopTabRarity shopTabRarity = item.ShopTab;
-			switch (shopTabRarity.shopTab)
+			ShopTabs shopTabRarity = item.Tab;
+			switch (shopTabRarity.ToString())
 			{
 			case "Shade":
 				this.currentSelectionIndex = base.GetIndex(this.CategoryPairs, "Shades");
@@ -76,13 +74,13 @@ namespace LanroTra.UI.Shop
 			// currentSelectionIndex must be valid for CategoryPairs or this indexer throws.
 			MorePageShopMenu.CategoryIndexPair categoryIndexPair = categoryPairs[this.currentSelectionIndex];
 			ShopItemContainer container = categoryIndexPair.Container;
-			ShopItem shopItem = (from x in container.ShopItems
-			where x.ShopItemData.Id.Equals(itemID)
+			ShopItem shopItem = (from x in container.Items
+			where x.ShopItemData.ItemID.Equals(itemID)
 			select x).FirstOrDefault<ShopItem>();
 			ShopItemTabPair result = null;
 			if (shopItem != null)
 			{
-				result = new ShopItemTabPair(shopItem, shopItem.ShopItemData.ShopTab);
+				result = new ShopItemTabPair { Item = shopItem, Tab = shopItem.ShopItemData.shopTab };
 			}
 			return result;
 		}

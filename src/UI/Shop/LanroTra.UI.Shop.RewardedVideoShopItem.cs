@@ -1,7 +1,12 @@
-using LanroTra.MonetizationSystems.Advertisements;
-using LanroTra.MonetizationSystems.Advertisements.Events;
+using LanroTra.Systems.AudioSystems.SoundSystem;
+using LanroTra.Systems.ConnectionSystem;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Inventory;
+using LanroTra.Systems.Publishing.Advertising;
+using LanroTra.Systems.Windows;
+using LanroTra.Systems.Windows.MainUIWindows;
 using LanroTra.UI.Shop.Data;
+using LanroTra.UI.Shop.Events;
 using TMPro;
 using UnityEngine;
 
@@ -22,7 +27,7 @@ namespace LanroTra.UI.Shop
 
 		private void UpdateRewardedVideoStack(ShopItemDataSO shopItemData)
 		{
-			this.RewardedVideoStackCount = this.GetRewardedVideoStack(shopItemData.Id);
+			this.RewardedVideoStackCount = this.GetRewardedVideoStack(shopItemData.ItemID);
 			this.SetRewardedVideoStack(this.RewardedVideoStackCount);
 		}
 
@@ -35,28 +40,31 @@ namespace LanroTra.UI.Shop
 			this.ShouldTurnOffStack(shouldTurnOffStack);
 		}
 
+		private void ShouldTurnOffStack(bool shouldTurnOffStack)
+		{
+			this.stackCountParent.SetActive(!shouldTurnOffStack);
+		}
+
 		private int GetRewardedVideoStack(string itemID)
 		{
-			return Mathf.Clamp(this.inventorySystem.FindNextItemTabType(itemID).repeatableCount, 0, this.MaxRewardedVideoCount);
+			return Mathf.Clamp(this.inventorySystem.GetRewardedItemAdCount(itemID), 0, this.MaxRewardedVideoCount);
 		}
 
 		public override void OnClick()
 		{
 			// Already fully unlocked items open their shop tab instead of another ad.
-			if (this.inventorySystem.FindRepeatableItemCount(this.shopItemData.Id) >= this.MaxRewardedVideoCount)
+			if (this.inventorySystem.GetRewardedItemAdCount(this.shopItemData.ItemID) >= this.MaxRewardedVideoCount)
 			{
-				Events.Publish<OpenShopTabCommand>(new OpenShopTabCommand(this.shopItemData.ShopTab.shopTab), true);
+				EventManager.Send(ShopTabChangedEvent.Create(this.shopItemData.shopTab));
 			}
-			else if (InternetController.IsInternetAvailable())
+			else if (ConnectionSystem.InternetReachable)
 			{
-				// Listens for ad readiness and success; each handler unsubscribes itself, so
-				// repeated clicks before then add more bindings.
-				Events.ListenTo<OnRewardedReadyEvent>(new EventBind<OnRewardedReadyEvent>(this.OnRewardedVideoReady), false, null);
-				Events.ListenTo<OnRewardedVideoShowSuccessEvent>(new EventBind<OnRewardedVideoShowSuccessEvent>(this.OnShowRewardedVideoSuccess), false, null);
+				// Asks whether an ad is ready; the answer comes once, per click.
+				EventManager.Send(IsRewardedAdReadyEvent.Create(RewardedStatus.RewardedType.Other, this.OnRewardedVideoReady));
 			}
 			else
 			{
-				Events.Publish<ShowSecondaryWindowCommand>(new ShowSecondaryWindowCommand("There Is No Internet Connection, Items From This Tab Will Be Given For Free!"), false);
+				WindowSystem.Instance.Get<ToastMessageWindow>()?.ShowPanel("There Is No Internet Connection, Items From This Tab Will Be Given For Free!");
 			}
 		}
 
@@ -73,41 +81,26 @@ namespace LanroTra.UI.Shop
 			{
 				return;
 			}
-			Events.UnListenTo<OnRewardedReadyEvent>(new EventBind<OnRewardedReadyEvent>(this.OnRewardedVideoReady));
 			this.animator.enabled = false;
 			this.rectTransform.localScale = new Vector3(1f, 1f, 1f);
-			Events.Publish<OnRewardedVideoWatchRequestedEvent>(default(OnRewardedVideoWatchRequestedEvent), false);
-			Events.Publish<ClosePurchaseCanvasCommand>(new ClosePurchaseCanvasCommand(true), true);
+			EventManager.Send(ShowRewardedVideoEvent.Create(RewardedStatus.RewardedType.Other, this.OnShowRewardedVideoSuccess, null, null));
 		}
 
 		private void OnShowRewardedVideoSuccess()
 		{
-			// Success grants and equips the item, refreshes the shop and plays claim sounds.
-			Events.UnListenTo<OnRewardedVideoShowSuccessEvent>(new EventBind<OnRewardedVideoShowSuccessEvent>(this.OnShowRewardedVideoSuccess));
-			this.inventorySystem.AddItemToInventory(this.shopItemData.Id);
-			this.inventorySystem.SetItemToInventory(this.shopItemData.Id);
-			Events.Publish<RefreshShopWindowCommand>(new RefreshShopWindowCommand(this.shopItemData.Id, this.shopItemData), true);
-			Events.Publish<ShowPopupWindowCommand>(new ShowPopupWindowCommand(this.rect, this.shopItemData, PopupType.NoMoney), false);
+			// Success counts the ad toward the item (the last one buys and equips it), refreshes the
+			// item and plays claim sounds.
+			EventManager.Send(ShopRewardedVideoIncreaseEvent.Create(this.shopItemData.ItemID));
+			this.InitializeData(this.inventorySystem);
 			this.animator.enabled = true;
-			Events.Publish<PlaySoundCommand>(new PlaySoundCommand("ClaimItemButton", 0f, false), false);
-			Events.Publish<PlaySoundCommand>(new PlaySoundCommand("NewAddSound", 0f, false), false);
+			SoundSystem.Instance.PlayUI(name: "ClaimItemButton");
+			SoundSystem.Instance.PlayUI(name: "NewAddSound");
 		}
 
 		public override void Buy()
 		{
-			this.inventorySystem.AddItemToInventory(this.shopItemData.Id);
-			// Items with a shade show and swap the shade and skip equipping the item itself.
-			if (this.displayData.Shade != null)
-			{
-				Events.Publish<ShowPopupWindowCommand>(new ShowPopupWindowCommand(this.rect, this.displayData.Shade, PopupType.NoMoney), false);
-				Events.Publish<InventorySwapItemCommand>(new InventorySwapItemCommand(this.displayData.Shade.Id), false);
-				return;
-			}
-			if (this.ShouldSkipSwapToInventory())
-			{
-				return;
-			}
-			this.inventorySystem.SetItemToInventory(this.shopItemData.Id);
+			// Bought outright, the item is owned and equipped.
+			EventManager.Send(ShopItemBoughtEvent.Create(this.shopItemData));
 		}
 
 		public int RewardedVideoStackCount;

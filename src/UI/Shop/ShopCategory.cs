@@ -9,5 +9,6 @@ namespace LanroTra.UI.Shop
         Boxes,
         Baskets,
         Magnets,
+        Color,
     }
 }

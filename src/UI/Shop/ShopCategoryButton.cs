@@ -67,6 +67,6 @@ public class ShopCategoryButton : MonoBehaviour
 
     public void OnClick()
     {
-        skinShopWindow.SelectMenu(shopCategory);
+        skinShopWindow.ChangeCategory(shopCategory);
     }
 }

@@ -1,3 +1,4 @@
+using LanroTra.Systems.Windows;
 using UnityEngine;
 
 namespace LanroTra.UI.Shop;
@@ -9,6 +10,6 @@ public class ShopCloseButton : MonoBehaviour
 {
 	public void _CloseShop()
 	{
-		SkinShopWindow.Instance.CloseWindow();
+		WindowSystem.Instance.Get<SkinShopWindow>().CloseWindow();
 	}
 }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Inventory;
 using LanroTra.UI.Shop.Data;
+using LanroTra.UI.Shop.Events;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -38,6 +40,22 @@ public abstract class ShopItem : MonoBehaviour
 	public bool IsLocked { get; private set; }
 	
 	public bool isChest;
+
+	public bool IsGemSpent { get; private set; }
+
+	public bool IsRewardedSpent { get; private set; }
+
+	public bool IsOutOfStock { get; private set; }
+
+	public bool ShouldShowPrice { get; private set; }
+
+	protected InventorySystem inventorySystem;
+
+	protected Coroutine scaleDownRoutine;
+
+	protected RectTransform rectTransform => (RectTransform)transform;
+
+	protected Animator animator => GetComponent<Animator>();
 	
 	private List<string> mangetIDs;
 
@@ -51,10 +69,20 @@ public abstract class ShopItem : MonoBehaviour
 		}
 	}
 
-	public string ItemID => shopItemData.itemID;
+	public string ItemID => shopItemData.ItemID;
+
+	public ShopItemDataSO ShopItemData => shopItemData;
+
+	public int Price => shopItemData.Price;
+
+	/// <summary>
+	/// The container (page) the item sits in.
+	/// </summary>
+	public ShopItemContainer CurrentItemContainer => GetComponentInParent<ShopItemContainer>();
 
 	private void Awake()
 	{
+		connectedButton.onClick.AddListener(OnClick);
 	}
 
 	private void OnEnable()
@@ -69,7 +97,7 @@ public abstract class ShopItem : MonoBehaviour
 	{
 		// Writes into the shared ScriptableObject data, so every item using the same asset sees
 		// the new sprite.
-		shopItemData.itemSprite = sprite;
+		shopItemData.ShopVisual = sprite;
 	}
 	
 	public void SetOwnedState(bool isOwned)
@@ -104,19 +132,50 @@ public abstract class ShopItem : MonoBehaviour
 		LockedPanel.SetActive(IsLocked && !IsOwned);
 	}
 
-	public abstract void InitializeData(InventorySystem inventorySystem);
+	/// <summary>
+	/// Takes the item's state from the inventory: owned, equipped, and locked while not owned.
+	/// </summary>
+	public virtual void InitializeData(InventorySystem inventorySystem)
+	{
+		this.inventorySystem = inventorySystem;
+		SetOwnedState(inventorySystem.IsItemUnlocked(ItemID));
+		SetSelectedState(inventorySystem.GetPlayerEquippedShopItems().Contains(shopItemData));
+		SetLocked(!IsOwned);
+		UpdateVisual();
+	}
+
+	protected void SetShouldShowPrice(bool shouldShowPrice)
+	{
+		ShouldShowPrice = shouldShowPrice;
+	}
+
+	/// <summary>
+	/// Unlocked by coins in the random unlock: the item is bought.
+	/// </summary>
+	public void SetGemSpent()
+	{
+		IsGemSpent = true;
+		EventManager.Send(ShopItemBoughtEvent.Create(shopItemData));
+	}
+
+	/// <summary>
+	/// Unlocked by a rewarded video in the random unlock: the item is bought.
+	/// </summary>
+	public void SetRewardedSpent()
+	{
+		IsRewardedSpent = true;
+		EventManager.Send(ShopItemBoughtEvent.Create(shopItemData));
+	}
+
+	public void SetOutOfStock()
+	{
+		IsOutOfStock = true;
+	}
 
 	public void Select()
 	{
 		IsSelected = true;
 		SelectedImage.enabled = true;
-
-
-		// PosterText is optional; the text refresh is skipped when no instance exists.
-		if (PosterText.Instance)
-		{
-			PosterText.Instance.UpdateText();
-		}
 	}
 
 	public void Deselect()
@@ -145,10 +204,16 @@ public abstract class ShopItem : MonoBehaviour
 
 	public abstract void Buy();
 
-	public abstract void OnClick();
+	/// <summary>
+	/// Hands the tapped item to the shop window, which equips, buys or refuses it.
+	/// </summary>
+	public virtual void OnClick()
+	{
+		EventManager.Send(ShopItemSelectedEvent.Create(this));
+	}
 
 	public ShopItemType GetItemType()
 	{
-		return shopItemData.itemType;
+		return shopItemData.ItemType;
 	}
 }

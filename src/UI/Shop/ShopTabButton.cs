@@ -37,6 +37,8 @@ public class ShopTabButton : MonoBehaviour
 
     private SkinShopWindow skinShopWindow;
 
+    private Color deselectedColor;
+
     public ShopTabs ShopTab => shopTab;
 
     private UnityEngine.UI.Button connectedButton
@@ -51,6 +53,7 @@ public class ShopTabButton : MonoBehaviour
 
     private void Awake()
     {
+        deselectedColor = tabImage.color;
         connectedButton.onClick.AddListener(OnClick);
     }
 
@@ -65,14 +68,14 @@ public class ShopTabButton : MonoBehaviour
         stroke.SetActive(true);
         background.enabled = false;
         // Scales the tab image up by 0.1 on each axis, e.g. one becomes 1.1.
-        tabImage.transform.localScale = Vector3.one.Sum(0.1f);
+        tabImage.transform.localScale = Vector3.one * 1.1f;
         // Here the position fields set anchoredPosition, unlike the category button's sizeDelta.
         tabImage.rectTransform.anchoredPosition = selectedPosition;
     }
 
     public void OnDeselected()
     {
-        // Restores unit scale but leaves the selected colour, since tabImage.color is not reset.
+        tabImage.color = deselectedColor;
         tabImage.transform.localScale = Vector3.one;
         tabImage.rectTransform.anchoredPosition = deselectedPosition;
         stroke.SetActive(false);
@@ -82,6 +85,6 @@ public class ShopTabButton : MonoBehaviour
     public void OnClick()
     {
         // SetShop must have been called before any click, or skinShopWindow is null.
-        skinShopWindow.SelectTab(shopTab);
+        skinShopWindow.ChangeShopTab(shopTab);
     }
 }

@@ -18,5 +18,7 @@ namespace LanroTra.UI.Shop
         Magnet1,
         Magnet2,
         Magnet3,
+        Head,
+        Magnet,
     }
 }

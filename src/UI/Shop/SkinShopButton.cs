@@ -1,3 +1,4 @@
+using LanroTra.Systems.Windows;
 using UnityEngine;
 
 namespace LanroTra.UI.Shop;
@@ -9,6 +10,6 @@ public class SkinShopButton : MonoBehaviour
 {
     public void Open()
     {
-        SkinShopWindow.Instance.OpenWindow();
+        WindowSystem.Instance.Get<SkinShopWindow>().OpenWindow();
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using LanroTra.Systems;
 using LanroTra.Systems.Inventory;
 using LanroTra.Systems.Publishing.RemoteConfig;
@@ -22,7 +23,7 @@ public abstract class SkinShopMenu : MonoBehaviour
 		{
 			// Fetched on first use and cached for later calls.
 			if (_remoteConfigurationSystem == null)
-				_remoteConfigurationSystem = GameSystems.GetSystem<RemoteConfigurationSystem>();
+				_remoteConfigurationSystem = RemoteConfigurationSystem.Instance;
 			return _remoteConfigurationSystem;
 		}
 	}
@@ -57,7 +58,34 @@ public abstract class SkinShopMenu : MonoBehaviour
 	[SerializeField]
 	private TextMeshProUGUI lowerText;
 
-	public abstract void InitializeShopItems(InventorySystem inventorySystem);
+	/// <summary>
+	/// The menu's pages.
+	/// </summary>
+	public ShopItemContainer[] ShopItemContainers;
+
+	[SerializeField]
+	protected List<MorePageShopMenu.CategoryIndexPair> CategoryPairs;
+
+	protected int currentSelectionIndex;
+
+	public CanvasGroup CanvasGroup => GetComponent<CanvasGroup>();
+
+	/// <summary>
+	/// Every item of every page takes its state from the inventory.
+	/// </summary>
+	public virtual void InitializeShopItems(InventorySystem inventorySystem)
+	{
+		foreach (ShopItemContainer container in ShopItemContainers)
+			container.UpdateAllItems();
+	}
+
+	/// <summary>
+	/// The position of the named category among the pairs; -1 when none has that name.
+	/// </summary>
+	protected int GetIndex(List<MorePageShopMenu.CategoryIndexPair> categoryPairs, string categoryName)
+	{
+		return categoryPairs.FindIndex(pair => pair.CategoryName == categoryName);
+	}
 
 	public void ChangeActivation(bool activation)
 	{

@@ -2,16 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Doozy.Runtime.Signals;
-using LanroTra.Controllers;
-using LanroTra.Player.Collector;
-using LanroTra.Player.Skin;
-using LanroTra.Skins;
-using LanroTra.Systems.AdSystem;
-using LanroTra.Systems.Collector;
 using LanroTra.Systems.Currency;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Inventory;
-using LanroTra.Systems.Localization;
+using LanroTra.Systems.Save;
+using LanroTra.Systems.Publishing.Advertising;
+using LanroTra.UI.Events;
+using LanroTra.Systems.Windows.MainUIWindows;
 using LanroTra.UI.General;
 using LanroTra.UI.Shop.Data;
 using LanroTra.UI.Shop.Events;
@@ -21,7 +18,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
 using LanroTra.Systems.GameStates;
-using LanroTra.Systems.FirebaseAnalytic;
 using GameAnalyticsSDK;
 using LanroTra.Systems;
 using LanroTra.Systems.Windows;
@@ -65,19 +61,21 @@ namespace LanroTra.UI.Shop
         /// Resolved from the project context on first use, so it is not touched before something
         /// needs it.
         /// </summary>
-        private InventorySystem inventorySystem => _inventorySystem ??= ProjectContext.Instance.InventorySystem;
+        private InventorySystem inventorySystem => _inventorySystem ??= InventorySystem.Instance;
 
         private GameStateSystem _gameStateSystem;
-        private GameStateSystem gameStateSystem => _gameStateSystem ??= ProjectContext.Instance.GameStateSystem;
+        private GameStateSystem gameStateSystem => _gameStateSystem ??= GameStateSystem.Instance;
 
         private CurrencySystem _currencySystem;
-        private CurrencySystem currencySystem => _currencySystem ??= ProjectContext.Instance.CurrencySystem;
+        private CurrencySystem currencySystem => _currencySystem ??= CurrencySystem.Instance;
 
         private ShopItemContainer currentItemContainer;
 
         private Action closeCallback;
 
         private List<string> magnetList;
+
+        private CurrencyData coin => currencySystem.GetCurrency("coin");
         #endregion
 
         #region Unity Callbacks
@@ -93,10 +91,24 @@ namespace LanroTra.UI.Shop
         {
             // Listeners are added here and removed in OnDisable, so a hidden window does not react
             // to shop signals.
-            SignalStream.Get("ShopItemSelectedEvent","OnItemSelected").AddListener<ShopItemSelectedEvent>(OnShopItemSelected);
-            SignalStream.Get("ShopItemContainerChangedEvent", "AfterOnItemContainerChanged")
-                .AddListener<ShopItemContainerChangedEvent>(OnAfterShopItemContainerChanged);
+            EventManager.RegisterHandler<ShopItemSelectedEvent>(OnShopItemSelected);
+            EventManager.RegisterHandler<ShopItemContainerChangedEvent>(OnAfterShopItemContainerChanged);
             
+        }
+
+        /// <summary>
+        /// Shows the shop, on the menu chosen last, and tells the game it opened.
+        /// </summary>
+        public void OpenWindow()
+        {
+            Appear();
+            EventManager.Send(ShopWindowOpenedEvent.Create(ShopOpenPoint.MainMenu));
+        }
+
+        public void CloseWindow()
+        {
+            Disappear();
+            EventManager.Send(ShopWindowClosedEvent.Create());
         }
 
         public void SetCloseCallback(Action closeCallback)
@@ -109,7 +121,7 @@ namespace LanroTra.UI.Shop
         /// </summary>
         protected override void OnAppearingComplete()
         {
-            inventorySystem.SaveData();
+            SaveSystem.Instance.Save(inventorySystem);
             
         }
 
@@ -127,9 +139,8 @@ namespace LanroTra.UI.Shop
 
         void OnDisable()
         {
-            SignalStream.Get("ShopItemSelectedEvent","OnItemSelected").RemoveListener<ShopItemSelectedEvent>(OnShopItemSelected);
-            SignalStream.Get("ShopItemContainerChangedEvent", "AfterOnItemContainerChanged")
-                .RemoveListener<ShopItemContainerChangedEvent>(OnAfterShopItemContainerChanged);
+            EventManager.UnregisterHandler<ShopItemSelectedEvent>(OnShopItemSelected);
+            EventManager.UnregisterHandler<ShopItemContainerChangedEvent>(OnAfterShopItemContainerChanged);
         }
 
         /// <summary>
@@ -140,62 +151,47 @@ namespace LanroTra.UI.Shop
         private void OnShopItemSelected(ShopItemSelectedEvent obj)
         {
             var shopItem = obj.ShopItem;
-            // Every selection asks the shop to refresh before the item is handled.
-            SignalStream.Get("ShopChanged", "UpdateSkinShop").Dispatch();
 
             Debug.LogError(123321 + " " + shopItem.Price);
             
             if (inventorySystem.GetPlayerEquippedShopItems().Contains(shopItem.ShopItemData) &&
-                shopItem.IsBought && shopItem.CurrentItemContainer.CanSetNextShopItem(shopItem))
+                shopItem.IsOwned && shopItem.CurrentItemContainer.CanSetNextShopItem(shopItem))
             {
-                inventorySystem.TryEquipPlayerSkin(shopItem.ShopItemData.ItemType, shopItem.ShopItemData);
-                // Only the first category and the first tab of the skin are used, so every item
-                // needs at least one of each.
-                shopItem.ShopItemData.GetEventParameters(shopItem.SkinData.ShopCategories[0].CategoryType,
-                    shopItem.SkinData.ShopTabs[0]);
-                // Analytics names drop the "item_name_" prefix from the name key, so
-                // "item_name_cap" is logged as "cap".
+                inventorySystem.SetItemToInventory(shopItem.ShopItemData.ItemID);
                 GA_Design.NewEvent("IN_PRO_EQ_SKIN+" + shopItem.ShopItemData.ItemType.ToString() + ":" +
-                                   shopItem.ShopItemData.NameKey.Replace("item_name_", ""));
+                                   shopItem.ShopItemData.ItemID);
             }
-            else if (shopItem.IsBought && shopItem.CurrentItemContainer.CanSetNextShopItem(shopItem))
+            else if (shopItem.IsOwned && shopItem.CurrentItemContainer.CanSetNextShopItem(shopItem))
             {
-                inventorySystem.TryEquipPlayerSkin(shopItem.ShopItemData.ItemType, shopItem.ShopItemData);
-                shopItem.ShopItemData.GetEventParameters(shopItem.SkinData.ShopCategories[0].CategoryType,
-                    shopItem.SkinData.ShopTabs[0]);
+                inventorySystem.SetItemToInventory(shopItem.ShopItemData.ItemID);
                 GA_Design.NewEvent("IN_PRO_SK+" + shopItem.ShopItemData.ItemType.ToString() + ":" +
-                                   shopItem.ShopItemData.NameKey.Replace("item_name_", ""));
+                                   shopItem.ShopItemData.ItemID);
             }
-            else if (shopItem.IsBought && shopItem.CurrentItemContainer.CanRemovePreviousShopItem(shopItem))
+            else if (shopItem.IsOwned && shopItem.CurrentItemContainer.CanRemovePreviousShopItem(shopItem))
             {
                 // This branch changes the container's item and announces it without equipping
                 // anything.
                 shopItem.CurrentItemContainer.SetNextShopItem(shopItem);
-                SignalStream.Get("ShopItemContainerChangedEvent", "OnItemContainerChanged")
-                    .Dispatch(new ShopItemContainerChangedEvent(shopItem.CurrentItemContainer, shopItem.ShopItemData));
+                EventManager.Send(new ShopItemContainerChangedEvent(shopItem.CurrentItemContainer, shopItem.ShopItemData));
             }
             else if (!shopItem.CurrentItemContainer.CanBuyShopItem(shopItem))
             {
-                shopItem.ShopItemData.GetEventParameters(shopItem.SkinData.ShopCategories[0].CategoryType,
-                    shopItem.SkinData.ShopTabs[0]);
-                // An item the player cannot afford only records a low-resource event; nothing is
-                // bought.
-                GA_Design.NewEvent("RESOURCE_LOW+" + shopItem.CurrencyType);
+                // An item the player cannot afford records a low-resource event and shows the
+                // toast; nothing is bought.
+                GA_Design.NewEvent("RESOURCE_LOW+coin");
+                NotEnoghGameWarning();
             }
             else if (shopItem.CurrentItemContainer.BuyShopItemWithOwnedCurrencyType(shopItem))
             {
                 // A purchase that succeeds is equipped at once and logged three times: the buy,
                 // the currency spent and the currency type.
-                inventorySystem.TryEquipPlayerSkin(shopItem.ShopItemData.ItemType, shopItem.ShopItemData);
-                shopItem.ShopItemData.GetEventParameters(shopItem.SkinData.ShopCategories[0].CategoryType,
-                    shopItem.SkinData.ShopTabs[0]);
+                inventorySystem.SetItemToInventory(shopItem.ShopItemData.ItemID);
                 GA_Design.NewEvent("BUY_SKIN_" + shopItem.ShopItemData.ItemType.ToString() + "+" +
-                                   shopItem.ShopItemData.NameKey.Replace("item_name_", "") + ":" + shopItem.Price);
-                GA_Design.NewEvent("RESOURCE_SINK+" + shopItem.CurrencyType + "+" +
+                                   shopItem.ShopItemData.ItemID + ":" + shopItem.Price);
+                GA_Design.NewEvent("RESOURCE_SINK+coin+" +
                                    shopItem.ShopItemData.ItemType.ToString() + ":" +
-                                   shopItem.ShopItemData.NameKey.Replace("item_name_", "") + ":" + shopItem.Price);
-                GA_Design.NewEvent("PURCHASE+" +
-                                   shopItem.ShopItemData.GetBestCurrencyTypeForPurchase().ToString());
+                                   shopItem.ShopItemData.ItemID + ":" + shopItem.Price);
+                GA_Design.NewEvent("PURCHASE+coin");
             }
             else if (shopItem.CurrentItemContainer.BuyShopWithOtherCurrencyType(shopItem))
             {
@@ -220,7 +216,7 @@ namespace LanroTra.UI.Shop
         private void InitializeMagnets()
         {
             // Magnet names are gathered only from Skins items.
-            var skinItemDataSoList = skinShopData.GetShopData().Where(x => x.ShopItemData.ItemType == ShopItemType.Skins).Select(x => x.ShopItemData).ToList();
+            var skinItemDataSoList = skinShopData.GetShopData().Where(x => x.ItemType == ShopItemType.Skins).ToList();
 
            
             
@@ -296,19 +292,10 @@ namespace LanroTra.UI.Shop
 
                     CurrentCategory = container.Category;
                     CurrentShopTab = container.ShopTab;
-                    SignalStream.Get("ShopChanged", "UpdateSkinShop").Dispatch();
-
                     // The tab is set before the category, so the menu update runs while the
                     // category is still the one being redirected to.
                     ChangeShopTab(CurrentShopTab);
                     ChangeCategory(CurrentCategory);
-
-                    for(int i = 0; i < shopTabButtons.Length; i++)
-                    {
-                        if(CurrentShopTab != shopTabButtons[i].ShopTab) continue;
-
-                            shopTabButtons[i].ScrollToButton();
-                    }
 
                     return;
                 }
@@ -320,7 +307,7 @@ namespace LanroTra.UI.Shop
 
             for(var i = 0; i < skinShopMenus.Length; i++)
             {
-                skinShopMenus[i].Initialize(skinShopData);
+                skinShopMenus[i].InitializeShopItems(inventorySystem);
             }
         }
 
@@ -328,55 +315,53 @@ namespace LanroTra.UI.Shop
         {
             for(var i = 0; i < shopCategoryButtons.Length; i++)
             {
-                // Each button is set up with its own inspector category and reports clicks to
-                // ChangeCategory.
-                shopCategoryButtons[i].Initilize(shopCategoryButtons[i].Category, ChangeCategory);
+                // Each button reports clicks with its own inspector category to ChangeCategory.
+                shopCategoryButtons[i].SetShop(this);
             }
+            InitializeShopTabButtons();
 
-            // Character and Head are the starting selection and must exist as a menu, or the
-            // container lookup throws.
-            ChangeCategory(ShopCategory.Character);
-            ChangeShopTab(ShopTabs.Head);
+            // The first category and its first tab are the starting selection and must exist as
+            // a menu, or the container lookup throws.
+            ChangeCategory(categoryTabPair[0].Category);
+            ChangeShopTab(categoryTabPair[0].ShopTabs[0]);
         }
 
         private void InitializeShopTabButtons()
         {
             for(var i = 0; i < shopTabButtons.Length; i++)
             {
-                shopTabButtons[i].Initilize(shopTabButtons[i].ShopTab, ChangeShopTab);
+                shopTabButtons[i].SetShop(this);
             }
         }
         #endregion
         
         #region Public Functions
         
+        /// <summary>
+        /// A category whose tabs do not hold the current tab opens on its first tab.
+        /// </summary>
         public void ChangeCategory(ShopCategory shopCategory)
         {
             CurrentCategory = shopCategory;
             UpdateCategoryButtons();
+
+            CategoryTabPair pair = categoryTabPair.First(x => x.Category == shopCategory);
+            if (!pair.ShopTabs.Contains(CurrentShopTab))
+                ChangeShopTab(pair.ShopTabs[0]);
         }
 
         private void UpdateCategoryButtons()
         {
+            // The chosen category shows selected and the others not; the tabs follow.
             for(int i = 0; i < shopCategoryButtons.Length; i++)
             {
-                shopCategoryButtons[i].SetPassive();
+                if(shopCategoryButtons[i].ShopCategory == CurrentCategory)
+                    shopCategoryButtons[i].OnSelected();
+                else
+                    shopCategoryButtons[i].OnDeselected();
             }
 
-            for(int i = 0; i < categoryTabPair.Length; i++)
-            {
-                if(categoryTabPair[i].Category != CurrentCategory) continue;
-
-                for(int j = 0; j < shopTabButtons.Length; j++)
-                {
-                    for(int k = 0; k < categoryTabPair[i].ShopTabs.Length; k++)
-                    {
-                        if(shopTabButtons[j].ShopTab != categoryTabPair[i].ShopTabs[k]) continue;
-
-                        shopTabButtons[j].Active();
-                    }
-                }
-            }
+            UpdateShopTabButtons();
         }
 
         /// <summary>
@@ -394,8 +379,8 @@ namespace LanroTra.UI.Shop
             {
                 // A menu matches only through its first tab; any other tabs it lists are not
                 // checked here.
-                if(skinShopMenus[i].Category != CurrentCategory ||
-                    skinShopMenus[i].ShopTabs[0] != CurrentShopTab
+                if(skinShopMenus[i].ShopCategory != CurrentCategory ||
+                    skinShopMenus[i].ShopTabs != CurrentShopTab
                 )
                 {
                     // Hidden menus also deactivate their containers, so the active-in-hierarchy
@@ -431,8 +416,8 @@ namespace LanroTra.UI.Shop
         {
             for(var i = 0; i < skinShopMenus.Length; i++)
             {
-                if(skinShopMenus[i].Category != CurrentCategory ||
-                    skinShopMenus[i].ShopTabs[0] != CurrentShopTab
+                if(skinShopMenus[i].ShopCategory != CurrentCategory ||
+                    skinShopMenus[i].ShopTabs != CurrentShopTab
                 )
                 {
                     continue;
@@ -467,11 +452,15 @@ namespace LanroTra.UI.Shop
         {
             for(int i = 0; i < shopTabButtons.Length; i++)
             {
-                shopTabButtons[i].SetPassive();
+                shopTabButtons[i].OnDeselected();
             }
 
             for(int i = 0; i < categoryTabPair.Length; i++)
             {
+                // Only the chosen category's tab buttons show.
+                if(categoryTabPair[i].TabParent != null)
+                    categoryTabPair[i].TabParent.SetActive(categoryTabPair[i].Category == CurrentCategory);
+
                 if(categoryTabPair[i].Category != CurrentCategory) continue;
 
                 for(int j = 0; j < categoryTabPair[i].ShopTabs.Length; j++)
@@ -480,7 +469,7 @@ namespace LanroTra.UI.Shop
                     {
                         if(shopTabButtons[k].ShopTab != categoryTabPair[i].ShopTabs[j]) continue;
 
-                        shopTabButtons[k].Active();
+                        shopTabButtons[k].OnSelected();
                     }
                 }
             }
@@ -501,10 +490,10 @@ namespace LanroTra.UI.Shop
             {
                 if(item.IsOutOfStock())
                 {
-                    OutOfStockSkinCost += item.CurrentShopItem.ShopItemData.GetCurrencyTable()[0].Currency.CurrencyAmount;
+                    OutOfStockSkinCost += item.CurrentShopItem.ShopItemData.Price;
                 }
             }
-            if(CurrentCategory == ShopCategory.Color && inventorySystem.PlayerInventoryData.gemAmount >= 30)
+            if(CurrentCategory == ShopCategory.Color && coin.Currency >= 30)
             {
                 SpendGemAndUnlockRandom();
             }
@@ -512,7 +501,7 @@ namespace LanroTra.UI.Shop
             else if((currentSkinShopMenu.ShopItemContainers[0].IsOutOfStock() ||
                     currentSkinShopMenu.ShopItemContainers[1].IsOutOfStock() ||
                     currentSkinShopMenu.ShopItemContainers[2].IsOutOfStock()
-                    ) && inventorySystem.PlayerInventoryData.gemAmount >= OutOfStockSkinCost && CurrentCategory != ShopCategory.Color)
+                    ) && coin.Currency >= OutOfStockSkinCost && CurrentCategory != ShopCategory.Color)
             {
                 SpendGemAndUnlockRandom();
             }
@@ -523,7 +512,7 @@ namespace LanroTra.UI.Shop
             {
                 NotEnoghGameWarning();
             }
-            else if(inventorySystem.PlayerInventoryData.gemAmount >= skinShopData.SkinPriceWithGem && CurrentCategory != ShopCategory.Color)
+            else if(coin.Currency >= skinShopData.SkinPriceWithGem && CurrentCategory != ShopCategory.Color)
             {
                 SpendGemAndUnlockRandom();
             }
@@ -538,7 +527,7 @@ namespace LanroTra.UI.Shop
             // The ad placement name ends with the category, for example
             // "OpenRandomShopVideoColor".
             var nameMax = $"OpenRandomShopVideo{CurrentCategory.ToString()}";
-            AdSystem.ShowRewardedAd(nameMax);
+            EventManager.Send(ShowRewardedVideoEvent.Create(RewardedStatus.RewardedType.Other, OnShowRewardedVideoSuccess, null, null));
         }
 
         private void OnRewardedAdReadyCallback(bool isReady)
@@ -550,21 +539,20 @@ namespace LanroTra.UI.Shop
         {
             // Color always costs 30 gems; other categories cost the shared gem price.
             if(CurrentCategory == ShopCategory.Color)
-                inventorySystem.AddGem(-30);
+                coin.AddCurrency(-30);
             else
-                inventorySystem.AddGem(-(this.skinShopData.SkinPriceWithGem));
+                coin.AddCurrency(-(this.skinShopData.SkinPriceWithGem));
                 // The unlock runs as a coroutine, so the shop refresh and save below run before it
                 // picks an item.
                 UnlockRandom(false);
             UpdateAllShop();
 
-            gameStateSystem.SaveData();
+            SaveSystem.Instance.SaveAll();
 
             // The effect plays at the player's head part, scaled up three times, and goes back to
             // the pool after 3 seconds.
             GameObject effectGameObject = LeanPool.Spawn(skinShopData.OpenRandomItemParticle);
-            effectGameObject.transform.position = inventorySystem.GetPlayerCharacterSkinPartByType(ShopItemType.Head)
-                .transform.position;
+            effectGameObject.transform.position = currentItemContainer.transform.position;
             effectGameObject.transform.localScale = Vector3.one * 3;
             effectGameObject.GetComponent<ParticleSystem>().Play(true);
             LeanPool.Despawn(effectGameObject, 3);
@@ -572,26 +560,22 @@ namespace LanroTra.UI.Shop
 
         private void NotEnoghGameWarning()
         {
-            ShowToastMessage(LocalizationExtentions.GetLocalizedText("toast_not_enough_gem"));
+            ShowToastMessage("Not enough coins");
         }
 
         private void ShowToastMessage(string toastMessage)
         {
-            WarningWindow warningWindow =
-                (WarningWindow) ProjectContext.Instance.WindowSystem.GetWindow(WindowType.Warning);
-            
-            warningWindow.ShowEnqueue(toastMessage, 3);
+            WindowSystem.Instance.Get<ToastMessageWindow>().ShowPanel(toastMessage);
         }
         
         private void OnShowRewardedVideoSuccess()
         {
             UnlockRandom(true);
 
-            gameStateSystem.SaveData();
+            SaveSystem.Instance.SaveAll();
 
             var effectGameObject = LeanPool.Spawn(skinShopData.OpenRandomItemParticle);
-            effectGameObject.transform.position = inventorySystem.GetPlayerCharacterSkinPartByType(ShopItemType.Head)
-                .transform.position;
+            effectGameObject.transform.position = currentItemContainer.transform.position;
             effectGameObject.transform.localScale = Vector3.one * 3;
             effectGameObject.GetComponent<ParticleSystem>().Play(true);
             LeanPool.Despawn(effectGameObject, 3);
@@ -624,7 +608,7 @@ namespace LanroTra.UI.Shop
                 .GetShopItems()
                 .Where((x) =>
                 {
-                    return (x.IsBought || x.IsGemSpent || x.IsRewardedSpent) == false;
+                    return (x.IsOwned || x.IsGemSpent || x.IsRewardedSpent) == false;
                 })
                 .ToList();
 
@@ -670,16 +654,16 @@ namespace LanroTra.UI.Shop
                 currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.CurrentItemContainer.UpdateAllItems();
             }
 
-            inventorySystem.SaveData();
+            SaveSystem.Instance.Save(inventorySystem);
 
             // For Magnet items, candidates sharing a first magnet with the result are removed,
             // then the first four left are marked out of stock; fewer than four left throws.
-            if (currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.SkinData.ShopTabs[0] == ShopTabs.Magnet)
+            if (currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.ShopItemData.shopTab == ShopTabs.Magnet)
             {
                 {
                     Debug.LogWarning("geliyor");
-                    Debug.LogWarning("geliyor " + currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.SkinData.Magnets[0]);
-                    Debug.LogWarning("geliyor " + currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.SkinData.Magnets[1]);
+                    Debug.LogWarning("geliyor " + currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.ShopItemData.Magnets[0]);
+                    Debug.LogWarning("geliyor " + currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.ShopItemData.Magnets[1]);
                     
                     
                     Debug.LogWarning("geliyor listy count: " + emptyShopItemContainers.Count);
@@ -688,9 +672,9 @@ namespace LanroTra.UI.Shop
                     for (int i = emptyShopItemContainers.Count -1 ;i > 0; i--)
                     {
                       
-                        Debug.LogWarning("geliyor " + currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.SkinData.Magnets.Contains(emptyShopItemContainers[i].SkinData.Magnets[0]) + " - " + emptyShopItemContainers[i].SkinData.NameKey + "--" + emptyShopItemContainers[i].SkinData.Magnets[0] + " i: " + i);
+                        Debug.LogWarning("geliyor " + currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.ShopItemData.Magnets.Contains(emptyShopItemContainers[i].ShopItemData.Magnets[0]) + " - " + emptyShopItemContainers[i].ShopItemData.ItemID + "--" + emptyShopItemContainers[i].ShopItemData.Magnets[0] + " i: " + i);
                         
-                        if (currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.SkinData.Magnets.Contains(emptyShopItemContainers[i].SkinData.Magnets[0]))
+                        if (currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.ShopItemData.Magnets.Contains(emptyShopItemContainers[i].ShopItemData.Magnets[0]))
                         {
                             emptyShopItemContainers.RemoveAt(i);
                         }
@@ -701,9 +685,9 @@ namespace LanroTra.UI.Shop
 
                 foreach (var customcontainer in emptyShopItemContainers)
                 {
-                    Debug.LogWarning("geliyor son listy : " + customcontainer.SkinData.NameKey);
+                    Debug.LogWarning("geliyor son listy : " + customcontainer.ShopItemData.ItemID);
 
-                    foreach (var magnets in customcontainer.SkinData.Magnets)
+                    foreach (var magnets in customcontainer.ShopItemData.Magnets)
                     {
                         Debug.LogWarning("geliyor magnets : " + magnets);
                     }
@@ -726,8 +710,8 @@ namespace LanroTra.UI.Shop
         {
             for(int i = 0; i < skinShopData.GetShopData().Count; i++)
             {
-                if(skinShopData.GetShopData()[i].ShopItemData.NameKey != bestPrizeItem.NameKey||
-                    skinShopData.GetShopData()[i].ShopItemData.ItemType != bestPrizeItem.ItemType) continue;
+                if(skinShopData.GetShopData()[i].ItemID != bestPrizeItem.ItemID||
+                    skinShopData.GetShopData()[i].ItemType != bestPrizeItem.ItemType) continue;
                 
                 
                 for(int j = 0; j < skinShopMenus.Length; j++)
@@ -737,19 +721,18 @@ namespace LanroTra.UI.Shop
                         if(skinShopMenus[j].ShopItemContainers[k].IsContains(skinShopData.GetShopData()[i]) == false)
                             continue;
                         
-                        if(skinShopMenus[j].Category != CurrentCategory)
-                            ChangeCategory(skinShopMenus[j].Category);
+                        if(skinShopMenus[j].ShopCategory != CurrentCategory)
+                            ChangeCategory(skinShopMenus[j].ShopCategory);
                         
-                        if(skinShopMenus[j].ShopTabs[0] != CurrentShopTab)
+                        if(skinShopMenus[j].ShopTabs != CurrentShopTab)
                         {
-                            ChangeShopTab(skinShopMenus[j].ShopTabs[0]);
+                            ChangeShopTab(skinShopMenus[j].ShopTabs);
 
                             UpdateShopMenus();
                         }
                         
-                        // Refreshes index k in the current menu, which is the matched menu only
-                        // after the switch above.
-                        currentSkinShopMenu.ShopItemContainers[k].UpdateAllItems();
+                        // Refreshes the matched container.
+                        skinShopMenus[j].ShopItemContainers[k].UpdateAllItems();
                     }
                 }
             }

@@ -11,6 +11,14 @@ namespace LanroTra.Systems.Publishing.Advertising
     {
         public RewardedStatus.RewardedType ID { get; private set; }
         public Action<bool> Result { get; private set; }
+
+        public static IsRewardedAdReadyEvent Create(RewardedStatus.RewardedType id, Action<bool> result)
+        {
+            IsRewardedAdReadyEvent isRewardedAdReadyEvent = Create<IsRewardedAdReadyEvent>();
+            isRewardedAdReadyEvent.ID = id;
+            isRewardedAdReadyEvent.Result = result;
+            return isRewardedAdReadyEvent;
+        }
     }
 
     /// <summary>

@@ -9,5 +9,7 @@ namespace LanroTra.Systems.Publishing.RemoteConfig
         public const string LEndInterKey = "LEndInter";
         public const string IsHelpAvailable = "IsHelpAvailable";
         public const string SecondInput = "SecondInput";
+        public const string IsSkinShopActive = "IsSkinShopActive";
+        public const string OpenBoxActive = "OpenBoxActive";
     }
 }

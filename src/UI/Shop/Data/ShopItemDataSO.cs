@@ -21,6 +21,25 @@ namespace LanroTra.UI.Shop.Data
 	    public Material[] FridgeMat;
         public Material[] BoxMat;
         public Material StickerMat;
+        [Header ("Shop")]
+        public int Price;
+        /// <summary>
+        /// Owned: set in the data for the items a new player starts with, and rebuilt from the
+        /// owned ids after a load.
+        /// </summary>
+        public bool IsUnlocked;
+        /// <summary>
+        /// The fridge slot a magnet item takes.
+        /// </summary>
+        public int ItemSlotID;
+        /// <summary>
+        /// One entry per rewarded video the item costs.
+        /// </summary>
+        public int[] RewardedAdCosts;
+        /// <summary>
+        /// The ids of the fridge magnets the item shows.
+        /// </summary>
+        public System.Collections.Generic.List<string> Magnets;
     }
     
     /// <summary>
@@ -32,6 +51,7 @@ namespace LanroTra.UI.Shop.Data
 	    Magnet,
 	    Box,
 	    Basket,
-	    Sticker
+	    Sticker,
+	    Skins
     }
 }

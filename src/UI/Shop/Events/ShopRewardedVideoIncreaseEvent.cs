@@ -17,7 +17,7 @@ namespace LanroTra.UI.Shop.Events
 			return shopRewardedVideoIncreaseEvent;
 		}
 
-		public ShopRewardedVideoIncreaseEvent() : base(Constants.EventSystem.Events.UI.Shop.SHOP_REWARDED_VIDEO_INCREASE_EVENT)
+		public ShopRewardedVideoIncreaseEvent() : base("shop_rewarded_video_increase")
 		{
 		
 		}

@@ -22,7 +22,7 @@ namespace LanroTra.UI.Shop.Events
 			return shopRewardedVideoWatchedEvent;
 		}
 
-		public ShopRewardedVideoWatchedEvent() : base(Constants.EventSystem.Events.UI.Shop.SHOP_REWARDED_VIDEO_WATCHED_EVENT)
+		public ShopRewardedVideoWatchedEvent() : base("shop_rewarded_video_watched")
 		{
 		
 		}

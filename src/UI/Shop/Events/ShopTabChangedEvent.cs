@@ -18,7 +18,7 @@ namespace LanroTra.UI.Shop.Events
 			return shopTabChangedEvent;
 		}
 
-		public ShopTabChangedEvent() : base(Constants.EventSystem.Events.UI.Shop.SHOP_TAB_CHANGED_EVENT)
+		public ShopTabChangedEvent() : base("shop_tab_changed")
 		{
 		
 		}

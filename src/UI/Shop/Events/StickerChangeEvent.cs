@@ -13,7 +13,7 @@ namespace LanroTra.UI.Shop.Events
 			return new StickerChangeEvent();
 		}
 
-		public StickerChangeEvent() : base(Constants.EventSystem.Events.UI.Shop.STICKER_CHANGE_EVENT)
+		public StickerChangeEvent() : base("sticker_change")
 		{
 		
 		}

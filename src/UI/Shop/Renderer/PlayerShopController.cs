@@ -1,14 +1,10 @@
 using System;
-using DanielLochner.Assets.SimpleScrollSnap;
 using DG.Tweening;
 using LanroTra.Systems.Inventory;
 using LanroTra.Systems;
 using UnityEngine;
 using LanroTra.Systems.Windows;
 using UnityEngine.EventSystems;
-using DG.Tweening.Plugins.Options;
-using Doozy.Runtime.Signals;
-using LanroTra.Animation;
 using UnityEngine.Events;
 using Random = UnityEngine.Random;
 
