@@ -209,7 +209,15 @@ namespace Host
                 sb.AppendLine($"shop {typeof(SkinShopWindow).GetField("CurrentCategory", flags).GetValue(shop)} {typeof(SkinShopWindow).GetField("CurrentShopTab", flags).GetValue(shop)}");
                 foreach (ShopItem item in Object.FindObjectsOfType<ShopItem>())
                     sb.AppendLine($"item {item.ItemID}: " + (item.IsOwned ? "owned" : $"locked, {item.Price} coins") + (item.IsSelected ? ", selected" : ""));
+                foreach (MorePageShopMenu menu in Object.FindObjectsOfType<MorePageShopMenu>().Where(m => m.CanvasGroup.alpha > 0))
+                    sb.AppendLine($"page {(int)typeof(MorePageShopMenu).GetField("currentIndex", flags).GetValue(menu) + 1} of {menu.ShopItemContainers.Length}, dots "
+                                  + string.Join(" ", menu.GetComponentsInChildren<ScrollDot>().Select(d => $"{d.transform.localScale.x:0.##}")));
             }
+            var preview = Object.FindObjectOfType<LanroTra.Shop.Preview.Controllers.ShopPreviewController>();
+            if (preview != null && preview.PreviewedItem != null)
+                sb.AppendLine("preview " + preview.PreviewedItem.ItemID);
+            foreach (NotificationController badge in Object.FindObjectsOfType<NotificationController>())
+                sb.AppendLine($"badge {badge.name} x{badge.transform.localScale.x:0.##} at {badge.transform.localPosition}");
             foreach (BaseWindow w in Object.FindObjectsOfType<BaseWindow>())
                 if (w.IsVisible || w.CanvasGroup == null || w.CanvasGroup.alpha > 0)
                     sb.AppendLine("window " + w.name);

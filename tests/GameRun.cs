@@ -28,6 +28,22 @@ namespace Game.Tests
 
         public void Wait(float seconds) => Engine.Run(seconds);
 
+        /// <summary>A run three seconds in: the level built and playing.</summary>
+        public static GameRun Playing(string dataDir = null)
+        {
+            var run = new GameRun(dataDir);
+            run.Wait(3);
+            return run;
+        }
+
+        /// <summary>Taps the named object and lets half a second pass.</summary>
+        public string Tap(string name)
+        {
+            string said = Host.Player.Tap(name);
+            Wait(0.5f);
+            return said;
+        }
+
         public string Show() => Host.Player.Show();
 
         public void Dispose()

@@ -15,53 +15,42 @@ namespace Game.Tests
 {
     public class SettingsTests
     {
-        private static GameRun Boot(string dataDir = null)
-        {
-            var run = new GameRun(dataDir);
-            run.Wait(3);
-            return run;
-        }
 
-        private static void Tap(GameRun run, string name)
-        {
-            Host.Player.Tap(name);
-            run.Wait(0.5f);
-        }
 
         [Fact]
         public void SettingsPopUp_ShowsTheSavedStates_EachToggleSwitchesItsSystem_AndARestartKeepsThem()
         {
             string dataDir;
-            using (var run = Boot())
+            using (var run = GameRun.Playing())
             {
                 dataDir = run.DataDir;
-                Tap(run, "SettingsButton");
+                run.Tap("SettingsButton");
                 string screen = run.Show();
                 Assert.Contains("window SettingsPopUp(Clone)", screen);
                 Assert.Contains("toggle VibrationToggle on", screen);
                 Assert.Contains("toggle SoundToggle on", screen);
                 Assert.Contains("toggle MusicToggle on", screen);
 
-                Tap(run, "SoundToggle");
-                Tap(run, "VibrationToggle");
-                Tap(run, "MusicToggle");
+                run.Tap("SoundToggle");
+                run.Tap("VibrationToggle");
+                run.Tap("MusicToggle");
                 Assert.False(SoundSystem.Instance.IsSoundEnabled);
                 Assert.False(VibrationSystem.Instance.IsVibrationEnabled);
                 Assert.False(MusicSystem.Instance.IsMusicEnabled);
                 run.Log.Clear();
-                Tap(run, "OpenButton");
+                run.Tap("OpenButton");
                 Assert.DoesNotContain(run.Log, l => l.StartsWith("sound "));
             }
 
-            using (var run = Boot(dataDir))
+            using (var run = GameRun.Playing(dataDir))
             {
                 Assert.DoesNotContain("sound Music1", run.Log);
-                Tap(run, "SettingsButton");
+                run.Tap("SettingsButton");
                 string screen = run.Show();
                 Assert.Contains("toggle VibrationToggle off", screen);
                 Assert.Contains("toggle SoundToggle off", screen);
                 Assert.Contains("toggle MusicToggle off", screen);
-                Tap(run, "SettingsBackground");
+                run.Tap("SettingsBackground");
                 Assert.DoesNotContain("SettingsPopUp", run.Show());
             }
         }
@@ -69,11 +58,11 @@ namespace Game.Tests
         [Fact]
         public void PrivacyPolicy_OpensItsUrl_AndRestore_FindsNothingToRestore()
         {
-            using var run = Boot();
-            Tap(run, "SettingsButton");
-            Tap(run, "PrivacyPolicyButton");
+            using var run = GameRun.Playing();
+            run.Tap("SettingsButton");
+            run.Tap("PrivacyPolicyButton");
             Assert.Contains("OpenURL https://example.com/privacy", run.Log);
-            Tap(run, "RestorePurchaseButton");
+            run.Tap("RestorePurchaseButton");
             Assert.Contains(run.Log, l => l.Contains("no purchases available to restore"));
             Assert.False(IAPSystem.IsNoAds);
         }
@@ -82,11 +71,11 @@ namespace Game.Tests
         public void NoAds_UnpaidKeepsTheButton_PaidHidesItAndIsKeptAfterARestart()
         {
             string dataDir;
-            using (var run = Boot())
+            using (var run = GameRun.Playing())
             {
                 dataDir = run.DataDir;
-                Tap(run, "SettingsButton");
-                Tap(run, "NoAdsButton");
+                run.Tap("SettingsButton");
+                run.Tap("NoAdsButton");
                 Assert.Contains("Store: purchase of com.game.fridge.noads not paid", run.Log);
                 Assert.Contains("button NoAdsButton", run.Show());
                 Assert.False(IAPSystem.IsNoAds);
@@ -95,7 +84,7 @@ namespace Game.Tests
                 Store.AnswersPaid = true;
                 try
                 {
-                    Tap(run, "NoAdsButton");
+                    run.Tap("NoAdsButton");
                 }
                 finally
                 {
@@ -106,11 +95,11 @@ namespace Game.Tests
                 Assert.True(PremiumSystem.Instance.HasNoAd);
             }
 
-            using (var run = Boot(dataDir))
+            using (var run = GameRun.Playing(dataDir))
             {
                 Assert.True(IAPSystem.IsNoAds);
                 Assert.True(PremiumSystem.Instance.HasNoAd);
-                Tap(run, "SettingsButton");
+                run.Tap("SettingsButton");
                 Assert.DoesNotContain("button NoAdsButton", run.Show());
             }
         }
@@ -121,13 +110,13 @@ namespace Game.Tests
             Application.internetReachability = NetworkReachability.NotReachable;
             try
             {
-                using var run = Boot();
+                using var run = GameRun.Playing();
                 Assert.Contains("window NoInternetPopup(Clone)", run.Show());
-                Tap(run, "TryAgainButton");
+                run.Tap("TryAgainButton");
                 Assert.Contains("window NoInternetPopup(Clone)", run.Show());
 
                 Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-                Tap(run, "TryAgainButton");
+                run.Tap("TryAgainButton");
                 run.Wait(3);
                 Assert.DoesNotContain("NoInternetPopup", run.Show());
             }
@@ -140,10 +129,10 @@ namespace Game.Tests
         [Fact]
         public void ReachingLevel3_ShowsTheReviewFlowOnce_AndNeverAfterItWasSeen()
         {
-            using var run = Boot();
+            using var run = GameRun.Playing();
             GameStateSystem.Instance.WinGame();
             run.Wait(6);
-            Tap(run, "NextButton");
+            run.Tap("NextButton");
             Assert.DoesNotContain("Review flow shown", run.Log);
             GameStateSystem.Instance.WinGame();
             run.Wait(6);

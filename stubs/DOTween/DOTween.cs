@@ -289,6 +289,14 @@ namespace DG.Tweening
             Make(tr, () => tr.localPosition.y, v => tr.localPosition = new Vector3(tr.localPosition.x, v, tr.localPosition.z), end, duration, F);
         public static Tweener DOMove(this Transform tr, Vector3 end, float duration, bool snapping = false) => Make(tr, () => tr.position, v => tr.position = v, end, duration, V3);
         public static Tweener DOLocalMove(this Transform tr, Vector3 end, float duration, bool snapping = false) => Make(tr, () => tr.localPosition, v => tr.localPosition = v, end, duration, V3);
+        /// <summary>Shakes the camera's position around its start by the strength, fading out, and ends where it began.</summary>
+        public static Tweener DOShakePosition(this Camera camera, float duration, float strength = 3, int vibrato = 10, float randomness = 90, bool fadeOut = true)
+        {
+            Transform tr = camera.transform;
+            return Make(tr, () => tr.localPosition, v => tr.localPosition = v, tr.localPosition, duration,
+                (a, b, t) => a + Vector3.one * (strength * (float)Math.Sin(t * vibrato * Math.PI) * (1 - t)));
+        }
+
         /// <summary>Shakes the rotation around its start by the strength, fading out, and ends where it began.</summary>
         public static Tweener DOShakeRotation(this Transform tr, float duration, Vector3 strength, int vibrato = 10, float randomness = 90, bool fadeOut = true) =>
             Make(tr, () => tr.localEulerAngles, v => tr.localEulerAngles = v, tr.localEulerAngles, duration,

@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
 using LanroTra.Fridge.Boxes;
-#if SHOP_PREVIEW_JOINED
 using LanroTra.Shop.Preview.Controllers;
-#endif
 using LanroTra.RateUs.Events;
 using LanroTra.Systems.Currency;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Save;
 using LanroTra.UI.Events;
+using LanroTra.UI.Shop;
 using LanroTra.UI.Shop.Data;
 using LanroTra.UI.Shop.Events;
 using UnityEngine;
@@ -33,6 +32,10 @@ namespace LanroTra.Systems.Inventory
         [SerializeField] private ShopItemDataSO defaultSticker;
         [SerializeField] private CurrencyPanelHandler currencyPanelHandler;
         /// <summary>
+        /// The items bought with rewarded videos, whose watched counts are kept.
+        /// </summary>
+        [SerializeField] private RewardedShopItemDataContainer rewardedShopItemDataContainer;
+        /// <summary>
         /// Equipped skins are stored as shop item ids and turned into materials, meshes or box
         /// types through GetItem when asked for.
         /// </summary>
@@ -52,9 +55,7 @@ namespace LanroTra.Systems.Inventory
         /// ids[i]. They must always be added to and removed from together.
         /// </summary>
         [SavedAs] private RewardedItems rewardedAdStackItems = new RewardedItems();
-#if SHOP_PREVIEW_JOINED // Until the shop preview is built (see Game.csproj), items are not previewed.
         private ShopPreviewController _shopPreviewController;
-#endif
 
         public string FridgeCurrentSkin { get => fridgeCurrentSkin; set => fridgeCurrentSkin = value; }
         public string BoxCurrentSkin { get => boxCurrrentSkin; set => boxCurrrentSkin = value; }
@@ -73,7 +74,6 @@ namespace LanroTra.Systems.Inventory
             set => boxCurrentSkinTypeID = (int)value;
         }
 
-#if SHOP_PREVIEW_JOINED
         /// <summary>
         /// Looked up lazily with FindObjectOfType on first use and cached; it stays null if no
         /// preview controller is in the scene.
@@ -88,7 +88,6 @@ namespace LanroTra.Systems.Inventory
                 return _shopPreviewController;
             }
         }
-#endif
 
         #region Monobehaviour
 
@@ -186,9 +185,7 @@ namespace LanroTra.Systems.Inventory
         public override void Initialize()
         {
             EventManager.RegisterHandler<ShopItemBoughtEvent>(OnShopItemBought);
-#if SHOP_PREVIEW_JOINED
             EventManager.RegisterHandler<ShopItemPreviewedEvent>(OnShopItemPreviewed);
-#endif
             EventManager.RegisterHandler<ShopWindowClosedEvent>(OnShopClosed);
             EventManager.RegisterHandler<ShopRewardedVideoIncreaseEvent>(OnRewardedVideoIncreasedEvent);
         }
@@ -219,15 +216,22 @@ namespace LanroTra.Systems.Inventory
                 rewardedAdStackItems.ids = new List<string>();
                 rewardedAdStackItems.counts = new List<int>();
             }
+
+            // Each rewarded item not owned yet starts its count at 0.
+            foreach (var rarity in rewardedShopItemDataContainer.RewardedShopItemDataContainter)
+            foreach (var rewardedItem in rarity.ShopItemDatas)
+                if (!IsItemUnlocked(rewardedItem.ItemID) && !rewardedAdStackItems.ids.Contains(rewardedItem.ItemID))
+                {
+                    rewardedAdStackItems.ids.Add(rewardedItem.ItemID);
+                    rewardedAdStackItems.counts.Add(0);
+                }
         }
 
         public override void DeInitialize()
         {
             base.DeInitialize();
             EventManager.UnregisterHandler<ShopItemBoughtEvent>(OnShopItemBought);
-#if SHOP_PREVIEW_JOINED
             EventManager.UnregisterHandler<ShopItemPreviewedEvent>(OnShopItemPreviewed);
-#endif
             EventManager.UnregisterHandler<ShopWindowClosedEvent>(OnShopClosed);
             EventManager.UnregisterHandler<ShopRewardedVideoIncreaseEvent>(OnRewardedVideoIncreasedEvent);
         }
@@ -253,29 +257,28 @@ namespace LanroTra.Systems.Inventory
             BuyRewardedAdItem(obj.ItemID);
         }
 
-#if SHOP_PREVIEW_JOINED
         private void OnShopItemPreviewed(ShopItemPreviewedEvent shopItemPreviewedEvent)
         {
-            switch (shopItemPreviewedEvent.ShopItemData.ItemType)
+            var shopItemData = GetItem(shopItemPreviewedEvent.ItemID);
+            switch (shopItemData.ItemType)
             {
                 case ShopItemType.Fridge:
-                    shopPreviewController.PreviewFridgeMaterial(shopItemPreviewedEvent.ShopItemData);
+                    shopPreviewController.PreviewFridgeMaterial(shopItemData);
                     break;
                 case ShopItemType.Box:
-                    shopPreviewController.PreviewBoxMaterial(shopItemPreviewedEvent.ShopItemData);
+                    shopPreviewController.PreviewBoxMaterial(shopItemData);
                     break;
                 case ShopItemType.Basket:
-                    shopPreviewController.PreviewBasketMesh(shopItemPreviewedEvent.ShopItemData);
+                    shopPreviewController.PreviewBasketMesh(shopItemData);
                     break;
-                case ShopItemType.Magnets:
-                    shopPreviewController.PreviewFridgeMagnet(shopItemPreviewedEvent.ShopItemData);
+                case ShopItemType.Magnet:
+                    shopPreviewController.PreviewFridgeMagnet(shopItemData);
                     break;
-                case ShopItemType.Stickers:
-                    shopPreviewController.PreviewSticker(shopItemPreviewedEvent.ShopItemData);
+                case ShopItemType.Sticker:
+                    shopPreviewController.PreviewSticker(shopItemData);
                     break;
             }
         }
-#endif
 
         private void OnShopItemBought(ShopItemBoughtEvent obj)
         {

@@ -27,8 +27,8 @@ namespace LanroTra.UI.Shop
 #if CHEST_ROOM_JOINED // Until the chest room is built (see Game.csproj), no chest prize opens the shop.
 			EventManager.RegisterHandler<ChestItemShopTabEvent>(this.OnChestItem);
 #endif
-			// Each enable starts on the "Hats" page whatever was shown before.
-			this.currentIndex = base.GetIndex(this.CategoryPairs, "Hats");
+			// Each enable starts on the first page whatever was shown before.
+			this.currentIndex = 0;
 			this.UpdateDots(this.currentIndex);
 			this.GoToClosestPosition();
 		}
@@ -162,20 +162,9 @@ namespace LanroTra.UI.Shop
 
 		public void GoToClosestPosition()
 		{
-			// Finds the offset to the nearest multiple of twice the page width; with itemWidth
-			// 1080 and x 1500, num is 1500, above 1080, so it becomes 660 and the target is 840.
-			// The target only depends on position, not on currentIndex.
-			float num = this.itemRect.anchoredPosition.x % (float)(this.itemWidth * 2);
-			if (num > (float)this.itemWidth)
-			{
-				num = (float)(this.itemWidth * 2) - num;
-			}
-			else
-			{
-				num *= -1f;
-			}
+			// The current page sits in view: page i is i page widths to the left.
 			this.isDragging = false;
-			this.targetPosition = new Vector2(this.itemRect.anchoredPosition.x - num, 0f);
+			this.targetPosition = new Vector2(-this.currentIndex * this.itemWidth, 0f);
 		}
 
 		public override void InitializeShopItems(InventorySystem inventorySystem)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Inventory;
+using LanroTra.UI.Events;
 using LanroTra.UI.Shop.Data;
 using LanroTra.UI.Shop.Events;
 using UnityEngine;
@@ -82,6 +83,7 @@ public abstract class ShopItem : MonoBehaviour
 
 	private void Awake()
 	{
+		connectedButton.onClick.AddListener(Select);
 		connectedButton.onClick.AddListener(OnClick);
 	}
 
@@ -176,6 +178,7 @@ public abstract class ShopItem : MonoBehaviour
 	{
 		IsSelected = true;
 		SelectedImage.enabled = true;
+		EventManager.Send(ShopItemPreviewedEvent.Create(ItemID, shopItemData.Magnets, shopItemData.BoxSkinType));
 	}
 
 	public void Deselect()

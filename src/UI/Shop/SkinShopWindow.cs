@@ -485,6 +485,10 @@ namespace LanroTra.UI.Shop
         /// </summary>
         public void _OnClaimWithGemButtonClicked()
         {
+            // With nothing left to unlock, no coins are spent (the pick would never end).
+            if(currentSkinShopMenu.ShopItemContainers.All(container => container.IsOutOfStock()))
+                return;
+
             var OutOfStockSkinCost = 0;
             foreach(var item in currentSkinShopMenu.ShopItemContainers)
             {
@@ -498,17 +502,13 @@ namespace LanroTra.UI.Shop
                 SpendGemAndUnlockRandom();
             }
             
-            else if((currentSkinShopMenu.ShopItemContainers[0].IsOutOfStock() ||
-                    currentSkinShopMenu.ShopItemContainers[1].IsOutOfStock() ||
-                    currentSkinShopMenu.ShopItemContainers[2].IsOutOfStock()
-                    ) && coin.Currency >= OutOfStockSkinCost && CurrentCategory != ShopCategory.Color)
+            else if(currentSkinShopMenu.ShopItemContainers.Any(container => container.IsOutOfStock())
+                    && coin.Currency >= skinShopData.SkinPriceWithGem && CurrentCategory != ShopCategory.Color)
             {
                 SpendGemAndUnlockRandom();
             }
             
-            else if(currentSkinShopMenu.ShopItemContainers[0].IsOutOfStock() ||
-                    currentSkinShopMenu.ShopItemContainers[1].IsOutOfStock() ||
-                    currentSkinShopMenu.ShopItemContainers[2].IsOutOfStock() )
+            else if(currentSkinShopMenu.ShopItemContainers.Any(container => container.IsOutOfStock()))
             {
                 NotEnoghGameWarning();
             }
@@ -524,6 +524,9 @@ namespace LanroTra.UI.Shop
 
         public void _OnClaimWithRewardedVideoButtonClicked()
         {
+            if(currentSkinShopMenu.ShopItemContainers.All(container => container.IsOutOfStock()))
+                return;
+
             // The ad placement name ends with the category, for example
             // "OpenRandomShopVideoColor".
             var nameMax = $"OpenRandomShopVideo{CurrentCategory.ToString()}";
@@ -612,14 +615,6 @@ namespace LanroTra.UI.Shop
                 })
                 .ToList();
 
-            // With one candidate left, the container is marked out of stock and the item is not
-            // granted.
-            if(emptyShopItemContainers.Count == 1)
-            {
-                emptyShopItemContainers[0].SetOutOfStock();
-                yield break;
-            }
-
             int resultPixedIndex = 0;
             for(var i = 0; i < randomSelectionStepCount; i++)
             {
@@ -647,6 +642,7 @@ namespace LanroTra.UI.Shop
             if(isRewarded)
             {
                 currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.SetRewardedSpent();   
+                currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.CurrentItemContainer.UpdateAllItems();
             }
             else
             {
@@ -668,8 +664,8 @@ namespace LanroTra.UI.Shop
                     
                     Debug.LogWarning("geliyor listy count: " + emptyShopItemContainers.Count);
                     // The loop runs backward so removing an entry does not shift the ones still to
-                    // check; index 0 is never checked.
-                    for (int i = emptyShopItemContainers.Count -1 ;i > 0; i--)
+                    // check.
+                    for (int i = emptyShopItemContainers.Count -1 ;i >= 0; i--)
                     {
                       
                         Debug.LogWarning("geliyor " + currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.ShopItemData.Magnets.Contains(emptyShopItemContainers[i].ShopItemData.Magnets[0]) + " - " + emptyShopItemContainers[i].ShopItemData.ItemID + "--" + emptyShopItemContainers[i].ShopItemData.Magnets[0] + " i: " + i);
@@ -695,10 +691,8 @@ namespace LanroTra.UI.Shop
                 }
 
 
-                emptyShopItemContainers[3].SetOutOfStock();
-                emptyShopItemContainers[2].SetOutOfStock();
-                emptyShopItemContainers[1].SetOutOfStock();
-                emptyShopItemContainers[0].SetOutOfStock();
+                foreach (var customcontainer in emptyShopItemContainers.Take(4))
+                    customcontainer.SetOutOfStock();
             }
         }
 

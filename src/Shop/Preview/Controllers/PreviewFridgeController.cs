@@ -87,6 +87,7 @@ namespace LanroTra.Shop.Preview.Controllers {
 
         public override IEnumerator Hide(bool isImmediate = false) {
             if (isImmediate) {
+                isShow = false;
                 gameObject.SetActive(false);
                 yield break;
             }

@@ -33,8 +33,8 @@ namespace LanroTra.Shop.Preview.Controllers {
         }
 
         public override IEnumerator Hide(bool isImmediate = false) {
-            // The immediate hide leaves isShow unchanged and only deactivates.
             if (isImmediate) {
+                isShow = false;
                 gameObject.SetActive(false);
                 yield break;
             }

@@ -5,6 +5,13 @@ namespace LanroTra.Shop.Preview.Controllers.Base
 {
 	public abstract class BasePreviewController : MonoBehaviour, IPreviewController
 	{
+		/// <summary>
+		/// True while the preview is shown.
+		/// </summary>
+		protected bool isShow;
+
+		public bool IsShown => isShow;
+
 		public abstract void Initialize();
 		public abstract void DeInitialize();
 
