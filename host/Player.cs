@@ -213,6 +213,18 @@ namespace Host
                     sb.AppendLine($"page {(int)typeof(MorePageShopMenu).GetField("currentIndex", flags).GetValue(menu) + 1} of {menu.ShopItemContainers.Length}, dots "
                                   + string.Join(" ", menu.GetComponentsInChildren<ScrollDot>().Select(d => $"{d.transform.localScale.x:0.##}")));
             }
+            var grocery = Object.FindObjectOfType<LanroTra.Systems.Windows.GroceryShopWindow>();
+            if (grocery != null && grocery.IsVisible)
+                foreach (var offer in grocery.GetComponentsInChildren<LanroTra.UI.GroceryShop.GroceryShopUiItem>())
+                {
+                    const BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
+                    var type = typeof(LanroTra.UI.GroceryShop.GroceryShopUiItem);
+                    var item = (BasketObject)type.GetField("rewardObject", field).GetValue(offer);
+                    int price = (int)type.GetField("price", field).GetValue(offer);
+                    string state = LanroTra.Systems.GroceryShopSystem.Instance.CheckIfBought(item) ? "bought"
+                        : price == 0 ? "for an ad" : LanroTra.Systems.Currency.CurrencySystem.Instance.GetCurrency("coin").Currency >= price ? "available" : "too few coins";
+                    sb.AppendLine($"offer {offer.name}: {item?.GroceryShopName}, {price} coins, {state}");
+                }
             var preview = Object.FindObjectOfType<LanroTra.Shop.Preview.Controllers.ShopPreviewController>();
             if (preview != null && preview.PreviewedItem != null)
                 sb.AppendLine("preview " + preview.PreviewedItem.ItemID);

@@ -71,9 +71,7 @@ namespace LanroTra.Level
         private LevelData currentLevelData;
         
         private LevelSystem _levelSystem;
-#if GROCERY_SHOP_JOINED // Until the grocery shop part is built (see Game.csproj), GroceryShopSystem is left out.
         private GroceryShopSystem _groceryShopSystem;
-#endif
         private RemoteConfigurationSystem _remoteConfigurationSystem;
 #if CHEST_ROOM_JOINED // Until the chest room part is built (see Game.csproj), ChestRoomSystem is left out.
         private ChestRoomSystem _chestRoomSystem;
@@ -87,9 +85,7 @@ namespace LanroTra.Level
         /// repeats the lookup if the cached object has been destroyed.
         /// </summary>
         private LevelSystem levelSystem => _levelSystem ? _levelSystem : _levelSystem = Gybe.GetSystem<LevelSystem>();
-#if GROCERY_SHOP_JOINED // Until the grocery shop part is built (see Game.csproj), GroceryShopSystem is left out.
         private GroceryShopSystem groceryShopSystem => _groceryShopSystem ? _groceryShopSystem : _groceryShopSystem = Gybe.GetSystem<GroceryShopSystem>();
-#endif
         private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ? _remoteConfigurationSystem : _remoteConfigurationSystem = Gybe.GetSystem<RemoteConfigurationSystem>();
 #if CHEST_ROOM_JOINED // Until the chest room part is built (see Game.csproj), ChestRoomSystem is left out.
         private ChestRoomSystem chestRoomSystem => _chestRoomSystem ? _chestRoomSystem : _chestRoomSystem = Gybe.GetSystem<ChestRoomSystem>();
@@ -277,12 +273,11 @@ namespace LanroTra.Level
                     .Where(item => IsInSameSize(item, new Vector3Int(2, 5, data.GridSize.y))).ToList().RandomPick());
                 basketControllers.Add(basketController);
             
-                // A resource basket is added only for resource types whose stock is at least the
-                // upgrade cost. These keys are not checked for duplicates, unlike key2.
-#if GROCERY_SHOP_JOINED // Until the grocery shop part is built (see Game.csproj), GroceryShopSystem is left out.
-                foreach (ResourceType resourcesType in Enum.GetValues(typeof(ResourceType)))
+                // A basket of a bought grocery is added for each object type bought at least once.
+                // These keys are not checked for duplicates, unlike key2.
+                foreach (ObjectType resourcesType in Enum.GetValues(typeof(ObjectType)))
                 {
-                    if(resourcesType == ResourceType.None || groceryShopSystem.GetResourceCount(resourcesType).Amount < groceryShopSystem.GetUpgradeRequiredCoin())
+                    if(resourcesType == ObjectType.None || groceryShopSystem.GetResourceCount(resourcesType) < groceryShopSystem.GetUpgradeRequiredCoin())
                         continue;
                 
                     key1 = RandomKeyGenerator();
@@ -290,13 +285,12 @@ namespace LanroTra.Level
                     
                     basketController = BasketController.Create(
                         bonusObjectDatas.BasketObjects.Find(item =>
-                            item.BasketObjectType == EBasketObjectType.Resource && item.ResourceType == resourcesType).Init(key1),
+                            item.BasketObjectType == EBasketObjectType.Resource && item.ObjectType == resourcesType).Init(key1),
                         basketObjects.Where(item => IsInSameSize(item, new Vector3Int(2, 2, data.GridSize.y))).ToList()
                             .RandomPick());
                 
                     basketControllers.Add(basketController);
                 }
-#endif
 
                 // A random non-rewarded basket swaps places in the list with an ingredient basket,
                 // picked randomly from a distance-sorted list, and is then replaced by a Viewer

@@ -132,11 +132,9 @@ namespace LanroTra.RewardRoulette
 
         private void ShowGroceryShopPanel(bool isRewarded)
         {
-#if GROCERY_SHOP_JOINED // Until the grocery shop part is built (see Game.csproj), GroceryShopWindow is left out.
             // If the shop is already showing, a second claim returns here, so the reward panel is not
             // requested twice.
             if (WindowSystem.Instance.IsVisible<GroceryShopWindow>()) return;
-#endif
             int multiplier = ((int) currentMultiplier);
             // The float multiplier is truncated, so 2.5 gives 2; zero or below also falls back to
             // 2.
@@ -144,9 +142,7 @@ namespace LanroTra.RewardRoulette
             {
                 multiplier = 2;
             }
-#if GROCERY_SHOP_JOINED
             WindowSystem.Instance.Show<GroceryShopWindow>();
-#endif
         }
         
         private void LoadLevel(bool isRewarded)

@@ -11,6 +11,11 @@ namespace LanroTra.Systems
     [Serializable]
     public class ForceShownObjects
     {
-        public List<string> ids;
+        /// <summary>
+        /// The save key the list is kept under.
+        /// </summary>
+        public const string saveName = "ForceShownObjects";
+
+        public List<string> ids = new List<string>();
     }
 }

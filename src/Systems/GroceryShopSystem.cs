@@ -4,14 +4,16 @@ using System.Linq;
 using LanroTra.Baskets;
 using LanroTra.Baskets.Pool;
 using LanroTra.Level;
+using LanroTra.PublisherEvents;
 using LanroTra.Shop.Events;
 using LanroTra.Shop.Grocery;
-using LanroTra.Shop.Images;
-using LanroTra.Signal;
+using LanroTra.Systems.Currency;
+using LanroTra.Systems.Currency.Events;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Helpers.Extentions;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.Systems.Save;
-using LanroTra.Utilities.Extensions;
 using UnityEngine;
 
 namespace LanroTra.Systems
@@ -22,10 +24,10 @@ namespace LanroTra.Systems
     /// </summary>
     public class GroceryShopSystem : BaseSystem<GroceryShopSystem>
     {
-        private LevelSystem levelSystem => GetCachedSystem(ref _levelSystem);
-        private SaveSystem saveSystem => GetCachedSystem(ref _saveSystem);
+        private LevelSystem levelSystem => LevelSystem.Instance;
+        private SaveSystem saveSystem => SaveSystem.Instance;
         
-        protected RemoteConfigurationSystem remoteConfigurationSystem => GetCachedSystem(ref _remoteConfigurationSystem);
+        protected RemoteConfigurationSystem remoteConfigurationSystem => RemoteConfigurationSystem.Instance;
         /// <summary>
         /// Status keys are built as prefix + item id + current level, so "Milk" on level 3 is
         /// stored under "GroceryShop_Milk3".
@@ -33,6 +35,11 @@ namespace LanroTra.Systems
         private const string savePrefix = "GroceryShop_";
         [SerializeField]
         private ObjectDatas allObjects;
+        /// <summary>
+        /// The cheap, expensive and rewarded pools: lists of the grocery ids of allObjects.
+        /// </summary>
+        [SerializeField]
+        private TextAsset groceryItemsData;
         
         private LevelSystem _levelSystem;
         private SaveSystem _saveSystem;
@@ -44,12 +51,14 @@ namespace LanroTra.Systems
         
         public override void Initialize()
         {
-            this.AddSignalListener<GroceryShopItemBoughtEvent>(OnGroceryShopItemBoughtEvent);
+            groceryItems = JsonUtility.FromJson<GroceryItems>(groceryItemsData.text);
+            EventManager.RegisterHandler<GroceryShopItemBoughtEvent>(OnGroceryShopItemBoughtEvent);
         }
 
         public override void DeInitialize()
         {
-            this.RemoveSignalListener<GroceryShopItemBoughtEvent>(OnGroceryShopItemBoughtEvent);
+            base.DeInitialize();
+            EventManager.UnregisterHandler<GroceryShopItemBoughtEvent>(OnGroceryShopItemBoughtEvent);
         }
 
         private void OnGroceryShopItemBoughtEvent(GroceryShopItemBoughtEvent obj)
@@ -62,13 +71,12 @@ namespace LanroTra.Systems
             // force-shown for the current level's stock id.
             var allShownListIDs = GetListItemIDsByStatus(GetAllGroceryItems(), GroceryShopStatus.Shown);
 
-            var shownStocks = GetForceShownObjects().GetShownListByShopID(
-                levelSystem.CurrentLevelData.groceryStockId);
+            var shownStocks = GetForceShownObjects().ids;
 
-            var basketObjects = GybePool.GetActiveObjects<BasketObject>();
+            var basketObjects = allObjects.BasketObjects;
             var rewardBasketObjects = basketObjects.Where(x =>
-                    x.BasketType == BasketType.Grocery && shownStocks.Any(y => y == x.GetBasketName())
-                                                       && allShownListIDs.Any(z => z == x.GetBasketName()))
+                    IsGrocery(x) && shownStocks.Any(y => y == x.GroceryShopID)
+                                                       && allShownListIDs.Any(z => z == x.GroceryShopID))
                 .ToList();
             
             return(rewardBasketObjects.Count > 0);
@@ -76,17 +84,17 @@ namespace LanroTra.Systems
 
         public BasketObject ForceGetRewardedItemByCurrentLevel()
         {
-            return GetItemByCurrentLevelFromGroceryIdList(groceryItems.rewarded);
+            return GetItemByCurrentLevelFromGroceryIdList(groceryItems.RewardedItems);
         }
 
         public BasketObject ForceGetExpensiveItemByCurrentLevel()
         {
-            return GetItemByCurrentLevelFromGroceryIdList(groceryItems.expensive);
+            return GetItemByCurrentLevelFromGroceryIdList(groceryItems.ExpensiveItems);
         }
 
         public BasketObject ForceGetCheapItemByCurrentLevel()
         {
-            return GetItemByCurrentLevelFromGroceryIdList(groceryItems.cheap);
+            return GetItemByCurrentLevelFromGroceryIdList(groceryItems.CheapItems);
         }
 
         public void CheckAllItemsUnlocked()
@@ -96,8 +104,8 @@ namespace LanroTra.Systems
             var productGroceryTypeDone = GetListItemIDsByStatus(GetAllGroceryItems(), GroceryShopStatus.Unlocked).Count == 0;
             if (productGroceryTypeDone)
             {
-                ResetShownList(groceryItems.expensive);
-                ResetShownList(groceryItems.cheap);
+                ResetShownList(groceryItems.ExpensiveItems);
+                ResetShownList(groceryItems.CheapItems);
             }
         }
 
@@ -107,60 +115,49 @@ namespace LanroTra.Systems
             var productGroceryTypeDone = GetListItemIDsByStatus(GetAllGroceryItems(), GroceryShopStatus.Shown).Count == 0;
             if (productGroceryTypeDone)
             {
-                ResetShownList(groceryItems.rewarded);
+                ResetShownList(groceryItems.RewardedItems);
             }
         }
         
         private BasketObject GetRewardedItemByCurrentLevel()
         {
             // The pick is taken before the reset, because the reset changes which items are Shown.
-            var result = GetItemByCurrentLevelFromGroceryIdList(groceryItems.rewarded);
-            ResetShownList(groceryItems.rewarded);
+            var result = GetItemByCurrentLevelFromGroceryIdList(groceryItems.RewardedItems);
+            ResetShownList(groceryItems.RewardedItems);
             return result;
         }
 
         private BasketObject GetExpensiveItemByCurrentLevel()
         {
-            var result = GetItemByCurrentLevelFromGroceryIdList(groceryItems.expensive);
-            ResetShownList(groceryItems.expensive);
+            var result = GetItemByCurrentLevelFromGroceryIdList(groceryItems.ExpensiveItems);
+            ResetShownList(groceryItems.ExpensiveItems);
             return result;
         }
 
         private BasketObject GetCheapItemByCurrentLevel()
         {
-            var result = GetItemByCurrentLevelFromGroceryIdList(groceryItems.cheap);
-            ResetShownList(groceryItems.cheap);
+            var result = GetItemByCurrentLevelFromGroceryIdList(groceryItems.CheapItems);
+            ResetShownList(groceryItems.CheapItems);
             return result;
         }
 
         /// <summary>
-        /// Picks a random active grocery basket that is Shown, belongs to the given pool and
-        /// matches a level object.
+        /// Picks a random grocery of the given pool that is Shown on the current level; when none is,
+        /// the pool's shown items are chosen first. Null when the pool has nothing to offer.
         /// </summary>
         private BasketObject GetItemByCurrentLevelFromGroceryIdList(List<string> groceryIdList)
         {
-            var activeList = levelSystem.ActiveLevelObjectList;
+            if (GetListItemIDsByStatus(groceryIdList, GroceryShopStatus.Shown).Count == 0)
+                ResetShownList(groceryIdList);
 
-            var shopStatusList = GetAllGroceryItems()
-                .Where(x => GetShopStatus(x) == GroceryShopStatus.Locked)
-                .ToList();
-            
-            // Level objects are named without the "Grocery" part, so "GroceryMilk" matches a level
-            // object named "Milk".
-            var grocceryIncludedActiveList = activeList.Where(acObj => shopStatusList.Any(mcbo => acObj.listName.Equals(mcbo.Replace("Grocery", string.Empty)))).ToList();
+            var activeShownGrocceryBasketObjectList = GetListItemIDsByStatus(groceryIdList, GroceryShopStatus.Shown);
 
-            // Level objects with no active grocery basket of the same name are dropped here rather
-            // than left as nulls.
-            var activeGrocceryBasketObjectList = grocceryIncludedActiveList.Select(objectData => GybePool.GetActiveObjects<BasketObject>()
-                .FirstOrDefault(x => x.BasketType == BasketType.Grocery && x.GetBasketName().Equals(objectData.listName))).Where(mcBasketObject => mcBasketObject != null).ToList();
+            var rewardBasketObjects = allObjects.BasketObjects.Where(x => IsGrocery(x) && activeShownGrocceryBasketObjectList.Any(y => y == x.GroceryShopID)).ToList();
 
-            var activeShownGrocceryBasketObjectList = GetListItemIDsByStatus(
-                GetListItemIDsByStatus(GetAllGroceryItems(),
-                    GroceryShopStatus.Shown), GroceryShopStatus.Shown);
-            
-            var rewardBasketObjects = activeGrocceryBasketObjectList.Where(x => activeShownGrocceryBasketObjectList.Any(y => y == x.GetBasketName()) && groceryIdList.Any(z => z == x.GetBasketName())).ToList();
-            
-            var result = rewardBasketObjects.PickRandom();
+            var result = rewardBasketObjects.RandomPick();
+
+            if (result != null)
+                EventManager.Send(GroceryShopOfferedEvent.Create(result.GroceryShopID, GetPriceType(result.GroceryShopID).ToString()));
 
             return result;
         }
@@ -174,7 +171,7 @@ namespace LanroTra.Systems
             }
             
             var forceShownObjects = GetForceShownObjects();
-            var forceShownGrocceryObjects = forceShownObjects.activeForceShownObjects.Where(x => x.type == PlaceObjectType.MCGrocery).ToList();
+            var forceShownGrocceryObjects = forceShownObjects.ids.ToList();
             
             var items = GetAllGroceryItems();
             // Sorting gives both passes the same fixed, descending order of ids.
@@ -198,7 +195,7 @@ namespace LanroTra.Systems
                 if (groceryShopStatus != GroceryShopStatus.Locked)
                 {
                     unlockedControlCounter++;
-                    var activeHappyMarketForceShownObject = forceShownGrocceryObjects.FirstOrDefault(x => x.objectId.Equals(shownObjectID));
+                    var activeHappyMarketForceShownObject = forceShownGrocceryObjects.FirstOrDefault(x => x.Equals(shownObjectID));
                     
                     if (activeHappyMarketForceShownObject != null && activeObjectCounter < 5)
                     {
@@ -219,20 +216,20 @@ namespace LanroTra.Systems
             }
 
 
-            // Second pass: Unlocked items with an active basket are turned Shown until 5 items are
-            // Shown.
+            // Second pass: items not offered on this level yet (Unlocked, or Locked as every item
+            // starts) with an active basket are turned Shown until 5 items are Shown.
             if (activeObjectCounter < 5)
             {
                 foreach (var shownObjectID in itemsByDescending)
                 {
                     if (activeObjectCounter == 5)
                     {
-                        return;
+                        break;
                     }
                     
                     var groceryShopStatus = GetShopStatus(shownObjectID);
                     
-                    if (groceryShopStatus == GroceryShopStatus.Unlocked)
+                    if (groceryShopStatus == GroceryShopStatus.Unlocked || groceryShopStatus == GroceryShopStatus.Locked)
                     {
                         if (IsActiveBasketObject(shownObjectID))
                         {
@@ -248,13 +245,12 @@ namespace LanroTra.Systems
             // pool and are shown directly.
             if (unlockedControlCounter < 5)
             {
-                // The counter starts at the item count + 1. With 10 items it starts at 11, so the
-                // loop stops after one addition.
-                var shownItemOrder = itemsByDescending.Count + 1;
+                // The counter starts at the number already shown, so at most 5 are shown in all.
+                var shownItemOrder = activeObjectCounter;
                 foreach (var forceShownObject in forceShownGrocceryObjects)
                 {
-                    list.Add(forceShownObject.objectId);
-                    SetShopStatus(forceShownObject.objectId, GroceryShopStatus.Shown);
+                    list.Add(forceShownObject);
+                    SetShopStatus(forceShownObject, GroceryShopStatus.Shown);
                     shownItemOrder++;
                     
                     if (shownItemOrder > 5)
@@ -264,31 +260,29 @@ namespace LanroTra.Systems
                 }
             }
             
-            // Only grocery entries are replaced; force-shown entries of other types are kept as
-            // they are.
-            forceShownObjects.activeForceShownObjects.RemoveAll(x => x.type == PlaceObjectType.MCGrocery);
-            forceShownObjects.activeForceShownObjects.AddRange(forceShownGrocceryObjects);
-            GetAndSetSave(forceShownObjects);
+            // The force-shown entries not used here are kept for the next time.
+            forceShownObjects.ids = forceShownGrocceryObjects;
+            saveSystem.Set(ForceShownObjects.saveName, forceShownObjects);
         }
 
         public GroceryShopStatus GetShopStatus(string grocceryStoreID)
         {
-            var currentLevel = levelSystem.CurrentLevel;
+            var currentLevel = levelSystem.CurrentLevelNumber;
 
             var activeObjectID = $"{savePrefix}{grocceryStoreID}{currentLevel}";
 
-            var result = saveSystem.GetInt(activeObjectID, -1);
+            var result = saveSystem.Get(activeObjectID, -1);
             // A missing key reads as -1 and means Locked, so items never saved start out Locked.
             return result == -1 ? GroceryShopStatus.Locked : (GroceryShopStatus) result;
         }
         
         public void SetShopStatus(string grocceryStoreID, GroceryShopStatus groceryShopStatus)
         {
-            var currentLevel = levelSystem.CurrentLevel;
+            var currentLevel = levelSystem.CurrentLevelNumber;
             
             var activeObjectID = $"{savePrefix}{grocceryStoreID}{currentLevel}";
             // The status is saved only for the current level; other levels keep their own values.
-            saveSystem.SetInt(activeObjectID, (int) groceryShopStatus);
+            saveSystem.Set(activeObjectID, (int) groceryShopStatus);
         }
 
         private List<string> GetListItemIDsByStatus(List<string> list, GroceryShopStatus groceryShopStatus)
@@ -299,83 +293,99 @@ namespace LanroTra.Systems
         public ForceShownObjects GetForceShownObjects()
         {
             // When nothing is saved yet, a new empty ForceShownObjects is returned.
-            var result = saveSystem.GetJsonValue(ForceShownObjects.saveName, new ForceShownObjects());
+            var result = saveSystem.Get(ForceShownObjects.saveName, new ForceShownObjects());
             return result;
         }
 
         public void AddForceShownObject(string grocceryStoreID)
         {
-            var result = saveSystem.GetJsonValue(ForceShownObjects.saveName, new ForceShownObjects());
+            var result = saveSystem.Get(ForceShownObjects.saveName, new ForceShownObjects());
 
-            result.activeForceShownObjects.Add(new ActiveForceShownObject
-            {
-                objectId = grocceryStoreID,
-                type = PlaceObjectType.MCGrocery
-            });
+            result.ids.Add(grocceryStoreID);
             
-            saveSystem.SetJsonValue(ForceShownObjects.saveName, result);
+            saveSystem.Set(ForceShownObjects.saveName, result);
         }
         
         public void RemoveForceShownObject(string grocceryStoreID)
         {
-            var result = saveSystem.GetJsonValue(ForceShownObjects.saveName, new ForceShownObjects());
+            var result = saveSystem.Get(ForceShownObjects.saveName, new ForceShownObjects());
 
             // Only the first entry with a matching id is removed; duplicates stay.
-            for (var i = 0; i < result.activeForceShownObjects.Count; i++)
+            for (var i = 0; i < result.ids.Count; i++)
             {
-                var forceShownObject = result.activeForceShownObjects[i];
-                if (grocceryStoreID == forceShownObject.objectId)
+                var forceShownObject = result.ids[i];
+                if (grocceryStoreID == forceShownObject)
                 {
-                    result.activeForceShownObjects.Remove(forceShownObject);
+                    result.ids.Remove(forceShownObject);
                     break;
                 }
             }
 
-            saveSystem.SetJsonValue(ForceShownObjects.saveName, result);
+            saveSystem.Set(ForceShownObjects.saveName, result);
         }
 
         /// <summary>
-        /// Categories are concatenated in a fixed order. An id listed in more than one category
-        /// appears more than once.
+        /// Pools are concatenated in a fixed order. An id listed in more than one pool appears more
+        /// than once.
         /// </summary>
         public List<string> GetAllGroceryItems()
         {
             var result = new List<string>();
 
-            var techCategory = groceryItems.tech1;
-            result.AddRange(techCategory);
-            
-            techCategory = groceryItems.tech2;
-            result.AddRange(techCategory);
-            
-            techCategory = groceryItems.tech3;
-            result.AddRange(techCategory);
-            
-            techCategory = groceryItems.tech4;
-            result.AddRange(techCategory);
-            
-            techCategory = groceryItems.social1;
-            result.AddRange(techCategory);
-            
-            techCategory = groceryItems.social2;
-            result.AddRange(techCategory);
-            
-            techCategory = groceryItems.social3;
-            result.AddRange(techCategory);
-            
-            techCategory = groceryItems.creative1;
-            result.AddRange(techCategory);
-            
-            techCategory = groceryItems.creative2;
-            result.AddRange(techCategory);
-            
-            techCategory = groceryItems.creative3;
-            result.AddRange(techCategory);
-            
-            techCategory = groceryItems.creative4;
-            result.AddRange(techCategory);
+            result.AddRange(groceryItems.CheapItems);
+            result.AddRange(groceryItems.ExpensiveItems);
+            result.AddRange(groceryItems.RewardedItems);
 
             return result;
         }
+
+        private static bool IsGrocery(BasketObject basketObject) => !string.IsNullOrEmpty(basketObject.GroceryShopID);
+
+        /// <summary>
+        /// A grocery has a basket when one of allObjects carries its id.
+        /// </summary>
+        private bool IsActiveBasketObject(string grocceryStoreID) => allObjects.BasketObjects.Any(x => x.GroceryShopID == grocceryStoreID);
+
+        private GroceryShopItemPriceType GetPriceType(string grocceryStoreID) =>
+            groceryItems.CheapItems.Contains(grocceryStoreID) ? GroceryShopItemPriceType.Cheap
+            : groceryItems.ExpensiveItems.Contains(grocceryStoreID) ? GroceryShopItemPriceType.Expensive : GroceryShopItemPriceType.Rewarded;
+
+        public bool CheckIfBought(BasketObject basketObject) => GetShopStatus(basketObject.GroceryShopID) == GroceryShopStatus.Bought;
+
+        /// <summary>
+        /// Asks the currency's balance whether it covers the price.
+        /// </summary>
+        public bool CanAffordItem(string currencyKey, int price)
+        {
+            var isEnough = false;
+            EventManager.Send(IsCurrencyEnoughEvent.Create(CurrencySystem.Instance.GetCurrency(currencyKey), price, result => isEnough = result));
+            return isEnough;
+        }
+
+        public void ConsumeResource(string currencyKey, int price)
+        {
+            EventManager.Send(CurrencySpentEvent.Create(CurrencySystem.Instance.GetCurrency(currencyKey), price));
+        }
+
+        /// <summary>
+        /// The grocery is Bought on this level and goes into the next levels' baskets.
+        /// </summary>
+        public void BuyItem(BasketObject basketObject)
+        {
+            SetShopStatus(basketObject.GroceryShopID, GroceryShopStatus.Bought);
+            AddForceShownObject(basketObject.GroceryShopID);
+            EventManager.Send(GroceryShopItemBoughtEvent.Create(basketObject.GroceryShopID, GetPriceType(basketObject.GroceryShopID)));
+        }
+
+        /// <summary>
+        /// How many bought groceries of the object type the next levels' baskets hold.
+        /// </summary>
+        public int GetResourceCount(ObjectType objectType) =>
+            GetForceShownObjects().ids.Count(id => allObjects.BasketObjects.Any(x => x.GroceryShopID == id && x.ObjectType == objectType));
+
+        /// <summary>
+        /// One bought grocery of a type brings its basket.
+        /// </summary>
+        public int GetUpgradeRequiredCoin() => 1;
     }
 }

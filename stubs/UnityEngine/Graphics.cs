@@ -107,6 +107,13 @@ namespace UnityEngine
         public void Play(bool withChildren = true) => isPlaying = true;
     }
     public class AudioClip : Object { }
+
+    /// <summary>A data file's text (a JSON file under Resources).</summary>
+    public class TextAsset : Object
+    {
+        public TextAsset(string text) { this.text = text; }
+        public string text { get; }
+    }
     public class LineRenderer : Renderer
     {
         public int positionCount;

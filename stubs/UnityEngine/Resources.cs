@@ -40,6 +40,8 @@ namespace UnityEngine
             if (asset is GameObject prefab && typeof(Component).IsAssignableFrom(type)) return prefab.GetComponent(type);
             if (loaded.TryGetValue(path, out asset) && type.IsInstanceOfType(asset)) return asset;
             string file = Path.Combine(Root, path + ".json");
+            if (File.Exists(file) && type == typeof(TextAsset))
+                return loaded[path] = new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
             if (File.Exists(file) && typeof(ScriptableObject).IsAssignableFrom(type))
             {
                 using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));

@@ -9,13 +9,12 @@ namespace LanroTra.Shop.Events
 		public string groceryShopId;
 		public GroceryShopItemPriceType buttonPriceType;
 
-		/// <summary>
-		/// The shown body always returns null, so callers must check for null before raising the
-		/// event.
-		/// </summary>
 		public static GroceryShopItemBoughtEvent Create(string groceryShopId, GroceryShopItemPriceType priceType)
 		{
-			return null;
+			var groceryShopItemBoughtEvent = Create<GroceryShopItemBoughtEvent>();
+			groceryShopItemBoughtEvent.groceryShopId = groceryShopId;
+			groceryShopItemBoughtEvent.buttonPriceType = priceType;
+			return groceryShopItemBoughtEvent;
 		}
 	}
 
@@ -30,7 +29,10 @@ namespace LanroTra.Shop.Events
 		/// </summary>
 		public static GroceryShopItemBoughtFailEvent Create(string groceryShopId, GroceryShopItemPriceType priceType)
 		{
-			return null;
+			var groceryShopItemBoughtFailEvent = Create<GroceryShopItemBoughtFailEvent>();
+			groceryShopItemBoughtFailEvent.groceryShopId = groceryShopId;
+			groceryShopItemBoughtFailEvent.buttonPriceType = priceType;
+			return groceryShopItemBoughtFailEvent;
 		}
 	}
 }

@@ -10,5 +10,13 @@ namespace LanroTra.Shop.Grocery
         Default,
         Shown,
         Bought,
+        /// <summary>
+        /// Not offered on the level yet; an item with no saved status is Locked.
+        /// </summary>
+        Locked,
+        /// <summary>
+        /// Offered before and free to be shown again.
+        /// </summary>
+        Unlocked,
     }
 }

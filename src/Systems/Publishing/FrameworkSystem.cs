@@ -7,9 +7,7 @@ using LanroTra.BonusLevel;
 using LanroTra.Fridge.Events;
 using LanroTra.PublisherEvents;
 using LanroTra.RateUs.Events;
-#if GROCERY_SHOP_JOINED // Until the grocery shop part is built (see Game.csproj), its events are left out.
 using LanroTra.Shop.Events;
-#endif
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.IAP;
@@ -221,9 +219,7 @@ namespace LanroTra.Systems.Publishing
             EventManager.RegisterHandler<BonusRewardedEvent>(OnBonusLevelRewarded);
 #endif
             EventManager.RegisterHandler<RewardedVideoBoxOpenedEvent>(OnRewardedVideoBoxOpenedEvent);
-#if GROCERY_SHOP_JOINED
             EventManager.RegisterHandler<GroceryShopItemBoughtEvent>(OnGroceryShopItemBoughtEvent);
-#endif
             EventManager.RegisterHandler<GetFullCurrencyRewardedVideoSuccessEvent>(
                 OnGetFullCurrencyRewardedVideoSuccess);
             EventManager.RegisterHandler<RewardedVideoSuccessEvent>(OnRewardedWatch);
@@ -625,9 +621,7 @@ namespace LanroTra.Systems.Publishing
             EventManager.UnregisterHandler<BonusRewardedEvent>(OnBonusLevelRewarded);
 #endif
             EventManager.UnregisterHandler<RewardedVideoBoxOpenedEvent>(OnRewardedVideoBoxOpenedEvent);
-#if GROCERY_SHOP_JOINED
             EventManager.UnregisterHandler<GroceryShopItemBoughtEvent>(OnGroceryShopItemBoughtEvent);
-#endif
             EventManager.UnregisterHandler<GetFullCurrencyRewardedVideoSuccessEvent>(
                 OnGetFullCurrencyRewardedVideoSuccess);
             EventManager.UnregisterHandler<RewardedVideoSuccessEvent>(OnRewardedWatch);
@@ -706,11 +700,9 @@ namespace LanroTra.Systems.Publishing
         {
         }
 
-#if GROCERY_SHOP_JOINED
         private void OnGroceryShopItemBoughtEvent(GroceryShopItemBoughtEvent obj)
         {
         }
-#endif
 
         private void OnGetFullCurrencyRewardedVideoSuccess(
             GetFullCurrencyRewardedVideoSuccessEvent obj)

@@ -1,9 +1,10 @@
 using LanroTra.Baskets;
 using LanroTra.Baskets.Pool;
-using LanroTra.Debugging;
-using LanroTra.Managers;
+using LanroTra.PublisherEvents;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Levels;
+using LanroTra.Systems.Windows.MainUIWindows;
 using LanroTra.UI.GroceryShop;
-using Lean.Pool;
 using System.Collections;
 using UnityEngine;
 
@@ -31,7 +32,7 @@ namespace LanroTra.Systems.Windows
             get
             {
                 if (_groceryShopSystem == null)
-                    _groceryShopSystem = GameManager.Instance.GroceryShopSystem;
+                    _groceryShopSystem = GroceryShopSystem.Instance;
                 return _groceryShopSystem;
             }
         }
@@ -43,29 +44,17 @@ namespace LanroTra.Systems.Windows
         {
             // Includes inactive children, so hidden offer slots are still matched and still draw a
             // basket from their pool.
-            IBasket[] activeBaskets = GetComponentsInChildren<IBasket>(true);
+            GroceryShopUiItem[] activeBaskets = GetComponentsInChildren<GroceryShopUiItem>(true);
 
             for(int i = 0; i < activeBaskets.Length; i++)
             {
-                // Slots are matched by GameObject identity; a basket child that is none of the
-                // three serialized items falls through to the locked branch.
+                // Slots are matched by GameObject identity; each takes the offer of its pool.
                 if (activeBaskets[i].gameObject == cheapShopItem.gameObject)
-                    SetShopUiItem(cheapShopItem, groceryShopSystem.cheapBasketPool.GetBasket(out var obj1));
+                    SetShopUiItem(cheapShopItem, groceryShopSystem.ForceGetCheapItemByCurrentLevel());
                 else if(activeBaskets[i].gameObject == expensiveShopItem.gameObject)
-                    SetShopUiItem(expensiveShopItem, groceryShopSystem.expensiveBasketPool.GetBasket(out var obj2));
+                    SetShopUiItem(expensiveShopItem, groceryShopSystem.ForceGetExpensiveItemByCurrentLevel());
                 else if(activeBaskets[i].gameObject == rewardedShopItem.gameObject)
-                {
-                    var obj3 = groceryShopSystem.rewardedBasketPool.GetBasket();
-                    // The rewarded slot also receives the pool's Amount; the basket taken here is
-                    // not despawned.
-                    rewardedShopItem.SetData(obj3.GetBasketData, groceryShopSystem.rewardedBasketPool.Amount);
-                }
-                else
-                {
-                    // A locked basket is taken from its pool and despawned straight back.
-                    var obj3 = groceryShopSystem.lockedBasketPool.GetBasket();
-                    LeanPool.Despawn(obj3.gameObject);
-                }
+                    SetShopUiItem(rewardedShopItem, groceryShopSystem.ForceGetRewardedItemByCurrentLevel());
             }
 
             // Returning null makes the appear step run synchronously, with no coroutine to wait
@@ -78,13 +67,17 @@ namespace LanroTra.Systems.Windows
         }
 
         /// <summary>
-        /// Copies the basket's data into the slot, then despawns the basket, because only its data
-        /// is shown.
+        /// Shows the offer in its slot; a pool with nothing to offer hides the slot.
         /// </summary>
         private void SetShopUiItem(GroceryShopUiItem shopUiItem, BasketObject basketObject)
         {
-            shopUiItem.SetData(basketObject.BasketData);
-            LeanPool.Despawn(basketObject.gameObject);
+            if (basketObject == null)
+            {
+                shopUiItem.gameObject.SetActive(false);
+                return;
+            }
+            shopUiItem.gameObject.SetActive(true);
+            shopUiItem.SetItem(basketObject);
         }
 
         public void LoadNextLevel()
@@ -93,24 +86,18 @@ namespace LanroTra.Systems.Windows
         }
 
         /// <summary>
-        /// Saves the current map as the last level info only when it is past the latest saved one,
-        /// so replaying an earlier level leaves saved progress untouched.
+        /// Closes the shop and the won window, and builds the next level again, so that the
+        /// groceries just bought are among its baskets.
         /// </summary>
         private IEnumerator CR_LoadLevel()
         {
-            SceneManager.LevelMap map = SceneManager.Instance.XmlDataProvider.Maps[SceneManager.Instance.CurrentLevelIndex];
-            Debug.Log<SceneManager.LevelMap>(map);
-
-            var sceneInfo = SceneManager.Instance.GetSceneTypeForXmlData(map);
-            SceneManager.LevelInfoValue lastInfo = SceneManager.Instance.GetLastLevelInfoForXmlData(map);
-            if (lastInfo.isPastLatest)
-            {
-                SceneManager.LevelInfo levelInfo = new SceneManager.LevelInfo(sceneInfo.sceneType, sceneInfo.randomSceneName, map.xmlPath);
-                SceneManager.Instance.UpdateLastSavedLevelInfo(levelInfo);
-            }
+            EventManager.Send(GroceryShopPopupNextLevelTappedEvent.Create());
+            Disappear();
+            WindowSystem.Instance.Get<GameWonWindow>()?._NextButton();
             // Waits 0.2 seconds before loading the next level.
             yield return new WaitForSeconds(0.2f);
-            SceneManager.Instance.LoadNextLevel();
+            LevelSystem.Instance.LevelUnLoaded();
+            LevelSystem.Instance.ConfigureAndLoadLevel();
         }
     }
 }

@@ -105,9 +105,7 @@ namespace LanroTra.Systems.Windows
 
         private void GetShop()
         {
-#if GROCERY_SHOP_JOINED // Until the grocery shop part is built (see Game.csproj), GroceryShopWindow is left out.
             Get<GroceryShopWindow>();
-#endif
         }
         #endregion
     }

@@ -1,18 +1,11 @@
 using DG.Tweening;
-using LanroTra.Analytics.Data;
-using LanroTra.Base.Events;
 using LanroTra.Baskets.Pool;
 using LanroTra.Shop.Grocery;
 using LanroTra.Systems;
-using LanroTra.Systems.Analytics;
-using LanroTra.Systems.Analytics.Events;
 using LanroTra.Systems.Currency;
-using LanroTra.Systems.Currency.Events;
-using LanroTra.UI.GroceryShop.Events;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Utilities;
 
 namespace LanroTra.UI.GroceryShop
 {
@@ -37,20 +30,20 @@ namespace LanroTra.UI.GroceryShop
         protected BasketObject rewardObject;
         private CanvasGroup _canvasGroup;
         protected GroceryShopSystem groceryShopSystem =>
-            _groceryShopSystem ??= SystemManager.GetSystem<GroceryShopSystem>();
+            _groceryShopSystem ??= GroceryShopSystem.Instance;
 
         private CanvasGroup canvasGroup =>
             _canvasGroup != null ? _canvasGroup : _canvasGroup = GetComponent<CanvasGroup>();
 
-        protected virtual void OnDisable() => this.RemoveObserver(OnVisibleCurrencyUpdate, CurrencyUpdatedEvent.EventName);
+        protected virtual void OnDisable() => currencyData.OnVisibleCurrencyUpdate -= OnVisibleCurrencyUpdate;
 
         private void OnVisibleCurrencyUpdate(double arg1, bool arg2) => UpdateStatu();
 
         public void SetItem(BasketObject basketObject) {
             rewardObject = basketObject;
 
-            itemImage.sprite = basketObject.sprite;
-            nameText.text = basketObject.Name;
+            itemImage.sprite = basketObject.GroceryShopImage;
+            nameText.text = basketObject.GroceryShopName;
 
             // A price of zero hides the whole price holder, meaning the item is free.
             priceText.transform.parent.gameObject.SetActive(price != 0);
@@ -58,16 +51,19 @@ namespace LanroTra.UI.GroceryShop
             UpdateStatu();
         }
 
-        public virtual void SetPriceText() => priceText.text = FormatHelper.Convert(price);
+        public virtual void SetPriceText() => priceText.text = price.ToString();
         public virtual void UpdateStatu()
         {
             // This may be called repeatedly, so the add must not duplicate the observer for these
             // callbacks to fire once.
             if(gameObject.activeSelf)
-                this.AddObserver(OnVisibleCurrencyUpdate, CurrencyUpdatedEvent.EventName);
+            {
+                currencyData.OnVisibleCurrencyUpdate -= OnVisibleCurrencyUpdate;
+                currencyData.OnVisibleCurrencyUpdate += OnVisibleCurrencyUpdate;
+            }
 
             var isBought = groceryShopSystem.CheckIfBought(rewardObject);
-            var canAffordItem = groceryShopSystem.CanAffordItem(currencyData.currencyName, price);
+            var canAffordItem = groceryShopSystem.CanAffordItem(currencyData.Key, price);
             
             // A bought item keeps the active sprite even when the player cannot afford it any
             // more.
@@ -104,42 +100,14 @@ namespace LanroTra.UI.GroceryShop
 
         protected virtual void TryBuy()
         {
-            // On failure the click is logged per currency and nothing is spent. Other price types
-            // are logged as nothing.
-            if (!groceryShopSystem.CanAffordItem(currencyData.currencyName, price))
+            // Without enough of the currency nothing is spent or bought.
+            if (!groceryShopSystem.CanAffordItem(currencyData.Key, price))
             {
-                switch (priceType)
-                {
-                    case GroceryShopItemPriceType.Coin:
-                    {
-                        AnalyticsHelper.LogClickScreenElement(
-                            GenericScreenEvents.GroceryShopWindow,
-                            GenericElementEvents.NotEnoughCoin,
-                            rewardObject.name
-                        );
-                        break;
-                    }
-                    case GroceryShopItemPriceType.Diamond:
-                    {
-                        AnalyticsHelper.LogClickScreenElement(
-                            GenericScreenEvents.GroceryShopWindow,
-                            GenericElementEvents.NotEnoughDiamond,
-                            rewardObject.name
-                        );     
-                        break;
-                    }
-                }
                 return;
             }
             // Resources are consumed before BuyItem records the purchase. UpdateStatu then
             // switches the item to the bought state.
-            groceryShopSystem.ConsumeResource(currencyData.currencyName, price);
-            
-            AnalyticsHelper.LogClickScreenElement(
-                GenericScreenEvents.GroceryShopWindow,
-                GenericElementEvents.ItemPurchaseSuccess,
-                rewardObject.name
-            );
+            groceryShopSystem.ConsumeResource(currencyData.Key, price);
 
             groceryShopSystem.BuyItem(rewardObject);
             UpdateStatu();
@@ -149,10 +117,10 @@ namespace LanroTra.UI.GroceryShop
         {
             // Once bought, the item stops listening because currency changes can no longer affect
             // it.
-            this.RemoveObserver(OnVisibleCurrencyUpdate, CurrencyUpdatedEvent.EventName);
+            currencyData.OnVisibleCurrencyUpdate -= OnVisibleCurrencyUpdate;
             
             boughtTick.SetActive(true);
-            itemImage.color = Color.white.SetAlpha(.5f);
+            itemImage.color = new Color(1, 1, 1, .5f);
             
             buttonBackground.color = Color.white;
             transform.localScale = Vector3.one;

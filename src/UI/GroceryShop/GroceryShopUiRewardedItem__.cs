@@ -1,10 +1,10 @@
+using LanroTra.PublisherEvents;
 using LanroTra.Systems;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels;
-using LanroTra.Systems.Publishing.MAX;
+using LanroTra.Systems.Publishing.Advertising;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.Systems.Windows;
-using LanroTra.UI.GroceryShop.Events;
-using UI;
 using UnityEngine;
 
 namespace LanroTra.UI.GroceryShop
@@ -16,41 +16,34 @@ namespace LanroTra.UI.GroceryShop
         private RemoteConfigurationSystem _remoteConfigurationSystem;
 
         protected IWindow baseWindow =>
-            _baseWindow ??= windowManager.GetWindow(LanroTra.Systems.Windows.GroceryShop.GroceryShopWindow.EventName);
+            _baseWindow ??= WindowSystem.Instance.Get<GroceryShopWindow>();
 
-        protected LevelSystem levelSystem => _levelSystem ??= SystemManager.GetSystem<LevelSystem>();
+        protected LevelSystem levelSystem => _levelSystem ??= LevelSystem.Instance;
 
         protected RemoteConfigurationSystem remoteConfigurationSystem =>
-            _remoteConfigurationSystem ??= SystemManager.GetSystem<RemoteConfigurationSystem>();
+            _remoteConfigurationSystem ??= RemoteConfigurationSystem.Instance;
 
         /// <summary>
         /// This item is unlocked by a rewarded ad instead of coins.
         /// </summary>
         public override void OnClicked() => _ShowRewardedAd();
 
-        private void _ShowRewardedAd() => Ads.ShowRewardedAd(
-            baseWindow,
-            _ => OnRewardedVideoSucess(),
+        private void _ShowRewardedAd() => EventManager.Send(ShowRewardedVideoEvent.Create(
+            RewardedStatus.RewardedType.Other,
+            OnRewardedVideoSucess,
             OnRewardedVideoFailOrSkipped,
-            events => this.AddObserver(
-                IsRewardedVideoReady,
-                IsRewardedVideoReadyEvent.EventName,
-                events
-            )
-        );
-
-        private void IsRewardedVideoReady(bool isReady)
-        {
-            if (!isReady)
-            {
-                GroceryShopPassIsLoadedStateEvent.Send(false);
-            }
-        }
+            OnRewardedVideoFailOrSkipped
+        ));
 
         /// <summary>
-        /// Success sends the next level index. The purchase itself is not recorded here.
+        /// Success passes the item: it is bought for the ad, as the coin items are for coins.
         /// </summary>
-        protected virtual void OnRewardedVideoSucess() => GroceryShopPassRewardedAdCompletedEvent.Send(levelSystem.NextLevelIndex);
+        protected virtual void OnRewardedVideoSucess()
+        {
+            EventManager.Send(GroceryShopRewardedCompletedEvent.Create(rewardObject.GroceryShopID));
+            groceryShopSystem.BuyItem(rewardObject);
+            UpdateStatu();
+        }
         protected virtual void OnRewardedVideoFailOrSkipped() {}
         /// <summary>
         /// Left empty because the price is never shown.
