@@ -22,9 +22,7 @@ namespace Game.Tests
         private static GameRun Boot(string dataDir = null)
         {
             typeof(VibrationSystem).GetField("lastHapticTime", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0d);
-            var run = new GameRun(dataDir);
-            run.Wait(3);
-            return run;
+            return GameRun.Playing(dataDir);
         }
 
         /// <summary>Opens a box into the fridge and places a piece of the first basket in its lower left cell.</summary>

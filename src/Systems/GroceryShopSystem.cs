@@ -147,10 +147,12 @@ namespace LanroTra.Systems
         /// </summary>
         private BasketObject GetItemByCurrentLevelFromGroceryIdList(List<string> groceryIdList)
         {
-            if (GetListItemIDsByStatus(groceryIdList, GroceryShopStatus.Shown).Count == 0)
-                ResetShownList(groceryIdList);
-
             var activeShownGrocceryBasketObjectList = GetListItemIDsByStatus(groceryIdList, GroceryShopStatus.Shown);
+            if (activeShownGrocceryBasketObjectList.Count == 0)
+            {
+                ResetShownList(groceryIdList);
+                activeShownGrocceryBasketObjectList = GetListItemIDsByStatus(groceryIdList, GroceryShopStatus.Shown);
+            }
 
             var rewardBasketObjects = allObjects.BasketObjects.Where(x => IsGrocery(x) && activeShownGrocceryBasketObjectList.Any(y => y == x.GroceryShopID)).ToList();
 
