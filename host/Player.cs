@@ -8,6 +8,8 @@ using System.Text;
 using AFF;
 using LanroTra.Baskets;
 using LanroTra.Baskets.Pool;
+using LanroTra.Baskets.UIBasket;
+using LanroTra.ObjectToFill.Pool;
 using LanroTra.Fridge.Boxes;
 using LanroTra.Fridge.Magnet;
 using LanroTra.Level;
@@ -179,7 +181,20 @@ namespace Host
             {
                 BasketObject item = basket.GetComponentInChildren<BasketObject>();
                 sb.AppendLine($"basket {basket.name}: " + (item == null ? "empty" : $"{item.BasketObjectType} {item.ObjectType}")
-                              + $" x{basket.BasketObjectData.InLevelCount}" + (basket.isOn ? " lifted" : ""));
+                              + $" x{basket.BasketObjectData.InLevelCount}" + (basket.isOn ? " lifted" : "")
+                              + (basket.canWatchRewardedVideo ? " locked, opens on an ad" : ""));
+            }
+            foreach (Tile tile in Object.FindObjectsOfType<Tile>())
+            {
+                const BindingFlags hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+                BasketObject item = (BasketObject)typeof(Tile).GetField("basketObject", hidden).GetValue(tile);
+                sb.AppendLine($"tile {item?.ObjectType}: x{typeof(Tile).GetField("objectCount", hidden).GetValue(tile)}"
+                              + ((bool)typeof(Tile).GetField("isSelected", hidden).GetValue(tile) ? ", selected" : ""));
+            }
+            foreach (MonoBehaviour pool in Object.FindObjectsOfType<MonoBehaviour>().Where(c => c is ObjectPoolManager || c is BasketPoolManager))
+            {
+                var spawned = (System.Collections.IList)pool.GetType().BaseType.GetField("spawnedObjects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pool);
+                sb.AppendLine($"pool {pool.name}: {spawned.Count} objects, {spawned.Cast<Component>().Count(c => c != null && c.gameObject.activeSelf)} in use");
             }
             var hand = Resources.Load<ObjectDataManager>("Levels/ObjectDataManager")?.GetSelectedObjectDataGridContainer;
             sb.AppendLine("in hand: " + (hand == null ? "nothing" : hand.name.Replace("Item", "")));

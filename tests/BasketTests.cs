@@ -1,5 +1,6 @@
 using System.Linq;
 using LanroTra.Baskets;
+using LanroTra.Baskets.UIBasket;
 using LanroTra.Fridge.Boxes;
 using LanroTra.Grid.Events;
 using LanroTra.Level;
@@ -24,6 +25,19 @@ namespace Game.Tests
         {
             var run = new GameRun();
             run.Wait(3);
+            Host.Player.Tap("Box(Clone)#1");
+            run.Wait(1);
+            return run;
+        }
+
+        /// <summary>Wins the level before the given one, then starts play on it as Play does.</summary>
+        private static GameRun PlayLevel(int level)
+        {
+            var run = new GameRun();
+            run.Wait(3);
+            LevelSystem.Instance.SetLevelIndex(level - 1);
+            GameStateSystem.Instance.WinGame();
+            run.Wait(4);
             Host.Player.Tap("Box(Clone)#1");
             run.Wait(1);
             return run;
@@ -139,14 +153,8 @@ namespace Game.Tests
         {
             foreach (bool rewarded in new[] { false, true })
             {
-                using var run = new GameRun();
-                run.Wait(3);
                 // The third level's baskets hold one piece each.
-                LevelSystem.Instance.SetLevelIndex(3);
-                GameStateSystem.Instance.WinGame();
-                run.Wait(4);
-                Host.Player.Tap("Box(Clone)#1");
-                run.Wait(1);
+                using var run = PlayLevel(3);
                 int winnable = 0;
                 void OnWinnable(LevelWinnableEvent e) => winnable++;
                 EventManager.RegisterHandler<LevelWinnableEvent>(OnWinnable);
@@ -165,6 +173,76 @@ namespace Game.Tests
                 Assert.Equal(rewarded ? 0 : 1, winnable);
                 Assert.Equal(rewarded ? 1 : 0, GameStateSystem.Instance.GamesFailed);
             }
+        }
+
+        [Fact]
+        public void Strip_ShowsATilePerBasket_ATappedTileIsSelected_AndAPlacedPieceLowersItsCount()
+        {
+            using var run = Play();
+            Assert.Equal(Object.FindObjectsOfType<BasketController>().Length, Object.FindObjectsOfType<Tile>().Length);
+            ObjectType first = Basket(1).GetBasketObject().ObjectType;
+            Assert.Contains($"tile {first}: x25\n", run.Show());
+            Tile selected = null;
+            void OnSelected(UIBasketSelectedEvent e) => selected = e.SelectedTile;
+            EventManager.RegisterHandler<UIBasketSelectedEvent>(OnSelected);
+
+            run.Tap("UI BASKET#4");
+            Assert.Null(selected);
+            run.Tap("UI BASKET#1");
+            EventManager.UnregisterHandler<UIBasketSelectedEvent>(OnSelected);
+            Assert.Same(Object.FindObjectsOfType<Tile>()[0], selected);
+            Assert.Contains($"tile {first}: x25, selected", run.Show());
+
+            Pick(run, 1);
+            Cell(run, 0, 0);
+            Assert.Contains($"tile {first}: x24, selected", run.Show());
+        }
+
+        [Fact]
+        public void RewardedBasket_OpensOnAnAd_AndWithoutItRunningOutLosesTheLevel()
+        {
+            foreach (bool watched in new[] { true, false })
+            {
+                // The fourth level: one basket of 21 single pieces and a rewarded basket.
+                using var run = PlayLevel(4);
+                Assert.Contains("Viewer Viewer x1 locked, opens on an ad", run.Show());
+                if (watched)
+                {
+                    Pick(run, 4);
+                    Assert.Contains(run.Log, l => l.StartsWith("Rewarded ad shown"));
+                    run.Wait(1);
+                    Pick(run, 4);
+                    string screen = run.Show();
+                    Assert.DoesNotContain("locked", screen);
+                    Assert.DoesNotContain("in hand: nothing", screen);
+                    continue;
+                }
+                for (int y = 0; y < 5; y++)
+                for (int x = 0; x < 5; x++)
+                    if (x < 3 || y < 3)
+                    {
+                        Pick(run, 1);
+                        Cell(run, x, y);
+                    }
+                run.Wait(1);
+                Assert.Equal(1, GameStateSystem.Instance.GamesFailed);
+                Assert.Contains("window GameFailedWindow", run.Show());
+            }
+        }
+
+        [Fact]
+        public void PiecesTakenAndPlacedAgain_ReuseThePooledObject()
+        {
+            using var run = Play();
+            for (int n = 0; n < 3; n++)
+            {
+                Pick(run, 1);
+                Cell(run, 0, 0);
+                Cell(run, 0, 0);
+            }
+            Pick(run, 1);
+            Cell(run, 0, 0);
+            Assert.Contains("pool ObjectPool: 1 objects, 1 in use", run.Show());
         }
     }
 }

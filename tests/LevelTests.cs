@@ -71,13 +71,13 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             run.Wait(5);
-            LevelSystem.Instance.SetLevelIndex(3);
+            LevelSystem.Instance.SetLevelIndex(4);
             Win(run);
-            // Three levels: 4 - 3 is 1, raised to the loop index 3, so the last level is played again.
+            // Four levels: 5 - 3 is 2, raised to the loop index 3, so the third level is played again.
             Assert.Contains("level 3 level_3 ready", run.Show());
             Win(run);
-            Assert.Contains("level 3 level_3 ready", run.Show());
-            Assert.Equal(4, SaveSystem.Instance.Get("highestLevelNumber", 0));
+            Assert.Contains("level 4 level_4 ready", run.Show());
+            Assert.Equal(5, SaveSystem.Instance.Get("highestLevelNumber", 0));
             Assert.DoesNotContain(run.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
         }
 

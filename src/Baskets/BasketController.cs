@@ -2,10 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using LanroTra.ObjectToFill.Events;
+using LanroTra.ObjectToFill.Pool;
 using LanroTra.ObjectToFill.Place;
 using LanroTra.Baskets.Pool;
 using LanroTra.Systems.EventSystem;
-using Lean.Pool;
+using LanroTra.Utility.HelperClasses;
 using UnityEngine;
 
 namespace LanroTra.Baskets
@@ -99,11 +100,7 @@ namespace LanroTra.Baskets
             basket.BasketObjectData = new BasketObjectData { BasketObject = host };
 
             if (basketObject != null)
-            {
-                BasketObject heldObject = LeanPool.Spawn(basketObject, basket.transform);
-                heldObject.gameObject.SetActive(true);
-                basket.AddToBasketObejctList(heldObject);
-            }
+                EventManager.Send(SpawnOnBasketEvent.Create(basketObject, new TransformData(basketObject.transform), basket));
 
             basket.Initialize(false, false);
 
@@ -248,6 +245,7 @@ namespace LanroTra.Baskets
         public void SetRewarded(bool isRewarded)
         {
             isRewardedVideoBasket = isRewarded;
+            rewardedBasketRenderController.Initialize(isRewarded);
         }
         
         public void SetCanWatch(bool canWatch)
@@ -255,6 +253,28 @@ namespace LanroTra.Baskets
             canWatchRewardedVideo = canWatch;
         }
         
+        /// <summary>
+        /// The basket's count of pieces, which the level is told of.
+        /// </summary>
+        public void SetInLevelCount(int count)
+        {
+            BasketObjectData.InLevelCount = count;
+            EventManager.Send(InLevelCountEvent.Create(GetObjectID(), count, GetBasketObject()));
+        }
+
+        /// <summary>
+        /// Its ad watched, a rewarded basket puts its viewer back in the pool and hands out the
+        /// pieces of the object it hosts.
+        /// </summary>
+        public void OpenRewarded()
+        {
+            SetCanWatch(false);
+            BasketObject viewer = GetBasketObject();
+            BasketObjects.Remove(viewer);
+            EventManager.Send(DespawnOnBasketEvent.Create(viewer));
+            EventManager.Send(SpawnOnBasketEvent.Create(BasketObjectData.BasketObject, new TransformData(viewer.transform), this));
+        }
+
         public void SetKeyBasket(bool key)
         {
             isKeyBasket = key;

@@ -17,6 +17,7 @@ using LanroTra.Systems.GameStates.Events;
 using LanroTra.UI.Events;
 using LanroTra.UI.Tutorial;
 using DG.Tweening;
+using LanroTra.Systems;
 
 namespace LanroTra.Baskets
 {
@@ -285,7 +286,7 @@ namespace LanroTra.Baskets
         private void OnObjectPick(ObjectPickEvent objectPickEvent)
         {
             if (pickedBasket != null)
-                pickedBasket.BasketObjectData.InLevelCount++;
+                pickedBasket.SetInLevelCount(pickedBasket.BasketObjectData.InLevelCount + 1);
             pickedBasket = BasketControllers.Find(basket => basket.GetBasketObject() == objectPickEvent.GetObject());
         }
 
@@ -295,7 +296,7 @@ namespace LanroTra.Baskets
         private void OnResetToInventory(ResetToInventoryEvent resetToInventoryEvent)
         {
             if (pickedBasket != null)
-                pickedBasket.BasketObjectData.InLevelCount++;
+                pickedBasket.SetInLevelCount(pickedBasket.BasketObjectData.InLevelCount + 1);
             pickedBasket = null;
         }
 
@@ -307,7 +308,8 @@ namespace LanroTra.Baskets
             int objectId = takeObjectFromBoxEvent.objectToSpawn.GetComponent<ObjectGridDataContainer>().ObjectID;
             BasketController basket = BasketControllers.Find(item => item.GetObjectID() == objectId);
             if (basket != null)
-                basket.BasketObjectData.InLevelCount++;
+                basket.SetInLevelCount(basket.BasketObjectData.InLevelCount + 1);
+            EventManager.Send(DespawnedObjectsGridEvent.Create(objectId));
         }
 
         /// <summary>
@@ -315,8 +317,11 @@ namespace LanroTra.Baskets
         /// </summary>
         private void OnObjectSpawn(ObjectSpawnEvent objectSpawnEvent)
         {
+            if (pickedBasket != null)
+                EventManager.Send(SpawnedObjectsGridEvent.Create(pickedBasket.GetObjectID()));
             pickedBasket = null;
-            if (BasketControllers.All(basket => basket.BasketObjectData.InLevelCount <= 0))
+            // A rewarded basket whose ad is not watched hands out nothing.
+            if (BasketControllers.All(basket => basket.BasketObjectData.InLevelCount <= 0 || basket.canWatchRewardedVideo))
                 EventManager.Send(LevelUnloadUIGridEvent.Create(levelSystem.CurrentLevelNumber));
         }
 

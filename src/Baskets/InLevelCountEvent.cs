@@ -1,6 +1,5 @@
 using LanroTra.Baskets.Pool;
 using LanroTra.Systems.EventSystem;
-using LanroTra.UI.Panels;
 using UnityEngine;
 
 namespace LanroTra.Baskets

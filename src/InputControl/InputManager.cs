@@ -12,6 +12,7 @@ using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.Input;
 using LanroTra.Systems.Input.Events;
 using LanroTra.Systems.Levels;
+using LanroTra.Systems.Levels.Events;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.UI.UIGrid.Buttons;
 using LanroTra.UI.UIGrid.Events;

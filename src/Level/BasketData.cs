@@ -19,6 +19,11 @@ namespace LanroTra.Level
         public int QueueKey;
 
         /// <summary>
+        /// The picture of the basket's object, which its tile in the basket strip shows.
+        /// </summary>
+        public Sprite BasketSprite => BasketObject != null ? BasketObject.ObjectGridDataContainer.ObjectSprite : null;
+
+        /// <summary>
         /// Parameter order differs from field order: grid size comes before the level count.
         /// </summary>
         public BasketData(GameObject basketPrefab,

@@ -1,13 +1,12 @@
 using LanroTra.Baskets;
 using LanroTra.Baskets.Animation;
 using LanroTra.Baskets.Pool;
-#if UI_BASKET_JOINED // Until the basket strip is built (see Game.csproj), UIBasketGridController is left out.
 using LanroTra.Baskets.UIBasket;
-#endif
 using LanroTra.Level.Events;
 using LanroTra.Systems;
 #if CHEST_ROOM_JOINED // Until the chest room part is built (see Game.csproj), ChestRoomSystem is left out.
 using LanroTra.Systems.ChestSystem;
+using LanroTra.Systems.GameStates;
 #endif
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
@@ -76,9 +75,7 @@ namespace LanroTra.Level
 #if CHEST_ROOM_JOINED // Until the chest room part is built (see Game.csproj), ChestRoomSystem is left out.
         private ChestRoomSystem _chestRoomSystem;
 #endif
-#if UI_BASKET_JOINED // Until the basket strip is built (see Game.csproj), UIBasketGridController is left out.
         private UIBasketGridController _uIBasketGridController;
-#endif
         
         /// <summary>
         /// These getters look each system up once and cache it; Unity's bool conversion also
@@ -90,11 +87,9 @@ namespace LanroTra.Level
 #if CHEST_ROOM_JOINED // Until the chest room part is built (see Game.csproj), ChestRoomSystem is left out.
         private ChestRoomSystem chestRoomSystem => _chestRoomSystem ? _chestRoomSystem : _chestRoomSystem = Gybe.GetSystem<ChestRoomSystem>();
 #endif
-#if UI_BASKET_JOINED // Until the basket strip is built (see Game.csproj), UIBasketGridController is left out.
         private UIBasketGridController uIBasketGridController => _uIBasketGridController ? _uIBasketGridController : _uIBasketGridController = FindObjectOfType<UIBasketGridController>();
         
-        private bool isUIBasketActive => Systems.Systems.GetDataSystemToData<UIBasketGridDataSystem>().HasShown;
-#endif
+        private bool isUIBasketActive => Gybe.GetSystem<UIBasketGridDataSystem>().HasShown;
         
         private bool isBonusLevelActivr => levelSystem.BonusLevelActivated;
 
@@ -169,6 +164,11 @@ namespace LanroTra.Level
 
             // The score trigger value is 0 when the player has bonus baskets and 1 otherwise.
             ScoreSystem.Instance.Add(basketControllers.Any(item => item.GetBasketObject().BasketObjectType == EBasketObjectType.OneRowColumn) ? 0 : 1);
+
+            // The basket strip shows a tile for each basket, with its object and count.
+            if (isUIBasketActive)
+                uIBasketGridController.Initialize(basketControllers.Select(basket => new BasketData(null, basket.GetBasketObject(), Vector3Int.zero,
+                    basket.BasketObjectData.InLevelCount, basket.isRewardedVideoBasket)).ToList(), InLevelIDs);
             
             EventManager.Send(LevelLoadUIGridEvent.Create(basketControllers, levelSystem.CurrentLevelNumber));         
         }
@@ -238,6 +238,10 @@ namespace LanroTra.Level
                         Debug.Log(basketData.ToString());
 
                     basketController = BasketController.Create(generatedBasketObject);
+                    // The basket's object carries the identifier of its slot, by which the level
+                    // names its rewarded basket.
+                    if (generatedBasketObject != null)
+                        basketController.GetBasketObject().Init(basketData.IdentifierData.Identifier);
                     basketController.BasketObjectData.InLevelCount = basketData.CorrespondingObjectLevelCount;
 
                     basketControllers.Add(basketController);
@@ -326,9 +330,15 @@ namespace LanroTra.Level
                     
                     if(nonRewardedBasket)
                         nonRewardedBasket.Destroy();
+                    basketControllers.Remove(nonRewardedBasket);
                     
                     basketController = BasketController.Create(bonusObjectDatas.BasketObjects.Find(item => item.BasketObjectType == EBasketObjectType.Viewer).Init(key2), nonRewardedBasketObject);
                     basketControllers.Add(basketController);
+                    // The rewarded basket holds the level's rewarded pieces behind its ad.
+                    basketController.SetRewarded(true);
+                    basketController.SetCanWatch(true);
+                    basketController.BasketObjectData.InLevelCount = data.RewardedBasketIdentifier.forceCount;
+                    EventManager.Send(IsRewardedBasketEvent.Create(true));
                 }
             }
         }

@@ -2,8 +2,8 @@ using UnityEngine;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.Utility.HelperClasses;
-using HolderExtensions = LanroTra.Systems.Publishing.RemoteConfig.Extensions.RemoteConfigExtensions;
 using LanroTra.ObjectToFill.Pool;
+using LanroTra.Systems;
 
 namespace LanroTra.ObjectToFill
 {
@@ -29,7 +29,7 @@ namespace LanroTra.ObjectToFill
             {
                 if (_remoteConfigurationSystem == null)
                 {
-                    _remoteConfigurationSystem = Core.provider.GetService<RemoteConfigurationSystem>();
+                    _remoteConfigurationSystem = Gybe.GetSystem<RemoteConfigurationSystem>();
                 }
                 return _remoteConfigurationSystem;
             }
@@ -42,7 +42,7 @@ namespace LanroTra.ObjectToFill
         {
             get
             {
-                return remoteConfigurationSystem.latestConfigurationHolder.GetBool(BaseObjectPoolController.ObjectPoolSecondColliderModeEnabled);
+                return remoteConfigurationSystem.GetBool(RemoteConfigKeys.ObjectPoolSecondColliderModeEnabled);
             }
         }
 

@@ -14,6 +14,7 @@ using LanroTra.Systems.Helpers.Extentions;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.Systems.Save;
+using LanroTra.Utilities.Extensions;
 using UnityEngine;
 
 namespace LanroTra.Systems

@@ -147,6 +147,8 @@ namespace UnityEngine.UI
 
     public class LayoutElement : UIBehaviour { public bool ignoreLayout; }
     public class HorizontalLayoutGroup : UIBehaviour { public float spacing; }
+    public class GridLayoutGroup : UIBehaviour { }
+    public class ContentSizeFitter : UIBehaviour { }
     public class ScrollRect : UIBehaviour
     {
         public RectTransform content;

@@ -206,6 +206,12 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public void SendMessage(string method, object value = null) => gameObject.SendMessage(method, value);
+        /// <summary>The message goes to this object and then to each of its parents.</summary>
+        public void SendMessageUpwards(string method, object value = null)
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+                foreach (MonoBehaviour receiver in t.gameObject.GetComponents<MonoBehaviour>()) Engine.Send(receiver, method, value);
+        }
     }
 
     public class Behaviour : Component

@@ -7,6 +7,11 @@ namespace LanroTra.Baskets.Pool
     public class DespawnOnBasketEvent : CustomEvent
     {
         public BasketObject BasketObject { get; private set; }
-        public static DespawnOnBasketEvent Create(BasketObject basketObject) => null;
+        public static DespawnOnBasketEvent Create(BasketObject basketObject)
+        {
+            DespawnOnBasketEvent evt = Create<DespawnOnBasketEvent>();
+            evt.BasketObject = basketObject;
+            return evt;
+        }
     }
 }

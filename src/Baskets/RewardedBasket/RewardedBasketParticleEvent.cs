@@ -9,6 +9,11 @@ namespace LanroTra.Baskets.RewardedBasket
     public class RewardedBasketParticleEvent : CustomEvent
     {
         public TransformData TransformData { get; private set; }
-        public static RewardedBasketParticleEvent Create(TransformData transformData) => null;
+        public static RewardedBasketParticleEvent Create(TransformData transformData)
+        {
+            RewardedBasketParticleEvent evt = Create<RewardedBasketParticleEvent>();
+            evt.TransformData = transformData;
+            return evt;
+        }
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Publishing.Advertising;
 using LanroTra.UI.Events;
+using LanroTra.Utility.HelperClasses;
 using UnityEngine;
 
 namespace LanroTra.Baskets.RewardedBasket
@@ -25,29 +27,66 @@ namespace LanroTra.Baskets.RewardedBasket
         private Action rewardedVideoFailOrSkipCallback;
         private bool isRewardedWatched;
 
-        public void Initialize(bool isRewardedVideoBox) { }
+        /// <summary>
+        /// A rewarded basket shows its lock until its ad is watched.
+        /// </summary>
+        public void Initialize(bool isRewardedVideoBox)
+        {
+            isRewardedWatched = !isRewardedVideoBox;
+            SetInitialAnimationFrames();
+        }
 
-        private void SetInitialAnimationFrames() { }
+        private void SetInitialAnimationFrames()
+        {
+            lockAnimator.gameObject.SetActive(!isRewardedWatched);
+        }
 
-        public void RewardedVideoBoxClicked(Action rewardedBoxSuccessfulCallback, Action rewardedBoxFailOrSkipCallback) { }
+        /// <summary>
+        /// Keeps the callbacks and asks for the ad; the callbacks follow its end.
+        /// </summary>
+        public void RewardedVideoBoxClicked(Action rewardedBoxSuccessfulCallback, Action rewardedBoxFailOrSkipCallback)
+        {
+            rewardedVideoSuccessfullCallback = rewardedBoxSuccessfulCallback;
+            rewardedVideoFailOrSkipCallback = rewardedBoxFailOrSkipCallback;
+            ShowRewardedAd();
+        }
 
-        public void ShowRewardedAd() { }
+        public void ShowRewardedAd()
+        {
+            EventManager.Send(ShowRewardedVideoEvent.Create(RewardedStatus.RewardedType.Other, () => IsRewardedVideoReady(true),
+                OnRewardedVideoFailOrSkipped, () => IsRewardedVideoReady(false)));
+        }
 
-        private void IsRewardedVideoReady(bool isReady) { }
+        private void IsRewardedVideoReady(bool isReady)
+        {
+            if (isReady) OnRewardedVideoSucess();
+            else OnRewardedVideoFailOrSkipped();
+        }
 
         /// <summary>
         /// Virtual so subclasses can extend the reaction to a completed rewarded ad.
         /// </summary>
-        protected virtual void OnRewardedVideoSucess() { }
+        protected virtual void OnRewardedVideoSucess()
+        {
+            isRewardedWatched = true;
+            StartCoroutine(UnlockCoroutine());
+        }
 
         /// <summary>
         /// Runs as a coroutine so the unlock animation can play across frames.
         /// </summary>
         private IEnumerator UnlockCoroutine() 
         {
+            SetInitialAnimationFrames();
+            EventManager.Send(RewardedBasketParticleEvent.Create(new TransformData(particleSpawn.transform)));
+            EventManager.Send(RewardedVideoBasketOpenedEvent.Create());
             yield return null;
+            rewardedVideoSuccessfullCallback?.Invoke();
         }
 
-        protected virtual void OnRewardedVideoFailOrSkipped() { }
+        protected virtual void OnRewardedVideoFailOrSkipped()
+        {
+            rewardedVideoFailOrSkipCallback?.Invoke();
+        }
     }
 }

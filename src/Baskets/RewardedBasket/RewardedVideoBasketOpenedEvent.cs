@@ -6,6 +6,6 @@ namespace LanroTra.Baskets.RewardedBasket
     /// </summary>
     public class RewardedVideoBasketOpenedEvent : CustomEvent
     {
-        public static RewardedVideoBasketOpenedEvent Create() => null;
+        public static RewardedVideoBasketOpenedEvent Create() => Create<RewardedVideoBasketOpenedEvent>();
     }
 }

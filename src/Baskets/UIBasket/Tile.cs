@@ -1,5 +1,4 @@
 using LanroTra.Baskets.Pool;
-using LanroTra.Interfaces;
 using LanroTra.ObjectToFill.Events;
 using LanroTra.Systems.EventSystem;
 using LanroTra.UI.UIGrid.Events;
@@ -60,6 +59,9 @@ namespace LanroTra.Baskets.UIBasket
             defaultBackgroundColor = backgroundImage.color;
 
             objectImage.sprite = basketData.BasketSprite;
+            basketObject = basketData.BasketObject;
+            objectCount = basketData.CorrespondingObjectLevelCount;
+            objectCountText.enabled = true;
             
             UpdateObjectCountText();
         }
@@ -71,36 +73,51 @@ namespace LanroTra.Baskets.UIBasket
 
         private void OnEnable()
         {
-            EventSystem.Instance.AddListener<ToggleSpawnEvent>(OnToggle);
-            EventSystem.Instance.AddListener<SpawnedObjectsGridEvent>(OnSpawn);
-            EventSystem.Instance.AddListener<DespawnedObjectsGridEvent>(OnDespawn);
-            EventSystem.Instance.AddListener<ObjectNotExistEvent>(OnObjectNotExist);
-            EventSystem.Instance.AddListener<UIBasketSelectedEvent>(OnUIBasketSelected);
+            EventManager.RegisterHandler<ToggleSpawnEvent>(OnToggle);
+            EventManager.RegisterHandler<SpawnedObjectsGridEvent>(OnSpawn);
+            EventManager.RegisterHandler<DespawnedObjectsGridEvent>(OnDespawn);
+            EventManager.RegisterHandler<ObjectNotExistEvent>(OnObjectNotExist);
+            EventManager.RegisterHandler<UIBasketSelectedEvent>(OnUIBasketSelected);
         }
 
         private void OnDisable()
         {
-            EventSystem.Instance.RemoveListener<ToggleSpawnEvent>(OnToggle);
-            EventSystem.Instance.RemoveListener<SpawnedObjectsGridEvent>(OnSpawn);
-            EventSystem.Instance.RemoveListener<DespawnedObjectsGridEvent>(OnDespawn);
-            EventSystem.Instance.RemoveListener<ObjectNotExistEvent>(OnObjectNotExist);
-            EventSystem.Instance.RemoveListener<UIBasketSelectedEvent>(OnUIBasketSelected);
+            EventManager.UnregisterHandler<ToggleSpawnEvent>(OnToggle);
+            EventManager.UnregisterHandler<SpawnedObjectsGridEvent>(OnSpawn);
+            EventManager.UnregisterHandler<DespawnedObjectsGridEvent>(OnDespawn);
+            EventManager.UnregisterHandler<ObjectNotExistEvent>(OnObjectNotExist);
+            EventManager.UnregisterHandler<UIBasketSelectedEvent>(OnUIBasketSelected);
         }
 
         private void OnToggle(ToggleSpawnEvent obj)
         {
         }
         
+        /// <summary>
+        /// A piece of this tile's object placed in a box leaves one fewer; one taken back out adds
+        /// one; a basket found empty shows none.
+        /// </summary>
         private void OnSpawn(SpawnedObjectsGridEvent obj)
         {
+            if (IsTileObject(obj.ObjectID)) SetObjectCount(objectCount - 1);
         }
         
         private void OnDespawn(DespawnedObjectsGridEvent obj)
         {
+            if (IsTileObject(obj.ObjectID)) SetObjectCount(objectCount + 1);
         }
 
         private void OnObjectNotExist(ObjectNotExistEvent obj)
         {
+            if (IsTileObject(obj.objectID)) SetObjectCount(0);
+        }
+
+        private bool IsTileObject(int id) => basketObject != null && basketObject.ObjectGridDataContainer.ObjectID == id;
+
+        private void SetObjectCount(int count)
+        {
+            objectCount = Mathf.Max(count, 0);
+            UpdateObjectCountText();
         }
 
         /// <summary>
@@ -153,8 +170,8 @@ namespace LanroTra.Baskets.UIBasket
 
                 this.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
                 
-                objectImage.sprite = null;
                 SetSelected(true);
+                EventManager.Send(UIBasketSelectedEvent.Create(this));
             }
         }
         

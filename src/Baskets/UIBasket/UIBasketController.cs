@@ -1,5 +1,6 @@
 using System.Collections.Generic;
-using LanroTra.Systems.BasketManager;
+using LanroTra.Systems;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Input;
 using LanroTra.Systems.Input.Events;
 using LanroTra.Systems.Levels;
@@ -24,24 +25,25 @@ namespace LanroTra.Baskets.UIBasket
         /// <summary>
         /// Each system is fetched from SystemHub on first use and then cached.
         /// </summary>
-        private BasketManager basketManager => _basketManager ??= SystemHub.Get<BasketManager>();
+        private BasketManager basketManager => _basketManager ??= FindObjectOfType<BasketManager>();
         
         private RemoteConfigurationSystem _remoteConfigurationSystem;
 
-        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= SystemHub.Get<RemoteConfigurationSystem>();
+        private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ??= Gybe.GetSystem<RemoteConfigurationSystem>();
 
         private LevelSystem _levelSystem;
 
-        private LevelSystem levelSystem => _levelSystem ??= SystemHub.Get<LevelSystem>();
+        private LevelSystem levelSystem => _levelSystem ??= Gybe.GetSystem<LevelSystem>();
 
         private InputSystem _inputSystem;
         
-        private InputSystem inputSystem => _inputSystem ??= SystemHub.Get<InputSystem>();
+        private InputSystem inputSystem => _inputSystem ??= Gybe.GetSystem<InputSystem>();
         
-        private bool useUIBaskets => remoteConfigurationSystem.IsFeatureEnable(FeatureKeys.USE_UI_BASKET);
+        private bool useUIBaskets => remoteConfigurationSystem.GetBool(RemoteConfigKeys.USE_UI_BASKET);
 
         private void Awake()
         {
+            canvasGroup = GetComponent<CanvasGroup>();
         }
 
         /// <summary>
@@ -52,7 +54,7 @@ namespace LanroTra.Baskets.UIBasket
         {
             gridController.Initialize(basketDatas,idDict);
             
-            if (remoteConfigurationSystem.IsFeatureEnable(FeatureKeys.USE_UI_BASKET))
+            if (remoteConfigurationSystem.GetBool(RemoteConfigKeys.USE_UI_BASKET))
             {
                 Debug.Log("UI Baskets is active");
             }
@@ -76,15 +78,15 @@ namespace LanroTra.Baskets.UIBasket
         private void OnEnable()
         {
             inputSystem.OnSwipeDown += StopTutorial;
-            EventSystem.Instance.AddListener<LevelLoadedEvent>(OnLevelLoad);
-            EventSystem.Instance.AddListener<BasketsReadyEvent>(OnBasketsReady);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoad);
+            EventManager.RegisterHandler<BasketsReadyEvent>(OnBasketsReady);
         }
 
         private void OnDisable()
         {
             inputSystem.OnSwipeDown -= StopTutorial;
-            EventSystem.Instance.RemoveListener<LevelLoadedEvent>(OnLevelLoad);
-            EventSystem.Instance.RemoveListener<BasketsReadyEvent>(OnBasketsReady);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoad);
+            EventManager.UnregisterHandler<BasketsReadyEvent>(OnBasketsReady);
         }
 
         /// <summary>
@@ -93,7 +95,7 @@ namespace LanroTra.Baskets.UIBasket
         /// </summary>
         private void StopTutorial(Vector2 arg0)
         {
-            if (levelSystem.LevelIndex >= remoteConfigurationSystem.GetValue<int>(RemoteData.LEVEL_HAND))
+            if (levelSystem.CurrentLevelNumber >= remoteConfigurationSystem.GetFloat(RemoteConfigKeys.LEVEL_HAND, 0))
             {
                 return;
             }
@@ -118,6 +120,7 @@ namespace LanroTra.Baskets.UIBasket
 
         private void SetActiveBasketType()
         {
+            SetCanvasGroupActive(useUIBaskets);
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using LanroTra.Level;
 using LanroTra.ObjectToFill.Events;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Inventory;
-using LanroTra.UI.Panels;
 using LanroTra.UI.UIGrid.Events;
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,13 +31,13 @@ namespace LanroTra.Baskets.UIBasket
         }
 
         /// <summary>
-        /// Each call makes a new tile list and new tiles. Tiles from an earlier call stay under
-        /// this transform.
+        /// Each call makes a new tile list and new tiles; the tiles of an earlier call go.
         /// </summary>
         public void Initialize(List<BasketData> basketDatas, Dictionary<BasketData,int> idDict)
         {
             gameObject.SetActive(true);
             
+            tiles?.ForEach(tile => Destroy(tile.gameObject));
             tiles = new List<Tile>();
             
             for (int i = 0; i < basketDatas.Count; i++)

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using LanroTra.Fridge.Events;
 using LanroTra.ObjectToFill.ObjectDatas;
 using LanroTra.ObjectToFill.Place;
 using LanroTra.Systems.EventSystem;
 using LanroTra.UI.UIGrid.Events;
+using LanroTra.Utility.HelperClasses;
 using UnityEngine;
 
 namespace LanroTra.Fridge.Boxes
@@ -191,6 +193,15 @@ namespace LanroTra.Fridge.Boxes
             foreach (var side in sides)
                 side.SetGrid(this);
         }
+
+        /// <summary>
+        /// Where the object pool has placed its pieces in this box.
+        /// </summary>
+        private readonly List<TransformData> pooledTransformDatas = new List<TransformData>();
+
+        public void AddTransformDataList(List<TransformData> transformDatas) => pooledTransformDatas.AddRange(transformDatas);
+
+        public void RemoveTransformDataList(List<TransformData> transformDatas) => pooledTransformDatas.RemoveAll(transformDatas.Contains);
 
         /// <summary>
         /// While taking out is on, the placed objects shake to show that they can be taken.

@@ -5,6 +5,7 @@ using LanroTra.Fridge.Events;
 using LanroTra.Grid;
 using LanroTra.Grid.Events;
 using LanroTra.InputControl.Events;
+using LanroTra.ObjectToFill;
 using LanroTra.ObjectToFill.Events;
 using LanroTra.ObjectToFill.Place;
 using LanroTra.Systems.Levels;

@@ -6,6 +6,8 @@ using LanroTra.Fridge.Events;
 using LanroTra.Grid.Events;
 using LanroTra.InputControl.Events;
 using LanroTra.Level.Events;
+using LanroTra.ObjectToFill.Events;
+using LanroTra.UI.UIGrid.Events;
 using LanroTra.Systems.AudioSystems.SoundSystem;
 using LanroTra.Systems.EventSystem;
 using UnityEngine;

@@ -27,6 +27,12 @@ namespace LanroTra.ObjectToFill.Events
         public BaseBoxGrid BaseBoxGrid { get; private set; }
         public Mesh ObjectMesh { get; private set; }
         public int ObjectID { get; private set; }
+        /// <summary>
+        /// The sender's list of the pieces it has spawned, and the piece the pool spawned for this
+        /// event, which the pool adds to that list.
+        /// </summary>
+        public List<ObjectGridDataContainer> itemList;
+        public ObjectGridDataContainer spawnedGridDataContainer;
 
         public static SpawnObjectPoolableEvent Create(TransformData transformData,
                                                        Transform parentTarnsform,

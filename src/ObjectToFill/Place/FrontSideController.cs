@@ -1,4 +1,5 @@
 using UnityEngine;
+using LanroTra.ObjectToFill.Pool;
 
 namespace LanroTra.ObjectToFill.Place
 {

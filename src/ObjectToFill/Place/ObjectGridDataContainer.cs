@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using LanroTra.ObjectToFill.ObjectDatas;
+using LanroTra.Fridge.Boxes;
+using LanroTra.Utility.HelperClasses;
 
 namespace LanroTra.ObjectToFill.Place
 {
@@ -56,6 +58,28 @@ namespace LanroTra.ObjectToFill.Place
         public void ClearPlacedObjectIndexer()
         {
             placedObjectIndexes.Clear();
+        }
+
+        /// <summary>
+        /// Where the object pool placed this piece, which its box grid also keeps.
+        /// </summary>
+        public List<TransformData> transformDataList = new List<TransformData>();
+
+        /// <summary>
+        /// Loads a pooled piece: its coordinates, its id, its mesh when one is given, and the place
+        /// it was spawned at, recorded here and in its box grid.
+        /// </summary>
+        public void LoadResource(List<int> x, List<int> y, List<int> z, int pitchCons, TransformData transformData, BaseBoxGrid baseBoxGrid, Mesh objectMesh, int id)
+        {
+            widthCoordinates = x;
+            lengthCoordinates = y;
+            heightCoordinates = z;
+            ObjectID = id;
+            if (objectMesh != null && TryGetComponent(out MeshFilter meshFilter))
+                meshFilter.mesh = objectMesh;
+            transformDataList.Clear();
+            transformDataList.Add(transformData);
+            baseBoxGrid.AddTransformDataList(transformDataList);
         }
     }
 }

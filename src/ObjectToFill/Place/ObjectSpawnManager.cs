@@ -9,10 +9,12 @@ using LanroTra.Systems;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using UnityEngine;
+using LanroTra.Utilities;
 using LanroTra.Fridge.Events;
 using LanroTra.UI.UIGrid.Events;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Events;
+using LanroTra.Utility.HelperClasses;
 
 namespace LanroTra.ObjectToFill.Place
 {
@@ -41,6 +43,10 @@ namespace LanroTra.ObjectToFill.Place
         private LevelSystem _levelSystem;
         [SerializeField] private Material wrongMat;
         [SerializeField] private ObjectDataManager objectDataManager;
+        /// <summary>
+        /// The pieces the object pool has spawned for this manager and not yet taken back.
+        /// </summary>
+        private readonly List<ObjectGridDataContainer> placedItems = new List<ObjectGridDataContainer>();
 
         /// <summary>
         /// Resolved lazily on first use and cached, so Gybe is queried only once per instance.
@@ -129,8 +135,12 @@ namespace LanroTra.ObjectToFill.Place
                 // position kept, so the localPosition set below is relative to the grid.
                 BaseBoxGrid baseBoxGrid =
                     boxGridInputEvent.boxGridInput.hit.transform.GetComponentInParent<BaseBoxGrid>();
-                var objectDataGridContainer = Object.Instantiate(objectDataManager.GetSelectedObjectDataGridContainer.gameObject,
-                    baseBoxGrid.transform, true);
+                ObjectGridDataContainer selected = objectDataManager.GetSelectedObjectDataGridContainer;
+                SpawnObjectPoolableEvent spawnEvent = SpawnObjectPoolableEvent.Create(new TransformData(selected.transform),
+                    baseBoxGrid.transform, selected, null, null, null, 0, baseBoxGrid, null, objectID);
+                spawnEvent.itemList = placedItems;
+                EventManager.Send(spawnEvent);
+                var objectDataGridContainer = spawnEvent.spawnedGridDataContainer.gameObject;
                 ObjectGridDataContainer objectGridDataContainer =
                     objectDataGridContainer.GetComponent<ObjectGridDataContainer>();
                 baseBoxGridGlobal = baseBoxGrid;
@@ -242,7 +252,7 @@ namespace LanroTra.ObjectToFill.Place
                 StartCoroutine(WrongFeedback(objectGridDataContainer, index, baseBoxGrid, zIndex));
                 EventManager.Send(new ResetToInventoryEvent());
                 objectDataManager.SetObjectDataWithObjectType(ObjectType.None);
-                Object.Destroy(objectDataGridContainer);
+                EventManager.Send(DespawnObjectPoolableEvent.Create(objectGridDataContainer, baseBoxGrid, placedItems));
             }
         }
 
@@ -376,7 +386,7 @@ namespace LanroTra.ObjectToFill.Place
                             objectGridIndexAmount = indexList,
                             isSecond = false
                         });
-                        Object.Destroy(boxGridInputEvent.boxGridInput.hit.transform.gameObject);
+                        EventManager.Send(DespawnObjectPoolableEvent.Create(grid, baseBoxGrid, placedItems));
                     }
                 }
             }

@@ -1,8 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
+using LanroTra.Fridge.Events;
 using UnityEngine;
+using LanroTra.Utilities;
 using LanroTra.ObjectToFill.Events;
 using LanroTra.Fridge.Boxes;
+using LanroTra.InputControl.Events;
 using LanroTra.Systems;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Publishing.RemoteConfig;

@@ -1,5 +1,7 @@
 using LanroTra.ObjectToFill.Events;
 using LanroTra.ObjectToFill.Place;
+using LanroTra.Systems;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.InGamePoolSystem;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.Systems.Levels;
@@ -7,7 +9,6 @@ using LanroTra.Fridge.Boxes;
 using LanroTra.Utility.HelperClasses;
 using System.Collections.Generic;
 using UnityEngine;
-using HolderExtensions = LanroTra.Systems.Publishing.RemoteConfig.Extensions.RemoteConfigExtensions;
 
 
 namespace LanroTra.ObjectToFill.Pool
@@ -29,7 +30,7 @@ namespace LanroTra.ObjectToFill.Pool
             {
                 if (_remoteConfigurationSystem == null)
                 {
-                    _remoteConfigurationSystem = Core.provider.GetService<RemoteConfigurationSystem>();
+                    _remoteConfigurationSystem = Gybe.GetSystem<RemoteConfigurationSystem>();
                 }
                 return _remoteConfigurationSystem;
             }
@@ -42,7 +43,7 @@ namespace LanroTra.ObjectToFill.Pool
             {
                 if(_levelSystem == null)
                 {
-                    _levelSystem = Core.provider.GetService<LevelSystem>();
+                    _levelSystem = Gybe.GetSystem<LevelSystem>();
                 }
                 return _levelSystem;
             }
@@ -57,8 +58,8 @@ namespace LanroTra.ObjectToFill.Pool
             base.Initialize();
             // Set after base.Initialize so that the pool's prefab is this container type.
             _prefab = _objectGridDataContainerPrefab;
-            _eventSystem.AddEvent<SpawnObjectPoolableEvent>(OnSpawnObjectPoolable);
-            _eventSystem.AddEvent<DespawnObjectPoolableEvent>(OnDespawnObjectPoolable);
+            EventManager.RegisterHandler<SpawnObjectPoolableEvent>(OnSpawnObjectPoolable);
+            EventManager.RegisterHandler<DespawnObjectPoolableEvent>(OnDespawnObjectPoolable);
 
         }
 
@@ -67,8 +68,8 @@ namespace LanroTra.ObjectToFill.Pool
             base.DeInitialize();
             // Unsubscribes the same handlers Initialize added so that a re-initialized manager
             // does not handle each event twice.
-            _eventSystem.RemoveEvent<SpawnObjectPoolableEvent>(OnSpawnObjectPoolable);
-            _eventSystem.RemoveEvent<DespawnObjectPoolableEvent>(OnDespawnObjectPoolable);
+            EventManager.UnregisterHandler<SpawnObjectPoolableEvent>(OnSpawnObjectPoolable);
+            EventManager.UnregisterHandler<DespawnObjectPoolableEvent>(OnDespawnObjectPoolable);
         }
         #endregion Initialization
 
@@ -79,12 +80,14 @@ namespace LanroTra.ObjectToFill.Pool
         /// </summary>
         private void OnSpawnObjectPoolable(SpawnObjectPoolableEvent spawnObjectPoolableEvent)
         {
-            var x = remoteConfigurationSystem.latestConfigurationHolder.GetList<int>(BaseObjectPoolController.ObjectPoolPositionXKey);
-            var y = remoteConfigurationSystem.latestConfigurationHolder.GetList<int>(BaseObjectPoolController.ObjectPoolPositionYKey);
-            var z = remoteConfigurationSystem.latestConfigurationHolder.GetList<int>(BaseObjectPoolController.ObjectPoolPositionZKey);
-            var pitch = remoteConfigurationSystem.latestConfigurationHolder.GetInt(BaseObjectPoolController.ObjectPoolPitchConsKey);
+            var x = remoteConfigurationSystem.GetIntList(RemoteConfigKeys.ObjectPoolPositionXKey);
+            var y = remoteConfigurationSystem.GetIntList(RemoteConfigKeys.ObjectPoolPositionYKey);
+            var z = remoteConfigurationSystem.GetIntList(RemoteConfigKeys.ObjectPoolPositionZKey);
+            var pitch = (int)remoteConfigurationSystem.GetFloat(RemoteConfigKeys.ObjectPoolPitchConsKey, 0);
 
-            var objectGridDataContainer = SpawnObjectPoolData(spawnObjectPoolableEvent.transformData, spawnObjectPoolableEvent.rotation, spawnObjectPoolableEvent.parentTransform, x, y, z, pitch, spawnObjectPoolableEvent.boxGrid, spawnObjectPoolableEvent.mesh.mesh, spawnObjectPoolableEvent.Id);
+            // The piece is spawned from the prefab of the object in hand.
+            _prefab = spawnObjectPoolableEvent.ObjectGridDataContainer;
+            var objectGridDataContainer = SpawnObjectPoolData(spawnObjectPoolableEvent.TransformData, spawnObjectPoolableEvent.TransformData.rotation, spawnObjectPoolableEvent.ParentTransform, x, y, z, pitch, spawnObjectPoolableEvent.BaseBoxGrid, spawnObjectPoolableEvent.ObjectMesh, spawnObjectPoolableEvent.ObjectID);
             // The spawned container is written back onto the event so that the sender can read it
             // after publishing.
             spawnObjectPoolableEvent.spawnedGridDataContainer = objectGridDataContainer;
@@ -98,7 +101,7 @@ namespace LanroTra.ObjectToFill.Pool
         {
             var objectPoolableList = despawnObjetPoolableEvent.itemList;
 
-            var objectIndex = objectPoolableList.IndexOf(despawnObjetPoolableEvent.spawnedGridDataContainer);
+            var objectIndex = objectPoolableList.IndexOf(despawnObjetPoolableEvent.ObjectGridDataContainer);
             // An item that is not in the list is ignored, so a repeated despawn does nothing.
             if (objectIndex == -1)
                 return;
@@ -107,7 +110,7 @@ namespace LanroTra.ObjectToFill.Pool
 
             // Deactivated in place rather than despawned through the pool.
             objectPoolable.gameObject.SetActive(false);
-            despawnObjetPoolableEvent.boxGrid.RemoveObjectGridDataContainer(despawnObjetPoolableEvent.spawnedGridDataContainer);
+            despawnObjetPoolableEvent.boxGrid.OnDespawnObject(despawnObjetPoolableEvent.ObjectGridDataContainer);
             despawnObjetPoolableEvent.boxGrid.RemoveTransformDataList(objectPoolable.transformDataList);
             objectPoolableList.Remove(objectPoolable);
         }
@@ -121,9 +124,9 @@ namespace LanroTra.ObjectToFill.Pool
         /// </summary>
         private ObjectGridDataContainer SpawnObjectPoolData(TransformData transformData, Quaternion rotation, Transform parentTransform, List<int> x, List<int> y, List<int> z, int pitchCons, BaseBoxGrid baseBoxGrid, Mesh objectMesh, int id)
         {
-            var objectGridDataContainer = _prefab.Spawn(transformData.position, rotation, parentTransform) as ObjectGridDataContainer;
+            var objectGridDataContainer = Spawn(_prefab, parentTransform, true);
             objectGridDataContainer.transform.localPosition = transformData.position;
-            objectGridDataContainer.transform.localEulerAngles = transformData.rotation;
+            objectGridDataContainer.transform.localRotation = rotation;
             objectGridDataContainer.transform.localScale = transformData.localScale;
             // Loaded after the transform is set so that the resource sees the final placement.
             objectGridDataContainer.LoadResource(x, y, z, pitchCons, transformData, baseBoxGrid, objectMesh, id);

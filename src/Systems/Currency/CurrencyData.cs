@@ -1,4 +1,5 @@
 using LanroTra.Systems.AudioSystems.SoundSystem;
+using LanroTra.Systems.Currency.Events;
 using System;
 using UnityEngine;
 

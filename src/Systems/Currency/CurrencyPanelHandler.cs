@@ -4,9 +4,11 @@ using UnityEngine.UI;
 using System.Collections;
 using LanroTra.Systems.Levels.Events;
 using System;
+using LanroTra.Systems.AudioSystems.SoundSystem.Events;
 using LanroTra.Systems.AudioSystems.SoundSystem;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
+using LanroTra.UI.Shop.Events;
 using LanroTra.UI.Events;
 using LanroTra.Systems.Currency.Events;
 

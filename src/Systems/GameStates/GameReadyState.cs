@@ -1,3 +1,4 @@
+using LanroTra.Systems.Levels.Events;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
 using MEC;

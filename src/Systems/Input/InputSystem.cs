@@ -27,6 +27,12 @@ namespace LanroTra.Systems.Input
         public event UnityAction<Vector2> OnTap;
         public event UnityAction<Vector2> OnDown;
         public event UnityAction<Vector2> OnUp;
+        /// <summary>
+        /// A drag that ends lower on the screen than it began, by more than SWIPE_DISTANCE.
+        /// </summary>
+        public event UnityAction<Vector2> OnSwipeDown;
+        private const float SWIPE_DISTANCE = 50f;
+        private Vector2 dragStartPoint;
 
         public bool IsEnabled => inputCanvas.isActiveAndEnabled;
 
@@ -111,6 +117,7 @@ namespace LanroTra.Systems.Input
                 return;
             
             FirstInputCheck();
+            dragStartPoint = delta;
             InvokeActions(OnPanBegan, delta);
         }
 
@@ -128,6 +135,8 @@ namespace LanroTra.Systems.Input
                 return;
             
             InvokeActions(OnPanEnded, delta);
+            if (dragStartPoint.y - delta.y > SWIPE_DISTANCE)
+                InvokeActions(OnSwipeDown, delta);
         }
 
         private void InvokeActions(UnityAction<Vector2> action, Vector2 point)

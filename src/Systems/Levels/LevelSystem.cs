@@ -5,6 +5,7 @@ using System.Linq;
 using LanroTra.RateUs.Events;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
+using LanroTra.Systems.Helpers;
 using LanroTra.Systems.Helpers.Extentions;
 using LanroTra.Systems.Levels.Data;
 using LanroTra.Systems.Levels.Events;

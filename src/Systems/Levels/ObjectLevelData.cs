@@ -1,5 +1,6 @@
 using System.Collections;
 using LanroTra.Baskets;
+using LanroTra.Baskets.RewardedBasket;
 using LanroTra.ObjectToFill.Events;
 using LanroTra.Systems.EventSystem;
 using UnityEngine;
@@ -34,13 +35,20 @@ namespace LanroTra.Systems.Levels
         {
             yield return new WaitForSeconds(PICK_DELAY);
 
+            // A rewarded basket opens on its ad first.
+            if (basket.canWatchRewardedVideo)
+            {
+                basket.GetComponent<RewardedBasketRenderController>().RewardedVideoBoxClicked(basket.OpenRewarded, null);
+                yield break;
+            }
+
             if (basket.BasketObjectData.InLevelCount <= 0)
             {
                 EventManager.Send(ObjectNotExistEvent.Create(objectID));
                 yield break;
             }
 
-            basket.BasketObjectData.InLevelCount--;
+            basket.SetInLevelCount(basket.BasketObjectData.InLevelCount - 1);
             EventManager.Send(ObjectPickEvent.Create(basket.GetBasketObject(), basket.transform.position));
         }
     }

@@ -1,9 +1,11 @@
+using LanroTra;
 using System.Collections.Generic;
 using System.Linq;
 using LanroTra.Fridge.Boxes;
 using LanroTra.Fridge.Events;
 using LanroTra.Level.Events;
 using LanroTra.ObjectToFill.Events;
+using LanroTra.Systems;
 using LanroTra.Systems.Currency;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels.Events;

@@ -3,6 +3,7 @@ using LanroTra.Baskets.Pool;
 using LanroTra.Shop.Grocery;
 using LanroTra.Systems;
 using LanroTra.Systems.Currency;
+using LanroTra.Systems.Currency.Events;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -7,6 +7,7 @@ using DG.Tweening;
 using UnityEngine.UI;
 using TMPro;
 using System;
+using LanroTra.Systems.Input.Events;
 using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.Input;
 using LanroTra.Systems.Levels;

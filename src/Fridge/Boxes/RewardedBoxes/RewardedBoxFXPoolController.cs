@@ -38,12 +38,12 @@ namespace LanroTra.Fridge.Boxes.RewardedBoxes
 
         private void RegisterEvents()
         {
-            EventManager.AddListener<RewardedBoxParticleRequestedEvent>(OnRewardedBoxParticleRequested);
+            EventManager.RegisterHandler<RewardedBoxParticleRequestedEvent>(OnRewardedBoxParticleRequested);
         }
 
         private void UnregisterEvents()
         {
-            EventManager.RemoveListener<RewardedBoxParticleRequestedEvent>(OnRewardedBoxParticleRequested);
+            EventManager.UnregisterHandler<RewardedBoxParticleRequestedEvent>(OnRewardedBoxParticleRequested);
         }
 
 
@@ -51,12 +51,12 @@ namespace LanroTra.Fridge.Boxes.RewardedBoxes
         {
             // Null requests are ignored.
             if (obj == null) return;
-            StartCoroutine(SpawnRewardBoxParticle(obj.transformData));
+            StartCoroutine(SpawnRewardBoxParticle(obj.TransformData));
         }
 
         private IEnumerator SpawnRewardBoxParticle(TransformData transformData)
         {
-            var particle = Spawn(prefab);
+            var particle = Spawn(prefab, transform);
             // The particle is shown immediately but placed only after a random delay of up to 0.3
             // seconds, so several boxes requested together do not appear in lockstep.
             particle.Show();

@@ -11,5 +11,12 @@ namespace LanroTra.Systems.Publishing.RemoteConfig
         public const string SecondInput = "SecondInput";
         public const string IsSkinShopActive = "IsSkinShopActive";
         public const string OpenBoxActive = "OpenBoxActive";
+        public const string ObjectPoolPositionXKey = "ObjectPoolPositionX";
+        public const string ObjectPoolPositionYKey = "ObjectPoolPositionY";
+        public const string ObjectPoolPositionZKey = "ObjectPoolPositionZ";
+        public const string ObjectPoolPitchConsKey = "ObjectPoolPitchCons";
+        public const string ObjectPoolSecondColliderModeEnabled = "ObjectPoolSecondColliderModeEnabled";
+        public const string USE_UI_BASKET = "USE_UI_BASKET";
+        public const string LEVEL_HAND = "LEVEL_HAND";
     }
 }

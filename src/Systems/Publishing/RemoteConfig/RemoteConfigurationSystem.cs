@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace LanroTra.Systems.Publishing.RemoteConfig
@@ -28,6 +29,16 @@ namespace LanroTra.Systems.Publishing.RemoteConfig
             return defaults.Values.Find(value => value.key == key) is RemoteConfigValue found
                 ? float.Parse(found.value, System.Globalization.CultureInfo.InvariantCulture)
                 : defaultValue;
+        }
+
+        /// <summary>
+        /// The numbers under the key, written with commas between them; none when the key has none.
+        /// </summary>
+        public List<int> GetIntList(string key)
+        {
+            return defaults.Values.Find(value => value.key == key) is RemoteConfigValue found
+                ? found.value.Split(',', System.StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList()
+                : new List<int>();
         }
     }
 

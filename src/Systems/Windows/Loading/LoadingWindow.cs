@@ -1,6 +1,7 @@
 using System.Collections;
 using DG.Tweening;
 using UnityEngine;
+using LanroTra.Systems.Windows;
 
 namespace LanroTra.Systems.Windows.Loading
 {

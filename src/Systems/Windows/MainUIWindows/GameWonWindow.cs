@@ -1,11 +1,15 @@
 using System.Collections;
+using LanroTra.Settings;
 using DG.Tweening;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.Levels;
+using LanroTra.Systems.Levels.Events;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.Systems.Save;
 using LanroTra.Systems.Stars;
+using LanroTra.UI;
+using LanroTra.UI.Events;
 using LanroTra.RewardRoulette;
 using TMPro;
 using UnityEngine;

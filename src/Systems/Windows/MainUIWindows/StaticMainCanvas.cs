@@ -1,3 +1,4 @@
+using LanroTra.Systems.Stars;
 using LanroTra.Systems.EventSystem;
 using LanroTra.UI;
 using LanroTra.UI.Events;
