@@ -182,7 +182,8 @@ namespace Host
                 BasketObject item = basket.GetComponentInChildren<BasketObject>();
                 sb.AppendLine($"basket {basket.name}: " + (item == null ? "empty" : $"{item.BasketObjectType} {item.ObjectType}")
                               + $" x{basket.BasketObjectData.InLevelCount}" + (basket.isOn ? " lifted" : "")
-                              + (basket.canWatchRewardedVideo ? " locked, opens on an ad" : ""));
+                              + (basket.canWatchRewardedVideo ? " locked, opens on an ad" : "")
+                              + (basket.transform.Find("Key").gameObject.activeSelf ? " with a key" : ""));
             }
             foreach (Tile tile in Object.FindObjectsOfType<Tile>())
             {
@@ -196,6 +197,14 @@ namespace Host
                 var spawned = (System.Collections.IList)pool.GetType().BaseType.GetField("spawnedObjects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pool);
                 sb.AppendLine($"pool {pool.name}: {spawned.Count} objects, {spawned.Cast<Component>().Count(c => c != null && c.gameObject.activeSelf)} in use");
             }
+            if (LanroTra.Systems.Currency.CurrencySystem.Instance != null)
+                sb.AppendLine("keys " + LanroTra.Systems.Currency.CurrencySystem.Instance.GetCurrency("key").Currency);
+            foreach (var chest in Object.FindObjectsOfType<LanroTra.UI.ChestRoom.Chests.Chest>().Select((c, i) => (c, i)))
+                if (chest.c.GetComponentInParent<LanroTra.UI.ChestRoom.ChestRoomCanvas>().IsVisible)
+                    sb.AppendLine($"chest {chest.i + 1}: " + (chest.c.IsOpeningCompleted
+                        ? "opened, " + chest.c.GetComponentInChildren<TMP_Text>(true).text : "closed"));
+            foreach (LanroTra.UI.KeyBubble.Bubble.BubbleMovementController bubble in Object.FindObjectsOfType<LanroTra.UI.KeyBubble.Bubble.BubbleMovementController>())
+                sb.AppendLine($"key bubble at {bubble.transform.position}");
             var hand = Resources.Load<ObjectDataManager>("Levels/ObjectDataManager")?.GetSelectedObjectDataGridContainer;
             sb.AppendLine("in hand: " + (hand == null ? "nothing" : hand.name.Replace("Item", "")));
             foreach (BoxConroller box in Object.FindObjectsOfType<BoxConroller>())

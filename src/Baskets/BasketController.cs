@@ -5,6 +5,7 @@ using LanroTra.ObjectToFill.Events;
 using LanroTra.ObjectToFill.Pool;
 using LanroTra.ObjectToFill.Place;
 using LanroTra.Baskets.Pool;
+using LanroTra.Chest.Events;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Utility.HelperClasses;
 using UnityEngine;
@@ -260,6 +261,13 @@ namespace LanroTra.Baskets
         {
             BasketObjectData.InLevelCount = count;
             EventManager.Send(InLevelCountEvent.Create(GetObjectID(), count, GetBasketObject()));
+            // A key basket gives its key once its last piece is taken.
+            if (isKeyBasket && count == 0)
+            {
+                SetKeyBasket(false);
+                EventManager.Send(AddKeyEvent.Create(1));
+                EventManager.Send(KeyPickedEvent.Create(transform.position));
+            }
         }
 
         /// <summary>
@@ -278,6 +286,7 @@ namespace LanroTra.Baskets
         public void SetKeyBasket(bool key)
         {
             isKeyBasket = key;
+            keyObject.SetActive(key);
         }
     }
 }

@@ -4,10 +4,8 @@ using LanroTra.Baskets.Pool;
 using LanroTra.Baskets.UIBasket;
 using LanroTra.Level.Events;
 using LanroTra.Systems;
-#if CHEST_ROOM_JOINED // Until the chest room part is built (see Game.csproj), ChestRoomSystem is left out.
 using LanroTra.Systems.ChestSystem;
 using LanroTra.Systems.GameStates;
-#endif
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.Helpers.Extentions;
@@ -72,9 +70,7 @@ namespace LanroTra.Level
         private LevelSystem _levelSystem;
         private GroceryShopSystem _groceryShopSystem;
         private RemoteConfigurationSystem _remoteConfigurationSystem;
-#if CHEST_ROOM_JOINED // Until the chest room part is built (see Game.csproj), ChestRoomSystem is left out.
         private ChestRoomSystem _chestRoomSystem;
-#endif
         private UIBasketGridController _uIBasketGridController;
         
         /// <summary>
@@ -84,9 +80,7 @@ namespace LanroTra.Level
         private LevelSystem levelSystem => _levelSystem ? _levelSystem : _levelSystem = Gybe.GetSystem<LevelSystem>();
         private GroceryShopSystem groceryShopSystem => _groceryShopSystem ? _groceryShopSystem : _groceryShopSystem = Gybe.GetSystem<GroceryShopSystem>();
         private RemoteConfigurationSystem remoteConfigurationSystem => _remoteConfigurationSystem ? _remoteConfigurationSystem : _remoteConfigurationSystem = Gybe.GetSystem<RemoteConfigurationSystem>();
-#if CHEST_ROOM_JOINED // Until the chest room part is built (see Game.csproj), ChestRoomSystem is left out.
         private ChestRoomSystem chestRoomSystem => _chestRoomSystem ? _chestRoomSystem : _chestRoomSystem = Gybe.GetSystem<ChestRoomSystem>();
-#endif
         private UIBasketGridController uIBasketGridController => _uIBasketGridController ? _uIBasketGridController : _uIBasketGridController = FindObjectOfType<UIBasketGridController>();
         
         private bool isUIBasketActive => Gybe.GetSystem<UIBasketGridDataSystem>().HasShown;
@@ -164,6 +158,10 @@ namespace LanroTra.Level
 
             // The score trigger value is 0 when the player has bonus baskets and 1 otherwise.
             ScoreSystem.Instance.Add(basketControllers.Any(item => item.GetBasketObject().BasketObjectType == EBasketObjectType.OneRowColumn) ? 0 : 1);
+
+            // A key level hides a key in its first ingredient basket.
+            if (chestRoomSystem.IsKeyActiveInLevel() && levelSystem.CurrentLevelNumber >= chestRoomSystem.LastKeyLevelIndex)
+                basketControllers.Find(basket => basket.GetBasketObject().BasketObjectType == EBasketObjectType.Ingredient)?.SetKeyBasket(true);
 
             // The basket strip shows a tile for each basket, with its object and count.
             if (isUIBasketActive)
@@ -458,11 +456,7 @@ namespace LanroTra.Level
 
             yield return new WaitForSeconds(0.75f);
             
-#if CHEST_ROOM_JOINED // Until the chest room part is built (see Game.csproj), ChestRoomSystem is left out.
             chestRoomSystem.CheckIsCanAndProceedToChestRoom(currentLevelData.ID);
-#else
-            EventManager.Send(new ChestRoomClosedEvent());
-#endif
         }
         
         private void OnChestRoomClosed(ChestRoomClosedEvent obj)

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
+using LanroTra.Systems.Windows;
+using LanroTra.UI.ChestRoom;
 
 namespace LanroTra.Windows
 {
@@ -12,7 +14,7 @@ namespace LanroTra.Windows
     {
         private void Start()
         {
-            WindowManager.instance.ShowReward("FreeChestRewardWindow", new List<UnityAction>()
+            WindowSystem.Instance.Get<ChestRoomCanvas>().ShowReward("FreeChestRewardWindow", new List<UnityAction>()
             {
                 ()=>{ },
                 ()=>{ },

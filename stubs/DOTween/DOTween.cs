@@ -288,6 +288,14 @@ namespace DG.Tweening
         public static Tweener DOLocalMoveY(this Transform tr, float end, float duration, bool snapping = false) =>
             Make(tr, () => tr.localPosition.y, v => tr.localPosition = new Vector3(tr.localPosition.x, v, tr.localPosition.z), end, duration, F);
         public static Tweener DOMove(this Transform tr, Vector3 end, float duration, bool snapping = false) => Make(tr, () => tr.position, v => tr.position = v, end, duration, V3);
+        /// <summary>Moves through the points in turn, each stretch taking an equal share of the time (any path type runs as straight lines).</summary>
+        public static Tweener DOPath(this Transform tr, Vector3[] path, float duration, PathType pathType = PathType.Linear) =>
+            Make(tr, () => tr.position, v => tr.position = v, path[path.Length - 1], duration, (a, b, t) =>
+            {
+                float along = t * (path.Length - 1);
+                int from = Math.Min((int)along, path.Length - 2);
+                return path.Length == 1 ? b : V3(path[from], path[from + 1], along - from);
+            });
         public static Tweener DOLocalMove(this Transform tr, Vector3 end, float duration, bool snapping = false) => Make(tr, () => tr.localPosition, v => tr.localPosition = v, end, duration, V3);
         /// <summary>Shakes the camera's position around its start by the strength, fading out, and ends where it began.</summary>
         public static Tweener DOShakePosition(this Camera camera, float duration, float strength = 3, int vibrato = 10, float randomness = 90, bool fadeOut = true)

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace LanroTra.Chest.Events
 {
     /// <summary>
-    /// Pooled event carrying how many keys to add.
+    /// Event carrying how many keys to add.
     /// </summary>
     public class AddKeyEvent : CustomEvent
     {
@@ -12,10 +12,7 @@ namespace LanroTra.Chest.Events
 
         public static AddKeyEvent Create(int keyCount)
         {
-            // Instances come from a pool, so Initialize resets shared state before the count is
-            // set.
-            AddKeyEvent item = GenericPool<AddKeyEvent>.Allocate();
-            item.Initialize();
+            AddKeyEvent item = Create<AddKeyEvent>();
             item.KeyCount = keyCount;
             return item;
         }

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace LanroTra.Chest.Events
 {
     /// <summary>
-    /// Pooled event carrying the shop item data for the chest tab.
+    /// Event carrying the shop item data for the chest tab.
     /// </summary>
     public class ChestItemShopTabEvent : CustomEvent
     {
@@ -13,10 +13,7 @@ namespace LanroTra.Chest.Events
 
         public static ChestItemShopTabEvent Create(ShopItemDataSO shopItemDataSo)
         {
-            // Pooled instance; Initialize runs before the payload is assigned so no earlier value
-            // leaks through.
-            ChestItemShopTabEvent item = GenericPool<ChestItemShopTabEvent>.Allocate();
-            item.Initialize();
+            ChestItemShopTabEvent item = Create<ChestItemShopTabEvent>();
             item.ShopItemDataSo = shopItemDataSo;
             return item;
         }

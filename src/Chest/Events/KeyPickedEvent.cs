@@ -4,7 +4,7 @@ using UnityEngine;
 namespace LanroTra.Chest.Events
 {
     /// <summary>
-    /// Pooled event carrying the world position where a key was picked.
+    /// Event carrying the world position where a key was picked.
     /// </summary>
     public class KeyPickedEvent : CustomEvent
     {
@@ -12,9 +12,7 @@ namespace LanroTra.Chest.Events
 
         public static KeyPickedEvent Create(Vector3 position)
         {
-            // Reused from a pool; Position is always overwritten after Initialize.
-            KeyPickedEvent item = GenericPool<KeyPickedEvent>.Allocate();
-            item.Initialize();
+            KeyPickedEvent item = Create<KeyPickedEvent>();
             item.Position = position;
             return item;
         }

@@ -1,8 +1,11 @@
 using System;
 using UnityEngine;
 using LanroTra.Systems.Currency;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Publishing.RemoteConfig;
+using LanroTra.Systems.Save;
+using LanroTra.Systems.Windows;
 using LanroTra.UI.ChestRoom;
 using LanroTra.Chest.Events;
 using LanroTra.UI.ChestRoom.Events;
@@ -39,51 +42,50 @@ namespace LanroTra.Systems.ChestSystem
 
         private RemoteConfigurationSystem _remoteConfigurationSystem;
 
-        private CurrencyData keyData => _keyData ??= Singleton<CurrencySystem>.Instance.GetCurrencyData("key");
+        private CurrencyData keyData => _keyData ??= CurrencySystem.Instance.GetCurrency("key");
         private CurrencyData _keyData;
 
         private LevelSystem levelSystem => _levelSystem ??= LevelSystem.Instance;
         private LevelSystem _levelSystem;
 
 
-        private int keyCount => keyData.Ammount;
+        private int keyCount => (int)keyData.Currency;
 
         // Remote Config -------------
-        private int firstKeyLevel => remoteConfigurationSystem.FetchData<int>("firstKeyLevel");
+        private int firstKeyLevel => (int)remoteConfigurationSystem.GetFloat("firstKeyLevel", 0);
 
-        private int perLevelCountKey => remoteConfigurationSystem.FetchData<int>("perLevelCountKey");
-        private int firstRwBubbleLevel => remoteConfigurationSystem.FetchData<int>("firstRwBubbleLevel");
-        private int perLevelCountBubble => remoteConfigurationSystem.FetchData<int>("perLevelCountBubble");
+        private int perLevelCountKey => (int)remoteConfigurationSystem.GetFloat("perLevelCountKey", 0);
+        private int firstRwBubbleLevel => (int)remoteConfigurationSystem.GetFloat("firstRwBubbleLevel", 0);
+        private int perLevelCountBubble => (int)remoteConfigurationSystem.GetFloat("perLevelCountBubble", 0);
 
         /// <summary>
-        /// The keyActive and rwBubbleActive flags are read untyped and converted, so any value
-        /// Convert.ToBoolean accepts works; these two read the singleton directly instead of the
-        /// cached field.
+        /// The keyActive and rwBubbleActive flags read the singleton directly instead of the cached
+        /// field.
         /// </summary>
-        private bool isChestRoomActive => Convert.ToBoolean(RemoteConfigurationSystem.Instance.FetchData("keyActive"));
-        private bool isBubbleActive => Convert.ToBoolean(RemoteConfigurationSystem.Instance.FetchData("rwBubbleActive"));
+        private bool isChestRoomActive => RemoteConfigurationSystem.Instance.GetBool("keyActive");
+        private bool isBubbleActive => RemoteConfigurationSystem.Instance.GetBool("rwBubbleActive");
 
         public override void Initialize()
         {
-            levelSystem.GameEventManager.AddGameEventListener<AddKeyEvent>(OnKeyAdd);
-            levelSystem.GameEventManager.AddGameEventListener<KeyPickedEvent>(OnKeyPicked);
+            EventManager.RegisterHandler<AddKeyEvent>(OnKeyAdd);
+            EventManager.RegisterHandler<KeyPickedEvent>(OnKeyPicked);
 
-            EventSystem.current.GameEventManager.AddGameEventListener<ChestOpenedEvent>(OnChestOpened);
-            EventSystem.current.GameEventManager.AddGameEventListener<ChestRoomGetMoreKeysEvent>(
+            EventManager.RegisterHandler<ChestOpenedEvent>(OnChestOpened);
+            EventManager.RegisterHandler<ChestRoomGetMoreKeysEvent>(
                 OnChestRoomGetMoreKeys);
-            EventSystem.current.GameEventManager.AddGameEventListener<KeyBubbleRewardedAdCompletedEvent>(
+            EventManager.RegisterHandler<KeyBubbleRewardedAdCompletedEvent>(
                 OnKeyBubbleRewardedVideoCompleted);
         }
 
         public override void DeInitialize()
         {
-            levelSystem.GameEventManager.RemoveGameEventListener<AddKeyEvent>(OnKeyAdd);
-            levelSystem.GameEventManager.RemoveGameEventListener<KeyPickedEvent>(OnKeyPicked);
+            EventManager.UnregisterHandler<AddKeyEvent>(OnKeyAdd);
+            EventManager.UnregisterHandler<KeyPickedEvent>(OnKeyPicked);
 
-            EventSystem.current.GameEventManager.RemoveGameEventListener<ChestOpenedEvent>(OnChestOpened);
-            EventSystem.current.GameEventManager.RemoveGameEventListener<ChestRoomGetMoreKeysEvent>(
+            EventManager.UnregisterHandler<ChestOpenedEvent>(OnChestOpened);
+            EventManager.UnregisterHandler<ChestRoomGetMoreKeysEvent>(
                 OnChestRoomGetMoreKeys);
-            EventSystem.current.GameEventManager.RemoveGameEventListener<KeyBubbleRewardedAdCompletedEvent>(
+            EventManager.UnregisterHandler<KeyBubbleRewardedAdCompletedEvent>(
                 OnKeyBubbleRewardedVideoCompleted);
         }
 
@@ -92,14 +94,14 @@ namespace LanroTra.Systems.ChestSystem
             // Level index is compared against firstKeyLevel - 1, so with firstKeyLevel 5, keys
             // appear from index 5 onward. Both the level threshold and the remote "keyActive" flag
             // must hold.
-            return levelSystem.CurrentLevelIndex > (firstKeyLevel - 1) && isChestRoomActive;
+            return levelSystem.CurrentLevelNumber > (firstKeyLevel - 1) && isChestRoomActive;
         }
 
         public bool IsRwBubbleActiveInLevel()
         {
             // Bubbles show once past their own remote threshold while enabled, and also on every
             // level where keys are not active, so a level without keys still gets a bubble.
-            return (levelSystem.CurrentLevelIndex > (firstRwBubbleLevel - 1) && isBubbleActive) ||
+            return (levelSystem.CurrentLevelNumber > (firstRwBubbleLevel - 1) && isBubbleActive) ||
                    !IsKeyActiveInLevel();
         }
 
@@ -113,9 +115,26 @@ namespace LanroTra.Systems.ChestSystem
             return keyCount >= 3;
         }
 
+        /// <summary>
+        /// After a won level: with the keys of a chest on a key level, the chest room opens;
+        /// otherwise the win goes on at once.
+        /// </summary>
+        public void CheckIsCanAndProceedToChestRoom(string levelId)
+        {
+            if (IsKeyActiveInLevel() && IsEnoughKeyCollected())
+            {
+                Debug.Log("Chest room opens");
+                chestRoomDataHolder.PrepareForChestRoom();
+                WindowSystem.Instance.Show<ChestRoomCanvas>();
+                EventManager.Send(new ChestRoomOpenedEvent());
+            }
+            else
+                EventManager.Send(new ChestRoomClosedEvent());
+        }
+
         private void OnKeyAdd(AddKeyEvent obj)
         {
-            keyData.ChangeAmount(1);
+            keyData.AddCurrency(1);
         }
 
         private void OnKeyPicked(KeyPickedEvent obj)
@@ -123,20 +142,21 @@ namespace LanroTra.Systems.ChestSystem
             // Integer division happens before FloorToInt, so the floor only changes the type.
             // Example: index 14, firstKeyLevel 4, perLevelCountKey 5 gives 2. A remote
             // perLevelCountKey of 0 throws DivideByZeroException.
-            var gettingKeyCount = Mathf.FloorToInt((levelSystem.CurrentLevelIndex - firstKeyLevel) / perLevelCountKey);
+            var gettingKeyCount = Mathf.FloorToInt((levelSystem.CurrentLevelNumber - firstKeyLevel) / perLevelCountKey);
 
             if (gettingKeyCount >= 2)
             {
-                var total = levelSystem.TotalLevelCount;
+                var total = levelSystem.AllLevels.Levels.Count;
 
                 // The next key level only moves forward once the player has reached or passed the
                 // stored one, so repeated picks on the same level do not push it further.
-                if (LastKeyLevelIndex <= levelSystem.CurrentLevelIndex)
+                if (LastKeyLevelIndex <= levelSystem.CurrentLevelNumber)
                 {
                     // Example: current index 10 with 20 total levels gives 10 + 21 * 5 = 115.
-                    var newKeyLevelIndex = levelSystem.CurrentLevelIndex + (1 + total) * 5;
+                    var newKeyLevelIndex = levelSystem.CurrentLevelNumber + (1 + total) * 5;
 
                     LastKeyLevelIndex = newKeyLevelIndex;
+                    SaveSystem.Instance.Save(this);
                 }
             }
         }
@@ -144,32 +164,28 @@ namespace LanroTra.Systems.ChestSystem
         private void OnChestOpened(ChestOpenedEvent obj)
         {
             // Spends the three keys required by IsEnoughKeyCollected.
-            keyData.ChangeAmount(-3);
+            keyData.AddCurrency(-3);
         }
 
         private void OnChestRoomGetMoreKeys(ChestRoomGetMoreKeysEvent obj)
         {
-            // Passes false as the second argument, unlike the key-add and bubble reward paths,
-            // which use the default.
-            keyData.ChangeAmount((float)obj.GetMoreKeys.Currency.Amount, false);
+            keyData.AddCurrency(obj.Amount, false);
         }
 
         private void OnKeyBubbleRewardedVideoCompleted(KeyBubbleRewardedAdCompletedEvent obj)
         {
-            // Only the first claim entry's currency is granted; an empty list throws here.
-            var currencyReward = obj.KeyBubbleData.RwBubbleData.RewardedVideoClaimDataList[0].Currency;
-            keyData.ChangeAmount(currencyReward.Amount);
+            keyData.AddCurrency(obj.Amount);
         }
 
         private void Editor_CollectChestKey(double keyCount = 3d)
         {
-            keyData.ChangeAmount((float)keyCount, false);
+            keyData.AddCurrency(keyCount, false);
         }
 
         private void Editor_RemoveAllKeys()
         {
             // Subtracts the current amount so the balance ends at zero.
-            keyData.ChangeAmount(keyCount * -1, false);
+            keyData.AddCurrency(keyCount * -1, false);
         }
     }
 }

@@ -12,5 +12,12 @@ namespace LanroTra.UI.ChestRoom
 		public bool IsItemContainer { get; private set; }
 		public ShopItemDataSO BestPrize { get; private set; }
 		public int CurrencyAmount { get; private set; }
+
+		public ChestContentContainer(ShopItemDataSO bestPrize, int currencyAmount)
+		{
+			IsItemContainer = bestPrize != null;
+			BestPrize = bestPrize;
+			CurrencyAmount = currencyAmount;
+		}
 	}
 }

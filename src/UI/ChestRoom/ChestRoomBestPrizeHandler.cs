@@ -14,6 +14,16 @@ namespace LanroTra.UI.ChestRoom
 		/// </summary>
 		public void SetBestPrize(BestPrizeSetEvent obj)
 		{
+			itemImage.enabled = obj.BestPrize != null;
+			itemImage.sprite = obj.BestPrize?.ShopVisual;
+		}
+
+		/// <summary>
+		/// No best prize shows until the room has picked one.
+		/// </summary>
+		public void Initialize()
+		{
+			itemImage.enabled = false;
 		}
 	}
 }

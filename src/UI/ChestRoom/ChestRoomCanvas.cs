@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using DG.Tweening;
-using LanroTra.Systems.UI;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Windows;
 using LanroTra.UI.ChestRoom.Buttons;
 using LanroTra.UI.ChestRoom.Events;
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace LanroTra.UI.ChestRoom
 {
@@ -30,6 +32,12 @@ namespace LanroTra.UI.ChestRoom
 
 		private int currentOpenedChestsCount;
 
+		/// <summary>
+		/// How long the room takes to fade in, and how.
+		/// </summary>
+		[SerializeField] private float preAppearTime = .3f;
+		[SerializeField] private Ease appearingEase = Ease.OutQuad;
+
 		protected override void Awake()
         {
 	        base.Awake();
@@ -54,13 +62,12 @@ namespace LanroTra.UI.ChestRoom
         {
 	        base.OnPreAppear();
 
-	        // The blank screen is enabled while this window shows and MainMenu is restored only
-	        // after disappearing completes, so the two calls must stay paired.
-	        UIProfile.instance.EnableScreen(UIScreenType.Blank);
+	        // The blocker screen is enabled while this window shows and removed only after
+	        // disappearing completes, so the two calls must stay paired.
+	        SetActiveBlocker(true);
 	        
-	        // Fade is inserted at time zero so it runs in parallel with anything the base class
-	        // already placed on the sequence.
-	        sequence.Insert(0f, groupCanvasGroup.DOFade(1f, preAppearTime)).SetEase(appearingEase);
+	        CanvasGroup.alpha = 0f;
+	        CanvasGroup.DOFade(1f, preAppearTime).SetEase(appearingEase);
         }
 
         protected override void OnAppearingComplete()
@@ -71,22 +78,23 @@ namespace LanroTra.UI.ChestRoom
         protected override void OnDisappearingComplete()
         {
 	        base.OnDisappearingComplete();
+	        CanvasGroup.alpha = 0f;
 	        
-	        UIProfile.instance.RestoreScreen(UIScreenType.MainMenu);
+	        SetActiveBlocker(false);
         }
 
 		private void OnEnable()
 		{
 			// Listeners live only while enabled; every AddListener needs the matching
 			// RemoveListener in OnDisable to avoid duplicate callbacks after re-enabling.
-			EventManager.AddListener<BestPrizeSetEvent>(OnBestPrizeSet);
-			EventManager.AddListener<ChestOpenedEvent>(OnChestOpened);
+			EventManager.RegisterHandler<BestPrizeSetEvent>(OnBestPrizeSet);
+			EventManager.RegisterHandler<ChestOpenedEvent>(OnChestOpened);
 		}
 
 		private void OnDisable()
 		{
-			EventManager.RemoveListener<BestPrizeSetEvent>(OnBestPrizeSet);
-			EventManager.RemoveListener<ChestOpenedEvent>(OnChestOpened);
+			EventManager.UnregisterHandler<BestPrizeSetEvent>(OnBestPrizeSet);
+			EventManager.UnregisterHandler<ChestOpenedEvent>(OnChestOpened);
 		}
 
 		private void OnBestPrizeSet(BestPrizeSetEvent obj)
@@ -103,7 +111,17 @@ namespace LanroTra.UI.ChestRoom
 
 		private void Editor_ChestRoomClosed()
 		{
-			EventManager.InvokeEvent(FlowEventName.ChestRoomClosed);
+			EventManager.Send(new ChestRoomClosedEvent());
+		}
+
+		/// <summary>
+		/// The room's reward: the room shows, and each action of the reward runs.
+		/// </summary>
+		public void ShowReward(string rewardName, List<UnityAction> rewardActions)
+		{
+			Debug.Log("Reward: " + rewardName);
+			Appear();
+			rewardActions.ForEach(action => action());
 		}
 	}
 }

@@ -19,12 +19,24 @@ namespace LanroTra.UI.ChestRoom
 
 		private List<BaseChest> spawnedChests = new List<BaseChest>();
 
+		/// <summary>
+		/// How many chests the room holds.
+		/// </summary>
+		[SerializeField] private int chestCount = 9;
+
+		/// <summary>
+		/// The room's chests are made once, in its grid, and start closed.
+		/// </summary>
 		public void Initialize()
 		{
+			for (int i = spawnedChests.Count; i < chestCount; i++)
+				spawnedChests.Add(Instantiate(chestPrefab, gridLayoutGroup.transform));
+			spawnedChests.ForEach(chest => chest.Initialize());
 		}
 
 		public void DeInitialize()
 		{
+			spawnedChests.ForEach(chest => chest.DeInitialize());
 		}
 	}
 }

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-#if CHEST_ROOM_JOINED
 using LanroTra.Chest.Events;
-#endif
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Inventory;
 using LanroTra.UI.Shop.Data;
@@ -24,9 +22,7 @@ namespace LanroTra.UI.Shop
 		public void OnEnable()
 		{
 			this.AssignRemoteConfig();
-#if CHEST_ROOM_JOINED // Until the chest room is built (see Game.csproj), no chest prize opens the shop.
 			EventManager.RegisterHandler<ChestItemShopTabEvent>(this.OnChestItem);
-#endif
 			// Each enable starts on the first page whatever was shown before.
 			this.currentIndex = 0;
 			this.UpdateDots(this.currentIndex);
@@ -35,12 +31,9 @@ namespace LanroTra.UI.Shop
 
 		private void OnDisable()
 		{
-#if CHEST_ROOM_JOINED
 			EventManager.UnregisterHandler<ChestItemShopTabEvent>(this.OnChestItem);
-#endif
 		}
 
-#if CHEST_ROOM_JOINED
 
 		/// <summary>
 		/// Switches to the page matching the chest item's tab, then scrolls to the item; errors are
@@ -79,7 +72,6 @@ namespace LanroTra.UI.Shop
 				Debug.LogError(ex);
 			}
 		}
-#endif
 
 		private void AssignRemoteConfig()
 		{

@@ -1,8 +1,8 @@
 using System.Collections;
 using DG.Tweening;
-using LanroTra.Events;
+using LanroTra.Systems.ChestSystem;
+using LanroTra.Systems.EventSystem;
 using LanroTra.UI.ChestRoom.Events;
-using LanroTra.Utils;
 using UnityEngine;
 
 namespace LanroTra.UI.ChestRoom.Buttons
@@ -21,20 +21,32 @@ namespace LanroTra.UI.ChestRoom.Buttons
 		/// </summary>
 		private int openedChestCount;
 
+		/// <summary>
+		/// How long the buttons wait for an opening chest.
+		/// </summary>
+		private const float BUTTONS_DELAY = 1f;
+
 		public void Initialize()
 		{
+			DisactivateButtons();
 		}
 
 		public void DeInitialize()
 		{
+			StopAllCoroutines();
+			DisactivateButtons();
 		}
 
 		private void OnEnable()
 		{
+			EventManager.RegisterHandler<ChestOpenedEvent>(OnChestOpened);
+			EventManager.RegisterHandler<ChestRoomCompletedEvent>(OnChestCompleted);
 		}
 
 		private void OnDisable()
 		{
+			EventManager.UnregisterHandler<ChestOpenedEvent>(OnChestOpened);
+			EventManager.UnregisterHandler<ChestRoomCompletedEvent>(OnChestCompleted);
 		}
 
 		private void OnChestRoomGetMoreKeys(ChestRoomGetMoreKeysEvent obj)
@@ -43,14 +55,19 @@ namespace LanroTra.UI.ChestRoom.Buttons
 
 		private void OnChestOpened(ChestOpenedEvent obj)
 		{
+			openedChestCount++;
+			ActivateButtons();
 		}
 
 		private void OnChestCompleted(ChestRoomCompletedEvent obj)
 		{
+			openedChestCount = 0;
+			DeInitialize();
 		}
 
 		private void ActivateButtons()
 		{
+			StartCoroutine(ActivateButtonsCoroutine());
 		}
 
 		/// <summary>
@@ -59,11 +76,17 @@ namespace LanroTra.UI.ChestRoom.Buttons
 		/// </summary>
 		private IEnumerator ActivateButtonsCoroutine()
 		{
-			return default;
+			yield return new WaitForSeconds(BUTTONS_DELAY);
+			continueButton.ShowUp();
+			// Out of keys, the get-more button offers its ad.
+			if (!ChestRoomSystem.Instance.IsEnoughKeyCollected())
+				EventManager.Send(new ChestLackOfKeysEvent());
 		}
 
 		private void DisactivateButtons()
 		{
+			continueButton.ShowOut();
+			getMoreButton.ShowOut();
 		}
 	}
 }

@@ -1,4 +1,5 @@
-using LanroTra.Events;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Windows;
 using LanroTra.UI.ChestRoom.Events;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -19,6 +20,7 @@ namespace LanroTra.UI.ChestRoom.Buttons
 
 		private void Awake()
 		{
+			rectTransform = GetComponent<RectTransform>();
 		}
 
 		private void OnEnable()
@@ -29,16 +31,28 @@ namespace LanroTra.UI.ChestRoom.Buttons
 		{
 		}
 
+		/// <summary>
+		/// Leaves the room: it closes, and the won level goes on.
+		/// </summary>
 		public void OnPointerClick(PointerEventData eventData)
 		{
+			if (!isSelectable) return;
+			EventManager.Send(new ChestRoomCompletedEvent());
+			WindowSystem.Instance.Get<ChestRoomCanvas>().Disappear();
+			EventManager.Send(new ChestRoomClosedEvent());
 		}
 
 		public void ShowUp()
 		{
+			rectTransform.localScale = Vector3.one;
+			gameObject.SetActive(true);
+			isSelectable = true;
 		}
 
 		public void ShowOut()
 		{
+			isSelectable = false;
+			gameObject.SetActive(false);
 		}
 	}
 }

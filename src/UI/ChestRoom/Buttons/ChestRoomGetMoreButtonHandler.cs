@@ -1,8 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
+using LanroTra.PublisherEvents;
+using LanroTra.Systems.Currency;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Publishing.Advertising;
+using LanroTra.Systems.Windows;
 using LanroTra.UI.ChestRoom.Events;
-using LanroTra.UI.Local;
 using LanroTra.Windows;
 using UnityEngine;
 using UnityEngine.Events;
@@ -20,16 +24,20 @@ namespace LanroTra.UI.ChestRoom.Buttons
         private RectTransform rectTransform;
         private Sequence scaleUpDownTween;
         private bool isRewardedWatched = false;
+        /// <summary>
+        /// The keys the ad gives: one more chest's.
+        /// </summary>
+        [SerializeField] private int rewardedKeyCount = 3;
         private void Awake()
         {
             rectTransform = GetComponent<RectTransform>();
             // Subscribes here as well as in OnEnable, so the handler is registered even while the
             // object starts inactive and can be shown by the event.
-            EventManager.Instance.AddListener<ChestLackOfKeysEvent>(OnChestLackOfKeys);
+            EventManager.RegisterHandler<ChestLackOfKeysEvent>(OnChestLackOfKeys);
         }
         private void OnEnable()
         {
-            EventManager.Instance.AddListener<ChestLackOfKeysEvent>(OnChestLackOfKeys);
+            EventManager.RegisterHandler<ChestLackOfKeysEvent>(OnChestLackOfKeys);
         }
         private void OnDisable()
         {
@@ -37,7 +45,7 @@ namespace LanroTra.UI.ChestRoom.Buttons
             {
                 scaleUpDownTween.Kill();
             }
-            EventManager.Instance.RemoveListener<ChestLackOfKeysEvent>(OnChestLackOfKeys);
+            EventManager.UnregisterHandler<ChestLackOfKeysEvent>(OnChestLackOfKeys);
         }
         private void OnChestLackOfKeys(ChestLackOfKeysEvent obj)
         {
@@ -80,6 +88,8 @@ namespace LanroTra.UI.ChestRoom.Buttons
         }
         public void ShowRewardedAd()
         {
+            EventManager.Send(ShowRewardedVideoEvent.Create(RewardedStatus.RewardedType.Other, () => IsRewardedVideoReady(true),
+                OnRewardedVideoFailOrSkipped, () => IsRewardedVideoReady(false)));
         }
         private void IsRewardedVideoReady(bool isReady)
         {
@@ -94,9 +104,10 @@ namespace LanroTra.UI.ChestRoom.Buttons
         }
         protected virtual void OnRewardedVideoSucess()
         {
-            // Keys are set to 3, not added, while gems are added: 100 gems become 250.
-            LocalDataManager.Instance.keyData.keyCount = 3;
-            LocalDataManager.Instance.gemData.gemCount += 150;
+            // Out of keys, the keys of one chest are given, and 150 coins with them.
+            EventManager.Send(ChestRoomGetMoreKeysEvent.Create(rewardedKeyCount));
+            CurrencySystem.Instance.GetCurrency("coin").AddCurrency(150);
+            isRewardedWatched = true;
             StartCoroutine(RewardCoroutine());
 
         }
@@ -105,13 +116,12 @@ namespace LanroTra.UI.ChestRoom.Buttons
             // Waits until isRewardedWatched is true before showing the window.
             yield return new WaitUntil(() => isRewardedWatched == true);
 
-            // The four actions are passed in order; the first and third fire the key and gem
-            // bought events.
-            WindowManager.instance.ShowReward("FreeChestRewardWindow", new List<UnityAction>()
+            // The four actions are passed in order; the first sends the more-keys event.
+            WindowSystem.Instance.Get<ChestRoomCanvas>().ShowReward("FreeChestRewardWindow", new List<UnityAction>()
           {
-              ()=>{ HomeUIManager.Instance.EventManager.FireEvent(Events.HomeUIEvents.KeyBoughtEvent,null);},
+              ()=>{ EventManager.Send(RewardedMoreKeysEvent.Create());},
               ()=>{ },
-              ()=>{ HomeUIManager.Instance.EventManager.FireEvent(Events.HomeUIEvents.GemBoughtEvent,null);},
+              ()=>{ },
               ()=>{ }
           });
             // Hidden only after the reward window is requested.

@@ -1,10 +1,9 @@
 using System.Collections;
 using DG.Tweening;
-using LanroTra.Events;
-using LanroTra.SDK;
+using LanroTra.Systems.ChestSystem;
+using LanroTra.Systems.EventSystem;
 using LanroTra.UI.ChestRoom.Events;
 using LanroTra.UI.ChestRoom.Chests.Base;
-using LanroTra.UI.ChestRoom.Products;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -18,37 +17,59 @@ namespace LanroTra.UI.ChestRoom.Chests
 	/// </summary>
 	public class Chest : BaseChest
 	{
+		/// <summary>
+		/// A closed chest that a tap can open.
+		/// </summary>
 		public override void Initialize()
 		{
+			IsOpeningCompleted = false;
+			isSelectable = true;
+			backgroundImage.color = closedBackgroundColor;
+			closedStateController.gameObject.SetActive(true);
+			openedStateController.gameObject.SetActive(false);
 		}
 
 		public override void DeInitialize()
 		{
+			isSelectable = false;
 		}
 
 		private void OnEnable()
 		{
+			EventManager.RegisterHandler<ChestRoomGetMoreKeysEvent>(OnChestRoomGetMoreKeys);
+			EventManager.RegisterHandler<ChestRoomOpenedEvent>(OnChestRoomOpened);
+			EventManager.RegisterHandler<ChestRoomCompletedEvent>(OnChestRoomCompleted);
 		}
 
 		private void OnDisable()
 		{
+			EventManager.UnregisterHandler<ChestRoomGetMoreKeysEvent>(OnChestRoomGetMoreKeys);
+			EventManager.UnregisterHandler<ChestRoomOpenedEvent>(OnChestRoomOpened);
+			EventManager.UnregisterHandler<ChestRoomCompletedEvent>(OnChestRoomCompleted);
 		}
 
+		/// <summary>
+		/// With more keys, every chest still closed can be opened again.
+		/// </summary>
 		private void OnChestRoomGetMoreKeys(ChestRoomGetMoreKeysEvent obj)
 		{
+			isSelectable = !IsOpeningCompleted;
 		}
 
 		private void ResetChestRoom()
 		{
+			Initialize();
 		}
 
 		private void OnChestRoomOpened(ChestRoomOpenedEvent obj)
 		{
+			ResetChestRoom();
 		}
 
 
 		private void OnChestRoomCompleted(ChestRoomCompletedEvent obj)
 		{
+			DeInitialize();
 		}
 
 		/// <summary>
@@ -56,7 +77,14 @@ namespace LanroTra.UI.ChestRoom.Chests
 		/// </summary>
 		public override IEnumerator Open()
 		{
-			return default;
+			isSelectable = false;
+			EventManager.Send(new ChestOpenedEvent());
+			closedStateController.OpenChest();
+			yield return new WaitWhile(() => closedStateController.IsChestOpening);
+			openedStateController.SetContent();
+			openedStateController.ExposeContent();
+			backgroundImage.color = openedBackgroundColor;
+			IsOpeningCompleted = true;
 		}
 
 		/// <summary>
@@ -65,6 +93,11 @@ namespace LanroTra.UI.ChestRoom.Chests
 		/// </summary>
 		public override void OnPointerClick(PointerEventData eventData)
 		{
+			if (!isSelectable) return;
+			if (ChestRoomSystem.Instance.IsEnoughKeyCollected())
+				StartCoroutine(Open());
+			else
+				EventManager.Send(new ChestLackOfKeysEvent());
 		}
 	}
 }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using LanroTra.Systems;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates;
 using LanroTra.Systems.GameStates.Events;
 using LanroTra.UI.KeyBubble.Events;
 using LanroTra.UI.UIGrid.Events;
@@ -68,7 +70,7 @@ namespace LanroTra.UI.KeyBubble.Bubble
             // The short wait comes before the intro check, so the bubble shows no earlier than 0.1
             // seconds after Initialize.
             yield return new WaitForSeconds(.1f); 
-            while (!IntroUiItem.isClosed)
+            while (!GameStateSystem.Instance.IsGamePlaying)
             {
                 yield return null;
             }
@@ -90,16 +92,16 @@ namespace LanroTra.UI.KeyBubble.Bubble
         /// the ad-completed event.
         /// </summary>
         private void OnEnable() {
-            this.AddObserver(OnLevelEndButton, LevelEndButtonEvent.EventName);
-            this.AddObserver(OnGamePlayingEnd, GamePlayingEndEvent.EventName);
-            this.AddObserver(OnGameWon, GameWonEvent.EventName);
-            this.AddObserver(OnKeyBubbleRewardedAdCompleted, KeyBubbleRewardedAdCompletedEvent.EventName);
+            EventManager.RegisterHandler<LevelEndButtonEvent>(OnLevelEndButton);
+            EventManager.RegisterHandler<GamePlayingEndEvent>(OnGamePlayingEnd);
+            EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<KeyBubbleRewardedAdCompletedEvent>(OnKeyBubbleRewardedAdCompleted);
         }
         private void OnDisable() {
-            this.RemoveObserver(OnLevelEndButton, LevelEndButtonEvent.EventName);
-            this.RemoveObserver(OnGamePlayingEnd, GamePlayingEndEvent.EventName);
-            this.RemoveObserver(OnGameWon, GameWonEvent.EventName);
-            this.RemoveObserver(OnKeyBubbleRewardedAdCompleted, KeyBubbleRewardedAdCompletedEvent.EventName);
+            EventManager.UnregisterHandler<LevelEndButtonEvent>(OnLevelEndButton);
+            EventManager.UnregisterHandler<GamePlayingEndEvent>(OnGamePlayingEnd);
+            EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<KeyBubbleRewardedAdCompletedEvent>(OnKeyBubbleRewardedAdCompleted);
         }
 
         private void OnLevelEndButton(LevelEndButtonEvent obj)

@@ -1,6 +1,5 @@
 using System.Collections;
 using DG.Tweening;
-using LanroTra.Events;
 using LanroTra.UI.ChestRoom.Chests.Controllers;
 using LanroTra.UI.ChestRoom.Events;
 using UnityEngine;
@@ -34,14 +33,14 @@ namespace LanroTra.UI.ChestRoom.Chests.Base
 		/// </summary>
 		protected ChestClosedStateController closedStateController
 		{
-			get { return null; }
+			get { return _closedStateController ??= GetComponentInChildren<ChestClosedStateController>(true); }
 		}
 
 		private ChestOpenedStateController _openedStateController;
 
 		protected ChestOpenedStateController openedStateController
 		{
-			get { return null; }
+			get { return _openedStateController ??= GetComponentInChildren<ChestOpenedStateController>(true); }
 		}
 
 		protected bool isSelectable;

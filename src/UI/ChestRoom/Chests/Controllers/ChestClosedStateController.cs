@@ -17,8 +17,15 @@ namespace LanroTra.UI.ChestRoom.Chests.Controllers
 
 		public bool IsChestOpening { get; private set; }
 
+		/// <summary>
+		/// How long the opening plays.
+		/// </summary>
+		private const float OPENING_DURATION = .5f;
+
 		private void Awake()
 		{
+			animator = GetComponent<Animator>();
+			allStates = new List<string> { "Idle", "Open" };
 		}
 
 		private void OnEnable()
@@ -31,6 +38,7 @@ namespace LanroTra.UI.ChestRoom.Chests.Controllers
 
 		public void OpenChest()
 		{
+			StartCoroutine(OpenChestCoroutine());
 		}
 
 		/// <summary>
@@ -38,11 +46,17 @@ namespace LanroTra.UI.ChestRoom.Chests.Controllers
 		/// </summary>
 		private IEnumerator OpenChestCoroutine()
 		{
-			return default;
+			IsChestOpening = true;
+			SetAnimatorState("Open");
+			yield return new WaitForSeconds(OPENING_DURATION);
+			IsChestOpening = false;
+			gameObject.SetActive(false);
 		}
 
 		private void SetAnimatorState(string currentState)
 		{
+			if (allStates.Contains(currentState))
+				animator.Play(currentState);
 		}
 	}
 }

@@ -1,9 +1,10 @@
 using LanroTra.Systems.ChestSystem;
+using LanroTra.Chest.Events;
 using LanroTra.Systems.Currency;
-using LanroTra.Systems.ProductSystem;
-using LanroTra.UI.ChestRoom.Globals;
-using LanroTra.UI.ChestRoom.Products;
-using LanroTra.Utils;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Windows;
+using LanroTra.UI.Shop;
+using LanroTra.UI.Shop.Events;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,18 +26,19 @@ namespace LanroTra.UI.ChestRoom.Chests.Controllers
 
 		private CurrencySystem currencySystem
 		{
-			get { return null; }
+			get { return _currencySystem ??= CurrencySystem.Instance; }
 		}
 
 		private ChestRoomSystem _chestRoomSystem;
 
 		private ChestRoomSystem chestRoomSystem
 		{
-			get { return null; }
+			get { return _chestRoomSystem ??= ChestRoomSystem.Instance; }
 		}
 
 		private void Awake()
 		{
+			rectTransform = GetComponent<RectTransform>();
 		}
 
 		/// <summary>
@@ -45,10 +47,34 @@ namespace LanroTra.UI.ChestRoom.Chests.Controllers
 		/// </summary>
 		public void SetContent()
 		{
+			ChestContentContainer content = chestRoomSystem.ChestRoomDataHolder.GetContentContainer();
+			if (content.IsItemContainer)
+			{
+				itemImage.sprite = content.BestPrize.ShopVisual;
+				itemValueText.text = content.BestPrize.ItemID;
+				EventManager.Send(ShopItemBoughtEvent.Create(content.BestPrize));
+				ShowInShop(content.BestPrize);
+			}
+			else
+			{
+				itemValueText.text = content.CurrencyAmount + " coins";
+				currencySystem.GetCurrency("coin").AddCurrency(content.CurrencyAmount);
+			}
+		}
+
+		/// <summary>
+		/// A skin won opens the skin shop on its page.
+		/// </summary>
+		private static void ShowInShop(Shop.Data.ShopItemDataSO item)
+		{
+			WindowSystem.Instance.Get<SkinShopWindow>().OpenWindow();
+			EventManager.Send(ChestItemShopTabEvent.Create(item));
 		}
 
 		public void ExposeContent()
 		{
+			gameObject.SetActive(true);
+			rectTransform.localScale = Vector3.one;
 		}
 	}
 }

@@ -1,0 +1,136 @@
+using System.Linq;
+using LanroTra.Chest.Events;
+using LanroTra.Systems.ChestSystem;
+using LanroTra.Systems.Currency;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates;
+using LanroTra.Systems.Inventory;
+using LanroTra.Systems.Levels;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ChestTests
+    {
+        private static CurrencyData Keys => CurrencySystem.Instance.GetCurrency("key");
+
+        /// <summary>Fills the first level's fridge with pieces of its first basket, the key basket.</summary>
+        private static void PlayFirstLevel(GameRun run)
+        {
+            run.Tap("Box(Clone)#1");
+            for (int y = 0; y < 5; y++)
+            for (int x = 0; x < 5; x++)
+            {
+                Host.Player.Drag("Basket(Clone)#1", "Basket(Clone)#1");
+                run.Wait(0.6f);
+                Host.Player.TapCell(x, y);
+                run.Wait(0.5f);
+            }
+            run.Wait(3);
+        }
+
+        /// <summary>A win with the keys of one chest: the chest room opens.</summary>
+        private static GameRun InTheRoom()
+        {
+            GameRun run = GameRun.Playing();
+            Keys.SetCurrency(3);
+            GameStateSystem.Instance.WinGame();
+            run.Wait(3);
+            return run;
+        }
+
+        [Fact]
+        public void KeyBaskets_GiveKeys_AndAWinWithThreeOpensTheChestRoom_WithFewerPlayGoesOn()
+        {
+            foreach (int before in new[] { 0, 2 })
+            {
+                using GameRun run = GameRun.Playing();
+                Keys.SetCurrency(before);
+                Assert.Matches("Ingredient \\w+ x25 with a key", run.Show());
+                PlayFirstLevel(run);
+                Assert.Equal(before + 1, Keys.Currency);
+                string screen = run.Show();
+                Assert.Equal(before + 1 == 3, screen.Contains("window ChestRoomCanvas"));
+                Assert.Equal(before + 1 == 3, screen.Contains("chest 1: closed"));
+                Assert.Contains("level 2 level_2 ready", screen);
+            }
+        }
+
+        [Fact]
+        public void Chests_OpenWhileKeysLast_PayTheirPrize_GetMoreGivesKeysForAnAd_AndContinueLeaves()
+        {
+            using GameRun run = InTheRoom();
+            double coins = CurrencySystem.Instance.GetCurrency("coin").Currency;
+            run.Tap("Chest(Clone)#1");
+            run.Wait(1.5f);
+            string screen = run.Show();
+            Assert.Equal(0, Keys.Currency);
+            Assert.Matches("chest 1: opened, (\\d+ coins|fridge_\\w+|box_wood|basket_metal)", screen);
+            bool paid = CurrencySystem.Instance.GetCurrency("coin").Currency > coins
+                        || new[] { "fridge_blue", "fridge_red", "box_wood", "basket_metal" }.Any(InventorySystem.Instance.IsItemUnlocked);
+            Assert.True(paid);
+
+            run.Tap("Chest(Clone)#2");
+            Assert.Contains("chest 2: closed", run.Show());
+            run.Tap("GetMoreKeysButton");
+            run.Wait(1);
+            Assert.Contains(run.Log, l => l.StartsWith("Rewarded ad shown"));
+            Assert.Equal(3, Keys.Currency);
+            run.Tap("Chest(Clone)#2");
+            run.Wait(1.5f);
+            Assert.Contains("chest 2: opened", run.Show());
+
+            int won = 0;
+            void OnWin(LanroTra.Level.Events.LevelWinEvent e) => won++;
+            EventManager.RegisterHandler<LanroTra.Level.Events.LevelWinEvent>(OnWin);
+            run.Tap("ChestContinueButton");
+            EventManager.UnregisterHandler<LanroTra.Level.Events.LevelWinEvent>(OnWin);
+            Assert.Equal(1, won);
+            Assert.DoesNotContain("window ChestRoomCanvas", run.Show());
+        }
+
+        [Fact]
+        public void KeyBubble_ShowsFromItsLevel_ItsAdAddsKeys_AndARestartKeepsThem()
+        {
+            using (GameRun run = GameRun.Playing())
+            {
+                Assert.DoesNotContain("key bubble", run.Show());
+                LevelSystem.Instance.SetLevelIndex(1);
+                GameStateSystem.Instance.WinGame();
+                run.Wait(8);
+                Assert.Contains("key bubble", run.Show());
+                run.Tap("Bubble");
+                Assert.Equal(1, Keys.Currency);
+                Host.Player.Quit();
+                using GameRun again = new GameRun(run.DataDir);
+                again.Wait(3);
+                Assert.Equal(1, Keys.Currency);
+            }
+        }
+
+        [Fact]
+        public void KeyRules_FromTheFirstKeyLevel_ThreeAChest_AndThePickThatReachesTheCountMovesTheNextKeyLevel()
+        {
+            using GameRun run = GameRun.Playing();
+            ChestRoomSystem chests = ChestRoomSystem.Instance;
+            Assert.True(chests.IsKeyActiveInLevel());
+            Keys.SetCurrency(2);
+            Assert.False(chests.IsEnoughKeyCollected());
+            EventManager.Send(AddKeyEvent.Create(1));
+            Assert.True(chests.IsEnoughKeyCollected());
+
+            // Levels 1 and 2 are under two key counts past the first key level; level 3 reaches it.
+            LevelSystem.Instance.SetLevelIndex(2);
+            EventManager.Send(KeyPickedEvent.Create(Vector3.zero));
+            Assert.Equal(0, chests.LastKeyLevelIndex);
+            LevelSystem.Instance.SetLevelIndex(3);
+            EventManager.Send(KeyPickedEvent.Create(Vector3.zero));
+            // Four levels: 3 + (1 + 4) * 5.
+            Assert.Equal(28, chests.LastKeyLevelIndex);
+
+            EventManager.Send(new LanroTra.UI.ChestRoom.Events.ChestOpenedEvent());
+            Assert.Equal(0, Keys.Currency);
+        }
+    }
+}
