@@ -1,4 +1,5 @@
 using System.Collections;
+using LanroTra.Systems;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,12 +15,12 @@ namespace LanroTra.BonusLevel
         [SerializeField] private RectTransform noButton;
 
         private RemoteConfigurationSystem remoteConfigurationSystem =>
-            _remoteConfigurationSystem ??= ServiceLocator.GetService<RemoteConfigurationSystem>();
+            _remoteConfigurationSystem ??= Gybe.GetSystem<RemoteConfigurationSystem>();
 
         /// <summary>
         /// Read when the coroutine starts, in seconds of scaled time.
         /// </summary>
-        private float appearTime => remoteConfigurationSystem.BonusLevelPopUpCooldownTime;
+        private float appearTime => remoteConfigurationSystem.GetFloat(RemoteConfigKeys.BonusLevelPopUpCooldownTime, 0);
 
         private void OnEnable()
         {

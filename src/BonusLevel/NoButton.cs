@@ -1,3 +1,6 @@
+using LanroTra.PublisherEvents;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Windows;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,7 +18,8 @@ namespace LanroTra.BonusLevel
         public void OnNoButton()
         {
             bonusWindow.Disappear();
-            ServiceLocator.GetService<GameLoopSystem.GameLoopSystem>().FinishWin();
+            GameStateSystem.Instance.WinGame();
+            EventManager.Send(BonusLevelRwRejectedEvent.Create());
         }
     }
 }

@@ -1,4 +1,5 @@
 using LanroTra.Level.Events;
+using LanroTra.PublisherEvents;
 using LanroTra.Systems.EventSystem;
 using LanroTra.UI.Rewarded;
 using UnityEngine;
@@ -22,11 +23,15 @@ namespace LanroTra.BonusLevel
         /// </summary>
         public void OnPlayButton()
         {
-            OnRewardedButtonClicked();
+            EventManager.Send(BonusLevelRwTappedEvent.Create());
+            _ShowRewardedAd();
         }
 
         protected override void OnRewardedVideoSucess()
         {
+            baseWindow.Disappear();
+            EventManager.Send(BonusLevelRwCompletedEvent.Create());
+            EventManager.Send(BonusRewardedEvent.Create());
         }
 
         protected override void OnRewardedVideoFailOrSkipped()

@@ -7,6 +7,7 @@ using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using LanroTra.Systems.Stars;
+using LanroTra.Systems.Windows;
 using UnityEngine;
 
 namespace LanroTra.Grid
@@ -99,9 +100,18 @@ namespace LanroTra.Grid
             // any GridCountEvent the total is 0.
             EventManager.Send(FilledGridBarEvent.Create(filledLevelGrids, allLevelGrids));
 
-            // A full fridge wins the level being played.
+            // A full fridge wins the level being played; when a bonus level is due, its offer comes
+            // first, and declining it wins.
             if (allLevelGrids > 0 && filledLevelGrids == allLevelGrids && gameStateSystem.IsGamePlaying)
-                gameStateSystem.WinGame();
+            {
+                if (levelSystem.IsBonusLevelDue)
+                {
+                    levelSystem.SetHighestBonus();
+                    WindowSystem.Instance.Show<BonusLevel.BonusLevelWindow>();
+                }
+                else
+                    gameStateSystem.WinGame();
+            }
         }
 
         private void OnLevelUnload(Level.Events.LevelUnloadUIGridEvent levelUnloadUIGridEvent)

@@ -382,9 +382,9 @@ namespace LanroTra.Level
                 }
             }
 
-            // The bonus branch expects a Viewer basket in basketControllers; Find returns null if
-            // there isn't one.
-            if(isBonusLevelActivr && basketControllers.Find(x => x.GetBasketObject().BasketObjectType == EBasketObjectType.Viewer).GetBasketObject().ObjectType == ObjectType.Box6)
+            // The bonus branch looks for a Viewer basket in basketControllers; a bonus level without
+            // one takes the middle key.
+            if(isBonusLevelActivr && basketControllers.Find(x => x.GetBasketObject().BasketObjectType == EBasketObjectType.Viewer)?.GetBasketObject().ObjectType == ObjectType.Box6)
                 basketManager.QueueIndex = basketControllers.Find(x => x.GetBasketObject().BasketObjectType == EBasketObjectType.Viewer).GetBasketObject().Identifier;
             else if (middleKey != -1)
                 basketManager.QueueIndex = middleKey;

@@ -9,9 +9,9 @@ namespace LanroTra.PublisherEvents
     /// </summary>
     public class BonusLevelRwCompletedEvent : CustomEvent
     {
-        public static BonusLevelCompletedEvent Create()
+        public static BonusLevelRwCompletedEvent Create()
         {
-            return new BonusLevelCompletedEvent();
+            return new BonusLevelRwCompletedEvent();
         }
 
         public BonusLevelRwCompletedEvent()

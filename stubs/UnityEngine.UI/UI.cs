@@ -149,6 +149,7 @@ namespace UnityEngine.UI
     public class HorizontalLayoutGroup : UIBehaviour { public float spacing; }
     public class GridLayoutGroup : UIBehaviour { }
     public class ContentSizeFitter : UIBehaviour { }
+    public class AspectRatioFitter : UIBehaviour { }
     public class ScrollRect : UIBehaviour
     {
         public RectTransform content;

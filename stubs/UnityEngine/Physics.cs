@@ -49,6 +49,8 @@ namespace UnityEngine
     /// <summary>An animator with no clips: playing and stepping change nothing.</summary>
     public class Animator : Behaviour
     {
+        public float speed = 1f;
+
         public void Play(string stateName, int layer = -1, float normalizedTime = 0)
         {
         }

@@ -57,6 +57,12 @@ namespace LanroTra.Systems.Levels
         public int LatestBonusShownHighestLevelNumber { get => latestBonusShownHighestLevelNumber; }
 
         /// <summary>
+        /// The bonus level is offered each second level reached since it was last offered, and not
+        /// on a bonus level.
+        /// </summary>
+        public bool IsBonusLevelDue => !isBonusBasketLevels && highestLevelNumber - latestBonusShownHighestLevelNumber >= 2;
+
+        /// <summary>
         /// Controllers are gathered once from the children, inactive ones included, and cached.
         /// Controllers added later are not picked up.
         /// </summary>
@@ -141,6 +147,8 @@ namespace LanroTra.Systems.Levels
         private void OnGameWon(GameWonEvent gameWonEvent)
         {
             IncreaseLevel();
+            // A won bonus level returns play to the normal levels.
+            SetAllLevels(false);
         }
 
         public void IncreaseLevel()

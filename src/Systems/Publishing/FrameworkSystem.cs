@@ -1,9 +1,7 @@
 using System;
 using Firebase;
 using LanroTra.Analytics;
-#if BONUS_LEVEL_JOINED // Until the bonus level part is built (see Game.csproj), BonusRewardedEvent is left out.
 using LanroTra.BonusLevel;
-#endif
 using LanroTra.Fridge.Events;
 using LanroTra.PublisherEvents;
 using LanroTra.RateUs.Events;
@@ -215,9 +213,7 @@ namespace LanroTra.Systems.Publishing
             EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
             EventManager.RegisterHandler<GameFailedEvent>(OnGameFailed);
             EventManager.RegisterHandler<IsIAPEligibleEvent>(OnIsIAPEligibality);
-#if BONUS_LEVEL_JOINED
             EventManager.RegisterHandler<BonusRewardedEvent>(OnBonusLevelRewarded);
-#endif
             EventManager.RegisterHandler<RewardedVideoBoxOpenedEvent>(OnRewardedVideoBoxOpenedEvent);
             EventManager.RegisterHandler<GroceryShopItemBoughtEvent>(OnGroceryShopItemBoughtEvent);
             EventManager.RegisterHandler<GetFullCurrencyRewardedVideoSuccessEvent>(
@@ -617,9 +613,7 @@ namespace LanroTra.Systems.Publishing
             EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
             EventManager.UnregisterHandler<GameFailedEvent>(OnGameFailed);
             EventManager.UnregisterHandler<IsIAPEligibleEvent>(OnIsIAPEligibality);
-#if BONUS_LEVEL_JOINED
             EventManager.UnregisterHandler<BonusRewardedEvent>(OnBonusLevelRewarded);
-#endif
             EventManager.UnregisterHandler<RewardedVideoBoxOpenedEvent>(OnRewardedVideoBoxOpenedEvent);
             EventManager.UnregisterHandler<GroceryShopItemBoughtEvent>(OnGroceryShopItemBoughtEvent);
             EventManager.UnregisterHandler<GetFullCurrencyRewardedVideoSuccessEvent>(
@@ -690,11 +684,18 @@ namespace LanroTra.Systems.Publishing
                 obj.OnEligibleCallback?.Invoke();
         }
 
-#if BONUS_LEVEL_JOINED
+        /// <summary>
+        /// The bonus offer's ad was watched: the level before it counts as won, and a bonus level
+        /// loads from the bonus list.
+        /// </summary>
         private void OnBonusLevelRewarded(BonusRewardedEvent obj)
         {
+            LevelSystem.Instance.IncreaseLevel();
+            LevelSystem.Instance.LevelUnLoaded();
+            LevelSystem.Instance.SetAllLevels(true);
+            LevelSystem.Instance.ConfigureAndLoadLevel();
+            EventManager.Send(BonusLevelStartedEvent.Create());
         }
-#endif
 
         private void OnRewardedVideoBoxOpenedEvent(RewardedVideoBoxOpenedEvent obj)
         {

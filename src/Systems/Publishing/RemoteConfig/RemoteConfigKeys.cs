@@ -18,5 +18,6 @@ namespace LanroTra.Systems.Publishing.RemoteConfig
         public const string ObjectPoolSecondColliderModeEnabled = "ObjectPoolSecondColliderModeEnabled";
         public const string USE_UI_BASKET = "USE_UI_BASKET";
         public const string LEVEL_HAND = "LEVEL_HAND";
+        public const string BonusLevelPopUpCooldownTime = "BonusLevelPopUpCooldownTime";
     }
 }
