@@ -126,8 +126,8 @@ namespace Game.Tests
             Assert.Equal(0, chests.LastKeyLevelIndex);
             LevelSystem.Instance.SetLevelIndex(3);
             EventManager.Send(KeyPickedEvent.Create(Vector3.zero));
-            // Four levels: 3 + (1 + 4) * 5.
-            Assert.Equal(28, chests.LastKeyLevelIndex);
+            // Seven levels: 3 + (1 + 7) * 5.
+            Assert.Equal(43, chests.LastKeyLevelIndex);
 
             EventManager.Send(new LanroTra.UI.ChestRoom.Events.ChestOpenedEvent());
             Assert.Equal(0, Keys.Currency);

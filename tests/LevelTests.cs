@@ -71,13 +71,13 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             run.Wait(5);
-            LevelSystem.Instance.SetLevelIndex(4);
+            LevelSystem.Instance.SetLevelIndex(7);
             Win(run);
-            // Four levels: 5 - 3 is 2, raised to the loop index 3, so the third level is played again.
-            Assert.Contains("level 3 level_3 ready", run.Show());
+            // Seven levels: 8 - 3 is 5, so the fifth level is played again.
+            Assert.Contains("level 5 level_5 ready", run.Show());
             Win(run);
-            Assert.Contains("level 4 level_4 ready", run.Show());
-            Assert.Equal(5, SaveSystem.Instance.Get("highestLevelNumber", 0));
+            Assert.Contains("level 6 level_6 ready", run.Show());
+            Assert.Equal(8, SaveSystem.Instance.Get("highestLevelNumber", 0));
             Assert.DoesNotContain(run.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
         }
 

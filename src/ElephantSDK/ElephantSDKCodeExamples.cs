@@ -11,13 +11,12 @@ namespace ElephantSDK
     {
         private void Start()
         {
-            Elephant.Init();
             Elephant.InitializedEvent += OnInitialized;
+            Elephant.Init();
         }
 
         private void OnInitialized()
         {
-            Elephant.Init();
             Elephant.RemoteConfigLoadedEvent += OnRemoteConfigLoaded;
         }
 

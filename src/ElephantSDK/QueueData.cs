@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using LanroTra.Systems.CoreSDK;
 using UnityEngine;
-using UnityEngine.Networking;
-using UnityEngine.Scripting;
-using Encryption = LanroTra.Systems.CoreSDK.Encryption;
 
 namespace ElephantSDK
 {

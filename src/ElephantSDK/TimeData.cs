@@ -1,8 +1,4 @@
-using LanroTra.Systems.CoreSDK;
 using UnityEngine;
-using UnityEngine.Networking;
-using UnityEngine.Scripting;
-using Encryption = LanroTra.Systems.CoreSDK.Encryption;
 
 namespace ElephantSDK
 {

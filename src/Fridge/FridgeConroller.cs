@@ -106,6 +106,7 @@ namespace LanroTra.Fridge
 
 		private void OnLevelLoad(LevelLoadedEvent levelLoadedEvent)
 		{
+			isInterShown = false;
 			if (isDoorOpened)
 				CloseDoor(null);
 		}
@@ -165,7 +166,7 @@ namespace LanroTra.Fridge
 
 		private void LevelEndInter()
 		{
-			// Runs at most once per component instance, because the flag is never cleared here.
+			// Runs at most once per level; a level load clears the flag.
 			if (isInterShown == false)
 			{
 				isInterShown = true;

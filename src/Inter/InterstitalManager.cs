@@ -1,26 +1,17 @@
 using System.Collections;
 using DG.Tweening;
 using System;
+using LanroTra.Systems;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
 using UnityEngine.UI;
 using UnityEngine;
-using LanroTra.Levels.Events;
-using LanroTra.Systems.Analytics.Events;
-using LanroTra.Systems.Audio.Events;
 using LanroTra.Systems.GameStates;
-using Code.Scripts.Inputs;
 using UnityEngine.SceneManagement;
-using LanroTra.Systems.GameControllers;
-using LanroTra.Systems.GameData.Level.Events;
-using LanroTra.Systems.GameData.PlayerPrefs.CustomPlayerPrefs;
 using LanroTra.Systems.Input;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Events;
-using LanroTra.Systems.Publishing.PostProcess.Events;
 using LanroTra.Systems.Publishing.RemoteConfig;
-using LanroTra.Systems.Publishing.UnityAds.Events;
-using Code.Scripts.UIGrid;
 using LanroTra.InputControl.Events;
 
 namespace LanroTra.Inter
@@ -47,7 +38,7 @@ namespace LanroTra.Inter
                 if (_levelSystem == null)
                 {
                     _levelSystem =
-                        LanroTra.Systems.GameControllers.GameController.Instance.GetSystem<
+                        Gybe.GetSystem<
                             LevelSystem>();
                 }
 
@@ -64,7 +55,7 @@ namespace LanroTra.Inter
                 if (_inputSystem == null)
                 {
                     _inputSystem =
-                        LanroTra.Systems.GameControllers.GameController.Instance.GetSystem<
+                        Gybe.GetSystem<
                             LanroTra.Systems.Input.InputSystem>();
                 }
 
@@ -81,7 +72,7 @@ namespace LanroTra.Inter
                 if (_remoteConfigurationSystem == null)
                 {
                     _remoteConfigurationSystem =
-                        GameController.Instance.GetSystem<RemoteConfigurationSystem>();
+                        Gybe.GetSystem<RemoteConfigurationSystem>();
                 }
 
                 return _remoteConfigurationSystem;
@@ -92,18 +83,18 @@ namespace LanroTra.Inter
 
         private void OnEnable()
         {
-            EventManager.Instance.AddEventHandler<LevelLoadedEvent>(OnLevelLoaded);
-            EventManager.Instance.AddEventHandler<BoxControlInputEvent>(OnBoxControl);
-            EventManager.Instance.AddEventHandler<GameWonEvent>(OnGameWon);
-            EventManager.Instance.AddEventHandler<GameFailedEvent>(OnGameFail);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.RegisterHandler<BoxControlInputEvent>(OnBoxControl);
+            EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<GameFailedEvent>(OnGameFail);
         }
 
         private void OnDisable()
         {
-            EventManager.Instance.RemoveEventHandler<LevelLoadedEvent>(OnLevelLoaded);
-            EventManager.Instance.RemoveEventHandler<BoxControlInputEvent>(OnBoxControl);
-            EventManager.Instance.RemoveEventHandler<GameWonEvent>(OnGameWon);
-            EventManager.Instance.RemoveEventHandler<GameFailedEvent>(OnGameFail);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.UnregisterHandler<BoxControlInputEvent>(OnBoxControl);
+            EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<GameFailedEvent>(OnGameFail);
         }
 
         private void OnLevelLoaded(LevelLoadedEvent levelLoadedEvent)
@@ -145,8 +136,8 @@ namespace LanroTra.Inter
         /// <summary>
         /// The remote config flag is re-read on every access, not cached.
         /// </summary>
-        bool boxReturnInter => remoteConfigurationSystem.PublishingRemoteConfigSo
-            .BOX_INTER_AD_STATUS;
+        bool boxReturnInter => remoteConfigurationSystem
+            .GetBool(RemoteConfigKeys.BOX_INTER_AD_STATUS);
 
         private void ResetTimer(Vector2 pos)
         {
@@ -171,5 +162,10 @@ namespace LanroTra.Inter
         [NonSerialized] private float time = 0;
 
         private bool isGamePlaying;
+
+        /// <summary>
+        /// While true, no interstitial is shown: just after a level loads and after a box is moved.
+        /// </summary>
+        public bool IsInterBlocked => isInterBlocked;
     }
 }

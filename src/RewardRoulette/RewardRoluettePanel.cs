@@ -1,3 +1,4 @@
+using LanroTra.PublisherEvents;
 using System;
 using System.Collections;
 using LanroTra.Systems.Currency;
@@ -112,6 +113,7 @@ namespace LanroTra.RewardRoulette
 
             canvasGroup.alpha = 0;
             LeanTween.value(gameObject, 0f, 1f, 0.25f).setOnUpdate(value => { canvasGroup.alpha = value; });
+            if (rewardedButton.activeSelf) EventManager.Send(Claim5xRwOfferedEvent.Create());
             // The wheel starts half a second in, after the 0.25 s fade-in has finished.
             Invoke(nameof(StartRoulette), 0.5f);
         }
@@ -256,6 +258,7 @@ namespace LanroTra.RewardRoulette
 
         private void OnShowRewardedVideoSuccess()
         {
+            EventManager.Send(Claim5xRwCompletedEvent.Create());
             MultipliedRectTransform.gameObject.SetActive(false);
             NonMultipliedRectTransform.gameObject.SetActive(false);
 
@@ -272,6 +275,7 @@ namespace LanroTra.RewardRoulette
 
         public void _OnGetButtonClicked()
         {
+            EventManager.Send(Claim5xRwTappedEvent.Create());
             EventManager.Send(ShowRewardedVideoEvent.Create(RewardedStatus.RewardedType.Other, OnShowRewardedVideoSuccess,
                 OnShowRewardedVideoFail, OnShowRewardedVideoFail));
          
@@ -279,6 +283,7 @@ namespace LanroTra.RewardRoulette
 
         public void _OnNextButtonClicked()
         {
+            EventManager.Send(Claim5xRwRejectedEvent.Create());
             MultipliedRectTransform.gameObject.SetActive(false);
             NonMultipliedRectTransform.gameObject.SetActive(false);
 

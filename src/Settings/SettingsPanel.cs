@@ -1,3 +1,5 @@
+using LanroTra.Systems.EventSystem;
+using LanroTra.PublisherEvents;
 using LanroTra.Systems.PopUp;
 using UnityEngine;
 
@@ -10,6 +12,7 @@ namespace LanroTra.Settings
 		/// </summary>
 		public void _OpenSettingsPopUp()
 		{
+			EventManager.Send(SettingsButtonTappedEvent.Create());
 			PopUpSystem.Instance.ForceGet<SettingsPopUp>().Appear();
 		}
 	}

@@ -1,3 +1,4 @@
+using LanroTra.PublisherEvents;
 using LanroTra.Systems.AudioSystems.MusicSystem;
 using LanroTra.Systems.AudioSystems.SoundSystem;
 using LanroTra.Systems.EventSystem;
@@ -48,6 +49,7 @@ namespace LanroTra.Settings
 		protected override void OnPreDisappear()
 		{
 			EventManager.UnregisterHandler<NoAdsBuyEvent>(OnNoAdsBuyEvent);
+			EventManager.Send(SettingsPopupClosedEvent.Create());
 		}
 
 		public override void OnBackgroundTap()
@@ -67,6 +69,8 @@ namespace LanroTra.Settings
 		private void ChangeVibrationStatus()
 		{
 			VibrationSystem.Instance.ChangeVibrationStatus();
+			if (VibrationSystem.Instance.IsVibrationEnabled) EventManager.Send(VibrationOnEvent.Create());
+			else EventManager.Send(VibrationOffEvent.Create());
 		}
 
 		void InitializeSound()
@@ -78,6 +82,8 @@ namespace LanroTra.Settings
 		private void ChangeSoundStatus()
 		{
 			SoundSystem.Instance.ChangeSoundStatus();
+			if (SoundSystem.Instance.IsSoundEnabled) EventManager.Send(SoundOnEvent.Create());
+			else EventManager.Send(SoundOffEvent.Create());
 		}
 
 		void InitializeMusic()

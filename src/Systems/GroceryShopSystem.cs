@@ -105,6 +105,7 @@ namespace LanroTra.Systems
             var productGroceryTypeDone = GetListItemIDsByStatus(GetAllGroceryItems(), GroceryShopStatus.Unlocked).Count == 0;
             if (productGroceryTypeDone)
             {
+                EventManager.Send(GroceryShopAllUnlockedEvent.Create());
                 ResetShownList(groceryItems.ExpensiveItems);
                 ResetShownList(groceryItems.CheapItems);
             }
@@ -116,6 +117,7 @@ namespace LanroTra.Systems
             var productGroceryTypeDone = GetListItemIDsByStatus(GetAllGroceryItems(), GroceryShopStatus.Shown).Count == 0;
             if (productGroceryTypeDone)
             {
+                EventManager.Send(GroceryShopAllOfferedEvent.Create());
                 ResetShownList(groceryItems.RewardedItems);
             }
         }

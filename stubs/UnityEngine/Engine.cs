@@ -295,6 +295,11 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.Where(c => c.owner == owner && c.stack.Contains(routine)).ToList()) StopCoroutine(c);
         }
 
+        internal static void StopCoroutine(MonoBehaviour owner, string methodName)
+        {
+            foreach (Coroutine c in coroutines.Where(c => ReferenceEquals(c.owner, owner) && c.methodName == methodName).ToList()) StopCoroutine(c);
+        }
+
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines.Where(c => ReferenceEquals(c.owner, owner)).ToList()) StopCoroutine(c);
@@ -400,6 +405,7 @@ namespace UnityEngine
         internal float resumeAt;
         internal int yieldFrame;
         internal bool done;
+        internal string methodName;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
     }

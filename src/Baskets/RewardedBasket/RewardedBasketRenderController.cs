@@ -1,3 +1,4 @@
+using LanroTra.PublisherEvents;
 using System;
 using System.Collections;
 using LanroTra.Systems.EventSystem;
@@ -48,6 +49,7 @@ namespace LanroTra.Baskets.RewardedBasket
         {
             rewardedVideoSuccessfullCallback = rewardedBoxSuccessfulCallback;
             rewardedVideoFailOrSkipCallback = rewardedBoxFailOrSkipCallback;
+            EventManager.Send(PremiumBasketRwTappedEvent.Create());
             ShowRewardedAd();
         }
 
@@ -69,6 +71,7 @@ namespace LanroTra.Baskets.RewardedBasket
         protected virtual void OnRewardedVideoSucess()
         {
             isRewardedWatched = true;
+            EventManager.Send(PremiumBasketRwCompletedEvent.Create());
             StartCoroutine(UnlockCoroutine());
         }
 

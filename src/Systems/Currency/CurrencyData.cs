@@ -1,3 +1,5 @@
+using LanroTra.Systems.EventSystem;
+using LanroTra.PublisherEvents;
 using LanroTra.Systems.AudioSystems.SoundSystem;
 using LanroTra.Systems.Currency.Events;
 using System;
@@ -119,6 +121,7 @@ namespace LanroTra.Systems.Currency
             Currency =  Mathf.Clamp((float)Currency, 0, MaxAmount);
             OnVisibleCurrencyUpdate?.Invoke(Currency, !isAnimated);
             PlayerPrefs.SetString(saveKey, Currency.ToString());
+            EventManager.Send(MoneyEvent.Create(Key, amount, Currency));
             return amount;
         }
 

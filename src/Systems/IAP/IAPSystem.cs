@@ -1,3 +1,4 @@
+using LanroTra.PublisherEvents;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Windows;
 using LanroTra.Systems.Windows.MainUIWindows;
@@ -46,6 +47,7 @@ namespace LanroTra.Systems.IAP
 
         public void TryBuyNoAds()
         {
+            EventManager.Send(IAPItemTappedEvent.Create(noAdsAndroidIAPID, "no_ads_button"));
             var requiredAdText = "Ads are already removed.";
             var eligibleEvent =
                 IsIAPEligibleEvent.Create(BuyNoAds, () => { WindowSystem.Instance.Get<ToastMessageWindow>()?.ShowPanel(requiredAdText); });
@@ -136,6 +138,7 @@ namespace LanroTra.Systems.IAP
         {
             Product purchasedProduct = args.purchasedProduct;
             UnityEngine.Debug.Log($"Purchase Complete - Product: {purchasedProduct.definition.id}");
+            EventManager.Send(IAPItemPurchasedEvent.Create(args));
 
 
             if (purchasedProduct.definition.id == noAdsProductID)
@@ -159,6 +162,7 @@ namespace LanroTra.Systems.IAP
         public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
         {
             UnityEngine.Debug.Log($"OnPurchaseFailed - Failed Reason : {failureReason}");
+            EventManager.Send(IAPPaymentFailedEvent.Create(product, failureReason));
         }
 
         #endregion

@@ -1,3 +1,4 @@
+using LanroTra.PublisherEvents;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -146,6 +147,8 @@ namespace LanroTra.Systems.Levels
 
         private void OnGameWon(GameWonEvent gameWonEvent)
         {
+            if (isBonusBasketLevels)
+                EventManager.Send(BonusLevelCompletedEvent.Create());
             IncreaseLevel();
             // A won bonus level returns play to the normal levels.
             SetAllLevels(false);

@@ -3,6 +3,7 @@ using Firebase;
 using LanroTra.Analytics;
 using LanroTra.BonusLevel;
 using LanroTra.Fridge.Events;
+using LanroTra.Inter;
 using LanroTra.PublisherEvents;
 using LanroTra.RateUs.Events;
 using LanroTra.Shop.Events;
@@ -227,6 +228,9 @@ namespace LanroTra.Systems.Publishing
             EventManager.RegisterHandler<IsRewardedAdReadyEvent>(OnRewardedVideoReady);
             MaxSdk.OnRewardedAdCompleted += OnRewardedAdCompleted;
             MaxSdk.OnSdkInitializedEvent += OnAdsInitialized;
+            MaxSdk.OnInterstitialDisplayedEvent += OnInsterstitialShown;
+            MaxSdk.OnInterstitialHiddenEvent += OnInterstitialDismissed;
+            MaxSdk.OnAdRevenuePaidEvent += OnImpressionTrackedEvent;
             MaxSdk.InitializeSdk();
         }
 
@@ -244,162 +248,202 @@ namespace LanroTra.Systems.Publishing
         #region PublisherEvents
         private void OnVibrationOnEvent(VibrationOnEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnVibrationOffEvent(VibrationOffEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnUndoButtonRwTappedEvent(UndoButtonRwTappedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnUndoButtonRwCompletedEvent(UndoButtonRwCompletedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnUndoButtonRwAppearedEvent(UndoButtonRwAppearedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnUndoButtonClickEvent(UndoButtonClickEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnSoundOnEvent(SoundOnEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnSoundOffEvent(SoundOffEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnSettingsPopupClosedEvent(SettingsPopupClosedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnSettingsButtonTappedEvent(SettingsButtonTappedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnRestartButtonTappedEvent(RestartButtonTappedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnPremiumBasketRwTappedEvent(PremiumBasketRwTappedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnPremiumBasketRwCompletedEvent(PremiumBasketRwCompletedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnNextLevelTappedEvent(NextLevelTappedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnMoneyEvent(MoneyEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnIAPPaymentFailedEvent(IAPPaymentFailedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnIAPItemTappedEvent(IAPItemTappedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnIAPItemPurchasedEvent(IAPItemPurchasedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnGroceryShopRewardedCompletedEvent(GroceryShopRewardedCompletedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnGroceryShopPopupNextLevelTappedEvent(GroceryShopPopupNextLevelTappedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnGroceryShopOfferedEvent(GroceryShopOfferedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnGroceryShopAllUnlockedEvent(GroceryShopAllUnlockedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnGroceryShopAllOfferedEvent(GroceryShopAllOfferedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnClaim5xRwTappedEvent(Claim5xRwTappedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnClaim5xRwRejectedEvent(Claim5xRwRejectedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnClaim5xRwOfferedEvent(Claim5xRwOfferedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnClaim5xRwCompletedEvent(Claim5xRwCompletedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnBonusLevelStartedEvent(BonusLevelStartedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnBonusLevelRwTappedEvent(BonusLevelRwTappedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnBonusLevelRwRejectedEvent(BonusLevelRwRejectedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnBonusLevelRwOfferedEvent(BonusLevelRwOfferedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnBonusLevelRwCompletedEvent(BonusLevelRwCompletedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnBonusLevelCompletedEvent(BonusLevelCompletedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnShopUnlockRandomEvent(ShopUnlockRandomEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnShopUnlockRandomButtonTappedEvent(ShopUnlockRandomButtonTappedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnRewardedShopEvent(RewardedShopEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnRewardedShopMoneyEvent(RewardedShopMoneyEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnShopButtonTappedEvent(ShopButtonTappedEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnRewardedMoreKeysButtonEvent(RewardedMoreKeysEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
 
         private void OnRewardedBubbleKeyEvent(RewardedBubbleKeyEvent obj)
         {
+            AnalyticSystem.Instance.LogEvent(obj);
         }
         #endregion
 
@@ -544,11 +588,26 @@ namespace LanroTra.Systems.Publishing
         private void OnShowInterstitialImmediate(
             ShowInterstitialAdImmediateEvent showInterstitialAdImmediateEvent)
         {
+            // The immediate form skips the pacing only.
+            if (!IsNoAdsOwned && currentLevelIndex >= interstitialStartLevel)
+                MaxSdk.ShowInterstitial(_interstitialAdUnits[0]);
         }
 
+        /// <summary>
+        /// An interstitial shows from interstitialStartLevel on, no sooner after the last one than
+        /// the remote cooldown, never while the interstitial manager blocks it, and never once
+        /// no-ads is owned.
+        /// </summary>
         private void OnShowInterstitial(ShowInterstitialAdEvent showInterstitialAdEvent)
         {
+            if (IsNoAdsOwned || currentLevelIndex < interstitialStartLevel
+                || UnityEngine.Time.time - lastTimeInterstitialShown < remoteConfigurationSystem.GetFloat(RemoteConfigKeys.InterstitialCooldown, 0)
+                || FindObjectOfType<InterstitalManager>()?.IsInterBlocked == true)
+                return;
+            MaxSdk.ShowInterstitial(_interstitialAdUnits[0]);
         }
+
+        private bool IsNoAdsOwned => IAPSystem.IsNoAds || PremiumSystem.Instance.HasNoAd;
 
         private void OnImpressionTrackedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo, string adFormat)
         {
@@ -670,6 +729,9 @@ namespace LanroTra.Systems.Publishing
             EventManager.UnregisterHandler<NoAdsBuyEvent>(OnNoAdsBuy);
             MaxSdk.OnRewardedAdCompleted -= OnRewardedAdCompleted;
             MaxSdk.OnSdkInitializedEvent -= OnAdsInitialized;
+            MaxSdk.OnInterstitialDisplayedEvent -= OnInsterstitialShown;
+            MaxSdk.OnInterstitialHiddenEvent -= OnInterstitialDismissed;
+            MaxSdk.OnAdRevenuePaidEvent -= OnImpressionTrackedEvent;
         }
 
         /// <summary>
@@ -729,6 +791,7 @@ namespace LanroTra.Systems.Publishing
 
         private void OnGamePlaying(GamePlayingEvent gamePlayingEvent)
         {
+            currentLevelIndex = levelSystem.CurrentLevelNumber;
             SendAdjustLevelEvents();
         }
     }

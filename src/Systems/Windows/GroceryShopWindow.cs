@@ -82,6 +82,7 @@ namespace LanroTra.Systems.Windows
 
         public void LoadNextLevel()
         {
+            EventManager.Send(GroceryShopPopupNextLevelTappedEvent.Create());
             StartCoroutine(CR_LoadLevel());
         }
 

@@ -1,3 +1,4 @@
+using LanroTra.PublisherEvents;
 using LanroTra.Systems.AudioSystems.SoundSystem;
 using LanroTra.Systems.ConnectionSystem;
 using LanroTra.Systems.EventSystem;
@@ -91,6 +92,7 @@ namespace LanroTra.UI.Shop
 			// Success counts the ad toward the item (the last one buys and equips it), refreshes the
 			// item and plays claim sounds.
 			EventManager.Send(ShopRewardedVideoIncreaseEvent.Create(this.shopItemData.ItemID));
+			EventManager.Send(RewardedShopEvent.Create(this.shopItemData.ItemID, this.shopItemData.ItemType.ToString()));
 			this.InitializeData(this.inventorySystem);
 			this.animator.enabled = true;
 			SoundSystem.Instance.PlayUI(name: "ClaimItemButton");

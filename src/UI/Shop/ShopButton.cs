@@ -1,3 +1,5 @@
+using LanroTra.Systems.EventSystem;
+using LanroTra.PublisherEvents;
 using LanroTra.Systems.Windows;
 using UnityEngine;
 
@@ -10,6 +12,7 @@ public class ShopButton : MonoBehaviour
 {
 	public void OpenShop()
 	{
+		EventManager.Send(ShopButtonTappedEvent.Create());
 		WindowSystem.Instance.Get<SkinShopWindow>().OpenWindow();
 	}
 }

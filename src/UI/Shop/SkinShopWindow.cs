@@ -1,3 +1,4 @@
+using LanroTra.PublisherEvents;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -485,6 +486,7 @@ namespace LanroTra.UI.Shop
         /// </summary>
         public void _OnClaimWithGemButtonClicked()
         {
+            EventManager.Send(ShopUnlockRandomButtonTappedEvent.Create());
             // With nothing left to unlock, no coins are spent (the pick would never end).
             if(currentSkinShopMenu.ShopItemContainers.All(container => container.IsOutOfStock()))
                 return;
@@ -573,6 +575,7 @@ namespace LanroTra.UI.Shop
         
         private void OnShowRewardedVideoSuccess()
         {
+            EventManager.Send(RewardedShopMoneyEvent.Create());
             UnlockRandom(true);
 
             SaveSystem.Instance.SaveAll();
@@ -651,6 +654,8 @@ namespace LanroTra.UI.Shop
             }
 
             SaveSystem.Instance.Save(inventorySystem);
+            ShopItemDataSO unlocked = currentSkinShopMenu.ShopItemContainers[randomIndex].CurrentShopItem.ShopItemData;
+            EventManager.Send(ShopUnlockRandomEvent.Create(unlocked.ItemID, unlocked.ItemType.ToString()));
 
             // For Magnet items, candidates sharing a first magnet with the result are removed,
             // then the first four left are marked out of stock; fewer than four left throws.

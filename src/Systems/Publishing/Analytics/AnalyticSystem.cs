@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using LanroTra.Systems;
+using LanroTra.Systems.EventSystem;
 using UnityEngine;
 
 namespace LanroTra.Analytics
@@ -15,7 +16,15 @@ namespace LanroTra.Analytics
 
         public void LogCustomEvent(FirebaseAnalysisEvent analysisEvent, Dictionary<string, object> parameters = null)
         {
-            Debug.Log("Analytics event " + analysisEvent + (parameters == null ? "" : " " + string.Join(", ", parameters)));
+            Debug.Log("Analytics event " + analysisEvent + (parameters == null || parameters.Count == 0 ? "" : " " + string.Join(", ", parameters)));
+        }
+
+        /// <summary>
+        /// A publisher event, under its name, or its type's for the few that carry none.
+        /// </summary>
+        public void LogEvent(CustomEvent publisherEvent)
+        {
+            Debug.Log("Analytics event " + (publisherEvent.EventName ?? publisherEvent.GetType().Name));
         }
 
         public void LogAdEventSource(double revenue)

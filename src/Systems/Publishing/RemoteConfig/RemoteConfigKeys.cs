@@ -19,5 +19,7 @@ namespace LanroTra.Systems.Publishing.RemoteConfig
         public const string USE_UI_BASKET = "USE_UI_BASKET";
         public const string LEVEL_HAND = "LEVEL_HAND";
         public const string BonusLevelPopUpCooldownTime = "BonusLevelPopUpCooldownTime";
+        public const string BOX_INTER_AD_STATUS = "BOX_INTER_AD_STATUS";
+        public const string InterstitialCooldown = "InterstitialCooldown";
     }
 }

@@ -1,3 +1,4 @@
+using LanroTra.PublisherEvents;
 using LanroTra.UI;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
@@ -37,6 +38,7 @@ namespace LanroTra.Systems.Windows.MainUIWindows
         /// </summary>
         public void _RetryButton()
         {
+            EventManager.Send(RestartButtonTappedEvent.Create());
             LevelSystem.Instance.LevelUnLoaded();
             LevelSystem.Instance.ConfigureAndLoadLevel();
 

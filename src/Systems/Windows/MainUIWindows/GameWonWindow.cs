@@ -1,3 +1,4 @@
+using LanroTra.PublisherEvents;
 using System.Collections;
 using LanroTra.Settings;
 using DG.Tweening;
@@ -179,6 +180,7 @@ namespace LanroTra.Systems.Windows.MainUIWindows
         /// </summary>
         public void _NextButton()
         {
+            EventManager.Send(NextLevelTappedEvent.Create(Mathf.RoundToInt(starSystem.CurrentProgressInLevel * 100)));
             Disappear();
         }
 

@@ -1,3 +1,4 @@
+using LanroTra.PublisherEvents;
 using LanroTra.Systems.ChestSystem;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels.Events;
@@ -41,7 +42,11 @@ namespace LanroTra.UI.KeyBubble.Bubble
         public void OnBubbleTapped()
         {
             EventManager.Send(ShowRewardedVideoEvent.Create(RewardedStatus.RewardedType.Other,
-                () => EventManager.Send(KeyBubbleRewardedAdCompletedEvent.Create(rewardedKeyCount)), null, null));
+                () =>
+                {
+                    EventManager.Send(RewardedBubbleKeyEvent.Create());
+                    EventManager.Send(KeyBubbleRewardedAdCompletedEvent.Create(rewardedKeyCount));
+                }, null, null));
         }
     }
 }
