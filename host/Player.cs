@@ -205,8 +205,26 @@ namespace Host
                         ? "opened, " + chest.c.GetComponentInChildren<TMP_Text>(true).text : "closed"));
             foreach (LanroTra.UI.KeyBubble.Bubble.BubbleMovementController bubble in Object.FindObjectsOfType<LanroTra.UI.KeyBubble.Bubble.BubbleMovementController>())
                 sb.AppendLine($"key bubble at {bubble.transform.position}");
-            var hand = Resources.Load<ObjectDataManager>("Levels/ObjectDataManager")?.GetSelectedObjectDataGridContainer;
-            sb.AppendLine("in hand: " + (hand == null ? "nothing" : hand.name.Replace("Item", "")));
+            const BindingFlags fields = BindingFlags.Instance | BindingFlags.NonPublic;
+            foreach (LanroTra.Zoning.ZoningPanel zoning in Object.FindObjectsOfType<LanroTra.Zoning.ZoningPanel>())
+                if (zoning.GetComponent<CanvasGroup>().alpha > 0)
+                {
+                    var zone = (Image)typeof(LanroTra.Zoning.ZoningPanel).GetField("currentZoneImage", fields).GetValue(zoning);
+                    var marked = zoning.GetComponentsInChildren<LanroTra.Zoning.ZoningLevel>()
+                        .Where(l => ((Image)typeof(LanroTra.Zoning.ZoningLevel).GetField("background", fields).GetValue(l)).color != Color.white)
+                        .Select(l => l.GetComponentInChildren<TMP_Text>().text);
+                    sb.AppendLine($"zone {zone.sprite?.name}, level {string.Join(" ", marked)} marked");
+                }
+            foreach (LanroTra.UI.Tutorial.TutorialManager tutorial in Object.FindObjectsOfType<LanroTra.UI.Tutorial.TutorialManager>())
+            {
+                var hand = (RectTransform)typeof(LanroTra.UI.Tutorial.TutorialManager).GetField("handTransform", fields).GetValue(tutorial);
+                if (PlayerPrefs.GetInt("SecondLevelTutorialState", 0) == 1 && hand.GetComponent<Image>().enabled)
+                    sb.AppendLine($"tutorial hand at {hand.localPosition}");
+            }
+            foreach (LanroTra.UI.Cursors.Finger.FingerCursor cursor in Object.FindObjectsOfType<LanroTra.UI.Cursors.Finger.FingerCursor>())
+                sb.AppendLine($"finger cursor at {cursor.transform.position}");
+            var held = Resources.Load<ObjectDataManager>("Levels/ObjectDataManager")?.GetSelectedObjectDataGridContainer;
+            sb.AppendLine("in hand: " + (held == null ? "nothing" : held.name.Replace("Item", "")));
             foreach (BoxConroller box in Object.FindObjectsOfType<BoxConroller>())
                 sb.AppendLine($"box {box.name} at {box.transform.position}" + (box.IsBoxActive ? " in the fridge" : ""));
             FridgeDoor door = Object.FindObjectOfType<FridgeDoor>();

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-#if FINGER_CURSOR_JOINED
 using LanroTra.UI.Cursors.Finger;
-#endif
 
 public class ToggleButton : MonoBehaviour, IBeginDragHandler, IEventSystemHandler, IDragHandler
 {
@@ -11,9 +9,7 @@ public class ToggleButton : MonoBehaviour, IBeginDragHandler, IEventSystemHandle
 	{
 		this.toggle.onValueChanged.AddListener(delegate
 		{
-#if FINGER_CURSOR_JOINED // Until the finger cursor is built (see Game.csproj), it is left out.
 			FindObjectOfType<FingerCursorController>().SetActive(true);
-#endif
 		});
 	}
 

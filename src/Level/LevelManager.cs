@@ -2,6 +2,7 @@ using LanroTra.Baskets;
 using LanroTra.Baskets.Animation;
 using LanroTra.Baskets.Pool;
 using LanroTra.Baskets.UIBasket;
+using LanroTra.Fridge.Events;
 using LanroTra.Level.Events;
 using LanroTra.Systems;
 using LanroTra.Systems.ChestSystem;
@@ -169,6 +170,7 @@ namespace LanroTra.Level
                     basket.BasketObjectData.InLevelCount, basket.isRewardedVideoBasket)).ToList(), InLevelIDs);
             
             EventManager.Send(LevelLoadUIGridEvent.Create(basketControllers, levelSystem.CurrentLevelNumber));         
+            EventManager.Send(BasketsReadyEvent.Create(basketControllers));
         }
         
         public override void Desapwn()
@@ -187,6 +189,8 @@ namespace LanroTra.Level
         private void SpawnBoxes(List<BoxData> boxDatas)
         {
             baseBoxGrids = BoxGenerator.GenerateLevelBox(boxDatas, transform);
+            if (baseBoxGrids.Count > 0)
+                EventManager.Send(FirstBoxEvent.Create(baseBoxGrids[0]));
         }
 
         private void DepspawnBoxes()

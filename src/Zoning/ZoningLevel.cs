@@ -17,6 +17,8 @@ namespace LanroTra.Zoning
 
         public void SetLevel(int levelId, bool isActive)
         {
+            levelText.text = levelId.ToString();
+            background.color = isActive ? color : Color.white;
         }
     }
 }

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
+using LanroTra.Systems;
 using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Events;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using UnityEngine;
 using UnityEngine.UI;
-using Systems;
 
 namespace LanroTra.Zoning
 {
@@ -27,7 +27,7 @@ namespace LanroTra.Zoning
 
         LevelSystem _levelSystem;
 
-        LevelSystem levelSystem => _levelSystem ?? Systems.Systems.GetSystem<LevelSystem>();
+        LevelSystem levelSystem => _levelSystem ?? Gybe.GetSystem<LevelSystem>();
 
         private void OnEnable()
         {
@@ -45,8 +45,21 @@ namespace LanroTra.Zoning
         {
         }
 
+        /// <summary>
+        /// The levels are shown a zone at a time: the zone of the current level and the next
+        /// zone's pictures, and each level of the zone, the current one marked.
+        /// </summary>
         private void SetValues()
         {
+            int level = levelSystem.CurrentLevelNumber;
+            int zone = (level - 1) / zoningLevels.Count;
+            currentZoneImage.sprite = zoningDataList.zoningDatas[zone % zoningDataList.zoningDatas.Count].sprite;
+            nextZoneImage.sprite = zoningDataList.zoningDatas[(zone + 1) % zoningDataList.zoningDatas.Count].sprite;
+            for (int i = 0; i < zoningLevels.Count; i++)
+            {
+                int levelId = zone * zoningLevels.Count + i + 1;
+                zoningLevels[i].SetLevel(levelId, levelId == level);
+            }
         }
 
         /// <summary>

@@ -103,6 +103,8 @@ namespace DG.Tweening
     public class Tweener : Tween
     {
         private readonly Action<float, bool> apply;
+        /// <summary>Sets where the tween starts from (added to its start when relative).</summary>
+        internal Action<object, bool> setStart;
         internal Tweener(Action<float, bool> apply) { this.apply = apply; }
         internal override void Apply(float t, bool firstLoopStart) => apply(t, firstLoopStart);
     }
@@ -262,6 +264,7 @@ namespace DG.Tweening
         {
             TV start = get();
             var tw = new Tweener((t, first) => set(lerp(start, end, t))) { duration = duration, target = target };
+            tw.setStart = (value, relative) => start = relative && start is Vector3 from && value is Vector3 by ? (TV)(object)(from + by) : (TV)value;
             return DOTween.Add(tw);
         }
 
@@ -315,6 +318,22 @@ namespace DG.Tweening
         public static Tweener DOAnchorPos3DY(this RectTransform rt, float end, float duration, bool snapping = false) =>
             Make(rt, () => rt.localPosition.y, v => rt.localPosition = new Vector3(rt.localPosition.x, v, rt.localPosition.z), end, duration, F);
         public static Tweener DOFade(this CanvasGroup g, float end, float duration) => Make(g, () => g.alpha, v => g.alpha = v, end, duration, F);
+        public static Tweener DOFade(this UnityEngine.UI.Graphic g, float end, float duration) =>
+            Make(g, () => g.color.a, v => g.color = new Color(g.color.r, g.color.g, g.color.b, v), end, duration, F);
+        public static Tweener DOColor(this UnityEngine.UI.Graphic g, Color end, float duration) =>
+            Make(g, () => g.color, v => g.color = v, end, duration, (a, b, t) => Color.Lerp(a, b, t));
+        public static Tweener DOAnchorPos(this RectTransform rt, Vector2 end, float duration, bool snapping = false) =>
+            Make(rt, () => rt.anchoredPosition, v => rt.anchoredPosition = v, end, duration, (a, b, t) => a + (b - a) * t);
+        public static Tweener DOAnchorPosX(this RectTransform rt, float end, float duration, bool snapping = false) =>
+            Make(rt, () => rt.anchoredPosition.x, v => rt.anchoredPosition = new Vector2(v, rt.anchoredPosition.y), end, duration, F);
         public static int DOKill(this Component c, bool complete = false) => DOTween.Kill(c, complete);
+
+        /// <summary>The tween runs from the given value to where it was going, starting there at once if asked.</summary>
+        public static Tweener From(this Tweener t, Vector3 fromValue, bool setImmediately = true, bool isRelative = false)
+        {
+            t.setStart?.Invoke(fromValue, isRelative);
+            if (setImmediately) t.Apply(0, true);
+            return t;
+        }
     }
 }

@@ -38,4 +38,11 @@ namespace Lean.Pool
             spawned.Clear();
         }
     }
+
+    /// <summary>A component told when Lean Pool spawns or despawns its object.</summary>
+    public interface IPoolable
+    {
+        void OnSpawn();
+        void OnDespawn();
+    }
 }

@@ -11,6 +11,7 @@ namespace TMPro
         [SerializeField] protected string m_text = "";
         public virtual string text { get => m_text; set => m_text = value ?? ""; }
         public float fontSize = 36;
+        public float characterSpacing;
         public TextAlignmentOptions alignment;
         public void SetText(string value) => text = value;
         public void SetText(string format, float arg0) => text = format.Replace("{0}", arg0.ToString());

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.ResourceManagement.AsyncOperations;
 
 namespace LanroTra.Systems.AddressableSystem
 {
@@ -9,6 +10,7 @@ namespace LanroTra.Systems.AddressableSystem
     public interface
         IReleaseableAsyncOperationHandleHolder<out T> where T : UnityEngine.Object
     {
+        void AddNewOperationHandle(AsyncOperationHandle operationHandle);
         void ReleaseAll();
         void ReleaseTargetAsset<TAsset>(TAsset asset) where TAsset : UnityEngine.Object;
     }

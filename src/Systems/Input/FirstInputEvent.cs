@@ -7,6 +7,11 @@ namespace LanroTra.Systems.Input
     /// </summary>
     public class FirstInputEvent : CustomEvent
     {
-        public static FirstInputEvent Create() => new FirstInputEvent();
+        /// <summary>
+        /// True when the input came before play started, so it is the one that starts it.
+        /// </summary>
+        public bool IsFirst { get; private set; }
+
+        public static FirstInputEvent Create(bool isFirst) => new FirstInputEvent { IsFirst = isFirst };
     }
 }

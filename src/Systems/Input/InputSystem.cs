@@ -150,7 +150,7 @@ namespace LanroTra.Systems.Input
                 return;
 
             isFirstInputGiven = true;
-            EventManager.Send(FirstInputEvent.Create());
+            EventManager.Send(FirstInputEvent.Create(!GameStates.GameStateSystem.Instance.IsGamePlaying));
         }
     }
 }

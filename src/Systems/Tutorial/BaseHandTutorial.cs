@@ -19,6 +19,7 @@ namespace LanroTra.Systems.Tutorial
     /// </summary>
     public abstract class BaseHandTutorial : BaseWindow, IHandTutorial, IPoolable, IPointerDownHandler
     {
+        [SerializeField] protected Image backgroundImage;
         [SerializeField] protected Image handImage;
         [SerializeField] protected RectTransform handRectTransform;
         [SerializeField] protected RectTransform textRectTransform;
@@ -38,24 +39,24 @@ namespace LanroTra.Systems.Tutorial
             gameObject.layer = 0;
             // Subscriptions last for the object's lifetime and are removed in OnDestroy, so every
             // subscribe here needs a matching unsubscribe there.
-            EventSystem.EventSystem.Subscribe<LevelLoadedEvent>(OnLevelLoaded);
-            EventSystem.EventSystem.Subscribe<LevelUnloadedEvent>(OnLevelUnloaded);
-            EventSystem.EventSystem.Subscribe<FirstInputEvent>(OnFirstInput);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.RegisterHandler<LevelUnloadedEvent>(OnLevelUnloaded);
+            EventManager.RegisterHandler<FirstInputEvent>(OnFirstInput);
         }
         
         protected override void OnDestroy()
         {
             base.OnDestroy();
-            EventSystem.EventSystem.Unsubscribe<LevelLoadedEvent>(OnLevelLoaded);
-            EventSystem.EventSystem.Unsubscribe<LevelUnloadedEvent>(OnLevelUnloaded);
-            EventSystem.EventSystem.Unsubscribe<FirstInputEvent>(OnFirstInput);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.UnregisterHandler<LevelUnloadedEvent>(OnLevelUnloaded);
+            EventManager.UnregisterHandler<FirstInputEvent>(OnFirstInput);
         }
 
         private void OnLevelUnloaded(LevelUnloadedEvent obj)
         {
-            // On level 0 the loop is left running across the unload, so it survives into the
-            // reload of the same level.
-            if (LevelSystem.Instance.LevelNumber == 0)
+            // On the first level the loop is left running across the unload, so it survives into
+            // the reload of the same level.
+            if (LevelSystem.Instance.CurrentLevelNumber == 1)
             {
                 return;
             }
@@ -65,8 +66,8 @@ namespace LanroTra.Systems.Tutorial
 
         private void OnLevelLoaded(LevelLoadedEvent obj)
         {
-            // Any level but 0 hides the tutorial outright instead of fading it.
-            if (LevelSystem.Instance.LevelNumber != 0)
+            // Any level but the first hides the tutorial outright instead of fading it.
+            if (LevelSystem.Instance.CurrentLevelNumber != 1)
             {
                 gameObject.SetActive(false);
                 return;
@@ -92,7 +93,7 @@ namespace LanroTra.Systems.Tutorial
         {
             // The input that starts play does not dismiss the tutorial; only a later one does, and
             // only while the secondary status is Normal.
-            if (obj.IsFirst || SecondarySystem.Instance.SecondaryStatus != SecondaryStatuses.Normal)
+            if (obj.IsFirst || !GameStates.GameStateSystem.Instance.IsGamePlaying)
             {
                 return;
             }
@@ -104,7 +105,7 @@ namespace LanroTra.Systems.Tutorial
         {
             base.OnAppearingComplete();
             PlayAnimation();
-            EventSystem.EventSystem.Fire(TutorialAppearingCompletedEvent.Create());
+            EventManager.Send(TutorialAppearingCompletedEvent.Create());
         }
 
         protected override void OnDisappearingComplete()

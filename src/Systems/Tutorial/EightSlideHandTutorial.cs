@@ -20,9 +20,7 @@ namespace LanroTra.Systems.Tutorial
         {
             // Repeat loops stop once the fade-out is ready, running or done; the first run always
             // plays.
-            if (!isFirst && (AlphaFadeState.IsFadeCompleted(AlphaFadeStates.Out) || 
-                             AlphaFadeState.IsFadeProcessing(AlphaFadeStates.Out) || 
-                             AlphaFadeState.IsFadeReady(AlphaFadeStates.Out)))
+            if (!isFirst && (IsDisappearing || !IsVisible))
             {
                 return;
             }

@@ -20,9 +20,7 @@ namespace LanroTra.Systems.Tutorial
         protected override void PlayTutorialAnimation(bool isFirst = true)
         {
             // Repeat loops stop once the fade-out is ready, running or done.
-            if (!isFirst && (AlphaFadeState.IsFadeCompleted(AlphaFadeStates.Out) || 
-                             AlphaFadeState.IsFadeProcessing(AlphaFadeStates.Out) || 
-                             AlphaFadeState.IsFadeReady(AlphaFadeStates.Out)))
+            if (!isFirst && (IsDisappearing || !IsVisible))
             {
                 return;
             }

@@ -1,5 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Levels;
+using LanroTra.Systems.Levels.Events;
+using LanroTra.Systems.Windows;
+using LanroTra.Systems.Windows.MainUIWindows;
 using UnityEngine;
 
 namespace LanroTra.Systems.Tutorial
@@ -9,7 +14,7 @@ namespace LanroTra.Systems.Tutorial
         [SerializeField] private List<BaseHandTutorial> handTutorialPrefabs;
 
         private RectTransform safeAreaRectTransform =>
-            SafeAreaSystem.SafeAreaSystem.Instance.ParentRectTransform;
+            WindowSystem.Instance.Get<StaticMainCanvas>().SafeAreaRectTransform;
 
         public List<BaseHandTutorial> HandTutorialPrefabs => handTutorialPrefabs; 
         /// <summary>
@@ -21,6 +26,25 @@ namespace LanroTra.Systems.Tutorial
 
         public override void Initialize()
         {
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+        }
+
+        public override void DeInitialize()
+        {
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            base.DeInitialize();
+        }
+
+        /// <summary>
+        /// The first level shows the tap hint, made from its prefab the first time.
+        /// </summary>
+        private void OnLevelLoaded(LevelLoadedEvent obj)
+        {
+            if (LevelSystem.Instance.CurrentLevelNumber != 1)
+                return;
+            TapHandTutorial hand = handTutorials.OfType<TapHandTutorial>().FirstOrDefault()
+                                   ?? ForceGet<TapHandTutorial>(handTutorialPrefabs.OfType<TapHandTutorial>().First());
+            hand.Appear();
         }
         
         /// <summary>
@@ -39,7 +63,7 @@ namespace LanroTra.Systems.Tutorial
 
             // Spawning needs a prefab; the lookup above only succeeds without one when an instance
             // already exists.
-            obj = safeAreaRectTransform.SpawnPrefabWithComponent((T) prefab);
+            obj = Instantiate((BaseHandTutorial)(IHandTutorial)prefab, safeAreaRectTransform);
             var canvasGroup = ((MonoBehaviour) obj).gameObject.AddComponent<CanvasGroup>();
             // The tutorial must not catch touches meant for the game underneath.
             canvasGroup.interactable = false;

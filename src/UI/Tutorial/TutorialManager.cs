@@ -1,22 +1,22 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using DG.Tweening;
 using LanroTra.Baskets;
 using LanroTra.Baskets.UIBasket;
 using LanroTra.Fridge.Events;
 using LanroTra.InputControl.Events;
 using LanroTra.Level.Events;
-using LanroTra.Level.Logics;
-using LanroTra.ModelController.Falling.Events;
 using LanroTra.ObjectToFill.Events;
 using LanroTra.Systems.Cameras;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Publishing.RemoteConfig;
-using LanroTra.Systems.Remote;
-using LanroTra.Systems.Remote.Events;
-using LanroTra.Systems.Sound;
+using LanroTra.Systems.AudioSystems.SoundSystem;
+using LanroTra.Systems.Windows;
 using LanroTra.UI.Events;
+using LanroTra.UI.Shop;
 using LanroTra.UI.UIGrid.Events;
 using UnityEngine;
 
@@ -36,6 +36,7 @@ namespace LanroTra.UI.Tutorial
 		private RectTransform undoButton, resetBoxButton;
 		private Transform boxTransform, middleBasketTransform;
 		private bool isBoxPicked, isObjectPicked;
+		private List<BasketController> tutorialBaskets = new List<BasketController>();
 		private RemoteConfigurationSystem _remoteConfigurationSystem;
 		private UIBasketGridController _uIBasketGridController;
 
@@ -46,7 +47,7 @@ namespace LanroTra.UI.Tutorial
 				// Resolved on first use rather than in Awake, so the system only has to exist by
 				// the time a tutorial step reads it.
 				if (_remoteConfigurationSystem == null)
-					_remoteConfigurationSystem = Systems.instance.RemoteConfigurationSystem;
+					_remoteConfigurationSystem = RemoteConfigurationSystem.Instance;
 				return _remoteConfigurationSystem;
 			}
 		}
@@ -56,7 +57,7 @@ namespace LanroTra.UI.Tutorial
 			get
 			{
 				if (_uIBasketGridController == null)
-					_uIBasketGridController = Systems.instance.UIBasketGridController;
+					_uIBasketGridController = FindObjectOfType<UIBasketGridController>();
 				return _uIBasketGridController;
 			}
 		}
@@ -65,61 +66,59 @@ namespace LanroTra.UI.Tutorial
 		/// True only when the remote grid value is exactly 1; any other value takes the plain
 		/// level-two path.
 		/// </summary>
-		private bool isUIGridActive => levelSystem.Data.RemoteUIGrid.Current == 1;
+		private bool isUIGridActive => UIBasketGridDataSystem.Instance.HasShown;
 
 		private void Awake()
 		{
-			levelSystem = Systems.instance.LevelSystem;
-			cameraSystem = Systems.instance.CameraSystem;
+			levelSystem = LevelSystem.Instance;
+			cameraSystem = CameraSystem.Instance;
 		}
 
 		private void OnEnable()
 		{
-			// Subscriptions happen only on level two, yet OnDisable unsubscribes everything
-			// regardless, which relies on unsubscribing a handler that was never added being
-			// harmless.
-			if (levelSystem.LevelIndex == 2)
+			// The steps check the level themselves, so a level two reached in play runs them.
 			{
-				EventManager<LevelLoadUIGridEvent>.Subscribe("LevelLoadUIGridEvent", OnLevelLoad);
-				EventManager<ButtonsActiveEvent>.Subscribe("ButtonsActiveEvent", OnButtonsAvtine);
-				EventManager<ObjectPickEvent>.Subscribe("PickObject", OnObjectPicked);
-				EventManager<BasketsReadyEvent>.Subscribe("BasketsReadyEvent", OnBasketReady);
-				EventManager<SpawnObjectPoolableEvent>.Subscribe("SpawnObjectPoolableEvent", OnSpawn);
-				EventManager<FirstBoxEvent>.Subscribe("FirstBoxEvent", OnBoxReceived);
-				EventManager<ToggleSpawnEvent>.Subscribe("ToggleSpawnEvent", OnToggleDespawn);
-				EventManager<DespawnObjectPoolableEvent>.Subscribe("DespawnObjectPoolableEvent", OnDespawn);
-				EventManager<TutorialEndEvent>.Subscribe("TutorialEndEvent", OnSecondTutorialEnd);
+				EventManager.RegisterHandler<LevelLoadUIGridEvent>(OnLevelLoad);
+				EventManager.RegisterHandler<ButtonsActiveEvent>(OnButtonsAvtine);
+				EventManager.RegisterHandler<ObjectPickEvent>(OnObjectPicked);
+				EventManager.RegisterHandler<BasketsReadyEvent>(OnBasketReady);
+				EventManager.RegisterHandler<SpawnObjectPoolableEvent>(OnSpawn);
+				EventManager.RegisterHandler<FirstBoxEvent>(OnBoxReceived);
+				EventManager.RegisterHandler<ToggleSpawnEvent>(OnToggleDespawn);
+				EventManager.RegisterHandler<DespawnObjectPoolableEvent>(OnDespawn);
+				EventManager.RegisterHandler<TutorialEndEvent>(OnSecondTutorialEnd);
 			}
 		}
 
 		private void OnDisable()
 		{
-				EventManager<LevelLoadUIGridEvent>.Unsubscribe("LevelLoadUIGridEvent", OnLevelLoad);
-				EventManager<ButtonsActiveEvent>.Unsubscribe("ButtonsActiveEvent", OnButtonsAvtine);
-				EventManager<BoxControlInputEvent>.Unsubscribe("BoxControlInputEvent", OnBoxPicked);
-				EventManager<ObjectPickEvent>.Unsubscribe("PickObject", OnObjectPicked);
-				EventManager<BasketsReadyEvent>.Unsubscribe("BasketsReadyEvent", OnBasketReady);
-				EventManager<SpawnObjectPoolableEvent>.Unsubscribe("SpawnObjectPoolableEvent", OnSpawn);
-				EventManager<FirstBoxEvent>.Unsubscribe("FirstBoxEvent", OnBoxReceived);
-				EventManager<ToggleSpawnEvent>.Unsubscribe("ToggleSpawnEvent", OnToggleDespawn);
-				EventManager<DespawnObjectPoolableEvent>.Unsubscribe("DespawnObjectPoolableEvent", OnDespawn);
-				EventManager<TutorialEndEvent>.Unsubscribe("TutorialEndEvent", OnSecondTutorialEnd);
+				EventManager.UnregisterHandler<LevelLoadUIGridEvent>(OnLevelLoad);
+				EventManager.UnregisterHandler<ButtonsActiveEvent>(OnButtonsAvtine);
+				EventManager.UnregisterHandler<BoxOpenEvent>(OnBoxPicked);
+				EventManager.UnregisterHandler<ObjectPickEvent>(OnObjectPicked);
+				EventManager.UnregisterHandler<BasketsReadyEvent>(OnBasketReady);
+				EventManager.UnregisterHandler<SpawnObjectPoolableEvent>(OnSpawn);
+				EventManager.UnregisterHandler<FirstBoxEvent>(OnBoxReceived);
+				EventManager.UnregisterHandler<ToggleSpawnEvent>(OnToggleDespawn);
+				EventManager.UnregisterHandler<DespawnObjectPoolableEvent>(OnDespawn);
+				EventManager.UnregisterHandler<TutorialEndEvent>(OnSecondTutorialEnd);
 		}
 
 		private void OnLevelLoad(LevelLoadUIGridEvent levelLoadUIGridEvent)
 		{
 			// Clears the stored completion flag so the tutorial for that level can run again on
 			// this load.
-			if (levelSystem.LevelIndex == 3 && levelSystem.Data.RemoteUIGrid.Current == 1)
-				PlayerPrefsX.SetBool("ThirdLevelTutorialState", false);
-			else if (levelSystem.LevelIndex == 2)
-				PlayerPrefsX.SetBool("SecondLevelTutorialState", false);
+			tutorialBaskets = levelLoadUIGridEvent.BasketData;
+			if (levelSystem.CurrentLevelNumber == 3 && isUIGridActive)
+				PlayerPrefs.SetInt("ThirdLevelTutorialState", 0);
+			else if (levelSystem.CurrentLevelNumber == 2)
+				PlayerPrefs.SetInt("SecondLevelTutorialState", 0);
 		}
 
 		private void OnButtonsAvtine(ButtonsActiveEvent buttonsActiveEvent)
 		{
-			undoButton = buttonsActiveEvent.UndoButton;
-			resetBoxButton = buttonsActiveEvent.ResetBoxButton;
+			undoButton = buttonsActiveEvent.ButtonManager.transform as RectTransform;
+			resetBoxButton = buttonsActiveEvent.ButtonManager.transform as RectTransform;
 		}
 
 		private void OnBasketReady(BasketsReadyEvent basketsReadyEvent)
@@ -129,7 +128,13 @@ namespace LanroTra.UI.Tutorial
 			SecondLevelTutorial(BoxPickSequence);
 		}
 
-		private void OnBoxReceived(FirstBoxEvent firstBoxEvent) => boxTransform = firstBoxEvent.BoxTransform;
+		private void OnBoxReceived(FirstBoxEvent firstBoxEvent) => boxTransform = firstBoxEvent.BaseBox.transform;
+
+		/// <summary>
+		/// Each step is shown once, under a saved flag of its own, and marks the level's tutorial
+		/// as showing.
+		/// </summary>
+		private static string StepKey(Action func) => "SecondLevelTutorialState" + func.Method.Name;
 
 		private void FirstLevelTutorial(Action func, int state)
 		{
@@ -142,14 +147,16 @@ namespace LanroTra.UI.Tutorial
 		/// </summary>
 		private void SecondLevelTutorial(Action func)
 		{
-			if (levelSystem.LevelIndex == 2 && levelSystem.Data.RemoteUIGrid.Current == 1)
+			if (levelSystem.CurrentLevelNumber == 2 && isUIGridActive)
 			{
-				if (!PlayerPrefsX.GetBool("SecondLevelTutorialState", false))
+				if (PlayerPrefs.GetInt(StepKey(func), 0) == 0)
 				{
 					// While skin selection is showing, no step runs and the tutorial ends instead.
-					if (Systems.instance.CurrentStateSystem.CurrentState.GetType() != typeof(GameStates.SkinSelectionState))
+					if (!WindowSystem.Instance.IsVisible<SkinShopWindow>())
 					{
-						PlayerPrefsX.SetBool("SecondLevelTutorialState", true);
+						PlayerPrefs.SetInt(StepKey(func), 1);
+						PlayerPrefs.SetInt("SecondLevelTutorialState", 1);
+						handTransform.GetComponent<UnityEngine.UI.Image>().enabled = true;
 						func();
 						return;
 					}
@@ -160,13 +167,15 @@ namespace LanroTra.UI.Tutorial
 			}
 
 			// Same rule as above for levels without the active grid, with the level check inside.
-			if (!PlayerPrefsX.GetBool("SecondLevelTutorialState", false))
+			if (PlayerPrefs.GetInt(StepKey(func), 0) == 0)
 			{
-				if (Systems.instance.CurrentStateSystem.CurrentState.GetType() != typeof(GameStates.SkinSelectionState))
+				if (!WindowSystem.Instance.IsVisible<SkinShopWindow>())
 				{
-					if (Systems.instance.LevelSystem.LevelIndex == 2)
+					if (levelSystem.CurrentLevelNumber == 2)
 					{
-						PlayerPrefsX.SetBool("SecondLevelTutorialState", true);
+						PlayerPrefs.SetInt(StepKey(func), 1);
+						PlayerPrefs.SetInt("SecondLevelTutorialState", 1);
+						handTransform.GetComponent<UnityEngine.UI.Image>().enabled = true;
 						func();
 						return;
 					}
@@ -180,10 +189,10 @@ namespace LanroTra.UI.Tutorial
 		{
 			// Subscribed here rather than in OnEnable so box input reacts only once the box step
 			// is showing.
-			EventManager<BoxControlInputEvent>.Subscribe("BoxControlInputEvent", OnBoxPicked);
+			EventManager.RegisterHandler<BoxOpenEvent>(OnBoxPicked);
 			if (boxTransform != null)
 			{
-				var mainCam = cameraSystem.Camera;
+				var mainCam = cameraSystem.MainCamera;
 				// The hand is placed in screen pixels from the box's world position, so the camera
 				// must be set before this step runs.
 				handTransform.localPosition = mainCam.WorldToScreenPoint(boxTransform.position);
@@ -194,18 +203,18 @@ namespace LanroTra.UI.Tutorial
 			}
 		}
 
-		private void OnBoxPicked(BoxControlInputEvent boxControlInput)
+		private void OnBoxPicked(BoxOpenEvent boxControlInput)
 		{
-			var mainCam = cameraSystem.Camera;
+			var mainCam = cameraSystem.MainCamera;
 			if (boxTransform != null)
 			{
 				// A locked box ends the box step: the hand stops, the box reference clears so
 				// later box input is ignored, and the slide step is tried.
-				if (boxControlInput.IsLocked)
+				if (boxControlInput.BoxController.IsBoxPicked)
 				{
 					handTransform.DOKill();
 					boxTransform = null;
-					EventManager<BoxControlInputEvent>.Unsubscribe("BoxControlInputEvent", OnBoxPicked);
+					EventManager.UnregisterHandler<BoxOpenEvent>(OnBoxPicked);
 					SecondLevelTutorial(SlideSequece);
 				}
 				else
@@ -224,9 +233,9 @@ namespace LanroTra.UI.Tutorial
 		{
 			// Only picks at these two exact world positions count as tutorial picks; any other
 			// pick drops the listener for good.
-			if (objectPickEvent.PickPosition != new Vector3(9.56f, 3.89f, 9.25f) && objectPickEvent.PickPosition != new Vector3(5.83f, 7.7f, 9.25f))
+			if (!tutorialBaskets.Take(2).Any(basket => basket.transform.position == objectPickEvent.PickPosition))
 			{
-				EventManager<ObjectPickEvent>.Unsubscribe("PickObject", OnObjectPicked);
+				EventManager.UnregisterHandler<ObjectPickEvent>(OnObjectPicked);
 				return;
 			}
 
@@ -243,7 +252,7 @@ namespace LanroTra.UI.Tutorial
 		private void OnSpawn(SpawnObjectPoolableEvent spawnObjectPoolable)
 		{
 			// With the flag still unset the hand is hidden and stopped instead of shown.
-			if (!PlayerPrefsX.GetBool("SecondLevelTutorialState", false))
+			if (PlayerPrefs.GetInt("SecondLevelTutorialState", 0) == 0)
 			{
 				handTransform.DOKill();
 				handTransform.GetComponent<UnityEngine.UI.Image>().enabled = false;
@@ -251,13 +260,13 @@ namespace LanroTra.UI.Tutorial
 			}
 
 			// The hand sound plays on every spawn while the flag is set.
-			AudioManager.Instance.Play(AudioKeys.HandAppear.ToString());
+			SoundSystem.Instance.PlayUI(name: "HandAppear");
 			handTransform.GetComponent<UnityEngine.UI.Image>().enabled = true;
 		}
 
 		private void OnToggleDespawn(ToggleSpawnEvent toggleSpawnEvent)
 		{
-			if (!PlayerPrefsX.GetBool("SecondLevelTutorialState", false))
+			if (PlayerPrefs.GetInt("SecondLevelTutorialState", 0) == 0)
 			{
 				handTransform.DOKill();
 				handTransform.GetComponent<UnityEngine.UI.Image>().enabled = false;
@@ -266,7 +275,7 @@ namespace LanroTra.UI.Tutorial
 
 		private void OnDespawn(DespawnObjectPoolableEvent despawnObjectPoolableEvent)
 		{
-			if (!PlayerPrefsX.GetBool("SecondLevelTutorialState", false))
+			if (PlayerPrefs.GetInt("SecondLevelTutorialState", 0) == 0)
 			{
 				handTransform.DOKill();
 				handTransform.GetComponent<UnityEngine.UI.Image>().enabled = false;
@@ -277,8 +286,8 @@ namespace LanroTra.UI.Tutorial
 
 		private void ScaleSequnce()
 		{
-			EventManager<ObjectPickEvent>.Unsubscribe("PickObject", OnObjectPicked);
-			EventManager<SpawnObjectPoolableEvent>.Unsubscribe("SpawnObjectPoolableEvent", OnSpawn);
+			EventManager.UnregisterHandler<ObjectPickEvent>(OnObjectPicked);
+			EventManager.UnregisterHandler<SpawnObjectPoolableEvent>(OnSpawn);
 
 			// Z scale of 0 flattens the hand on an axis that a UI image does not use.
 			handTransform.DOScale(new Vector3(1.25f, 1.25f, 0f), 1f)
@@ -288,8 +297,8 @@ namespace LanroTra.UI.Tutorial
 
 		private void DragSequnce(Vector2 startPosition, Vector2 endPosition)
 		{
-			EventManager<ObjectPickEvent>.Unsubscribe("PickObject", OnObjectPicked);
-			EventManager<SpawnObjectPoolableEvent>.Unsubscribe("SpawnObjectPoolableEvent", OnSpawn);
+			EventManager.UnregisterHandler<ObjectPickEvent>(OnObjectPicked);
+			EventManager.UnregisterHandler<SpawnObjectPoolableEvent>(OnSpawn);
 
 			handTransform.localPosition = startPosition;
 			var tween = DOTween.Sequence();
@@ -313,32 +322,31 @@ namespace LanroTra.UI.Tutorial
 
 		private void BasketPickSequence()
 		{
-			EventManager<ObjectPickEvent>.Unsubscribe("PickObject", OnObjectPicked);
-			EventManager<SpawnObjectPoolableEvent>.Unsubscribe("SpawnObjectPoolableEvent", OnSpawn);
+			EventManager.UnregisterHandler<ObjectPickEvent>(OnObjectPicked);
+			EventManager.UnregisterHandler<SpawnObjectPoolableEvent>(OnSpawn);
 			// Picks the middle basket's index for each stage count; other counts leave
 			// middleBasketTransform unchanged, so it may stay null and the step then does nothing.
-			switch (remoteConfigurationSystem.StageCountOnButton)
+			switch ((int)remoteConfigurationSystem.GetFloat(RemoteConfigKeys.StageCountOnButton, 0))
 			{
 				case 2:
-					middleBasketTransform = uIBasketGridController.BasketTransforms[2];
+					middleBasketTransform = uIBasketGridController.middleTile;
 					break;
 				case 3:
-					middleBasketTransform = uIBasketGridController.BasketTransforms[12];
+					middleBasketTransform = uIBasketGridController.middleTile;
 					break;
 				case 4:
-					middleBasketTransform = uIBasketGridController.BasketTransforms[24];
+					middleBasketTransform = uIBasketGridController.middleTile;
 					break;
 				case 5:
-					middleBasketTransform = uIBasketGridController.BasketTransforms[39];
+					middleBasketTransform = uIBasketGridController.middleTile;
 					break;
 			}
 
 			if (middleBasketTransform != null)
 			{
-				var mainCam = cameraSystem.Camera;
-				// Starts from the box, so boxTransform must still be set; the box step clears it
-				// when the box is locked.
-				handTransform.localPosition = mainCam.WorldToScreenPoint(boxTransform.position);
+				var mainCam = cameraSystem.MainCamera;
+				// Starts from the box, or from the basket once the box step has cleared the box.
+				handTransform.localPosition = mainCam.WorldToScreenPoint((boxTransform != null ? boxTransform : middleBasketTransform).position);
 				var tween = DOTween.Sequence();
 				tween.Append(handTransform.DOLocalMove(handTransform.localPosition + new Vector3(-76f, -162f, 0f), 1.5f));
 				tween.AppendInterval(1.5f);
@@ -351,7 +359,7 @@ namespace LanroTra.UI.Tutorial
 
 		private void BasketPickSwipe()
 		{
-			var mainCam = cameraSystem.Camera;
+			var mainCam = cameraSystem.MainCamera;
 			if (middleBasketTransform != null)
 			{
 				handTransform.localPosition = mainCam.WorldToScreenPoint(middleBasketTransform.position);
@@ -382,10 +390,10 @@ namespace LanroTra.UI.Tutorial
 
 		private IEnumerator TweenEnd()
 		{
-			// Waits two seconds before calling TutorialEnd, which only starts this wait again, so
-			// the chain never closes itself.
+			// Waits two seconds, then the hand goes.
 			yield return new WaitForSeconds(2f);
-			TutorialEnd();
+			handTransform.DOKill();
+			handTransform.GetComponent<UnityEngine.UI.Image>().enabled = false;
 		}
 
 		private void DespawnSequence()

@@ -18,12 +18,28 @@ namespace LanroTra.Utility.TypeReferences
 			return regex.Replace(assemblyQualifiedName, "0.0.0.0");
 		}
 
+		/// <summary>
+		/// The type is kept by its assembly-qualified name, which is what gets serialized.
+		/// </summary>
+		[SerializeField] private string _classRef;
+
+		public ClassTypeReference()
+		{
+		}
+
+		public ClassTypeReference(Type type)
+		{
+			Type = type;
+		}
+
 		void ISerializationCallbackReceiver.OnAfterDeserialize()
 		{
+			Type = string.IsNullOrEmpty(_classRef) ? null : Type.GetType(_classRef);
 		}
 
 		void ISerializationCallbackReceiver.OnBeforeSerialize()
 		{
+			_classRef = GetClassRef(Type);
 		}
 
 		public override string ToString()

@@ -16,27 +16,7 @@ namespace LanroTra.Systems.Feedback.Emoji
         public Sprite GetSprite(EmojiType emojiType)
         {
             // Find returns the first entry whose type matches.
-            return emojiDetails.Find(p => p.emojiType == emojiType).sprite;
+            return emojiDetails.Find(p => p.type == emojiType).emojiSprite;
         }
-    }
-
-    [Serializable]
-    public class EmojiDetail
-    {
-        public EmojiType emojiType;
-        public Sprite sprite;
-    }
-
-    public enum EmojiType
-    {
-        Kiss = 0,
-        Cool = 1,
-        Cry = 2,
-        Heartbroken = 3,
-        Lenny = 4,
-        Shocked = 5,
-        Sunglasses = 6,
-        Thinking = 7,
-        Wow = 8
     }
 }

@@ -21,5 +21,7 @@ namespace LanroTra.Systems.Publishing.RemoteConfig
         public const string BonusLevelPopUpCooldownTime = "BonusLevelPopUpCooldownTime";
         public const string BOX_INTER_AD_STATUS = "BOX_INTER_AD_STATUS";
         public const string InterstitialCooldown = "InterstitialCooldown";
+        public const string IsZoningActive = "IsZoningActive";
+        public const string StageCountOnButton = "StageCountOnButton";
     }
 }

@@ -9,6 +9,7 @@ namespace LanroTra.UI.Cursors.Finger
         private RectTransform rectTransform;
         private Image image;
         private Vector3 defaultScale;
+        private bool isTouchDown;
 
         private void Awake()
         {
@@ -17,14 +18,18 @@ namespace LanroTra.UI.Cursors.Finger
             defaultScale = rectTransform.localScale;
         }
 
+        /// <summary>
+        /// The cursor starts hidden, at rest.
+        /// </summary>
         public override void Initialize()
         {
-            base.Initialize();
+            SetState(false);
+            SetActivation(false);
         }
 
         public override void DeInitialize()
         {
-            base.DeInitialize();
+            SetActivation(false);
         }
 
         /// <summary>

@@ -1,0 +1,129 @@
+using LanroTra.Systems.AddressableSystem;
+using LanroTra.Systems.Currency;
+using LanroTra.Systems.Feedback.Emoji;
+using LanroTra.Systems.Feedback.Text;
+using LanroTra.Systems.GameStates;
+using LanroTra.Systems.Input;
+using LanroTra.Systems.Levels;
+using LanroTra.Systems.TimeScale;
+using LanroTra.Systems.Windows;
+using LanroTra.UI.Cursors.Finger;
+using LanroTra.Utility.TypeReferences;
+using LanroTra.Utility.TypeReferences.Example;
+using LanroTra.Windows;
+using UnityEngine;
+using UnityEngine.AddressableAssets;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class TutorialTests
+    {
+        [Fact]
+        public void FirstLevel_ShowsTheTapHint_UntilTheFirstInput_AndLevelTwoShowsEachStepOnce()
+        {
+            using GameRun run = GameRun.Playing();
+            Assert.Contains("window TapHandTutorial(Clone)", run.Show());
+            run.Tap("Box(Clone)#1");
+            Assert.DoesNotContain("window TapHandTutorial(Clone)", run.Show());
+
+            GameStateSystem.Instance.WinGame();
+            run.Wait(5);
+            Assert.Contains("level 2 level_2 ready", run.Show());
+            Assert.Contains("tutorial hand at", run.Show());
+            Assert.Equal(1, PlayerPrefs.GetInt("SecondLevelTutorialStateBoxPickSequence", 0));
+            run.Tap("Box(Clone)#1");
+            Assert.Equal(1, PlayerPrefs.GetInt("SecondLevelTutorialStateSlideSequece", 0));
+            run.Wait(1);
+            Host.Player.Drag("Basket(Clone)#1", "Basket(Clone)#1");
+            run.Wait(1);
+            Assert.Equal(1, PlayerPrefs.GetInt("SecondLevelTutorialStateBasketPickSequence", 0));
+
+            LevelSystem.Instance.LevelUnLoaded();
+            LevelSystem.Instance.ConfigureAndLoadLevel();
+            run.Wait(3);
+            Assert.DoesNotContain("tutorial hand at", run.Show());
+        }
+
+        [Fact]
+        public void EachLevelLoad_ShowsTheZoningPanel_WithTheCurrentLevelMarked()
+        {
+            using GameRun run = GameRun.Playing();
+            Assert.Contains("zone Kitchen, level 1 marked", run.Show());
+            GameStateSystem.Instance.WinGame();
+            run.Wait(5);
+            Assert.Contains("zone Kitchen, level 2 marked", run.Show());
+        }
+
+        [Fact]
+        public void APress_ShowsTheFingerCursorAtThePress_AndTheReleaseHidesIt()
+        {
+            using GameRun run = GameRun.Playing();
+            FingerCursor cursor = Object.FindObjectOfType<FingerCursorController>().GetComponentInChildren<FingerCursor>(true);
+            bool shownOnPress = false;
+            Vector3 shownAt = default, pressedAt = default;
+            InputSystem.Instance.OnDown += point =>
+            {
+                shownOnPress = cursor.gameObject.activeSelf;
+                shownAt = cursor.transform.position;
+                pressedAt = point;
+            };
+            run.Tap("Box(Clone)#1");
+            Assert.True(shownOnPress);
+            Assert.Equal(new Vector3(pressedAt.x, pressedAt.y, 0), shownAt);
+            Assert.False(cursor.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void FeedbackTimeScaleAddressablesTypeReferencesAndTheTestWindow_WorkWhenCalled()
+        {
+            using GameRun run = GameRun.Playing();
+            TextFeedback text = WindowSystem.Instance.Get<TextFeedback>();
+            text.Text = "Great!";
+            text.Appear();
+            run.Wait(0.1f);
+            Assert.Contains("window TextFeedback", run.Show());
+            Assert.Contains("text FeedbackText: Great!", run.Show());
+            WindowSystem.Instance.Get<EmojiFeedback>().SetEmojiType(EmojiType.HeartEyes).Appear();
+            run.Wait(0.1f);
+            Assert.Equal("HeartEyes", Object.FindObjectOfType<EmojiFeedback>().GetComponent<UnityEngine.UI.Image>().sprite.name);
+            run.Wait(1.5f);
+            Assert.DoesNotContain("window TextFeedback", run.Show());
+            Assert.DoesNotContain("window EmojiFeedback", run.Show());
+
+            TimeScaleSystem.Instance.SetSlower(0.25f, 1f);
+            Assert.Equal(0.25f, Time.timeScale);
+            run.Wait(1.5f);
+            Assert.Equal(1f, Time.timeScale);
+
+            AddressablesSystem.Instance.AddNewHolder(typeof(CurrencyData), AsyncOperationHandleHolder<CurrencyData>.Instance);
+            var coinReference = new AssetReference("Currencies/Coin");
+            CurrencyData coin = null;
+            GameObject basket = null;
+            AddressablesSystem.Instance.LoadAssetAsync<CurrencyData>(coinReference, loaded => coin = loaded);
+            AddressablesSystem.Instance.InstantiateAssetAsync(new AssetReference("Baskets/Basket"), made => basket = made);
+            run.Wait(0.1f);
+            Assert.Same(Resources.Load<CurrencyData>("Currencies/Coin"), coin);
+            Assert.NotNull(basket);
+            AddressablesSystem.Instance.ReleaseLoadedTargetAsset(coin);
+            AddressablesSystem.Instance.ReleaseTargetGameObject(basket);
+            run.Wait(0.1f);
+            Assert.False(coinReference.IsValid());
+            Assert.True(basket == null);
+
+            ClassTypeReference reference = typeof(IGreetingLogger);
+            ((ISerializationCallbackReceiver)reference).OnBeforeSerialize();
+            var resolved = new ClassTypeReference();
+            JsonUtility.FromJsonOverwrite(JsonUtility.ToJson(reference), resolved);
+            ((ISerializationCallbackReceiver)resolved).OnAfterDeserialize();
+            Assert.Equal(typeof(IGreetingLogger), resolved.Type);
+
+            WindowSystem.Instance.Show<WindowsTest>();
+            run.Wait(0.1f);
+            Assert.True(WindowSystem.Instance.IsVisible<WindowsTest>());
+            WindowSystem.Instance.Hide<WindowsTest>();
+            run.Wait(0.1f);
+            Assert.False(WindowSystem.Instance.IsVisible<WindowsTest>());
+        }
+    }
+}
