@@ -39,10 +39,17 @@ namespace Game.Tests
             run.Wait(1);
             Assert.Equal(1, PlayerPrefs.GetInt("SecondLevelTutorialStateBasketPickSequence", 0));
 
+            // Built again in the same visit, as the grocery shop's continue does, the level shows its steps again.
             LevelSystem.Instance.LevelUnLoaded();
             LevelSystem.Instance.ConfigureAndLoadLevel();
-            run.Wait(3);
-            Assert.DoesNotContain("tutorial hand at", run.Show());
+            run.Wait(1);
+            Assert.Contains("tutorial hand at", run.Show());
+            // A later session plays the level again without them.
+            Host.Player.Quit();
+            using GameRun again = new GameRun(run.DataDir);
+            again.Wait(3);
+            Assert.Contains("level 2 level_2 ready", again.Show());
+            Assert.DoesNotContain("tutorial hand at", again.Show());
         }
 
         [Fact]

@@ -37,6 +37,12 @@ namespace LanroTra.UI.Tutorial
 		private Transform boxTransform, middleBasketTransform;
 		private bool isBoxPicked, isObjectPicked;
 		private List<BasketController> tutorialBaskets = new List<BasketController>();
+		/// <summary>
+		/// The steps shown since the level was entered, and that level: a level built again in the
+		/// same visit (the grocery shop's continue, a retry) shows them again.
+		/// </summary>
+		private readonly List<string> shownSteps = new List<string>();
+		private int visitedLevel;
 		private RemoteConfigurationSystem _remoteConfigurationSystem;
 		private UIBasketGridController _uIBasketGridController;
 
@@ -109,6 +115,10 @@ namespace LanroTra.UI.Tutorial
 			// Clears the stored completion flag so the tutorial for that level can run again on
 			// this load.
 			tutorialBaskets = levelLoadUIGridEvent.BasketData;
+			if (levelLoadUIGridEvent.GridID == visitedLevel)
+				shownSteps.ForEach(step => PlayerPrefs.SetInt(step, 0));
+			shownSteps.Clear();
+			visitedLevel = levelLoadUIGridEvent.GridID;
 			if (levelSystem.CurrentLevelNumber == 3 && isUIGridActive)
 				PlayerPrefs.SetInt("ThirdLevelTutorialState", 0);
 			else if (levelSystem.CurrentLevelNumber == 2)
@@ -155,6 +165,7 @@ namespace LanroTra.UI.Tutorial
 					if (!WindowSystem.Instance.IsVisible<SkinShopWindow>())
 					{
 						PlayerPrefs.SetInt(StepKey(func), 1);
+						shownSteps.Add(StepKey(func));
 						PlayerPrefs.SetInt("SecondLevelTutorialState", 1);
 						handTransform.GetComponent<UnityEngine.UI.Image>().enabled = true;
 						func();
@@ -174,6 +185,7 @@ namespace LanroTra.UI.Tutorial
 					if (levelSystem.CurrentLevelNumber == 2)
 					{
 						PlayerPrefs.SetInt(StepKey(func), 1);
+						shownSteps.Add(StepKey(func));
 						PlayerPrefs.SetInt("SecondLevelTutorialState", 1);
 						handTransform.GetComponent<UnityEngine.UI.Image>().enabled = true;
 						func();
