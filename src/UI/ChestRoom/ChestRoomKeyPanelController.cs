@@ -1,30 +1,36 @@
 using LanroTra.Systems.Currency;
-using LanroTra.Systems.EventSystem;
-using LanroTra.UI.ChestRoom.Events;
 using TMPro;
 using UnityEngine;
 
 namespace LanroTra.UI.ChestRoom
 {
 	/// <summary>
-	/// The room's key count, shown again whenever the room opens, a chest takes keys or an ad
-	/// gives more.
+	/// The room's key count, which follows the key currency while the panel is enabled.
 	/// </summary>
 	public class ChestRoomKeyPanelController : MonoBehaviour
 	{
 		[SerializeField] private TMP_Text keyCountText;
 
+		private CurrencyData keyData => CurrencySystem.Instance.GetCurrency("key");
+
 		public void Initialize()
 		{
-			EventManager.RegisterHandler<ChestRoomOpenedEvent>(obj => ShowKeys());
-			EventManager.RegisterHandler<ChestOpenedEvent>(obj => ShowKeys());
-			EventManager.RegisterHandler<ChestRoomGetMoreKeysEvent>(obj => ShowKeys());
-			ShowKeys();
+			ShowKeys(keyData.Currency, true);
 		}
 
-		private void ShowKeys()
+		private void OnEnable()
 		{
-			keyCountText.text = CurrencySystem.Instance.GetCurrency("key").Currency.ToString();
+			keyData.OnVisibleCurrencyUpdate += ShowKeys;
+		}
+
+		private void OnDisable()
+		{
+			keyData.OnVisibleCurrencyUpdate -= ShowKeys;
+		}
+
+		private void ShowKeys(double keys, bool isInstant)
+		{
+			keyCountText.text = keys.ToString();
 		}
 	}
 }
