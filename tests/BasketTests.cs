@@ -153,8 +153,10 @@ namespace Game.Tests
         {
             foreach (bool rewarded in new[] { false, true })
             {
-                // The third level's baskets hold one piece each.
+                // The third level's five baskets, left one piece each.
                 using var run = PlayLevel(3);
+                for (int n = 1; n <= 5; n++)
+                    Basket(n).SetInLevelCount(1);
                 int winnable = 0;
                 void OnWinnable(LevelWinnableEvent e) => winnable++;
                 EventManager.RegisterHandler<LevelWinnableEvent>(OnWinnable);

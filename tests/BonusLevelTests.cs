@@ -1,3 +1,4 @@
+using LanroTra.Baskets;
 using LanroTra.Fridge.Boxes;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Levels;
@@ -69,6 +70,31 @@ namespace Game.Tests
             again.Wait(3);
             Assert.Equal(bonus, SaveSystem.Instance.Get("bonusCurrentLevelNumber", 0));
             Assert.Equal(2, SaveSystem.Instance.Get("latestBonusShownHighestLevelNumber", 0));
+        }
+
+        [Fact]
+        public void ABonusLevelFilledByPlay_IsWon_AndTheNextNormalLevelLoads()
+        {
+            using GameRun run = GameRun.Playing();
+            GameStateSystem.Instance.WinGame();
+            run.Wait(5);
+            run.Tap("Box(Clone)#1");
+            run.FillByPlay();
+            run.Tap("PlayButton");
+            run.Wait(2);
+            BasketController[] baskets = Object.FindObjectsOfType<BasketController>();
+            int n = 1 + System.Array.FindIndex(baskets, b => b.GetBasketObject().ObjectType == ObjectType.MoneyStack);
+            Host.Player.Drag($"Basket(Clone)#{n}", $"Basket(Clone)#{n}");
+            run.Wait(0.6f);
+            Host.Player.TapCell(0, 0);
+            run.Wait(0.5f);
+            Assert.Contains("placed RowColumn at cell 0 0", run.Show());
+            Assert.Equal(9, baskets[n - 1].BasketObjectData.InLevelCount);
+
+            run.FillByPlay();
+            Assert.Equal(2, GameStateSystem.Instance.GamesWon);
+            run.Wait(5);
+            Assert.Contains("level 3 level_3 ready", run.Show());
         }
 
         [Fact]

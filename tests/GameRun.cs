@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using LanroTra.Baskets;
+using LanroTra.Fridge.Boxes;
 using UnityEngine;
 using Xunit;
 
@@ -45,6 +48,31 @@ namespace Game.Tests
         }
 
         public string Show() => Host.Player.Show();
+
+        /// <summary>
+        /// Fills the fridge by play: at each free cell from the lower left, a piece is taken from the
+        /// basket of the largest object that fits there and placed in that cell.
+        /// </summary>
+        public void FillByPlay()
+        {
+            BaseBoxGrid slot = UnityEngine.Object.FindObjectOfType<BaseBoxGrid>();
+            bool Free(int x, int y) => x < slot.GetXLength() && y < slot.GetYLength() && slot.GetXYIndexValue(0, x, y) == 4;
+            for (int y = 0; y < slot.GetYLength(); y++)
+            for (int x = 0; x < slot.GetXLength(); x++)
+            {
+                if (!Free(x, y)) continue;
+                BasketController[] baskets = UnityEngine.Object.FindObjectsOfType<BasketController>();
+                int n = 1 + Enumerable.Range(0, baskets.Length)
+                    .Where(i => baskets[i].BasketObjectData.InLevelCount > 0 && !baskets[i].canWatchRewardedVideo)
+                    .Select(i => (i, size: baskets[i].GetBasketObject().GridData.GridSize))
+                    .Where(b => Enumerable.Range(0, (int)b.size.x).All(dx => Enumerable.Range(0, (int)b.size.y).All(dy => Free(x + dx, y + dy))))
+                    .OrderByDescending(b => b.size.x * b.size.y).First().i;
+                Host.Player.Drag($"Basket(Clone)#{n}", $"Basket(Clone)#{n}");
+                Wait(0.6f);
+                Host.Player.TapCell(x, y);
+                Wait(0.5f);
+            }
+        }
 
         public void Dispose()
         {

@@ -51,6 +51,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ANewPlayer_WinsTheFirstThreeLevelsByPlay_AndTheFourthLoadsWithItsLockedRewardedBasket()
+        {
+            using var run = GameRun.Playing();
+            for (int level = 1; level <= 3; level++)
+            {
+                Assert.Equal(0, run.Log.Count(l => l.StartsWith("Interstitial shown")));
+                run.Tap("Box(Clone)#1");
+                run.FillByPlay();
+                run.Wait(1);
+                if (level == 2)
+                {
+                    run.Wait(3);
+                    run.Tap("NoButton");
+                }
+                run.Wait(4);
+                run.Tap("NoThanksButton");
+                run.Wait(3);
+                run.Tap("ContinueButton");
+                run.Wait(3);
+            }
+
+            Assert.Equal((3, 0), (GameStateSystem.Instance.GamesWon, GameStateSystem.Instance.GamesFailed));
+            Assert.Equal(1, run.Log.Count(l => l.StartsWith("Interstitial shown")));
+            string screen = run.Show();
+            Assert.Contains("level 4 level_4 ready", screen);
+            Assert.Contains("Viewer Viewer x1 locked, opens on an ad", screen);
+            Assert.DoesNotContain("window GameFailedWindow", screen);
+        }
+
+        [Fact]
         public void Restart_OpensTheSavedLevel()
         {
             string dir;

@@ -125,8 +125,8 @@ namespace LanroTra.Grid
                 if (IsRWBasketExist)
                 {
                     EventManager.Send(new LevelIsNotWinnableEvent());
-                    // A level that can no longer be won is lost.
-                    if (gameStateSystem.IsGamePlaying)
+                    // A level that can no longer be won is lost; one being unloaded (built again) is not.
+                    if (gameStateSystem.IsGamePlaying && levelSystem.IsLevelReady)
                         gameStateSystem.FailGame();
                 }
                 else
