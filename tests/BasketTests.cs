@@ -201,6 +201,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TwoBasketsOfOneGrocery_KeepTheirOwnCounts_AndATappedTileIsTheOnlyOneSelected()
+        {
+            Random.InitState(1);
+            using var run = Play();
+            // The seeded first level: its second and third baskets hold one grocery.
+            ObjectType type = Basket(2).GetBasketObject().ObjectType;
+            Assert.Equal(type, Basket(3).GetBasketObject().ObjectType);
+
+            Pick(run, 2);
+            Cell(run, 0, 0);
+            Pick(run, 3);
+            Cell(run, 2, 0);
+            // The third basket's piece goes back to it.
+            Cell(run, 2, 0);
+            Assert.Equal((5, 4), (Basket(2).BasketObjectData.InLevelCount, Basket(3).BasketObjectData.InLevelCount));
+            Assert.Contains($"tile {type}: x5, selected\ntile {type}: x4\n", run.Show());
+
+            run.Tap("UI BASKET#3");
+            Assert.Single(run.Show().Split('\n'), l => l.StartsWith("tile ") && l.EndsWith(", selected"));
+            Assert.Contains($"tile {type}: x4, selected", run.Show());
+        }
+
+        [Fact]
         public void RewardedBasket_OpensOnAnAd_AndWithoutItRunningOutLosesTheLevel()
         {
             foreach (bool watched in new[] { true, false })

@@ -1,7 +1,9 @@
+using LanroTra.Baskets;
 using LanroTra.Shop.Grocery;
 using LanroTra.Systems;
 using LanroTra.Systems.Currency;
 using LanroTra.Systems.GameStates;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -52,7 +54,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Continue_BuildsTheNextLevelWithTheBoughtGroceries_AndARestartKeepsTheirStatus()
+        public void Continue_BuildsTheNextLevelWithABasketOfEachBoughtGrocery_WhosePiecesArePlayed_AndARestartKeepsIt()
         {
             string dataDir;
             using (GameRun run = WinAndClaim())
@@ -65,14 +67,24 @@ namespace Game.Tests
                 Assert.DoesNotContain("GroceryShopWindow", screen);
                 Assert.DoesNotContain("GameWonWindow", screen);
                 Assert.Contains("level 2 level_2 ready", screen);
-                Assert.Contains("basket Basket(Clone): Resource BigSoda", screen);
+                Assert.Contains("basket Basket(Clone): Resource BigSoda x1", screen);
+                Assert.Single(run.Log, l => l == "Analytics event grocery_shop_popup_nextlevel_tapped");
+
+                run.Tap("Box(Clone)#1");
+                int n = 1 + System.Array.FindIndex(Object.FindObjectsOfType<BasketController>(), b => b.GetBasketObject().BasketObjectType == EBasketObjectType.Resource);
+                Host.Player.Drag($"Basket(Clone)#{n}", $"Basket(Clone)#{n}");
+                run.Wait(0.6f);
+                Host.Player.TapCell(0, 0);
+                run.Wait(0.5f);
+                Assert.Contains("placed BigSoda at cell 0 0", run.Show());
+                Assert.Contains("basket Basket(Clone): Resource BigSoda x0", run.Show());
                 Host.Player.Quit();
             }
 
             using (GameRun run = GameRun.Playing(dataDir))
             {
                 Assert.Equal(GroceryShopStatus.Bought, GroceryShopSystem.Instance.GetShopStatus("GroceryBigSoda"));
-                Assert.Contains("basket Basket(Clone): Resource BigSoda", run.Show());
+                Assert.Contains("basket Basket(Clone): Resource BigSoda x1", run.Show());
             }
         }
 

@@ -42,6 +42,7 @@ namespace LanroTra.Baskets
         private ObjectGridDataContainer objectGridDataContainer;
 
         private BasketController downBasket, upBasket, selectedBasket, pickedBasket;
+        private readonly Dictionary<GameObject, BasketController> placedObjectBaskets = new Dictionary<GameObject, BasketController>();
         private Vector3 basePosition;
         private Vector3 baseScale;
 
@@ -301,24 +302,22 @@ namespace LanroTra.Baskets
         }
 
         /// <summary>
-        /// A piece taken out of a box goes back to the first basket of its object.
+        /// A piece taken out of a box goes back to the basket it was taken from.
         /// </summary>
         private void OnTakeObjectFromBox(TakeObjectFromBoxEvent takeObjectFromBoxEvent)
         {
-            int objectId = takeObjectFromBoxEvent.objectToSpawn.GetComponent<ObjectGridDataContainer>().ObjectID;
-            BasketController basket = BasketControllers.Find(item => item.GetObjectID() == objectId);
-            if (basket != null)
+            if (placedObjectBaskets.TryGetValue(takeObjectFromBoxEvent.objectToSpawn, out BasketController basket) && basket != null)
                 basket.SetInLevelCount(basket.BasketObjectData.InLevelCount + 1);
-            EventManager.Send(DespawnedObjectsGridEvent.Create(objectId));
         }
 
         /// <summary>
-        /// Once every basket is empty, the baskets' grid is done with.
+        /// The placed piece is known to come from the picked basket; once every basket is empty, the
+        /// baskets' grid is done with.
         /// </summary>
         private void OnObjectSpawn(ObjectSpawnEvent objectSpawnEvent)
         {
             if (pickedBasket != null)
-                EventManager.Send(SpawnedObjectsGridEvent.Create(pickedBasket.GetObjectID()));
+                placedObjectBaskets[objectSpawnEvent.placedObject] = pickedBasket;
             pickedBasket = null;
             // A rewarded basket whose ad is not watched hands out nothing.
             if (BasketControllers.All(basket => basket.BasketObjectData.InLevelCount <= 0 || basket.canWatchRewardedVideo))

@@ -294,6 +294,8 @@ namespace LanroTra.Level
                             item.BasketObjectType == EBasketObjectType.Resource && item.ObjectType == resourcesType).Init(key1),
                         basketObjects.Where(item => IsInSameSize(item, new Vector3Int(2, 2, data.GridSize.y))).ToList()
                             .RandomPick());
+                    // It holds the pieces of that grocery bought.
+                    basketController.BasketObjectData.InLevelCount = groceryShopSystem.GetResourceCount(resourcesType);
                 
                     basketControllers.Add(basketController);
                 }

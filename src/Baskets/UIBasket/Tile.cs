@@ -78,6 +78,7 @@ namespace LanroTra.Baskets.UIBasket
             EventManager.RegisterHandler<DespawnedObjectsGridEvent>(OnDespawn);
             EventManager.RegisterHandler<ObjectNotExistEvent>(OnObjectNotExist);
             EventManager.RegisterHandler<UIBasketSelectedEvent>(OnUIBasketSelected);
+            EventManager.RegisterHandler<InLevelCountEvent>(OnInLevelCount);
         }
 
         private void OnDisable()
@@ -87,36 +88,33 @@ namespace LanroTra.Baskets.UIBasket
             EventManager.UnregisterHandler<DespawnedObjectsGridEvent>(OnDespawn);
             EventManager.UnregisterHandler<ObjectNotExistEvent>(OnObjectNotExist);
             EventManager.UnregisterHandler<UIBasketSelectedEvent>(OnUIBasketSelected);
+            EventManager.UnregisterHandler<InLevelCountEvent>(OnInLevelCount);
         }
 
         private void OnToggle(ToggleSpawnEvent obj)
         {
         }
         
-        /// <summary>
-        /// A piece of this tile's object placed in a box leaves one fewer; one taken back out adds
-        /// one; a basket found empty shows none.
-        /// </summary>
         private void OnSpawn(SpawnedObjectsGridEvent obj)
         {
-            if (IsTileObject(obj.ObjectID)) SetObjectCount(objectCount - 1);
         }
         
         private void OnDespawn(DespawnedObjectsGridEvent obj)
         {
-            if (IsTileObject(obj.ObjectID)) SetObjectCount(objectCount + 1);
         }
 
         private void OnObjectNotExist(ObjectNotExistEvent obj)
         {
-            if (IsTileObject(obj.objectID)) SetObjectCount(0);
         }
 
-        private bool IsTileObject(int id) => basketObject != null && basketObject.ObjectGridDataContainer.ObjectID == id;
-
-        private void SetObjectCount(int count)
+        /// <summary>
+        /// The tile shows the count of its own basket, the one whose object it was built from, so a
+        /// second basket of the same grocery leaves it as it is.
+        /// </summary>
+        private void OnInLevelCount(InLevelCountEvent obj)
         {
-            objectCount = Mathf.Max(count, 0);
+            if (obj.BasketObject != basketObject) return;
+            objectCount = obj.InLevelCount;
             UpdateObjectCountText();
         }
 

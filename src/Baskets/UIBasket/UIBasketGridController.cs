@@ -58,6 +58,10 @@ namespace LanroTra.Baskets.UIBasket
                 }else spawnedTile.SetID(0);
             }
 
+            // The middle tile was clicked before the later tiles were made: they learn it now.
+            if (tiles.Count > 1)
+                EventManager.Send(UIBasketSelectedEvent.Create(tiles[1]));
+
             // Toggling the fitter off and on makes it lay out the new tiles again.
             contentSizeFitter.enabled = false;
             contentSizeFitter.enabled = true;

@@ -3,7 +3,8 @@ using LanroTra.Systems.EventSystem;
 namespace LanroTra.ObjectToFill.Events
 {
     /// <summary>
-    /// Sent when a piece of the object with this id is taken back out of a box grid.
+    /// A piece of the object with this id taken back out of a box grid (the tiles count their
+    /// basket's pieces by InLevelCountEvent instead).
     /// </summary>
     public class DespawnedObjectsGridEvent : CustomEvent
     {

@@ -6,10 +6,11 @@ using UnityEngine;
 namespace LanroTra.ObjectToFill.Events
 {
     /// <summary>
-    /// Sent when the object in hand has been placed in a box.
+    /// Sent when the object in hand has been placed in a box, with the placed object.
     /// </summary>
     public class ObjectSpawnEvent : CustomEvent
     {
+        public GameObject placedObject;
     }
 
     /// <summary>

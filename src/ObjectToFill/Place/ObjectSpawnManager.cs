@@ -179,7 +179,7 @@ namespace LanroTra.ObjectToFill.Place
                                 baseBoxGrid, objectGridDataContainer, new List<int> { xStart, yStart, zIndex });
 
                             objectDataGridContainer.transform.localPosition = firstPos;
-                            EventManager.Send(new ObjectSpawnEvent());
+                            EventManager.Send(new ObjectSpawnEvent { placedObject = objectDataGridContainer });
                             return;
                         }
 
@@ -226,7 +226,7 @@ namespace LanroTra.ObjectToFill.Place
                         Debug.Log($"placed at {index}");
 
                         objectDataGridContainer.transform.localPosition = firstPos;
-                        EventManager.Send(new ObjectSpawnEvent());
+                        EventManager.Send(new ObjectSpawnEvent { placedObject = objectDataGridContainer });
                         return;
                     }
                 }
@@ -243,7 +243,7 @@ namespace LanroTra.ObjectToFill.Place
                             baseBoxGrid, objectGridDataContainer, new List<int> { xStart, yStart, zIndex });
 
                         objectDataGridContainer.transform.localPosition = firstPos;
-                        EventManager.Send(new ObjectSpawnEvent());
+                        EventManager.Send(new ObjectSpawnEvent { placedObject = objectDataGridContainer });
                         return;
                     }
                 }

@@ -82,7 +82,6 @@ namespace LanroTra.Systems.Windows
 
         public void LoadNextLevel()
         {
-            EventManager.Send(GroceryShopPopupNextLevelTappedEvent.Create());
             StartCoroutine(CR_LoadLevel());
         }
 
