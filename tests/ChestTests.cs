@@ -91,6 +91,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AChestsSkinPrize_OpensTheShopOnThatItemsPage_WithItSelectedAndWorn()
+        {
+            using GameRun run = InTheRoom();
+            string prize = null;
+            for (int n = 1; ; n++)
+            {
+                run.Tap($"Chest(Clone)#{n}");
+                run.Wait(1.5f);
+                prize = new[] { "fridge_blue", "fridge_red", "box_wood", "basket_metal" }.FirstOrDefault(InventorySystem.Instance.IsItemUnlocked);
+                if (prize != null) break;
+                run.Tap("GetMoreKeysButton");
+                run.Wait(1);
+            }
+
+            string screen = run.Show();
+            Assert.Contains("window SkinShopWindow", screen);
+            Assert.Contains($"item {prize}: owned, selected", screen);
+            Assert.Single(screen.Split('\n'), l => l.StartsWith("item ") && l.EndsWith(", selected"));
+            Assert.Contains(InventorySystem.Instance.GetPlayerEquippedShopItems(), item => item.ItemID == prize);
+        }
+
+        [Fact]
         public void KeyBubble_ShowsFromItsLevel_ItsAdAddsKeys_AndARestartKeepsThem()
         {
             using (GameRun run = GameRun.Playing())

@@ -1,3 +1,4 @@
+using System.Linq;
 using LanroTra.Shop.Preview.Controllers;
 using LanroTra.Systems.Currency;
 using LanroTra.Systems.GameStates;
@@ -142,6 +143,42 @@ namespace Game.Tests
                 Assert.True(InventorySystem.Instance.IsItemUnlocked("fridge_gold"));
                 Assert.Equal("fridge_gold", InventorySystem.Instance.FridgeCurrentSkin);
                 Assert.Contains("item fridge_gold: owned, selected", run.Show());
+            }
+        }
+
+        [Fact]
+        public void AnOwnedAdItem_IsEquippedFreeWithNoCountOwed_WhetherOwnedByItsAdsOrByUnlockRandom()
+        {
+            foreach (bool byItsAds in new[] { true, false })
+            {
+                using var run = GameRun.Playing();
+                run.Tap("ShopButton");
+                run.Tap("Fridge2Tab");
+                if (byItsAds)
+                {
+                    run.Tap("fridge_gold");
+                    run.Tap("fridge_gold");
+                }
+                else
+                {
+                    // With the page's other item bought, the random unlock can only own this one.
+                    Coins.AddCurrency(40);
+                    run.Tap("fridge_red");
+                    run.Tap("UnlockRandomAdButton");
+                    run.Wait(2);
+                }
+                Assert.True(InventorySystem.Instance.IsItemUnlocked("fridge_gold"));
+                run.Tap("Fridge1Tab");
+                run.Tap("fridge_white");
+                run.Tap("Fridge2Tab");
+                int ads = run.Log.Count(l => l.StartsWith("Rewarded ad shown"));
+
+                run.Tap("fridge_gold");
+                Assert.Equal(ads, run.Log.Count(l => l.StartsWith("Rewarded ad shown")));
+                Assert.Contains("item fridge_gold: owned, selected", run.Show());
+                Assert.DoesNotContain("text AdCountText", run.Show());
+                run.Tap("CloseShopButton");
+                Assert.Contains("skin fridge fridge_gold", run.Show());
             }
         }
 

@@ -46,17 +46,20 @@ namespace LanroTra.UI.Shop
 			this.stackCountParent.SetActive(!shouldTurnOffStack);
 		}
 
+		/// <summary>
+		/// An owned item owes no ads, however it came to be owned.
+		/// </summary>
 		private int GetRewardedVideoStack(string itemID)
 		{
-			return Mathf.Clamp(this.inventorySystem.GetRewardedItemAdCount(itemID), 0, this.MaxRewardedVideoCount);
+			return this.IsOwned ? this.MaxRewardedVideoCount : Mathf.Clamp(this.inventorySystem.GetRewardedItemAdCount(itemID), 0, this.MaxRewardedVideoCount);
 		}
 
 		public override void OnClick()
 		{
-			// Already fully unlocked items open their shop tab instead of another ad.
-			if (this.inventorySystem.GetRewardedItemAdCount(this.shopItemData.ItemID) >= this.MaxRewardedVideoCount)
+			// An owned item is equipped free, as a bought one is, instead of another ad.
+			if (this.inventorySystem.IsItemUnlocked(this.shopItemData.ItemID))
 			{
-				EventManager.Send(ShopTabChangedEvent.Create(this.shopItemData.shopTab));
+				base.OnClick();
 			}
 			else if (ConnectionSystem.InternetReachable)
 			{

@@ -63,11 +63,13 @@ namespace LanroTra.UI.ChestRoom.Chests.Controllers
 		}
 
 		/// <summary>
-		/// A skin won opens the skin shop on its page.
+		/// A skin won opens the skin shop on its category and tab, where it shows selected.
 		/// </summary>
 		private static void ShowInShop(Shop.Data.ShopItemDataSO item)
 		{
-			WindowSystem.Instance.Get<SkinShopWindow>().OpenWindow();
+			SkinShopWindow shop = WindowSystem.Instance.Get<SkinShopWindow>();
+			shop.OpenWindow();
+			shop.RedirectToItem(item.ItemID);
 			EventManager.Send(ChestItemShopTabEvent.Create(item));
 		}
 
