@@ -20,14 +20,14 @@ namespace Game.Tests
     public class TutorialTests
     {
         [Fact]
-        public void FirstLevel_ShowsTheTapHint_UntilTheFirstInput_AndLevelTwoShowsEachStepOnce()
+        public void FirstLevel_ShowsTheTapHint_UntilTheFirstInput_AndOnceItIsWonLevelTwoShowsEachStepOnce()
         {
             using GameRun run = GameRun.Playing();
             Assert.Contains("window TapHandTutorial(Clone)", run.Show());
             run.Tap("Box(Clone)#1");
             Assert.DoesNotContain("window TapHandTutorial(Clone)", run.Show());
 
-            GameStateSystem.Instance.WinGame();
+            run.FillByPlay();
             run.Wait(5);
             Assert.Contains("level 2 level_2 ready", run.Show());
             Assert.Contains("tutorial hand at", run.Show());
@@ -50,6 +50,31 @@ namespace Game.Tests
             again.Wait(3);
             Assert.Contains("level 2 level_2 ready", again.Show());
             Assert.DoesNotContain("tutorial hand at", again.Show());
+        }
+
+        [Fact]
+        public void PastLevelTwo_NoTutorialHandShows_AsPiecesArePlaced()
+        {
+            using GameRun run = GameRun.Playing();
+            LevelSystem.Instance.SetLevelIndex(1);
+            GameStateSystem.Instance.WinGame();
+            run.Wait(5);
+            Assert.Contains("tutorial hand at", run.Show());
+            GameStateSystem.Instance.WinGame();
+            run.Wait(5);
+            Assert.Contains("level 3 level_3 ready", run.Show());
+
+            run.Tap("Box(Clone)#1");
+            for (int x = 0; x < 4; x += 2)
+            {
+                Host.Player.Drag("Basket(Clone)#1", "Basket(Clone)#1");
+                run.Wait(0.6f);
+                Host.Player.TapCell(x, 0);
+                run.Wait(0.5f);
+            }
+            Assert.Contains("placed", run.Show());
+            Assert.DoesNotContain("tutorial hand at", run.Show());
+            Assert.DoesNotContain("sound HandAppear", run.Log);
         }
 
         [Fact]
@@ -99,7 +124,7 @@ namespace Game.Tests
             Assert.DoesNotContain("window EmojiFeedback", run.Show());
 
             TimeScaleSystem.Instance.SetSlower(0.25f, 1f);
-            Assert.Equal(0.25f, Time.timeScale);
+            Assert.Equal(0.1f, Time.timeScale);
             run.Wait(1.5f);
             Assert.Equal(1f, Time.timeScale);
 

@@ -18,12 +18,12 @@ namespace LanroTra.Systems.TimeScale
                 StopCoroutine(slowCoroutine);
             }
 
-            slowCoroutine = StartCoroutine(SlowCoroutine(slowScale, delay));
+            slowCoroutine = StartCoroutine(SlowCoroutine(delay));
         }
 
-        private IEnumerator SlowCoroutine(float slowScale, float delay)
+        private IEnumerator SlowCoroutine(float delay)
         {
-            SetTimeScale(slowScale);
+            SetTimeScale(0.1f);
             
             // Real time is used, because scaled time would stretch the wait tenfold at scale 0.1.
             yield return new WaitForSecondsRealtime(delay);

@@ -243,6 +243,9 @@ namespace LanroTra.UI.Tutorial
 
 		private void OnObjectPicked(ObjectPickEvent objectPickEvent)
 		{
+			// The steps are level two's: a pick on another level leaves them as they are.
+			if (levelSystem.CurrentLevelNumber != 2)
+				return;
 			// Only picks at these two exact world positions count as tutorial picks; any other
 			// pick drops the listener for good.
 			if (!tutorialBaskets.Take(2).Any(basket => basket.transform.position == objectPickEvent.PickPosition))
@@ -263,6 +266,8 @@ namespace LanroTra.UI.Tutorial
 
 		private void OnSpawn(SpawnObjectPoolableEvent spawnObjectPoolable)
 		{
+			if (levelSystem.CurrentLevelNumber != 2)
+				return;
 			// With the flag still unset the hand is hidden and stopped instead of shown.
 			if (PlayerPrefs.GetInt("SecondLevelTutorialState", 0) == 0)
 			{
