@@ -59,6 +59,11 @@ namespace Game.Tests
             Assert.Contains("sound SFX_Coins", run.Log);
             Assert.Contains("sound SFX_LevelRestore", run.Log);
             Assert.Contains("Haptic: HeavyImpact", run.Log);
+
+            // A button that hides itself when tapped plays its click too.
+            int clicks = Sounds(run).Count(s => s == "sound ButtonClick");
+            Host.Player.Tap("NoThanksButton");
+            Assert.Equal(clicks + 1, Sounds(run).Count(s => s == "sound ButtonClick"));
         }
 
         [Fact]

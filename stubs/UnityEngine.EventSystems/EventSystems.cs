@@ -2,6 +2,7 @@
 // the host delivers a tap or a drag to the object under it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace UnityEngine.EventSystems
@@ -95,19 +96,21 @@ namespace UnityEngine.EventSystems
         public static EventFunction<IEndDragHandler> endDragHandler => (h, e) => h.OnEndDrag((PointerEventData)e);
         public static EventFunction<IDropHandler> dropHandler => (h, e) => h.OnDrop((PointerEventData)e);
 
-        /// <summary>Calls every enabled handler of type T on the object; false when it has none.</summary>
+        /// <summary>
+        /// Calls every handler of type T that is enabled on the object when the event arrives (they
+        /// are gathered first, so one that hides the object does not skip the others); false when it
+        /// has none.
+        /// </summary>
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
-            bool any = false;
             if (target == null || !target.activeInHierarchy) return false;
-            foreach (T handler in target.GetComponents<T>())
+            var handlers = target.GetComponents<T>().Where(handler => !(handler is Behaviour b) || b.isActiveAndEnabled).ToList();
+            foreach (T handler in handlers)
             {
-                if (handler is Behaviour b && !b.isActiveAndEnabled) continue;
-                any = true;
                 try { functor(handler, eventData); }
                 catch (Exception ex) { Debug.LogException(ex); }
             }
-            return any;
+            return handlers.Count > 0;
         }
 
         /// <summary>Walks up from the object to the first one with a handler of type T, and runs it there.</summary>
