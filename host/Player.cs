@@ -50,11 +50,20 @@ namespace Host
                 case "show":
                     print(Show());
                     return true;
+                case "offline":
+                case "online":
+                    Application.internetReachability = parts[0] == "online" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+                    print("device " + parts[0]);
+                    return true;
+                case "notification":
+                    OneSignalSDK.OneSignal.OpenNotification(new OneSignalSDK.OSNotificationPayload { title = "Fridge", body = string.Join(" ", parts.Skip(1)) });
+                    print("notification opened");
+                    return true;
                 case "quit":
                     Quit();
                     return false;
                 default:
-                    print("commands: tap NAME | cell X Y | drag NAME NAME | wait SECONDS | show | quit");
+                    print("commands: tap NAME | cell X Y | drag NAME NAME | wait SECONDS | show | offline | online | notification | quit");
                     return true;
             }
         }

@@ -10,7 +10,7 @@ namespace Host
         {
             Debug.Output = Console.Error;
             Scenes.Boot();
-            Console.WriteLine("Game started. Commands: tap NAME | cell X Y | drag NAME NAME | wait SECONDS | show | quit");
+            Console.WriteLine("Game started. Commands: tap NAME | cell X Y | drag NAME NAME | wait SECONDS | show | offline | online | notification | quit");
             string line;
             while ((line = Console.ReadLine()) != null)
                 if (!Player.Command(line, Console.WriteLine)) return 0;

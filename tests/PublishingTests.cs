@@ -5,7 +5,6 @@ using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Premium;
 using LanroTra.Systems.Publishing.Advertising;
-using OneSignalSDK;
 using UnityEngine;
 using Xunit;
 
@@ -96,7 +95,7 @@ namespace Game.Tests
             Win(run);
             Assert.Contains(run.Log, l => l == "Analytics event Level7");
 
-            OneSignal.OpenNotification(new OSNotificationPayload { title = "Fridge", body = "Come back" });
+            Host.Player.Command("notification", _ => { });
             Assert.Contains(run.Log, l => l == "Push event OS_NOTIFICATION_OPENED");
 
             new GameObject("Elephant").AddComponent<ElephantSDKCodeExamples>();

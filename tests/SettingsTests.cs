@@ -107,15 +107,16 @@ namespace Game.Tests
         [Fact]
         public void Offline_ShowsTheNoInternetPopUp_AndTryAgainClosesItOnlyOnceOnline()
         {
-            Application.internetReachability = NetworkReachability.NotReachable;
             try
             {
                 using var run = GameRun.Playing();
+                Host.Player.Command("offline", _ => { });
+                run.Wait(5);
                 Assert.Contains("window NoInternetPopup(Clone)", run.Show());
                 run.Tap("TryAgainButton");
                 Assert.Contains("window NoInternetPopup(Clone)", run.Show());
 
-                Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+                Host.Player.Command("online", _ => { });
                 run.Tap("TryAgainButton");
                 run.Wait(3);
                 Assert.DoesNotContain("NoInternetPopup", run.Show());

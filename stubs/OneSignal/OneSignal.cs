@@ -1,6 +1,6 @@
 // Stand-in for the OneSignal push SDK (OneSignalSDK): initializing logs the app id and settings, the permission prompt
-// and the ids answer at once, and a notification is opened only by a test's own call (OpenNotification), which reaches
-// the handler given at init.
+// and the ids answer at once, and a notification is opened only by the host's notification line or a test
+// (OpenNotification), which reaches the handler given at init.
 using System;
 using System.Collections.Generic;
 
@@ -27,8 +27,8 @@ namespace OneSignalSDK
 
         public static void IdsAvailable(Action<string, string> onIds) => onIds(Guid.Empty.ToString(), null);
 
-        /// <summary>Opens a notification, as a tap on it would; only tests call it.</summary>
-        internal static void OpenNotification(OSNotificationPayload payload) =>
+        /// <summary>Opens a notification, as a tap on it would; the host and the tests call it.</summary>
+        public static void OpenNotification(OSNotificationPayload payload) =>
             opened?.Invoke(new OSNotificationOpenedResult { notification = payload });
 
         public class Builder

@@ -44,8 +44,8 @@ namespace UnityEngine
         public static bool isFocused => true;
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static SystemLanguage systemLanguage => SystemLanguage.English;
-        /// <summary>The device is online; a test may take it offline.</summary>
-        public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        /// <summary>The device is online; the host's offline line or a test may take it offline.</summary>
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string version => "1.0";
         public static string identifier => "com.game.fridge";
         public static string productName => "Fridge";
