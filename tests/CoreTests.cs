@@ -52,6 +52,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMainMenu_WelcomesANewPlayer_ShowsTheSpinWithItsHand_AndASecondBootHasNoWelcome()
+        {
+            string dir;
+            using (var first = GameRun.Playing())
+            {
+                dir = first.DataDir;
+                first.Wait(1);
+                string screen = first.Show();
+                Assert.Contains("Welcome to Fridge!", screen);
+                Assert.Contains("sound SFX_Success", first.Log);
+                Assert.Contains("text SpinIconText: Free spin", screen);
+                Assert.NotNull(GameObject.Find("SpinHand(Clone)"));
+                Host.Player.Quit();
+            }
+            using (var second = GameRun.Playing(dir))
+            {
+                second.Wait(1);
+                Assert.DoesNotContain("Welcome", second.Show());
+                Assert.DoesNotContain("sound SFX_Success", second.Log);
+                Assert.Contains("text SpinIconText: Free spin", second.Show());
+            }
+        }
+
+        [Fact]
         public void EventExample_ListenerLogsTheInvokersMessage()
         {
             using var run = new GameRun();

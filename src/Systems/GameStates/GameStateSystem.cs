@@ -164,6 +164,8 @@ namespace LanroTra.Systems.GameStates
         public override void Initialize()
         {
             base.Initialize();
+            // A player who never started a game is new for this whole session.
+            this.IsNewUser = this.GamesStarted == 0;
 
             // State is set before subscribing, so a LevelLoadedEvent never finds currentGameState
             // null.

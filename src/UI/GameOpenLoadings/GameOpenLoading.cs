@@ -2,6 +2,8 @@ using System.Collections;
 using DG.Tweening;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Scenes.Events;
+using LanroTra.Systems.Windows;
+using LanroTra.Systems.Windows.MainUIWindows;
 using LanroTra.UI.Events;
 using TMPro;
 using UnityEngine;
@@ -41,9 +43,11 @@ namespace LanroTra.UI.GameOpenLoadings
         {
             // Restarts the sequence if the scene-loaded event arrives more than once.
             StopAllCoroutines();
-            // The game scene is the last loading step, so the bar may now count up to 100.
+            // The game scene is the last loading step, so the bar may now count up to 100, and the
+            // main menu opens on it.
             currentPercentageLimit = 100;
             StartCoroutine(EventLoading());
+            WindowSystem.Instance.Show<MainMenuWindow>();
         }
 
         private void OnPercentageSet(SetGameOpenLoadingPercentageEvent setGameOpenLoadingPercentageEvent)
