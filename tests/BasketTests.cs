@@ -224,13 +224,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RewardedBasket_OpensOnAnAd_AndWithoutItRunningOutLosesTheLevel()
+        public void RewardedBasket_OpensOnAnAd_ItsPiecesFillTheLevel_AndWithoutItRunningOutLosesTheLevel()
         {
             foreach (bool watched in new[] { true, false })
             {
                 // The fourth level: one basket of 21 single pieces and a rewarded basket.
                 using var run = PlayLevel(4);
-                Assert.Contains("Viewer Viewer x1 locked, opens on an ad", run.Show());
+                Assert.Contains("Viewer Viewer x4 locked, opens on an ad", run.Show());
                 if (watched)
                 {
                     Pick(run, 4);
@@ -240,6 +240,8 @@ namespace Game.Tests
                     string screen = run.Show();
                     Assert.DoesNotContain("locked", screen);
                     Assert.DoesNotContain("in hand: nothing", screen);
+                    run.FillByPlay();
+                    Assert.Equal(1, GameStateSystem.Instance.GamesWon);
                     continue;
                 }
                 for (int y = 0; y < 5; y++)

@@ -76,7 +76,7 @@ namespace Game.Tests
             Assert.Equal(1, run.Log.Count(l => l.StartsWith("Interstitial shown")));
             string screen = run.Show();
             Assert.Contains("level 4 level_4 ready", screen);
-            Assert.Contains("Viewer Viewer x1 locked, opens on an ad", screen);
+            Assert.Contains("Viewer Viewer x4 locked, opens on an ad", screen);
             Assert.DoesNotContain("window GameFailedWindow", screen);
         }
 
