@@ -52,15 +52,16 @@ namespace LanroTra.Baskets.UIBasket
                 if (i == 1)
                 {
                     spawnedTile.SetID(1);
-                    TileButtonController tileButtonController = spawnedTile.GetComponent<TileButtonController>();
-                    tileButtonController.SendHandler(TileButtonController.TileButtonEvents.Clicked);
                     middleTile = spawnedTile.transform;
                 }else spawnedTile.SetID(0);
             }
 
-            // The middle tile was clicked before the later tiles were made: they learn it now.
+            // The middle tile is clicked once every tile exists, so each of them learns the selection.
             if (tiles.Count > 1)
-                EventManager.Send(UIBasketSelectedEvent.Create(tiles[1]));
+            {
+                TileButtonController tileButtonController = tiles[1].GetComponent<TileButtonController>();
+                tileButtonController.SendHandler(TileButtonController.TileButtonEvents.Clicked);
+            }
 
             // Toggling the fitter off and on makes it lay out the new tiles again.
             contentSizeFitter.enabled = false;
