@@ -43,18 +43,6 @@ namespace Game.Tests
             return run;
         }
 
-        private static void Pick(GameRun run, int n)
-        {
-            Host.Player.Drag($"Basket(Clone)#{n}", $"Basket(Clone)#{n}");
-            run.Wait(0.6f);
-        }
-
-        private static void Cell(GameRun run, int x, int y)
-        {
-            Host.Player.TapCell(x, y);
-            run.Wait(0.5f);
-        }
-
         /// <summary>Puts an object of the kind in hand, as a basket hands it out.</summary>
         private static void Hold(ObjectType type)
         {
@@ -68,14 +56,14 @@ namespace Game.Tests
             using var run = Play();
             ObjectType type = Basket(1).GetBasketObject().ObjectType;
 
-            Pick(run, 1);
+            run.Pick(1);
 
             string screen = run.Show();
             Assert.Contains("in hand: " + type, screen);
             Assert.Equal(24, Basket(1).BasketObjectData.InLevelCount);
 
             // Picking another basket sends the held piece back to its own.
-            Pick(run, 2);
+            run.Pick(2);
             Assert.Contains("in hand: " + Basket(2).GetBasketObject().ObjectType, run.Show());
             Assert.Equal((25, 5), (Basket(1).BasketObjectData.InLevelCount, Basket(2).BasketObjectData.InLevelCount));
         }
@@ -84,14 +72,14 @@ namespace Game.Tests
         public void TappedCells_TakeTheObjectInHand_AndATappedObjectGoesBackToItsBasket()
         {
             using var run = Play();
-            Pick(run, 1);
-            Cell(run, 2, 3);
+            run.Pick(1);
+            run.Cell(2, 3);
 
             Assert.Equal(1, Slot.FilledGridCount);
             Assert.Contains("placed", run.Show());
             Assert.Contains("in hand: nothing", run.Show());
 
-            Cell(run, 2, 3);
+            run.Cell(2, 3);
             Assert.Equal(0, Slot.FilledGridCount);
             Assert.Equal(4, Slot.GetXYIndexValue(0, 2, 3));
             Assert.Equal(25, Basket(1).BasketObjectData.InLevelCount);
@@ -105,7 +93,7 @@ namespace Game.Tests
 
             // A 2 x 1 object fills its two cells.
             Hold(ObjectType.Eggs6);
-            Cell(run, 1, 1);
+            run.Cell(1, 1);
             Assert.Equal((2, 4), (slot.FilledGridCount, slot.GetXYIndexValue(0, 3, 1)));
             Assert.Equal(slot.GetXYIndexValue(0, 1, 1), slot.GetXYIndexValue(0, 2, 1));
 
@@ -118,17 +106,17 @@ namespace Game.Tests
             run.Wait(1);
             Assert.False(slot.grids[4, 4, 0].isGridTargetted);
             Hold(ObjectType.Pizza);
-            Cell(run, 0, 0);
+            run.Cell(0, 0);
             Assert.Equal(2, slot.FilledGridCount);
             Assert.Contains("in hand: nothing", run.Show());
 
             // Right beside it, it fits.
             Hold(ObjectType.Pizza);
-            Cell(run, 3, 1);
+            run.Cell(3, 1);
             Assert.Equal(6, slot.FilledGridCount);
 
             // Taking the 2 x 1 out frees both of its cells.
-            Cell(run, 1, 1);
+            run.Cell(1, 1);
             Assert.Equal((4, 4, 4), (slot.FilledGridCount, slot.GetXYIndexValue(0, 1, 1), slot.GetXYIndexValue(0, 2, 1)));
         }
 
@@ -139,8 +127,8 @@ namespace Game.Tests
             for (int y = 0; y < 5; y++)
             for (int x = 0; x < 5; x++)
             {
-                Pick(run, 1);
-                Cell(run, x, y);
+                run.Pick(1);
+                run.Cell(x, y);
             }
 
             Assert.Equal(1, GameStateSystem.Instance.GamesWon);
@@ -166,8 +154,8 @@ namespace Game.Tests
                 var cells = new[] { (0, 0), (3, 0), (2, 2), (0, 3), (3, 3) };
                 for (int n = 1; n <= cells.Length; n++)
                 {
-                    Pick(run, n);
-                    Cell(run, cells[n - 1].Item1, cells[n - 1].Item2);
+                    run.Pick(n);
+                    run.Cell(cells[n - 1].Item1, cells[n - 1].Item2);
                 }
                 run.Wait(0.5f);
                 EventManager.UnregisterHandler<LevelWinnableEvent>(OnWinnable);
@@ -195,8 +183,8 @@ namespace Game.Tests
             Assert.Same(Object.FindObjectsOfType<Tile>()[0], selected);
             Assert.Contains($"tile {first}: x25, selected", run.Show());
 
-            Pick(run, 1);
-            Cell(run, 0, 0);
+            run.Pick(1);
+            run.Cell(0, 0);
             Assert.Contains($"tile {first}: x24, selected", run.Show());
         }
 
@@ -209,12 +197,12 @@ namespace Game.Tests
             ObjectType type = Basket(2).GetBasketObject().ObjectType;
             Assert.Equal(type, Basket(3).GetBasketObject().ObjectType);
 
-            Pick(run, 2);
-            Cell(run, 0, 0);
-            Pick(run, 3);
-            Cell(run, 2, 0);
+            run.Pick(2);
+            run.Cell(0, 0);
+            run.Pick(3);
+            run.Cell(2, 0);
             // The third basket's piece goes back to it.
-            Cell(run, 2, 0);
+            run.Cell(2, 0);
             Assert.Equal((5, 4), (Basket(2).BasketObjectData.InLevelCount, Basket(3).BasketObjectData.InLevelCount));
             Assert.Contains($"tile {type}: x5, selected\ntile {type}: x4\n", run.Show());
 
@@ -233,10 +221,10 @@ namespace Game.Tests
                 Assert.Contains("Viewer Viewer x4 locked, opens on an ad", run.Show());
                 if (watched)
                 {
-                    Pick(run, 4);
+                    run.Pick(4);
                     Assert.Contains(run.Log, l => l.StartsWith("Rewarded ad shown"));
                     run.Wait(1);
-                    Pick(run, 4);
+                    run.Pick(4);
                     string screen = run.Show();
                     Assert.DoesNotContain("locked", screen);
                     Assert.DoesNotContain("in hand: nothing", screen);
@@ -248,8 +236,8 @@ namespace Game.Tests
                 for (int x = 0; x < 5; x++)
                     if (x < 3 || y < 3)
                     {
-                        Pick(run, 1);
-                        Cell(run, x, y);
+                        run.Pick(1);
+                        run.Cell(x, y);
                     }
                 run.Wait(1);
                 Assert.Equal(1, GameStateSystem.Instance.GamesFailed);
@@ -263,12 +251,12 @@ namespace Game.Tests
             using var run = Play();
             for (int n = 0; n < 3; n++)
             {
-                Pick(run, 1);
-                Cell(run, 0, 0);
-                Cell(run, 0, 0);
+                run.Pick(1);
+                run.Cell(0, 0);
+                run.Cell(0, 0);
             }
-            Pick(run, 1);
-            Cell(run, 0, 0);
+            run.Pick(1);
+            run.Cell(0, 0);
             Assert.Contains("pool ObjectPool: 1 objects, 1 in use", run.Show());
         }
     }

@@ -84,10 +84,8 @@ namespace Game.Tests
             run.Wait(2);
             BasketController[] baskets = Object.FindObjectsOfType<BasketController>();
             int n = 1 + System.Array.FindIndex(baskets, b => b.GetBasketObject().ObjectType == ObjectType.MoneyStack);
-            Host.Player.Drag($"Basket(Clone)#{n}", $"Basket(Clone)#{n}");
-            run.Wait(0.6f);
-            Host.Player.TapCell(0, 0);
-            run.Wait(0.5f);
+            run.Pick(n);
+            run.Cell(0, 0);
             Assert.Contains("placed RowColumn at cell 0 0", run.Show());
             Assert.Equal(9, baskets[n - 1].BasketObjectData.InLevelCount);
 

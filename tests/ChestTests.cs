@@ -22,10 +22,8 @@ namespace Game.Tests
             for (int y = 0; y < 5; y++)
             for (int x = 0; x < 5; x++)
             {
-                Host.Player.Drag("Basket(Clone)#1", "Basket(Clone)#1");
-                run.Wait(0.6f);
-                Host.Player.TapCell(x, y);
-                run.Wait(0.5f);
+                run.Pick(1);
+                run.Cell(x, y);
             }
             run.Wait(3);
         }

@@ -49,6 +49,20 @@ namespace Game.Tests
 
         public string Show() => Host.Player.Show();
 
+        /// <summary>Drags on the nth basket and releases there: it hands a piece to the player.</summary>
+        public void Pick(int basket)
+        {
+            Host.Player.Drag($"Basket(Clone)#{basket}", $"Basket(Clone)#{basket}");
+            Wait(0.6f);
+        }
+
+        /// <summary>Taps the cell (x, y) of the fridge's box grid.</summary>
+        public void Cell(int x, int y)
+        {
+            Host.Player.TapCell(x, y);
+            Wait(0.5f);
+        }
+
         /// <summary>
         /// Fills the fridge by play: at each free cell from the lower left, a piece is taken from the
         /// basket of the largest object that fits there and placed in that cell.
@@ -67,10 +81,8 @@ namespace Game.Tests
                     .Select(i => (i, size: baskets[i].GetBasketObject().GridData.GridSize))
                     .Where(b => Enumerable.Range(0, (int)b.size.x).All(dx => Enumerable.Range(0, (int)b.size.y).All(dy => Free(x + dx, y + dy))))
                     .OrderByDescending(b => b.size.x * b.size.y).First().i;
-                Host.Player.Drag($"Basket(Clone)#{n}", $"Basket(Clone)#{n}");
-                Wait(0.6f);
-                Host.Player.TapCell(x, y);
-                Wait(0.5f);
+                Pick(n);
+                Cell(x, y);
             }
         }
 

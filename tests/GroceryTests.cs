@@ -72,10 +72,8 @@ namespace Game.Tests
 
                 run.Tap("Box(Clone)#1");
                 int n = 1 + System.Array.FindIndex(Object.FindObjectsOfType<BasketController>(), b => b.GetBasketObject().BasketObjectType == EBasketObjectType.Resource);
-                Host.Player.Drag($"Basket(Clone)#{n}", $"Basket(Clone)#{n}");
-                run.Wait(0.6f);
-                Host.Player.TapCell(0, 0);
-                run.Wait(0.5f);
+                run.Pick(n);
+                run.Cell(0, 0);
                 Assert.Contains("placed BigSoda at cell 0 0", run.Show());
                 Assert.Contains("basket Basket(Clone): Resource BigSoda x0", run.Show());
                 Host.Player.Quit();

@@ -67,10 +67,8 @@ namespace Game.Tests
             run.Tap("Box(Clone)#1");
             for (int x = 0; x < 4; x += 2)
             {
-                Host.Player.Drag("Basket(Clone)#1", "Basket(Clone)#1");
-                run.Wait(0.6f);
-                Host.Player.TapCell(x, 0);
-                run.Wait(0.5f);
+                run.Pick(1);
+                run.Cell(x, 0);
             }
             Assert.Contains("placed", run.Show());
             Assert.DoesNotContain("tutorial hand at", run.Show());
