@@ -212,7 +212,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RewardedBasket_OpensOnAnAd_ItsPiecesFillTheLevel_AndWithoutItRunningOutLosesTheLevel()
+        public void RewardedBasket_OpensOnAnAd_ItsTileFollowsIt_ItsPiecesFillTheLevel_AndWithoutItRunningOutLosesTheLevel()
         {
             foreach (bool watched in new[] { true, false })
             {
@@ -224,10 +224,17 @@ namespace Game.Tests
                     run.Pick(4);
                     Assert.Contains(run.Log, l => l.StartsWith("Rewarded ad shown"));
                     run.Wait(1);
+                    // Its tile follows it open: the object it hosts, and the pieces taken and put back.
+                    string tile = $"tile {Basket(4).GetBasketObject().ObjectType}: x";
+                    Assert.Contains(tile + "4", run.Show());
                     run.Pick(4);
                     string screen = run.Show();
                     Assert.DoesNotContain("locked", screen);
                     Assert.DoesNotContain("in hand: nothing", screen);
+                    Assert.Contains(tile + "3", screen);
+                    run.Cell(0, 0);
+                    run.Cell(0, 0);
+                    Assert.Contains(tile + "4", run.Show());
                     run.FillByPlay();
                     Assert.Equal(1, GameStateSystem.Instance.GamesWon);
                     continue;

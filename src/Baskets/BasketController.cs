@@ -272,7 +272,7 @@ namespace LanroTra.Baskets
 
         /// <summary>
         /// Its ad watched, a rewarded basket puts its viewer back in the pool and hands out the
-        /// pieces of the object it hosts.
+        /// pieces of the object it hosts, whose count the level is told of.
         /// </summary>
         public void OpenRewarded()
         {
@@ -281,6 +281,7 @@ namespace LanroTra.Baskets
             BasketObjects.Remove(viewer);
             EventManager.Send(DespawnOnBasketEvent.Create(viewer));
             EventManager.Send(SpawnOnBasketEvent.Create(BasketObjectData.BasketObject, new TransformData(viewer.transform), this));
+            SetInLevelCount(BasketObjectData.InLevelCount);
         }
 
         public void SetKeyBasket(bool key)

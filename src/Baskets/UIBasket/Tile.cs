@@ -25,6 +25,7 @@ namespace LanroTra.Baskets.UIBasket
         private TMP_Text objectCountText;
         
         private BasketObject basketObject;
+        private Transform basket;
         private bool isSelected;
         private Color defaultBackgroundColor;
         private int objectID;
@@ -60,6 +61,7 @@ namespace LanroTra.Baskets.UIBasket
 
             objectImage.sprite = basketData.BasketSprite;
             basketObject = basketData.BasketObject;
+            basket = basketObject.transform.parent;
             objectCount = basketData.CorrespondingObjectLevelCount;
             objectCountText.enabled = true;
             
@@ -108,12 +110,15 @@ namespace LanroTra.Baskets.UIBasket
         }
 
         /// <summary>
-        /// The tile shows the count of its own basket, the one whose object it was built from, so a
-        /// second basket of the same grocery leaves it as it is.
+        /// The tile shows its own basket, the one its object was built in, so a second basket of the
+        /// same grocery leaves it as it is: that basket's count, and the object it holds now, which
+        /// changes when a rewarded basket opens.
         /// </summary>
         private void OnInLevelCount(InLevelCountEvent obj)
         {
-            if (obj.BasketObject != basketObject) return;
+            if (obj.BasketObject.transform.parent != basket) return;
+            basketObject = obj.BasketObject;
+            objectImage.sprite = basketObject.ObjectGridDataContainer.ObjectSprite;
             objectCount = obj.InLevelCount;
             UpdateObjectCountText();
         }
