@@ -28,12 +28,10 @@ namespace Game.Tests
         /// <summary>Opens a box into the fridge and places a piece of the first basket in its lower left cell.</summary>
         private static void PlaceAPiece(GameRun run)
         {
-            Host.Player.Tap("Box(Clone)#1");
-            run.Wait(1);
-            Host.Player.Drag("Basket(Clone)#1", "Basket(Clone)#1");
-            run.Wait(1);
-            Host.Player.TapCell(0, 0);
-            run.Wait(1);
+            run.Tap("Box(Clone)#1");
+            run.Wait(0.5f);
+            run.Pick(1);
+            run.Cell(0, 0);
         }
 
         private static string[] Sounds(GameRun run) => run.Log.Where(l => l.StartsWith("sound ")).ToArray();

@@ -20,24 +20,19 @@ namespace Game.Tests
 
         private static BasketController Basket(int n) => Object.FindObjectsOfType<BasketController>()[n - 1];
 
-        /// <summary>Starts play with a box opened into the fridge, so its cells take objects.</summary>
-        private static GameRun Play()
+        /// <summary>
+        /// Starts play on the given level (winning the one before it) with a box opened into the
+        /// fridge, so its cells take objects.
+        /// </summary>
+        private static GameRun Play(int level = 1)
         {
-            var run = new GameRun();
-            run.Wait(3);
-            Host.Player.Tap("Box(Clone)#1");
-            run.Wait(1);
-            return run;
-        }
-
-        /// <summary>Wins the level before the given one, then starts play on it as Play does.</summary>
-        private static GameRun PlayLevel(int level)
-        {
-            var run = new GameRun();
-            run.Wait(3);
-            LevelSystem.Instance.SetLevelIndex(level - 1);
-            GameStateSystem.Instance.WinGame();
-            run.Wait(4);
+            var run = GameRun.Playing();
+            if (level > 1)
+            {
+                LevelSystem.Instance.SetLevelIndex(level - 1);
+                GameStateSystem.Instance.WinGame();
+                run.Wait(4);
+            }
             Host.Player.Tap("Box(Clone)#1");
             run.Wait(1);
             return run;
@@ -142,7 +137,7 @@ namespace Game.Tests
             foreach (bool rewarded in new[] { false, true })
             {
                 // The third level's five baskets, left one piece each.
-                using var run = PlayLevel(3);
+                using var run = Play(3);
                 for (int n = 1; n <= 5; n++)
                     Basket(n).SetInLevelCount(1);
                 int winnable = 0;
@@ -217,7 +212,7 @@ namespace Game.Tests
             foreach (bool watched in new[] { true, false })
             {
                 // The fourth level: one basket of 21 single pieces and a rewarded basket.
-                using var run = PlayLevel(4);
+                using var run = Play(4);
                 Assert.Contains("Viewer Viewer x4 locked, opens on an ad", run.Show());
                 if (watched)
                 {

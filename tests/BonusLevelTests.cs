@@ -57,7 +57,7 @@ namespace Game.Tests
             string screen = run.Show();
             Assert.Matches("level \\d+ bonus_\\d ready", screen);
             Assert.Contains("OneRowColumn", screen);
-            Assert.True(!run.Log.Exists(l => l.StartsWith("Exception") || l.StartsWith("Error")), string.Join("\n", run.Log.FindAll(l => l.StartsWith("Exception") || l.StartsWith("Error") || l.Contains("BasketData"))));
+            Assert.DoesNotContain(run.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
             Assert.DoesNotContain("window BonusLevelWindow", screen);
 
             GameStateSystem.Instance.WinGame();
@@ -66,8 +66,7 @@ namespace Game.Tests
             int bonus = SaveSystem.Instance.Get("bonusCurrentLevelNumber", 0);
             Assert.InRange(bonus, 1, 2);
             Host.Player.Quit();
-            using GameRun again = new GameRun(run.DataDir);
-            again.Wait(3);
+            using GameRun again = GameRun.Playing(run.DataDir);
             Assert.Equal(bonus, SaveSystem.Instance.Get("bonusCurrentLevelNumber", 0));
             Assert.Equal(2, SaveSystem.Instance.Get("latestBonusShownHighestLevelNumber", 0));
         }

@@ -15,6 +15,9 @@ namespace Game.Tests
     {
         private static CurrencyData Keys => CurrencySystem.Instance.GetCurrency("key");
 
+        /// <summary>The skins among the chest room's prizes.</summary>
+        private static readonly string[] SkinPrizes = { "fridge_blue", "fridge_red", "box_wood", "basket_metal" };
+
         /// <summary>Fills the first level's fridge with pieces of its first basket, the key basket.</summary>
         private static void PlayFirstLevel(GameRun run)
         {
@@ -66,7 +69,7 @@ namespace Game.Tests
             Assert.Equal(0, Keys.Currency);
             Assert.Matches("chest 1: opened, (\\d+ coins|fridge_\\w+|box_wood|basket_metal)", screen);
             bool paid = CurrencySystem.Instance.GetCurrency("coin").Currency > coins
-                        || new[] { "fridge_blue", "fridge_red", "box_wood", "basket_metal" }.Any(InventorySystem.Instance.IsItemUnlocked);
+                        || SkinPrizes.Any(InventorySystem.Instance.IsItemUnlocked);
             Assert.True(paid);
 
             run.Tap("Chest(Clone)#2");
@@ -97,7 +100,7 @@ namespace Game.Tests
             {
                 run.Tap($"Chest(Clone)#{n}");
                 run.Wait(1.5f);
-                prize = new[] { "fridge_blue", "fridge_red", "box_wood", "basket_metal" }.FirstOrDefault(InventorySystem.Instance.IsItemUnlocked);
+                prize = SkinPrizes.FirstOrDefault(InventorySystem.Instance.IsItemUnlocked);
                 if (prize != null) break;
                 run.Tap("GetMoreKeysButton");
                 run.Wait(1);
@@ -123,8 +126,7 @@ namespace Game.Tests
                 run.Tap("Bubble");
                 Assert.Equal(1, Keys.Currency);
                 Host.Player.Quit();
-                using GameRun again = new GameRun(run.DataDir);
-                again.Wait(3);
+                using GameRun again = GameRun.Playing(run.DataDir);
                 Assert.Equal(1, Keys.Currency);
             }
         }

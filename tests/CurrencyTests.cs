@@ -41,8 +41,7 @@ namespace Game.Tests
         [Fact]
         public void Balance_IsClampedToItsRange_AndASpendNeedsEnough()
         {
-            using var run = new GameRun();
-            run.Wait(3);
+            using var run = GameRun.Playing();
             CurrencyData coins = CurrencySystem.Instance.GetCurrency("coin");
 
             coins.SetCurrency(5);

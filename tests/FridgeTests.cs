@@ -16,8 +16,7 @@ namespace Game.Tests
         [Fact]
         public void TappedShelfBox_FliesIntoTheEmptySlot_AndATapSendsItBack()
         {
-            using var run = new GameRun();
-            run.Wait(3);
+            using var run = GameRun.Playing();
             BoxConroller first = Boxes[0], second = Boxes[1];
             Vector3 shelf = first.transform.position;
 
@@ -40,8 +39,7 @@ namespace Game.Tests
         [Fact]
         public void Door_OpensAndCloses_AndOpensAgain()
         {
-            using var run = new GameRun();
-            run.Wait(3);
+            using var run = GameRun.Playing();
             foreach (string button in new[] { "OpenButton", "CloseButton", "OpenButton" })
             {
                 Host.Player.Tap(button);
@@ -57,8 +55,7 @@ namespace Game.Tests
         [Fact]
         public void FillingEveryCell_CountsUp_AndWinsTheLevel()
         {
-            using var run = new GameRun();
-            run.Wait(3);
+            using var run = GameRun.Playing();
             Assert.Contains("fill FridgeSlot: 0 of 25", run.Show());
 
             for (int x = 0; x < 5; x++)
@@ -80,8 +77,7 @@ namespace Game.Tests
         [Fact]
         public void Cells_IndexSideAndOccupancyRules()
         {
-            using var run = new GameRun();
-            run.Wait(3);
+            using var run = GameRun.Playing();
             BaseBoxGrid slot = Slot;
 
             // Index: the nearest cell of the first layer, x across and y up.

@@ -71,11 +71,11 @@ namespace Game.Tests
         {
             BaseBoxGrid slot = UnityEngine.Object.FindObjectOfType<BaseBoxGrid>();
             bool Free(int x, int y) => x < slot.GetXLength() && y < slot.GetYLength() && slot.GetXYIndexValue(0, x, y) == 4;
+            BasketController[] baskets = UnityEngine.Object.FindObjectsOfType<BasketController>();
             for (int y = 0; y < slot.GetYLength(); y++)
             for (int x = 0; x < slot.GetXLength(); x++)
             {
                 if (!Free(x, y)) continue;
-                BasketController[] baskets = UnityEngine.Object.FindObjectsOfType<BasketController>();
                 int n = 1 + Enumerable.Range(0, baskets.Length)
                     .Where(i => baskets[i].BasketObjectData.InLevelCount > 0 && !baskets[i].canWatchRewardedVideo)
                     .Select(i => (i, size: baskets[i].GetBasketObject().GridData.GridSize))

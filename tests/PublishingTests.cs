@@ -83,7 +83,7 @@ namespace Game.Tests
             string[] logged = run.Log.Where(l => l.StartsWith("Analytics event ")).Select(l => l.Substring(16)).Distinct().ToArray();
             foreach (string name in new[] { "settings_button_tapped", "sound_off", "VibrationOffEvent", "settings_popup_closed",
                          "shop_button_tapped", "claim_5x_rw_offered", "claim_5x_rw_rejected", "money" })
-                Assert.True(logged.Contains(name), name + " not in " + string.Join(",", logged));
+                Assert.Contains(name, logged);
         }
 
         [Fact]

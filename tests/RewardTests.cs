@@ -9,13 +9,6 @@ namespace Game.Tests
 {
     public class RewardTests
     {
-        private static string Tap(string name)
-        {
-            string said = null;
-            Host.Player.Command("tap " + name, s => said = s);
-            return said;
-        }
-
         private static double Coins => CurrencySystem.Instance.GetCurrency("coin").Currency;
 
         [Fact]
@@ -46,11 +39,11 @@ namespace Game.Tests
             GameStateSystem.Instance.WinGame();
             run.Wait(6);
 
-            Assert.Equal("tapped NoThanksButton", Tap("NoThanksButton"));
-            run.Wait(1);
+            Assert.Equal("tapped NoThanksButton", run.Tap("NoThanksButton"));
+            run.Wait(0.5f);
             Assert.Equal(6, Coins);
-            Tap("NextButton");
-            run.Wait(1);
+            run.Tap("NextButton");
+            run.Wait(0.5f);
             string screen = run.Show();
             Assert.DoesNotContain("window GameWonWindow", screen);
             Assert.Contains("level 2 level_2 ready", screen);
@@ -65,8 +58,8 @@ namespace Game.Tests
             GameStateSystem.Instance.WinGame();
             run.Wait(6);
 
-            Tap("GetButton");
-            run.Wait(1);
+            run.Tap("GetButton");
+            run.Wait(0.5f);
             // 3 stars paid on the win, then 3 times the arrow's X5.
             Assert.Equal(18, Coins);
             Assert.Contains(run.Log, l => l.StartsWith("Rewarded ad shown"));
@@ -81,8 +74,8 @@ namespace Game.Tests
             run.Wait(1);
             Assert.Contains("window GameFailedWindow", run.Show());
 
-            Tap("RetryButton");
-            run.Wait(3);
+            run.Tap("RetryButton");
+            run.Wait(2.5f);
             string screen = run.Show();
             Assert.DoesNotContain("window GameFailedWindow", screen);
             Assert.Contains("level 1 level_1 ready", screen);
@@ -92,16 +85,13 @@ namespace Game.Tests
         [Fact]
         public void StarBar_FillsAsTheFridgeFills_AndAStarIsReachedEachThird()
         {
-            using var run = new GameRun();
-            run.Wait(3);
-            Host.Player.Command("tap Box(Clone)#1", _ => { });
-            run.Wait(1);
+            using var run = GameRun.Playing();
+            run.Tap("Box(Clone)#1");
+            run.Wait(0.5f);
             for (int i = 0; i < 9; i++)
             {
-                Host.Player.Command("drag Basket(Clone)#1 Basket(Clone)#1", _ => { });
-                run.Wait(0.5f);
-                Host.Player.Command($"cell {i % 5} {i / 5}", _ => { });
-                run.Wait(0.5f);
+                run.Pick(1);
+                run.Cell(i % 5, i / 5);
             }
             run.Wait(2);
 

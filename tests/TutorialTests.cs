@@ -35,8 +35,7 @@ namespace Game.Tests
             run.Tap("Box(Clone)#1");
             Assert.Equal(1, PlayerPrefs.GetInt("SecondLevelTutorialStateSlideSequece", 0));
             run.Wait(1);
-            Host.Player.Drag("Basket(Clone)#1", "Basket(Clone)#1");
-            run.Wait(1);
+            run.Pick(1);
             Assert.Equal(1, PlayerPrefs.GetInt("SecondLevelTutorialStateBasketPickSequence", 0));
 
             // Built again in the same visit, as the grocery shop's continue does, the level shows its steps again.
@@ -46,8 +45,7 @@ namespace Game.Tests
             Assert.Contains("tutorial hand at", run.Show());
             // A later session plays the level again without them.
             Host.Player.Quit();
-            using GameRun again = new GameRun(run.DataDir);
-            again.Wait(3);
+            using GameRun again = GameRun.Playing(run.DataDir);
             Assert.Contains("level 2 level_2 ready", again.Show());
             Assert.DoesNotContain("tutorial hand at", again.Show());
         }
