@@ -3,7 +3,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using AFF;
 using LanroTra.Baskets;
@@ -196,14 +195,12 @@ namespace Host
             }
             foreach (Tile tile in Object.FindObjectsOfType<Tile>())
             {
-                const BindingFlags hidden = BindingFlags.Instance | BindingFlags.NonPublic;
-                BasketObject item = (BasketObject)typeof(Tile).GetField("basketObject", hidden).GetValue(tile);
-                sb.AppendLine($"tile {item?.ObjectType}: x{typeof(Tile).GetField("objectCount", hidden).GetValue(tile)}"
-                              + ((bool)typeof(Tile).GetField("isSelected", hidden).GetValue(tile) ? ", selected" : ""));
+                BasketObject item = (BasketObject)tile.Get("basketObject");
+                sb.AppendLine($"tile {item?.ObjectType}: x{tile.Get("objectCount")}" + ((bool)tile.Get("isSelected") ? ", selected" : ""));
             }
             foreach (MonoBehaviour pool in Object.FindObjectsOfType<MonoBehaviour>().Where(c => c is ObjectPoolManager || c is BasketPoolManager))
             {
-                var spawned = (System.Collections.IList)pool.GetType().BaseType.GetField("spawnedObjects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pool);
+                var spawned = (System.Collections.IList)pool.Get("spawnedObjects");
                 sb.AppendLine($"pool {pool.name}: {spawned.Count} objects, {spawned.Cast<Component>().Count(c => c != null && c.gameObject.activeSelf)} in use");
             }
             if (LanroTra.Systems.Currency.CurrencySystem.Instance != null)
@@ -214,19 +211,18 @@ namespace Host
                         ? "opened, " + chest.c.GetComponentInChildren<TMP_Text>(true).text : "closed"));
             foreach (LanroTra.UI.KeyBubble.Bubble.BubbleMovementController bubble in Object.FindObjectsOfType<LanroTra.UI.KeyBubble.Bubble.BubbleMovementController>())
                 sb.AppendLine($"key bubble at {bubble.transform.position}");
-            const BindingFlags fields = BindingFlags.Instance | BindingFlags.NonPublic;
             foreach (LanroTra.Zoning.ZoningPanel zoning in Object.FindObjectsOfType<LanroTra.Zoning.ZoningPanel>())
                 if (zoning.GetComponent<CanvasGroup>().alpha > 0)
                 {
-                    var zone = (Image)typeof(LanroTra.Zoning.ZoningPanel).GetField("currentZoneImage", fields).GetValue(zoning);
+                    var zone = (Image)zoning.Get("currentZoneImage");
                     var marked = zoning.GetComponentsInChildren<LanroTra.Zoning.ZoningLevel>()
-                        .Where(l => ((Image)typeof(LanroTra.Zoning.ZoningLevel).GetField("background", fields).GetValue(l)).color != Color.white)
+                        .Where(l => ((Image)l.Get("background")).color != Color.white)
                         .Select(l => l.GetComponentInChildren<TMP_Text>().text);
                     sb.AppendLine($"zone {zone.sprite?.name}, level {string.Join(" ", marked)} marked");
                 }
             foreach (LanroTra.UI.Tutorial.TutorialManager tutorial in Object.FindObjectsOfType<LanroTra.UI.Tutorial.TutorialManager>())
             {
-                var hand = (RectTransform)typeof(LanroTra.UI.Tutorial.TutorialManager).GetField("handTransform", fields).GetValue(tutorial);
+                var hand = (RectTransform)tutorial.Get("handTransform");
                 if (PlayerPrefs.GetInt("SecondLevelTutorialState", 0) == 1 && hand.GetComponent<Image>().enabled)
                     sb.AppendLine($"tutorial hand at {hand.localPosition}");
             }
@@ -256,22 +252,19 @@ namespace Host
             SkinShopWindow shop = Object.FindObjectOfType<SkinShopWindow>();
             if (shop != null && shop.IsVisible)
             {
-                const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-                sb.AppendLine($"shop {typeof(SkinShopWindow).GetField("CurrentCategory", flags).GetValue(shop)} {typeof(SkinShopWindow).GetField("CurrentShopTab", flags).GetValue(shop)}");
+                sb.AppendLine($"shop {shop.Get("CurrentCategory")} {shop.Get("CurrentShopTab")}");
                 foreach (ShopItem item in Object.FindObjectsOfType<ShopItem>())
                     sb.AppendLine($"item {item.ItemID}: " + (item.IsOwned ? "owned" : $"locked, {item.Price} coins") + (item.IsSelected ? ", selected" : ""));
                 foreach (MorePageShopMenu menu in Object.FindObjectsOfType<MorePageShopMenu>().Where(m => m.CanvasGroup.alpha > 0))
-                    sb.AppendLine($"page {(int)typeof(MorePageShopMenu).GetField("currentIndex", flags).GetValue(menu) + 1} of {menu.ShopItemContainers.Length}, dots "
+                    sb.AppendLine($"page {(int)menu.Get("currentIndex") + 1} of {menu.ShopItemContainers.Length}, dots "
                                   + string.Join(" ", menu.GetComponentsInChildren<ScrollDot>().Select(d => $"{d.transform.localScale.x:0.##}")));
             }
             var grocery = Object.FindObjectOfType<LanroTra.Systems.Windows.GroceryShopWindow>();
             if (grocery != null && grocery.IsVisible)
                 foreach (var offer in grocery.GetComponentsInChildren<LanroTra.UI.GroceryShop.GroceryShopUiItem>())
                 {
-                    const BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
-                    var type = typeof(LanroTra.UI.GroceryShop.GroceryShopUiItem);
-                    var item = (BasketObject)type.GetField("rewardObject", field).GetValue(offer);
-                    int price = (int)type.GetField("price", field).GetValue(offer);
+                    var item = (BasketObject)offer.Get("rewardObject");
+                    int price = (int)offer.Get("price");
                     string state = LanroTra.Systems.GroceryShopSystem.Instance.CheckIfBought(item) ? "bought"
                         : price == 0 ? "for an ad" : LanroTra.Systems.Currency.CurrencySystem.Instance.GetCurrency("coin").Currency >= price ? "available" : "too few coins";
                     sb.AppendLine($"offer {offer.name}: {item?.GroceryShopName}, {price} coins, {state}");
