@@ -283,7 +283,8 @@ namespace LanroTra.Level
                 // These keys are not checked for duplicates, unlike key2.
                 foreach (ObjectType resourcesType in Enum.GetValues(typeof(ObjectType)))
                 {
-                    if(resourcesType == ObjectType.None || groceryShopSystem.GetResourceCount(resourcesType) < groceryShopSystem.GetUpgradeRequiredCoin())
+                    int boughtCount = groceryShopSystem.GetResourceCount(resourcesType);
+                    if(resourcesType == ObjectType.None || boughtCount < groceryShopSystem.GetUpgradeRequiredCoin())
                         continue;
                 
                     key1 = RandomKeyGenerator();
@@ -295,7 +296,7 @@ namespace LanroTra.Level
                         basketObjects.Where(item => IsInSameSize(item, new Vector3Int(2, 2, data.GridSize.y))).ToList()
                             .RandomPick());
                     // It holds the pieces of that grocery bought.
-                    basketController.BasketObjectData.InLevelCount = groceryShopSystem.GetResourceCount(resourcesType);
+                    basketController.BasketObjectData.InLevelCount = boughtCount;
                 
                     basketControllers.Add(basketController);
                 }

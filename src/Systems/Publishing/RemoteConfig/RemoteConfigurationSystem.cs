@@ -13,12 +13,14 @@ namespace LanroTra.Systems.Publishing.RemoteConfig
     {
         [SerializeField] private RemoteConfigDefaults defaults;
 
+        private RemoteConfigValue Find(string key) => defaults.Values.Find(value => value.key == key);
+
         /// <summary>
         /// The value under the key; false when the key has none.
         /// </summary>
         public bool GetBool(string key)
         {
-            return defaults.Values.Find(value => value.key == key) is RemoteConfigValue found && bool.Parse(found.value);
+            return Find(key) is RemoteConfigValue found && bool.Parse(found.value);
         }
 
         /// <summary>
@@ -26,7 +28,7 @@ namespace LanroTra.Systems.Publishing.RemoteConfig
         /// </summary>
         public float GetFloat(string key, float defaultValue)
         {
-            return defaults.Values.Find(value => value.key == key) is RemoteConfigValue found
+            return Find(key) is RemoteConfigValue found
                 ? float.Parse(found.value, System.Globalization.CultureInfo.InvariantCulture)
                 : defaultValue;
         }
@@ -36,7 +38,7 @@ namespace LanroTra.Systems.Publishing.RemoteConfig
         /// </summary>
         public List<int> GetIntList(string key)
         {
-            return defaults.Values.Find(value => value.key == key) is RemoteConfigValue found
+            return Find(key) is RemoteConfigValue found
                 ? found.value.Split(',', System.StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList()
                 : new List<int>();
         }
