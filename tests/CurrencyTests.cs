@@ -2,6 +2,7 @@ using LanroTra.Systems.Currency;
 using LanroTra.Systems.Currency.Events;
 using LanroTra.Systems.EventSystem;
 using TMPro;
+using Host;
 using UnityEngine;
 using Xunit;
 
@@ -59,6 +60,25 @@ namespace Game.Tests
 
             EventManager.Send(CurrencySpentEvent.Create(coins, 25));
             Assert.Equal(5, coins.Currency);
+        }
+
+        [Fact]
+        public void ABalancePastAFloatsWholeUnits_IsKept_AndAPanelHiddenMeanwhileShowsTheNewBalance()
+        {
+            using var run = GameRun.Playing();
+            CurrencyData big = ScriptableObject.CreateInstance<CurrencyData>().Set("key", "big").Set("maxAmount", uint.MaxValue);
+            big.SetCurrency(16_777_217);
+            Assert.Equal(16_777_217, big.Currency);
+
+            CurrencyData coins = CurrencySystem.Instance.GetCurrency("coin");
+            GameObject panel = GameObject.Find("CoinPanel");
+            panel.SetActive(false);
+            coins.AddCurrency(40);
+            panel.SetActive(true);
+            Assert.Equal("40", CoinText(run));
+            bool? enough = null;
+            EventManager.Send(IsCurrencyEnoughEvent.Create(coins, 40, answer => enough = answer));
+            Assert.True(enough);
         }
     }
 }

@@ -74,9 +74,9 @@ namespace LanroTra.Systems.Currency
         public double SetCurrency(double amount, bool isAnimated = false)
         {
             Currency = amount;
-            // Clamp goes through float, so balances above about 16.7 million lose whole units; a
+            // Clamped as a double, so a balance of any size keeps its whole units; a
             // MaxAmount of 0 forces every balance to 0.
-            Currency = Mathf.Clamp((float)Currency, 0, MaxAmount);
+            Currency = Math.Clamp(Currency, 0, MaxAmount);
             // The panel takes an instant update, the opposite of an animated one.
             OnVisibleCurrencyUpdate?.Invoke(Currency, !isAnimated);
             PlayerPrefs.SetString(saveKey, Currency.ToString());
@@ -91,7 +91,7 @@ namespace LanroTra.Systems.Currency
             onComplete += () =>
             {
                 Currency = amount;
-                Currency = Mathf.Clamp((float)Currency, 0, MaxAmount);
+                Currency = Math.Clamp(Currency, 0, MaxAmount);
                 OnVisibleCurrencyUpdate?.Invoke(Currency, false);
                 PlayerPrefs.SetString(saveKey, Currency.ToString());
             };
@@ -104,7 +104,7 @@ namespace LanroTra.Systems.Currency
             onComplete += () =>
             {
                 Currency = amount;
-                Currency = Mathf.Clamp((float)Currency, 0, MaxAmount);
+                Currency = Math.Clamp(Currency, 0, MaxAmount);
                 OnVisibleCurrencyUpdate?.Invoke(Currency, false);
                 PlayerPrefs.SetString(saveKey, Currency.ToString());
             };
@@ -118,7 +118,7 @@ namespace LanroTra.Systems.Currency
         public double AddCurrency(double amount, bool isAnimated = false)
         {
             Currency += amount;
-            Currency =  Mathf.Clamp((float)Currency, 0, MaxAmount);
+            Currency =  Math.Clamp(Currency, 0, MaxAmount);
             OnVisibleCurrencyUpdate?.Invoke(Currency, !isAnimated);
             PlayerPrefs.SetString(saveKey, Currency.ToString());
             EventManager.Send(MoneyEvent.Create(Key, amount, Currency));
@@ -135,7 +135,7 @@ namespace LanroTra.Systems.Currency
             onComplete += () =>
             {
                 Currency += amount;
-                Currency = Mathf.Clamp((float)Currency, 0, MaxAmount);
+                Currency = Math.Clamp(Currency, 0, MaxAmount);
                 OnVisibleCurrencyUpdate?.Invoke(Currency, false);
                 PlayerPrefs.SetString(saveKey, Currency.ToString());
             };
@@ -151,7 +151,7 @@ namespace LanroTra.Systems.Currency
             onComplete += () =>
             {
                 Currency += amount;
-                Currency = Mathf.Clamp((float)Currency, 0, MaxAmount);
+                Currency = Math.Clamp(Currency, 0, MaxAmount);
                 OnVisibleCurrencyUpdate?.Invoke(Currency, false);
                 PlayerPrefs.SetString(saveKey, Currency.ToString());
             };

@@ -44,13 +44,15 @@ namespace LanroTra.Systems.Currency
 
 		private void OnEnable()
 		{
-			// The first enable snaps the text to the saved balance; later enables keep the last
-			// shown value and only re-subscribe.
+			// The first enable snaps the text to the saved balance; later enables snap it to the
+			// balance too, which may have changed while the panel was disabled, and re-subscribe.
 			if (!isInitialized)
 			{
 				OnVisibleCurrencyUpdate(currencyData.Currency, true);
 				isInitialized = true;
 			}
+			else
+				OnVisibleCurrencyUpdate(currencyData.Currency, true);
 			ListenEvents();
 		}
 
