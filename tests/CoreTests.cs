@@ -1,4 +1,7 @@
 using System.Linq;
+using Host;
+using LanroTra.Systems.Cameras;
+using LanroTra.Systems.Scenes;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.EventSystem.Example;
 using LanroTra.Systems.GameStates;
@@ -112,6 +115,22 @@ namespace Game.Tests
             run.Wait(1.2f);
             Assert.True(GameStateSystem.Instance.IsGameInitialState);
             Assert.Equal(1, GameStateSystem.Instance.GamesWon);
+        }
+
+        [Fact]
+        public void AnEmptyInitialScene_FallsBackToTheGameScene_FoundOpenByName_WhoseCameraMapsAPointOnTheCanvas()
+        {
+            using var run = new GameRun();
+            SceneSystem.Instance.Set("initialScene", new SceneReference());
+            run.Wait(3);
+            Assert.Contains("level 1 level_1 ready", run.Show());
+            Assert.True(SceneSystem.Instance.IsSceneOpen("Game"));
+
+            var uiCamera = new GameObject("UICamera", typeof(Camera));
+            uiCamera.transform.position = new Vector3(100, 0, -10);
+            CameraSystem.Instance.Set("uiCamera", uiCamera.GetComponent<Camera>());
+            Vector3 ahead = CameraSystem.Instance.MainCamera.transform.position + Vector3.forward * 10;
+            Assert.Equal(Vector3.zero, CameraSystem.Instance.FromMainWorldPointToUIWorldPoint(ahead));
         }
     }
 }

@@ -51,7 +51,7 @@ namespace LanroTra.Systems.Cameras
                 y = UICamera.pixelHeight * 0.5f
             };
 
-            var viewportPoint = UICamera.WorldToViewportPoint(position);
+            var viewportPoint = MainCamera.WorldToViewportPoint(position);
             // Example: on a 1080-wide camera, viewport x 0.75 gives 810 - 540 = 270 pixels right
             // of centre. The returned z is always 0.
             localPoint.x = ((viewportPoint.x * UICamera.pixelWidth) - localPoint.x);

@@ -159,7 +159,7 @@ namespace LanroTra.Systems.Scenes
         private void LoadInitialScene()
         {
             // Falls back to the first game scene. First() throws if gameScenes is empty.
-            SceneReference targetScene = initialScene ?? gameScenes.First();
+            SceneReference targetScene = initialScene ? initialScene : gameScenes.First();
             // This flag is set before the load starts, so the next scene that OnAnySceneLoaded
             // records becomes the active scene. It is then cleared, so it applies to that one load
             // only.
@@ -184,6 +184,7 @@ namespace LanroTra.Systems.Scenes
             if (!Application.isEditor && mainScene && scene.name != mainScene.SceneName)
             {
                 activeScenes.Add(scene.path);
+                activeScenes.Add(scene.name);
                 if (makeLastAdditiveSceneActive)
                 {
                     SceneManager.SetActiveScene(scene);
@@ -198,6 +199,7 @@ namespace LanroTra.Systems.Scenes
         {
             // Removing a path that was never recorded does nothing.
             activeScenes.Remove(scene.path);
+            activeScenes.Remove(scene.name);
         }
     }
 }
