@@ -6,6 +6,7 @@ using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Input;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.TimeScale;
+using LanroTra.Systems.Tutorial;
 using LanroTra.Systems.Windows;
 using LanroTra.UI.Cursors.Finger;
 using LanroTra.Utility.TypeReferences;
@@ -152,6 +153,25 @@ namespace Game.Tests
             WindowSystem.Instance.Hide<WindowsTest>();
             run.Wait(0.1f);
             Assert.False(WindowSystem.Instance.IsVisible<WindowsTest>());
+        }
+
+        [Fact]
+        public void ForceGet_ReusesTheTutorialOfItsPrefab_AndASecondLoadOfAReferenceInFlightGetsTheAsset()
+        {
+            using GameRun run = GameRun.Playing();
+            BaseHandTutorial prefab = TutorialSystem.Instance.HandTutorialPrefabs[0];
+            TapHandTutorial hand = TutorialSystem.Instance.ForceGet<TapHandTutorial>(prefab);
+            Assert.Same(hand, TutorialSystem.Instance.ForceGet<TapHandTutorial>(prefab));
+            Assert.Single(Object.FindObjectsOfType<TapHandTutorial>(true));
+
+            AddressablesSystem.Instance.AddNewHolder(typeof(CurrencyData), AsyncOperationHandleHolder<CurrencyData>.Instance);
+            var coinReference = new AssetReference("Currencies/Coin");
+            CurrencyData first = null, second = null;
+            AddressablesSystem.Instance.LoadAssetAsync<CurrencyData>(coinReference, loaded => first = loaded);
+            AddressablesSystem.Instance.LoadAssetAsync<CurrencyData>(coinReference, loaded => second = loaded);
+            run.Wait(0.1f);
+            Assert.NotNull(first);
+            Assert.Same(first, second);
         }
     }
 }

@@ -63,6 +63,7 @@ namespace UnityEngine.AddressableAssets
         public object RuntimeKey => key;
         public Object Asset => handle.IsValid() ? handle.Result as Object : null;
         public bool IsValid() => handle.IsValid();
+        public AsyncOperationHandle OperationHandle => handle;
 
         public AsyncOperationHandle<T> LoadAssetAsync<T>() where T : Object
         {

@@ -96,11 +96,12 @@ namespace LanroTra.Systems.AddressableSystem
             {
                 AsyncOperationHandle assetLoadingHandle = assetReference.LoadAssetAsync<T>();
 
-                // A load that completes synchronously returns here before the handle is stored in
-                // any holder, so ReleaseAll will not release it.
+                // A load that completes synchronously returns here, its handle stored in its holder
+                // as below, so ReleaseAll releases it too.
                 if (assetLoadingHandle.IsDone)
                 {
                     onCompletedAction?.Invoke((T)assetLoadingHandle.Result);
+                    operationHolderDictionary[typeof(T)].AddNewOperationHandle(assetLoadingHandle);
                     yield break;
                 }
 
@@ -124,6 +125,8 @@ namespace LanroTra.Systems.AddressableSystem
             }
             else
             {
+                // A load of this reference still in flight is waited for, so its asset is returned.
+                yield return assetReference.OperationHandle;
                 // Cast throws if the previously loaded asset is not a T.
                 var asset = (T)assetReference.Asset;
                 onCompletedAction?.Invoke(asset);
@@ -173,14 +176,15 @@ namespace LanroTra.Systems.AddressableSystem
         {
             var assetLoadingHandle = assetReference.InstantiateAsync();
             
-            // As with loading, a synchronous instantiation is not tracked, so
-            // ReleaseAllInstantiatedObjects will not release it.
+            // As with loading, a synchronous instantiation is tracked too, so
+            // ReleaseAllInstantiatedObjects releases it.
             if (assetLoadingHandle.IsDone)
             {
                 var obj = assetLoadingHandle.Result;
                 // Resets scale to one after instantiation for every object.
                 obj.transform.localScale = Vector3.one;
                 onCompletedAction?.Invoke(obj);
+                AsyncOperationGameObjectHandleHolder.Instance.AddNewOperationHandle(assetLoadingHandle);
                 yield break;
             }
 

@@ -48,13 +48,13 @@ namespace LanroTra.Systems.Tutorial
         }
         
         /// <summary>
-        /// Returns an existing tutorial of type T when no prefab is given, or the instance equal to
+        /// Returns an existing tutorial of type T when no prefab is given, or one of the type of
         /// the prefab; otherwise spawns one from the prefab.
         /// </summary>
         public T ForceGet<T>(IHandTutorial prefab = null) where T : IHandTutorial
         {
             IHandTutorial obj = handTutorials.FirstOrDefault(window =>
-                (window is T && prefab == null) || (prefab != null && window == prefab));
+                (window is T && prefab == null) || (prefab != null && window.GetType() == prefab.GetType()));
 
             if (obj != null)
             {
