@@ -123,7 +123,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Examples_PlayTheirSoundOnAClick_AndTheirHapticsWithinTheGap()
+        public void Examples_PlayTheirSoundOnAClick_NoneWithSoundOff_AndTheirHapticsWithinTheGap()
         {
             using var run = Boot();
             // Its sounds are set while it is inactive, as the scene file would, before it wakes.
@@ -134,6 +134,11 @@ namespace Game.Tests
             example.SetActive(true);
             example.GetComponent<SoundClickDeneme>().OnPointerClick(null);
             Assert.Contains("sound DenemeSound", run.Log);
+            // With sound off, its click plays nothing.
+            SoundSystem.Instance.ChangeSoundStatus();
+            int played = Sounds(run).Length;
+            example.GetComponent<SoundClickDeneme>().OnPointerClick(null);
+            Assert.Equal(played, Sounds(run).Length);
 
             var haptics = example.AddComponent<VibrationDeneme>();
             haptics._Heavy();

@@ -68,6 +68,8 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem.Components
         {
             // Skips playback when no source was created.
             if(!audioSource) return;
+            // Nothing plays while sound is off, as in SoundSystem.Play.
+            if(!SoundSystem.Instance.IsSoundEnabled) return;
 
             // Plays the globally registered sound for the type, not necessarily this component's
             // own entry.
