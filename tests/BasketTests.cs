@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using LanroTra.Baskets;
 using LanroTra.Baskets.UIBasket;
 using LanroTra.Fridge.Boxes;
@@ -6,9 +7,11 @@ using LanroTra.Grid.Events;
 using LanroTra.Level;
 using LanroTra.Level.Events;
 using LanroTra.ObjectToFill.Events;
+using LanroTra.ObjectToFill.Place;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Levels;
+using LanroTra.Systems.Publishing.RemoteConfig;
 using UnityEngine;
 using Xunit;
 
@@ -260,6 +263,54 @@ namespace Game.Tests
             run.Pick(1);
             run.Cell(0, 0);
             Assert.Contains("pool ObjectPool: 1 objects, 1 in use", run.Show());
+        }
+
+        [Fact]
+        public void AnEmptyBasketsPulseStartedAgain_EndsAtItsSize_AndABasketBuiltWithoutAnObjectLetsItPass()
+        {
+            using var run = Play();
+            BasketController empty = Basket(4);
+            Vector3 size = empty.transform.localScale;
+            // Its pulse plays again while it still plays.
+            EventManager.Send(ObjectNotExistEvent.Create(empty.GetObjectID()));
+            run.Wait(0.2f);
+            EventManager.Send(ObjectNotExistEvent.Create(empty.GetObjectID()));
+            run.Wait(1);
+            Assert.Equal(size, empty.transform.localScale);
+
+            BasketController.Create(null);
+            EventManager.Send(ObjectNotExistEvent.Create(empty.GetObjectID()));
+        }
+
+        [Fact]
+        public void WithImprovedInput_AnObjectIsTriedAtTheTappedCell_AndOneThatDoesNotFitThereGoesBack()
+        {
+            using var run = Play();
+            Resources.Load<RemoteConfigDefaults>("Settings/RemoteConfigDefaults").Values.Find(v => v.key == "ImprovedInput").value = "true";
+            Hold(ObjectType.Pizza);
+            run.Cell(3, 2);
+
+            // Over a corner of the first (of its kind), then over one of its cells (of another kind).
+            Hold(ObjectType.Pizza);
+            run.Cell(2, 1);
+            Hold(ObjectType.Eggs6);
+            run.Cell(2, 3);
+
+            string screen = run.Show();
+            Assert.Equal((4, 4), (Slot.FilledGridCount, Slot.GetXYIndexValue(0, 0, 0)));
+            Assert.Single(screen.Split('\n'), l => l.StartsWith("placed "));
+            Assert.Contains("in hand: nothing", screen);
+        }
+
+        [Fact]
+        public void AFootprintThreeCellsWide_OnTheEdgeRow_HasItsNeighboursCheckedInsideTheGrid()
+        {
+            using var run = Play();
+            var manager = Object.FindObjectOfType<ObjectSpawnManager>();
+            var isUnderFilled = typeof(ObjectSpawnManager).GetMethod("IsUnderFilled", BindingFlags.Instance | BindingFlags.NonPublic);
+            // Along the bottom, top, left and right edges of the empty 5 x 5 grid.
+            foreach (var (x0, x1, y0, y1) in new[] { (0, 3, 0, 1), (2, 5, 4, 5), (0, 1, 0, 3), (4, 5, 2, 5) })
+                Assert.Equal(false, isUnderFilled.Invoke(manager, new object[] { 0, x0, x1, y0, y1, (x0, y0), Slot }));
         }
     }
 }

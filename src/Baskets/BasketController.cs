@@ -35,7 +35,7 @@ namespace LanroTra.Baskets
         private bool isKeyBasket;
         /// <summary>
         /// Always the first entry in BasketObjects, so it throws when the list is empty;
-        /// GetObjectData, GetBasketObject, GetObjectID and OnObjectNotExist all depend on at least
+        /// GetObjectData, GetBasketObject and GetObjectID depend on at least
         /// one object being held.
         /// </summary>
         private BasketObject basketObject
@@ -194,9 +194,9 @@ namespace LanroTra.Baskets
         {
             // Matches on the first held object's ID; DOKill stops the running tweens before
             // SpawnOn starts new ones on the same transform.
-            if (objectNotExistEvent.objectID == objectID)
+            if (BasketObjects.Count > 0 && objectNotExistEvent.objectID == objectID)
             {
-                transform.DOKill();
+                transform.DOKill(true);
                 SpawnOn();
             }
         }

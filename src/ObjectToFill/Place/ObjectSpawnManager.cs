@@ -183,12 +183,12 @@ namespace LanroTra.ObjectToFill.Place
                             return;
                         }
 
-                if (improvedInput)
+                if (improvedInput && IsZAvailable(zIndex))
                 {
                     List<int> xList = new List<int>();
                     List<int> yList = new List<int>();
-                    for (int xIndex = 0; xIndex < xSize; xIndex++)
-                    for (int yIndex = 0; yIndex < ySize; yIndex++)
+                    for (int xIndex = xStart; xIndex < xStart + xSize; xIndex++)
+                    for (int yIndex = yStart; yIndex < yStart + ySize; yIndex++)
                     {
                         bool isCurrent = IsPlacedIndexCurrent(xIndex, yIndex);
                         bool isSame = baseBoxGrid.GetXYIndexValue(zIndex, xIndex, yIndex, objectID);
@@ -205,12 +205,15 @@ namespace LanroTra.ObjectToFill.Place
                         {
                             // A blocked cell whose row also appears in the footprint result makes
                             // the placement count as wrong: the cells flash and nothing is placed.
-                            // The spawned object is left in place on this path.
+                            // The object goes back to the inventory and the placed copy is removed.
                             foreach (var indexItem in indexes.yList)
                             {
                                 if (indexItem == yIndex)
                                 {
                                     StartCoroutine(WrongFeedback(objectGridDataContainer, index, baseBoxGrid, zIndex));
+                                    EventManager.Send(new ResetToInventoryEvent());
+                                    objectDataManager.SetObjectDataWithObjectType(ObjectType.None);
+                                    EventManager.Send(DespawnObjectPoolableEvent.Create(objectGridDataContainer, baseBoxGrid, placedItems));
                                     return;
                                 }
                             }
@@ -231,7 +234,7 @@ namespace LanroTra.ObjectToFill.Place
                     }
                 }
                 
-                if (secondInput)
+                if (secondInput && IsZAvailable(zIndex))
                 {
                     List<int> xList = new List<int>();
                     List<int> yList = new List<int>();
@@ -667,7 +670,7 @@ namespace LanroTra.ObjectToFill.Place
                         }
                     }
 
-                    if (y == yStart && x > xStart && x < xEnd - 1)
+                    if (y == yStart && x > xStart && x < xEnd - 1 && y - 1 >= 0)
                     {
                         int occupiedZSum5 = baseBoxGrid.GetOccupiedZSum(x, y - 1);
                         if (occupiedZSum5 > 0)
@@ -676,7 +679,7 @@ namespace LanroTra.ObjectToFill.Place
                         }
                     }
 
-                    if (x == xStart && y > yStart && y < yEnd - 1)
+                    if (x == xStart && y > yStart && y < yEnd - 1 && x - 1 >= 0)
                     {
                         int occupiedZSum6 = baseBoxGrid.GetOccupiedZSum(x - 1, y);
                         if (occupiedZSum6 > 0)
@@ -685,7 +688,7 @@ namespace LanroTra.ObjectToFill.Place
                         }
                     }
 
-                    if (y == yEnd - 1 && x > xStart && x < xEnd - 1)
+                    if (y == yEnd - 1 && x > xStart && x < xEnd - 1 && y + 1 < baseBoxGrid.GetYLength())
                     {
                         int occupiedZSum7 = baseBoxGrid.GetOccupiedZSum(x, y + 1);
                         if (occupiedZSum7 > 0)
@@ -694,7 +697,7 @@ namespace LanroTra.ObjectToFill.Place
                         }
                     }
 
-                    if (x == xEnd - 1 && y > yStart && y < yEnd - 1)
+                    if (x == xEnd - 1 && y > yStart && y < yEnd - 1 && x + 1 < baseBoxGrid.GetXLength())
                     {
                         int occupiedZSum8 = baseBoxGrid.GetOccupiedZSum(x + 1, y);
                         if (occupiedZSum8 > 0)
