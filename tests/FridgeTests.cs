@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using LanroTra.Fridge.Boxes;
+using LanroTra.Fridge.Boxes.RewardedBoxes;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Levels;
 using UnityEngine;
@@ -101,6 +104,48 @@ namespace Game.Tests
             slot.OccupySet(2, 2, 0, false);
             Assert.Equal(0, slot.FilledGridCount);
             Assert.Equal(new Vector3(2.5f, 6.5f, 4.5f), slot.transform.TransformPoint(slot.GetPositionFromIndex(0, 2, 2)));
+        }
+
+        [Fact]
+        public void ABoxSentBack_LandsOnItsShelfSpot_WhereverItsShelfStands()
+        {
+            using var run = GameRun.Playing();
+            BoxConroller box = Boxes[0];
+            box.transform.parent.position += new Vector3(1, 0, 0);
+            Vector3 shelf = box.transform.position;
+            for (int n = 0; n < 2; n++)
+            {
+                Host.Player.Tap("Box(Clone)#1");
+                run.Wait(1);
+            }
+            Assert.Equal(shelf, box.transform.position);
+        }
+
+        [Fact]
+        public void ARewardedBox_IsUnlockedOnlyOnceItsAdIsWatched()
+        {
+            using var run = GameRun.Playing();
+            var chain = new GameObject("Chain").AddComponent<RewardedBoxRenderController>();
+            FieldInfo watched = typeof(RewardedBoxRenderController).GetField("isRewardedWatched", BindingFlags.Instance | BindingFlags.NonPublic);
+            bool watchedWhenShown = true;
+            void OnShown(string message, string stack, LogType type)
+            {
+                if (message.StartsWith("Rewarded ad shown")) watchedWhenShown = (bool)watched.GetValue(chain);
+            }
+            Application.logMessageReceived += OnShown;
+            chain.ShowRewardedAd();
+            Application.logMessageReceived -= OnShown;
+            Assert.False(watchedWhenShown);
+            Assert.True((bool)watched.GetValue(chain));
+        }
+
+        [Fact]
+        public void TheNearestFreeCell_IsSoughtOnlyInTheRowsAndColumnsNamed()
+        {
+            using var run = GameRun.Playing();
+            BaseBoxGrid slot = Slot;
+            Assert.Equal((2, 0), slot.GetGridIndexes(slot.grids[0, 0, 0].WorldPosition, new List<(int, int)> { (2, 0) }));
+            Assert.Equal((-1, -1), slot.GetGridIndexes(slot.grids[0, 0, 0].WorldPosition, new List<(int, int)> { (9, 9) }));
         }
     }
 }

@@ -122,17 +122,15 @@ namespace LanroTra.Fridge.Boxes
             
             for (int i = 0; i < grids.GetLength(0); i++)
             {
-                // FirstOrDefault yields (0, 0) when nothing matches, not (-1, -1). So the check
-                // below passes even when i is not in the list, and the list only truly filters out
-                // an entry equal to (-1, -1).
-                var firstSerie = passedIndexes.FirstOrDefault(x => x.xIndex == i);
+                // A row not named in the list yields (-1, -1), so the check below skips it.
+                var firstSerie = passedIndexes.Where(x => x.xIndex == i).DefaultIfEmpty((-1, -1)).First();
 
                 if (firstSerie != (-1, -1))
                     for (int j = 0; j < grids.GetLength(2); j++)
                     {
                         // The column test matches on yIndex alone, independent of the row matched
                         // above.
-                        var secondSerie = passedIndexes.FirstOrDefault(x => x.yIndex == j);
+                        var secondSerie = passedIndexes.Where(x => x.yIndex == j).DefaultIfEmpty((-1, -1)).First();
 
                         if (secondSerie != (-1, -1))
                         {

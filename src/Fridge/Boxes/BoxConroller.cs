@@ -145,7 +145,7 @@ namespace LanroTra.Fridge.Boxes
             transform.localScale = Vector3.one;
 
             if (parentTransform != null)
-                transform.SetParent(parentTransform);
+                transform.SetParent(parentTransform, false);
         }
 
         /// <summary>

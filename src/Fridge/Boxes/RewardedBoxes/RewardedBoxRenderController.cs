@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Publishing.Advertising;
 using UnityEngine;
 
 namespace LanroTra.Fridge.Boxes.RewardedBoxes
@@ -49,10 +51,10 @@ namespace LanroTra.Fridge.Boxes.RewardedBoxes
         {
             if (MaxSdk.IsRewardedAdReady("YOUR_REWARDED_AD_UNIT_ID"))
             {
-                // Success is reported as soon as the ad is shown, not when the player finishes
+                // Success is reported only once the ad has been shown and the player finishes
                 // watching it.
-                IsRewardedVideoReady(true);
-                MaxSdk.ShowRewardedAd("YOUR_REWARDED_AD_UNIT_ID");
+                EventManager.Send(ShowRewardedVideoEvent.Create(RewardedStatus.RewardedType.Other, () => IsRewardedVideoReady(true),
+                    OnRewardedVideoFailOrSkipped, () => IsRewardedVideoReady(false)));
             }
             else
             {
