@@ -192,7 +192,7 @@ namespace LanroTra.Baskets
 
         private void OnObjectNotExist(ObjectNotExistEvent objectNotExistEvent)
         {
-            // Matches on the first held object's ID; DOKill stops the running tweens before
+            // Matches on the first held object's ID; DOKill completes the running tweens before
             // SpawnOn starts new ones on the same transform.
             if (BasketObjects.Count > 0 && objectNotExistEvent.objectID == objectID)
             {
