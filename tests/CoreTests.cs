@@ -7,6 +7,7 @@ using LanroTra.Systems.EventSystem.Example;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Windows;
 using LanroTra.Systems.Windows.Loading;
+using LanroTra.Windows;
 using UnityEngine;
 using Xunit;
 
@@ -131,6 +132,24 @@ namespace Game.Tests
             CameraSystem.Instance.Set("uiCamera", uiCamera.GetComponent<Camera>());
             Vector3 ahead = CameraSystem.Instance.MainCamera.transform.position + Vector3.forward * 10;
             Assert.Equal(Vector3.zero, CameraSystem.Instance.FromMainWorldPointToUIWorldPoint(ahead));
+        }
+
+        [Fact]
+        public void AWindowHiddenAndDeactivated_AppearsAgain_AndAnAppearDuringItsHideKeepsItShown()
+        {
+            using var run = new GameRun();
+            run.Wait(2);
+            var window = WindowSystem.Instance.Get<WindowsTest>();
+            window.Disappear(disActivate: true);
+            run.Wait(0.1f);
+            Assert.False(window.gameObject.activeSelf);
+            window.Appear();
+            run.Wait(0.1f);
+            Assert.True(window.gameObject.activeSelf && window.IsVisible);
+            window.Disappear(disActivate: true);
+            window.Appear();
+            run.Wait(0.1f);
+            Assert.True(window.gameObject.activeSelf && window.IsVisible);
         }
     }
 }

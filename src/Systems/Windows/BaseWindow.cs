@@ -14,6 +14,7 @@ namespace LanroTra.Systems.Windows
         private Canvas canvas;
         private RectTransform rectTransform;
         private List<IWindow> windows;
+        private Coroutine disappearCoroutine;
     
         public RenderMode CameraRenderMode => cameraRenderMode;
         public bool IsInitialized { get; protected set; }
@@ -114,7 +115,11 @@ namespace LanroTra.Systems.Windows
         public void Appear(float? delay = null, float? duration = null)
         {
             // The coroutine runs on this component, so calling this while the object is inactive
-            // fails in Unity; activation happens only inside the coroutine.
+            // fails in Unity: the object is activated before it starts.
+            SetActive(true);
+            // A hide still running would deactivate the window once shown, so it stops here.
+            if (disappearCoroutine != null)
+                StopCoroutine(disappearCoroutine);
             StartCoroutine(AppearCoroutine(delay, duration));
         }
 
@@ -154,7 +159,7 @@ namespace LanroTra.Systems.Windows
 
         public void Disappear(float? delay = null, float? duration = null, bool disActivate = false)
         {
-            StartCoroutine(DisAppearCoroutine(delay, duration, disActivate));
+            disappearCoroutine = StartCoroutine(DisAppearCoroutine(delay, duration, disActivate));
         }
 
         protected IEnumerator DisAppearCoroutine(float? delay, float? duration, bool disactivate)
