@@ -112,7 +112,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BonusCounter_StartsOverAtTheEndOfTheBonusList()
+        public void BonusCounter_StartsOverAtTheEndOfTheBonusList_AndAConfiguredBonusLevelIsOneOfTheList()
         {
             using var run = new GameRun();
             run.Wait(5);
@@ -123,6 +123,19 @@ namespace Game.Tests
             // Entry 3 of a three-entry list would be past its end.
             LevelSystem.Instance.IncreaseLevel();
             Assert.Equal(1, SaveSystem.Instance.Get("bonusCurrentLevelNumber", 0));
+
+            // A bonus level configured from no bonus number, or past the last, is one of the list.
+            UnityEngine.Random.InitState(1);
+            for (int i = 0; i < 5; i++)
+            {
+                LevelSystem.Instance.SetBonusLevelIndex(0);
+                LevelSystem.Instance.ConfigureAndLoadBonusLevel();
+            }
+            // The normal level 2 meets bonus number 2, the last of the three-entry list.
+            LevelSystem.Instance.SetLevelIndex(2);
+            LevelSystem.Instance.SetBonusLevelIndex(2);
+            LevelSystem.Instance.ConfigureAndLoadBonusLevel();
+            Assert.StartsWith("bonus", LevelSystem.Instance.CurrentLevelID);
         }
     }
 }

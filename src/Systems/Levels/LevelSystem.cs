@@ -310,10 +310,10 @@ namespace LanroTra.Systems.Levels
         public void ConfigureAndLoadBonusLevel()
         {
             // A zero saved bonus number means no bonus level has been played yet, so a random
-            // start in 1 to 9 is picked.
+            // start below the list count is picked, as in ConfigureAndLoadBonusLevelEditor.
             if (bonusCurrentLevelNumber == 0)
             {
-                bonusCurrentLevelNumber = UnityEngine.Random.Range(1, 10);
+                bonusCurrentLevelNumber = UnityEngine.Random.Range(1, AllLevels.Levels.Count);
             }
 
             // Stepping past the current normal level number avoids offering the same level number
@@ -322,7 +322,8 @@ namespace LanroTra.Systems.Levels
             {
                 "New Bonus Level Number due to rewarded ad".FormatString(currentLevelNumber)
                     .WriteToLogger("ConfigureAndLoadBonusLevel");
-                bonusCurrentLevelNumber += 1;
+                // Past the last bonus level it starts over at 1, as IncreaseBonusLevel does.
+                bonusCurrentLevelNumber = bonusCurrentLevelNumber % (AllLevels.Levels.Count - 1) + 1;
             }
 
             var currentLevel = AllLevels.Levels[bonusCurrentLevelNumber];
