@@ -99,5 +99,26 @@ namespace Game.Tests
             Assert.Equal(1, StarSystem.Instance.StarCountInCurrentLevel);
             Assert.Contains("bar StarBar: 0.36", run.Show());
         }
+
+        [Fact]
+        public void AWinWithThreeStars_LightsEachStar_AndTheNextWinLightsThemAgain()
+        {
+            using var run = new GameRun();
+            run.Wait(5);
+            string Lit() => string.Concat(GameObject.Find("GameWonWindow").GetComponentsInChildren<Transform>(true)
+                .Where(t => t.name.StartsWith("WonStar")).Select(t => t.gameObject.activeSelf ? "1" : "0"));
+            GameStateSystem.Instance.WinGame();
+            run.Wait(0.9f);
+            // Seeded just before the stars light: picks that differ only from the one before
+            // would light one star twice and leave the third dark.
+            Random.InitState(5);
+            run.Wait(5);
+            Assert.Equal("111", Lit());
+            run.Tap("NoThanksButton");
+            run.Tap("NextButton");
+            GameStateSystem.Instance.WinGame();
+            run.Wait(6);
+            Assert.Equal("111", Lit());
+        }
     }
 }

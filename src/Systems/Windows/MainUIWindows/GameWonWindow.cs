@@ -84,6 +84,10 @@ namespace LanroTra.Systems.Windows.MainUIWindows
 
             currencyText.text = "0";
 
+            // The stars lit on an earlier win go out, so this win lights its own.
+            foreach (GameObject star in stars)
+                star.SetActive(false);
+
             int collectedStarCount = 0;
             // The count-up target is read from the star label's current text, so that label must
             // hold an integer.
@@ -126,9 +130,9 @@ namespace LanroTra.Systems.Windows.MainUIWindows
                 // Integer Random.Range excludes the upper bound, so this yields 1 to starCount.
                 int random = Random.Range(1, starCount + 1);
 
-                // Rerolls until the pick differs from the previous one, so consecutive picks
-                // alternate.
-                while (collectedStarCount == random)
+                // Rerolls until the pick is a star not lit yet, so the picks light each star in a
+                // random order.
+                while (stars[random - 1].activeSelf)
                 {
                     random = Random.Range(1, starCount + 1);
                 }
