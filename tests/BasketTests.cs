@@ -12,6 +12,8 @@ using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Publishing.RemoteConfig;
+using Host;
+using LanroTra.UI.UIGrid;
 using UnityEngine;
 using Xunit;
 
@@ -311,6 +313,26 @@ namespace Game.Tests
             // Along the bottom, top, left and right edges of the empty 5 x 5 grid.
             foreach (var (x0, x1, y0, y1) in new[] { (0, 3, 0, 1), (2, 5, 4, 5), (0, 1, 0, 3), (4, 5, 2, 5) })
                 Assert.Equal(false, isUnderFilled.Invoke(manager, new object[] { 0, x0, x1, y0, y1, (x0, y0), Slot }));
+        }
+
+        [Fact]
+        public void IconPanel_WithFewerVisibleColumnsThanItsGrid_LaysOutTheLevelsIcons()
+        {
+            using var run = GameRun.Playing();
+            var panel = Object.FindObjectOfType<UIGridManager>();
+            // Level 1's five icons in a grid of eight with three visible columns: one lands past them.
+            panel.Set("gridSize", 8).Set("visibleGridCount", 3);
+            GameStateSystem.Instance.FailGame();
+            run.Wait(1);
+            run.Tap("RetryButton");
+            run.Wait(2.5f);
+            Assert.Contains("level 1 level_1 ready", run.Show());
+            // Level 2's six icons in a grid of five with four visible columns: they wrap to the next rows.
+            panel.Set("gridSize", 5).Set("visibleGridCount", 4);
+            GameStateSystem.Instance.WinGame();
+            run.Wait(4);
+            Assert.Contains("level 2 level_2 ready", run.Show());
+            Assert.DoesNotContain(run.Log, l => l.StartsWith("Exception"));
         }
     }
 }

@@ -226,7 +226,7 @@ namespace LanroTra.UI.UIGrid
                 // A column past the visible width wraps the index to the start of the next row.
                 if (gridPosition.x > visibleGridCount - 1)
                 {
-                    count = (int)(gridPosition.x + (gridPosition.y + 1) * gridSize);
+                    count = (int)((gridPosition.y + 1) * gridSize);
                     gridPosition = IconGrid[count].UIPosition;
                 }
                 else
@@ -241,9 +241,9 @@ namespace LanroTra.UI.UIGrid
                         while (gridPosition.x > visibleGridCount -1 )
                         {
                             squareCount++;
-                            // squareCount accumulates across iterations, so every wrap moves down
-                            // one more row than the one before it.
-                            curIndex = (int)(gridPosition.x + (gridPosition.y + squareCount) * gridSize);
+                            // A wrap moves to the start of the next row; squareCount counts the
+                            // wraps.
+                            curIndex = (int)((gridPosition.y + 1) * gridSize);
                             gridPosition = IconGrid[curIndex].UIPosition;
                         }
                         
@@ -311,6 +311,7 @@ namespace LanroTra.UI.UIGrid
                     var newPosition = new Vector2(startXPosition + x * imageSize,
                         -(startYPosition + y * imageSize));
                     var gridIndex = x + y * gridSize;
+                    if (IconGrid[gridIndex].GridObject == null) continue;
                     
                     IconGrid[gridIndex].GridObject.GridRect.anchoredPosition = newPosition;
                     
@@ -340,6 +341,7 @@ namespace LanroTra.UI.UIGrid
                     var newPosition = new Vector2((startXPosition + x * imageSizeMerge) + 84f,
                         -(startYPosition + y * imageSizeMerge));
                     var gridIndex = x + y * gridSize;
+                    if (IconGrid[gridIndex].GridObject == null) continue;
 
 
                     IconGrid[gridIndex].GridObject.GridRect.anchoredPosition = newPosition;
