@@ -19,12 +19,12 @@ public class ToggleButton : MonoBehaviour, IBeginDragHandler, IEventSystemHandle
 	}
 
 	/// <summary>
-	/// Raised on every pointer move, so one drag flips the state many times.
+	/// Raised on every pointer move; the drag's start flipped the state, so a move leaves it.
 	/// </summary>
 	public void OnDrag(PointerEventData eventData)
 	{
-		this.toggle.isOn = !this.toggle.isOn;
 	}
 
+	[SerializeField]
 	private Toggle toggle;
 }

@@ -2,6 +2,7 @@ using System.Linq;
 using LanroTra.RateUs.Events;
 using LanroTra.Systems.AudioSystems.MusicSystem;
 using LanroTra.Systems.AudioSystems.SoundSystem;
+using Host;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.IAP;
@@ -9,6 +10,7 @@ using LanroTra.Systems.Premium;
 using LanroTra.Systems.Vibration;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -142,6 +144,22 @@ namespace Game.Tests
             EventManager.Send(RequestRateUsEvent.Create());
             run.Wait(1);
             Assert.Single(run.Log, l => l == "Review flow shown");
+        }
+
+        [Fact]
+        public void ToggleButton_InstantiatedWithItsToggle_FlipsItOncePerDrag()
+        {
+            using var run = GameRun.Playing();
+            GameObject prefab = Host.Scenes.MakeUI("DragToggle", null, typeof(Toggle));
+            prefab.AddComponent<ToggleButton>().Set("toggle", prefab.GetComponent<Toggle>());
+            Toggle toggle = Object.Instantiate(prefab).GetComponent<Toggle>();
+            prefab.SetActive(false);
+            bool before = toggle.isOn;
+            run.Wait(0.1f);
+
+            Host.Player.Drag("DragToggle(Clone)", "DragToggle(Clone)");
+            Assert.NotEqual(before, toggle.isOn);
+            Assert.DoesNotContain(run.Log, l => l.StartsWith("Exception"));
         }
     }
 }
