@@ -6,6 +6,7 @@ using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.Inventory;
 using LanroTra.Systems.Levels;
+using LanroTra.UI.KeyBubble.Bubble;
 using UnityEngine;
 using Xunit;
 
@@ -153,6 +154,24 @@ namespace Game.Tests
 
             EventManager.Send(new LanroTra.UI.ChestRoom.Events.ChestOpenedEvent());
             Assert.Equal(0, Keys.Currency);
+        }
+
+        [Fact]
+        public void KeyBubble_MovedAgainWhileMoving_StopsWhenTheLevelEnds()
+        {
+            using GameRun run = GameRun.Playing();
+            LevelSystem.Instance.SetLevelIndex(1);
+            GameStateSystem.Instance.WinGame();
+            run.Wait(8);
+            // A second move while the first runs, as a level built again makes.
+            var bubble = Object.FindObjectOfType<BubbleMovementController>();
+            bubble.MoveBubble();
+            run.Wait(1);
+            GameStateSystem.Instance.FailGame();
+            run.Wait(0.5f);
+            Vector3 at = bubble.transform.position;
+            run.Wait(2);
+            Assert.Equal(at, bubble.transform.position);
         }
     }
 }

@@ -84,7 +84,7 @@ namespace LanroTra.UI.KeyBubble.Bubble
             // Without isImmediate the sequence is left to run while the object is hidden.
             gameObject.SetActive(false);
             if (isImmediate)
-                DOTween.Kill(sequence, true);
+                sequence?.Kill();
         }
         
         /// <summary>
@@ -123,9 +123,9 @@ namespace LanroTra.UI.KeyBubble.Bubble
 
         private void Move(Vector3[] path)
         {
-            // Killing with complete set to true runs the old OnComplete, which calls Move again.
+            // The old sequence is killed uncompleted, so its OnComplete starts no second loop.
             // Then this call overwrites that sequence.
-            DOTween.Kill(sequence, true);
+            sequence?.Kill();
             rectTransform.position = path[0];
             // Each lap lasts 16 seconds at a constant speed. On completion a new random path is
             // built, so the loop never ends on its own.
