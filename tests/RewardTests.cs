@@ -120,5 +120,19 @@ namespace Game.Tests
             run.Wait(6);
             Assert.Equal("111", Lit());
         }
+
+        [Fact]
+        public void TheNextWinsRoulette_StartsWithItsGetButtonHidden()
+        {
+            using var run = GameRun.Playing();
+            GameStateSystem.Instance.WinGame();
+            run.Wait(6);
+            run.Tap("NoThanksButton");
+            run.Tap("NextButton");
+            run.Wait(3);
+            GameStateSystem.Instance.WinGame();
+            run.Wait(3.5f);
+            Assert.Equal(Vector3.zero, GameObject.Find("GetButton").transform.localScale);
+        }
     }
 }

@@ -123,6 +123,8 @@ namespace LanroTra.RewardRoulette
             // Cancelling first stops a running fade-in or wheel tween on this object from fighting
             // the fade-out.
             LeanTween.cancel(gameObject);
+            // The get button's endless pulse stops with the panel.
+            LeanTween.cancel(getButtonRect.gameObject);
             canvasGroup.alpha = 1f;
             LeanTween.value(gameObject, 1f, 0f, 0.1f).setOnUpdate(value => { canvasGroup.alpha = value; });
         }
@@ -156,6 +158,8 @@ namespace LanroTra.RewardRoulette
         {
             nonMultipliedText.transform.localScale = Vector3.one / 2f;
             multiplierText.transform.localScale = Vector3.one / 2f;
+            // The pulse of an earlier appearance stops, so the button starts hidden again.
+            LeanTween.cancel(getButtonRect.gameObject);
             getButtonRect.transform.localScale = Vector3.zero;
 
             NonMultipliedRectTransform.gameObject.SetActive(true);
