@@ -23,12 +23,14 @@ namespace LanroTra.UI.UIGrid {
       objectGridDataContainer = GetComponent<ObjectGridDataContainer>();
     }
 
-    private void OnEnable() {
+    private void Start() {
       EventManager.RegisterHandler<SpawnObjectPoolableEvent>(OnSpawnObject);
       EventManager.RegisterHandler<DespawnObjectPoolableEvent>(OnDespawnObject);
     }
 
-    private void OnDisable() {
+    // Registered for the icon's life, not while enabled: the icon hides itself at zero and a
+    // despawn must still bring it back.
+    private void OnDestroy() {
       EventManager.UnregisterHandler<SpawnObjectPoolableEvent>(OnSpawnObject);
       EventManager.UnregisterHandler<DespawnObjectPoolableEvent>(OnDespawnObject);
     }
