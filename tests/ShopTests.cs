@@ -257,5 +257,20 @@ namespace Game.Tests
             Assert.Equal(Vector3.one, badge.localScale);
             Assert.Equal(Vector3.zero, badge.localPosition);
         }
+
+        [Fact]
+        public void AnImmediateShowAfterAnAnimatedHide_ShowsThePreviewFridgeAtFullSize()
+        {
+            using var run = GameRun.Playing();
+            run.Tap("ShopButton");
+            run.Tap("fridge_blue");
+            var preview = Object.FindObjectOfType<PreviewFridgeController>();
+            Transform model = GameObject.Find("PreviewFridgeModel").transform;
+            run.Tap("CloseShopButton");
+            run.Wait(1);
+            preview.Show(true).MoveNext();
+            Assert.True(preview.IsShown);
+            Assert.Equal(Vector3.one, model.localScale);
+        }
     }
 }

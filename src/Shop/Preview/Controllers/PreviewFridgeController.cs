@@ -40,6 +40,8 @@ namespace LanroTra.Shop.Preview.Controllers {
         public override IEnumerator Show(bool isImmediate = false) {
             if (isImmediate) {
                 isShow = true;
+                // Full size at once, whatever scale an animated hide left.
+                fridgeGameObject.transform.localScale = Vector3.one;
                 gameObject.SetActive(true);
                 ZoomCommand.Instance.Invoke(true);
                 yield break;
