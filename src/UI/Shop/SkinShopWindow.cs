@@ -723,7 +723,7 @@ namespace LanroTra.UI.Shop
                         if(skinShopMenus[j].ShopCategory != CurrentCategory)
                             ChangeCategory(skinShopMenus[j].ShopCategory);
                         
-                        if(skinShopMenus[j].ShopTabs != CurrentShopTab)
+                        if(skinShopMenus[j].ShopTabs != CurrentShopTab || skinShopMenus[j] != currentSkinShopMenu)
                         {
                             ChangeShopTab(skinShopMenus[j].ShopTabs);
 
