@@ -101,7 +101,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWinWithThreeStars_LightsEachStar_AndTheNextWinLightsThemAgain()
+        public void AWinWithThreeStars_LightsEachStar_AndTheNextWinLightsThemAgain_ItsRouletteGetButtonHidden()
         {
             using var run = new GameRun();
             run.Wait(5);
@@ -116,23 +116,13 @@ namespace Game.Tests
             Assert.Equal("111", Lit());
             run.Tap("NoThanksButton");
             run.Tap("NextButton");
-            GameStateSystem.Instance.WinGame();
-            run.Wait(6);
-            Assert.Equal("111", Lit());
-        }
-
-        [Fact]
-        public void TheNextWinsRoulette_StartsWithItsGetButtonHidden()
-        {
-            using var run = GameRun.Playing();
-            GameStateSystem.Instance.WinGame();
-            run.Wait(6);
-            run.Tap("NoThanksButton");
-            run.Tap("NextButton");
             run.Wait(3);
             GameStateSystem.Instance.WinGame();
             run.Wait(3.5f);
+            // The earlier roulette's get button pulses no more, so this one starts hidden.
             Assert.Equal(Vector3.zero, GameObject.Find("GetButton").transform.localScale);
+            run.Wait(2.5f);
+            Assert.Equal("111", Lit());
         }
     }
 }
